@@ -1,0 +1,53 @@
+using OBBENOR;
+
+//屏蔽频道请求参数
+public class BlockChannelArg : CData
+{
+    /// <summary>
+    /// Request to block or unblock a text chat channel.
+    /// </summary>
+    public BlockChannelArg()
+    {
+        Clear();
+    }
+
+    public override void Clear()
+    {
+        // The cleared state is the world channel, not blocked, which matches the field defaults.
+        m_eChannel = EChatChannel.CC_WORLD;
+        m_bBlock   = false;
+    }
+
+    
+    public override CData CreateData()
+    {
+        return new BlockChannelArg();
+    }
+    public override CData Clone()
+    {
+        COctetsStream tmpStream = new COctetsStream();
+        CData pData = CreateData();
+        tmpStream.Marshal(this);
+        tmpStream.UnMarshal(pData);
+
+        return pData;
+    }
+    public override IOctetsStream Marshal(IOctetsStream os)
+    {
+        COctetsStream Stream = (COctetsStream)os;
+        // The channel is written first, then the flag. BlockVoiceArg uses the same layout.
+        Stream.Marshal(m_eChannel);
+        os.Marshal(m_bBlock);
+        return os;
+    }
+    public override IOctetsStream UnMarshal(IOctetsStream os)
+    {
+        COctetsStream Stream = (COctetsStream)os;
+        Stream.UnMarshal(ref m_eChannel);
+        os.UnMarshal(ref m_bBlock);
+        return os;
+    }
+    
+    public EChatChannel    m_eChannel         = EChatChannel.CC_WORLD   ;//频道
+    public bool            m_bBlock           = false                  ;//true-屏蔽 false-不屏蔽
+}

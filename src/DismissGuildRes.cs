@@ -1,0 +1,55 @@
+using OBBENOR;
+using uSource;
+using uSource.Network;
+using uSource.DataCenter;
+using uSource.Constant;
+using uSource.UnityNative;
+
+/// <summary>
+/// Result of a dismiss request.
+/// </summary>
+public class DismissGuildRes : CData 
+{
+    public ECliRetCode          m_eResult;
+    public DismissGuildRes()
+    {
+        // The default is success, so a reply that was never filled in reads as success.
+        m_eResult = ECliRetCode.ECRC_SUCCESS;
+    }
+
+    public override void Clear()
+    {
+        m_eResult = ECliRetCode.ECRC_SUCCESS;
+    }
+
+    public override CData CreateData()
+    {
+        return new DismissGuildRes();
+    }
+
+    /// <summary>
+    /// Copies through a stream round trip.
+    /// </summary>
+    public override CData Clone()
+    {
+        COctetsStream oCStream = new COctetsStream();
+        CData oDismissGuildRes = this.CreateData();
+        oCStream.Marshal(this);
+        oCStream.UnMarshal(oDismissGuildRes);
+        return oDismissGuildRes;
+    }
+
+    public override IOctetsStream Marshal(IOctetsStream os)
+    {
+        COctetsStream oCStream = (COctetsStream)os;
+        oCStream.Marshal(m_eResult);
+        return os;
+    }
+
+    public override IOctetsStream UnMarshal(IOctetsStream os)
+    {
+        COctetsStream oCStream = (COctetsStream)os;
+        oCStream.UnMarshal(ref m_eResult);
+        return os;
+    }
+}

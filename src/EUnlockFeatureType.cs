@@ -1,0 +1,11 @@
+using System.ComponentModel;
+
+public enum EUnlockFeatureType
+{
+    [Description("Feature")]Feature,
+    [Description("Level")]Level,
+    [Description("Chapter")]Chapter,
+    [Description("Campaign")]Campaign,
+
+    [Description("Count")]Count,
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+using System;
+using com.game.Public.Message;
+using GameCore;
+using CynoBex.Data;
+using CynoBex.Data.Script;
+using OBBENOR;
+using DataTable;
+using CynoBex;
+
+/// <summary>
+/// Console command "AcceptApplyTeam": accepts the team application from the role with the typed id.
+/// </summary>
+public class GM_AcceptApplyTeam : CGMFunc
+{
+    private UInt64 m_qwRoleID; // UInt64 m_qwRoleID [SAME AS BELOW]
+
+    public GM_AcceptApplyTeam()
+        : base()
+    {
+        m_qwRoleID = 0;
+    }
+        
+    public override string GetGMFuncName()
+    {
+        return "AcceptApplyTeam";
+    }
+        
+    protected override bool _ParseParam()
+    {
+        PARSE_PARAM(out m_qwRoleID);
+
+        return true;
+    }
+        
+    protected override void _DefineParam()
+    {
+        DEFINE_PARAM("UInt64", "m_qwRoleID"); // UInt64 m_qwRoleID
+    }
+        
+    protected override bool _Execute(object pUserData, string strParam, string[] oVecStringParam, out string strReturnMessage)
+    {
+        strReturnMessage = string.Empty;
+
+        CCore pCore = pUserData as CCore;
+        // The id is passed as parsed and the result is not checked; the command always returns
+        // true.
+        pCore.RelationProcessor.AcceptApply(m_qwRoleID);
+        return true;
+    }
+
+}

@@ -1,0 +1,30 @@
+using GameCore;
+
+/// <summary>
+/// Console command "ReoLoadCoreLua". It takes no parameters and always succeeds without acting.
+/// </summary>
+public class GM_ReoLoadCoreLua : OBBENOR.CGMFunc
+{
+    public GM_ReoLoadCoreLua()
+    {
+    }
+    public override string GetGMFuncName()
+    {
+        return "ReoLoadCoreLua";
+    }
+    protected override bool _ParseParam()
+    {
+        return true;
+    }
+    protected override void _DefineParam()
+    {
+    }
+    protected override bool _Execute(object pUserData, string strParam, string[] oVecStringParam,
+                                    out string strReturnMessage)
+    {
+        strReturnMessage = string.Empty;
+        CCore pCore = pUserData as CCore;
+
+        return true;
+    }
+}

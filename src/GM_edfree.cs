@@ -1,0 +1,43 @@
+using GameCore;
+using OBBENOR;
+using GF;
+
+
+/// <summary>
+/// Console command "edfree": takes no parameters; execution always reports success.
+/// </summary>
+public class GM_edfree : CGMFunc
+{
+    public GM_edfree()
+    {
+
+    }
+
+    public override string GetGMFuncName()
+    {
+        return "edfree";
+    }
+
+    protected override bool _ParseParam()
+    {
+
+
+        return true;
+    }
+
+    protected override void _DefineParam()
+    {
+
+    }
+
+    protected override bool _Execute(object pUserData, string strParam, string[] oVecStringParam, out string strReturnMessage)
+    {
+        strReturnMessage = string.Empty;
+
+        CCore pkCore = pUserData as CCore;
+
+
+
+        return true;
+    }
+}

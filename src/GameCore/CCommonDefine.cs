@@ -1,0 +1,10 @@
+namespace GameCore
+{
+	/// <summary>
+	/// Holds no state and has only an empty constructor.
+	/// </summary>
+	public class CCommonDefine
+	{
+		public CCommonDefine(){}
+	}
+}

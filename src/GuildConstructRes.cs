@@ -1,0 +1,53 @@
+using OBBENOR;
+
+/// <summary>
+/// Reply to a guild construction request, carrying only the result code.
+/// </summary>
+public class GuildConstructRes : CData
+{
+    public ECliRetCode m_eResult;
+
+    public GuildConstructRes()
+    {
+        // Defaults to success, so a record never read from the stream reports success.
+        m_eResult = ECliRetCode.ECRC_SUCCESS;
+    }
+
+    public override void Clear()
+    {
+        m_eResult = ECliRetCode.ECRC_SUCCESS;
+    }
+
+    public override CData CreateData()
+    {
+        return new GuildConstructRes();
+    }
+
+    public override CData Clone()
+    {
+        COctetsStream os = new COctetsStream();
+        CData data = CreateData();
+        os.Marshal((CData)this);
+        os.UnMarshal(data);
+        return data;
+    }
+
+    public override IOctetsStream Marshal(IOctetsStream os)
+    {
+        COctetsStream cos = (COctetsStream)os;
+
+        cos.Marshal(m_eResult);
+
+        return os;
+    }
+
+    public override IOctetsStream UnMarshal(IOctetsStream os)
+    {
+        COctetsStream cos = (COctetsStream)os;
+
+        cos.UnMarshal(ref m_eResult);
+
+        return os;
+    }
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+using GameCore;
+
+public interface ILuaWrap
+{
+    void Register();
+}

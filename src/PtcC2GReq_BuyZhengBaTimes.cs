@@ -1,0 +1,60 @@
+using OBBENOR;
+using ProtocolBufferEx;
+using Common;
+using GameCore;
+
+/// <summary>
+/// Request with no body; the protocol type alone is the message, so Marshal and UnMarshal write and
+/// read nothing.
+/// </summary>
+public class PtcC2GReq_BuyZhengBaTimes : CProtocol
+{
+	public const uint PROTOCOL_TYPE = 353;
+
+
+	public PtcC2GReq_BuyZhengBaTimes() : base(353)
+	{
+	}
+
+	public override void Clear()
+	{
+
+	}
+
+	/// <summary>
+	/// Returns true, so this request is allowed to be cached.
+	/// </summary>
+	public override bool IsCanCache()
+	{
+		return true;
+	}
+
+	public override CData CreateData()
+	{
+		return new PtcC2GReq_BuyZhengBaTimes();
+	}
+
+	public override CData Clone()
+	{
+		COctetsStream o = new COctetsStream();
+		CData ret = CreateData();
+		o.Marshal(this);
+		o.UnMarshal(ret);
+		return ret;
+	}
+
+	public override IOctetsStream Marshal(IOctetsStream os)
+	{
+		COctetsStream o = (COctetsStream)os;
+
+		return os;
+	}
+
+	public override IOctetsStream UnMarshal(IOctetsStream os)
+	{
+		COctetsStream o = (COctetsStream)os;
+
+		return os;
+	}
+
+}

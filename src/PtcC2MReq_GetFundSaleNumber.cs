@@ -1,0 +1,48 @@
+using OBBENOR;
+
+/// <summary>
+/// Request with no payload; type code 0x234 alone identifies it.
+/// </summary>
+public class PtcC2MReq_GetFundSaleNumber : CProtocol
+{
+	public const uint PROTOCOL_TYPE = (uint)0x234;
+	public PtcC2MReq_GetFundSaleNumber() : base((uint)PROTOCOL_TYPE)
+	{
+	}
+
+	override public void Clear()
+	{
+	}
+
+	override public System.Boolean IsCanCache()
+	{
+		return true;
+	}
+
+	override public CData CreateData()
+	{
+		return new PtcC2MReq_GetFundSaleNumber();
+	}
+
+	override public CData Clone()
+	{
+		COctetsStream os = new COctetsStream();
+		CData pData = CreateData();
+		os.Marshal(this);
+		os.UnMarshal(pData);
+		return pData;
+	}
+
+	override public IOctetsStream Marshal(IOctetsStream _os_)
+	{
+		COctetsStream os = (COctetsStream)_os_;
+		return _os_;
+	}
+
+	override public IOctetsStream UnMarshal(IOctetsStream _os_)
+	{
+		COctetsStream os = (COctetsStream)_os_;
+		return _os_;
+	}
+
+}

@@ -1,0 +1,59 @@
+using System;
+
+/// <summary>
+/// Request under type 532 that carries one 64-bit role ID. Clear resets it to zero so a cached
+/// instance does not resend an old ID.
+/// </summary>
+public class PtcC2MReq_RejectApply : OBBENOR.CProtocol
+{
+    public const uint PROTOCOL_TYPE = 532;
+    public UInt64 m_qwRoleID;
+    public PtcC2MReq_RejectApply()
+        : base(PROTOCOL_TYPE)
+    {
+        m_qwRoleID = 0;
+    }
+
+    public override void Clear()
+    {
+        m_qwRoleID = 0;
+    }
+
+    public override bool IsCanCache()
+    {
+        return true;
+    }
+
+    public override OBBENOR.CData CreateData()
+    {
+        return new PtcC2MReq_RejectApply();
+    }
+
+    public override OBBENOR.CData Clone()
+    {
+        COctetsStream os = new COctetsStream();
+        OBBENOR.CData data = this.CreateData();
+        os.Marshal(this);
+        os.UnMarshal(data);
+        return data;
+    }
+
+    // Tmarshal
+    #region Marshal/UnMarshal
+
+    public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
+    {
+        COctetsStream octetsStream = (COctetsStream)os;
+        octetsStream.Marshal(this.m_qwRoleID);
+        return os;
+    }
+
+    public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
+    {
+        COctetsStream octetsStream = (COctetsStream)os;
+        octetsStream.UnMarshal(ref this.m_qwRoleID);
+        return os;
+    }
+    #endregion Marshal/UnMarshal
+
+}

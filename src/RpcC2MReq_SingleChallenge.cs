@@ -1,0 +1,72 @@
+using OBBENOR;
+using GameCore;
+/// <summary>
+/// Single challenge request; reply and timeout handlers only cast the callback.
+/// </summary>
+public class RpcC2MReq_SingleChallenge : CRpc
+{
+    /// <summary>
+    /// Must match the id passed to the base constructor.
+    /// </summary>
+    public const uint PROTOCOL_TYPE = (uint)RpcDefine.RPC_C2M_SINGLE_CHALLENGE;
+    //this is a stub.
+    public RpcC2MReq_SingleChallenge()
+        : base((uint)RpcDefine.RPC_C2M_SINGLE_CHALLENGE, new SingleChallengeArg(), new SingleChallengeRes())
+    {
+    }
+    /// <summary>
+    /// 30 * 1000 = 30,000 ms, thirty seconds.
+    /// </summary>
+    public static uint sm_dwTimeout = 30 * 1000;//设置超时30秒
+
+    #region 业务代码填充区
+    public void OnCall(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, SingleChallengeArg roArg, SingleChallengeRes roRes)
+    {
+    }
+    #endregion
+    /// <summary>
+    /// Marks the request as cacheable by the base class.
+    /// </summary>
+    public override bool IsCanCache()
+    {
+        return true;
+    }
+    public override string GetName()
+    {
+        // Must match the class name.
+        return "RpcC2MReq_SingleChallenge";
+    }
+    public override uint GetTimeOut()
+    {
+        return sm_dwTimeout;
+    }
+    public override CRpc Create()
+    {
+        // Factory creating a new instance with fresh argument and result objects.
+        return new RpcC2MReq_SingleChallenge();
+    }
+
+    public override void OnTimeOut(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg)
+    {
+        OnTimeOut(pNetworkCallBack, dwTcpLinkID, roArg as SingleChallengeArg);
+    }
+    public override void OnCall(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg, CData roRes)
+    {
+        OnCall(pNetworkCallBack, dwTcpLinkID, roArg as SingleChallengeArg, roRes as SingleChallengeRes);
+    }
+    public override void OnReply(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg, CData roRes)
+    {
+        OnReply(pNetworkCallBack, dwTcpLinkID, roArg as SingleChallengeArg, roRes as SingleChallengeRes);
+    }
+
+    public void OnReply(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, SingleChallengeArg roArg, SingleChallengeRes roRes)
+    {
+        // A direct cast throws if the callback is not a CCore.
+        CCore pCore = (CCore)pNetworkCallBack;
+    }
+
+    public void OnTimeOut(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, SingleChallengeArg roArg)
+    {
+        CCore pCore = (CCore)pNetworkCallBack;
+    }
+}

@@ -1,0 +1,20 @@
+using OBBENOR;
+using core.message;
+
+
+/// <summary>
+/// Carries both the request and the reply of a sweep so that one handler sees them together.
+/// </summary>
+public class FinishSceneMessage : Message
+{
+    public FinishSceneRes m_oFinishSceneRes;
+    public FinishSceneArg m_oFinishSceneArg;
+
+    public FinishSceneMessage(FinishSceneArg oFinishSceneArg, FinishSceneRes oFinishSceneRes)
+        : base(MessageType.SaoDangResult)
+    {
+        m_oFinishSceneArg = oFinishSceneArg;
+        m_oFinishSceneRes = oFinishSceneRes;
+    }
+
+}
