@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using zlib;
 
 public partial class COctetsStream : OBBENOR.IOctetsStream
 {

@@ -1,7 +1,6 @@
 using GameCore;
 using OBBENOR;
 using core.skill;
-using core.entity;
 
 /// <summary>
 /// Passes a numeric tag to the room controller's start-region setter.

@@ -1,7 +1,6 @@
 using GameCore;
 using OBBENOR;
 using core.skill;
-using core.entity;
 
 /// <summary>
 /// Runs the room controller's hero checks once per execution and takes no parameters.

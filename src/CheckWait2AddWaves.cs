@@ -1,7 +1,6 @@
 using GameCore;
 using OBBENOR;
 using core.skill;
-using core.entity;
 
 /// <summary>
 /// Lets the room controller decide whether to add waiting waves. It takes no parameters.

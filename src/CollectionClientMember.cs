@@ -1,10 +1,5 @@
 using System;
 using OBBENOR;
-using uSource;
-using uSource.Network;
-using uSource.DataCenter;
-using uSource.Constant;
-using uSource.UnityNative;
 
 /// <summary>
 /// Member entry of a collection. The field order in Marshal and UnMarshal is the wire layout, so

@@ -1,10 +1,5 @@
 using System;
 using OBBENOR;
-using uSource;
-using uSource.Network;
-using uSource.DataCenter;
-using uSource.Constant;
-using uSource.UnityNative;
 
 /// <summary>
 /// Summary row for one collection in a listing, with its leader's details.

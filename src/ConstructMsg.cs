@@ -1,10 +1,5 @@
 using System;
 using OBBENOR;
-using uSource;
-using uSource.Network;
-using uSource.DataCenter;
-using uSource.Constant;
-using uSource.UnityNative;
 
 /// <summary>
 /// Contribution notice for one guild member, giving the time, the name, the contribution type, the

@@ -1,9 +1,4 @@
 using OBBENOR;
-using uSource;
-using uSource.Network;
-using uSource.DataCenter;
-using uSource.Constant;
-using uSource.UnityNative;
 
 /// <summary>
 /// Request to create a guild. All of its data is carried in the nested GuildCreateData.

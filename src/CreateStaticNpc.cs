@@ -1,7 +1,6 @@
 using GameCore;
 using OBBENOR;
 using core.skill;
-using core.entity;
 
 /// <summary>
 /// Creates the static NPCs of one region. Activating them is a separate step done by

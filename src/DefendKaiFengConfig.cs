@@ -1,10 +1,5 @@
 using System;
 using OBBENOR;
-using uSource;
-using uSource.Network;
-using uSource.DataCenter;
-using uSource.Constant;
-using uSource.UnityNative;
 
 /// <summary>
 /// Per-day boss event settings, keyed by a day-of-week byte, with contribution, exp, drop and queue

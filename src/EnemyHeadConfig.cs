@@ -1,10 +1,5 @@
 using System;
 using OBBENOR;
-using uSource;
-using uSource.Network;
-using uSource.DataCenter;
-using uSource.Constant;
-using uSource.UnityNative;
 
 /// <summary>
 /// Settings for one enemy-head level: the required count, the map, the boss, and the rewards.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OBBENOR;
-using XXXXTableTool;
 
 //从表数据类
 public class FestivalItemTable

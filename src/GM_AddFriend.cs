@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "AddFriend": sends a friend application for the account ID given as its one

@@ -1,6 +1,5 @@
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "AllNpcFollow": takes no arguments and makes the units with IDs 2 to 9 follow

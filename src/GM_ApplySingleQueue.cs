@@ -1,12 +1,7 @@
 using UnityEngine;
 using System;
-using com.game.Public.Message;
 using GameCore;
-using CynoBex.Data;
-using CynoBex.Data.Script;
 using OBBENOR;
-using DataTable;
-using CynoBex;
 
 /// <summary>
 /// Console command "ApplySingleQueue": joins the single ranked queue with the typed queue config

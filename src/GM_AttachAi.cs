@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "AttachAi &lt;unitId&gt; &lt;aiName&gt;": creates the named AI on a scene unit

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "AutoAddKungfu &lt;heroId&gt;": asks the hero development system to add kungfu

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "AutoSkillLevelup &lt;heroId&gt;": sends an automatic skill level-up request for

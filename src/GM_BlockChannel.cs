@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "BlockChannel &lt;channel&gt; &lt;block&gt;": declares and parses a channel

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "BuyVipPackage &lt;level&gt;": buys the VIP package of the given level for the

@@ -1,6 +1,5 @@
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "CYaBiao &lt;slot&gt;": checks the escort cart in the given slot.

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 using core.process;
 using core.skill;
 using core.unit;

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "ChangeAI &lt;state&gt;": switches the current hero's auto-play mode to the

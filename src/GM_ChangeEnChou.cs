@@ -1,6 +1,5 @@
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "ChangeEnChou": takes no parameters and switches the EnChou type once per call.

@@ -1,11 +1,6 @@
 using UnityEngine;
-using com.game.Public.Message;
 using GameCore;
-using CynoBex.Data;
-using CynoBex.Data.Script;
 using OBBENOR;
-using DataTable;
-using CynoBex;
 
 /// <summary>
 /// Console command "ChangeGuildAd": parses a text argument, but the execute step shown does not use

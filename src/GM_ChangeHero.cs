@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "ChangeHero &lt;heroId&gt;": switches the account's active hero.

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "Chat &lt;channel&gt; &lt;text&gt; &lt;targetId&gt;": sends a chat message

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "CloseDoor &lt;x&gt; &lt;y&gt; &lt;width&gt; &lt;height&gt; &lt;angle&gt;":

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "CreateNpc &lt;roleId&gt; [x z [face] | count]": spawns NPCs from the table

@@ -1,6 +1,5 @@
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "DebugSkill &lt;bool&gt;": parses a flag; execution always reports success.

@@ -1,6 +1,5 @@
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "DianJin": takes no parameters; queries the gold and cost for fixed counts, then

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "DoMeridian &lt;roleId&gt; &lt;airNumber&gt;": performs a meridian action for

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "FireEvent &lt;unitId&gt; &lt;eventName&gt;": fires a named event on a scene

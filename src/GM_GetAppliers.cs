@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GameCore;
 using OBBENOR;
-using GF;
 
 
 	

@@ -1,6 +1,5 @@
 using GameCore;
 using OBBENOR;
-using GF;
 
 
 	

@@ -1,12 +1,7 @@
 using UnityEngine;
 using System;
-using com.game.Public.Message;
 using GameCore;
-using CynoBex.Data;
-using CynoBex.Data.Script;
 using OBBENOR;
-using DataTable;
-using CynoBex;
 
 /// <summary>
 /// Console command "JoinTeamByTeamID": joins a team by its 32-bit team id, unlike the 64-bit role

@@ -1,11 +1,6 @@
 using UnityEngine;
-using com.game.Public.Message;
 using GameCore;
-using CynoBex.Data;
-using CynoBex.Data.Script;
 using OBBENOR;
-using DataTable;
-using CynoBex;
 
 /// <summary>
 /// Console command "TimerInfo": logs the string form of the timer manager and then of the AI

@@ -1,11 +1,6 @@
 using UnityEngine;
-using com.game.Public.Message;
 using GameCore;
-using CynoBex.Data;
-using CynoBex.Data.Script;
 using OBBENOR;
-using DataTable;
-using CynoBex;
 
 /// <summary>
 /// Console command "UpdateFriends": takes no arguments and has the friend processor refresh the

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "changespecial &lt;unitId&gt; &lt;status&gt; &lt;value&gt;": sets or clears a

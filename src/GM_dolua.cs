@@ -1,6 +1,5 @@
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "dolua &lt;script&gt;": runs the parsed string as Lua through the core.

@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "ecsaodang &lt;type&gt; &lt;level&gt; &lt;times&gt;": runs an EnChou SaoDang

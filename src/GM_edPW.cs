@@ -1,7 +1,6 @@
 using System;
 using GameCore;
 using OBBENOR;
-using GF;
 
 /// <summary>
 /// Console command "edPW &lt;unitId&gt;": returns a scene unit to its NPC AI.

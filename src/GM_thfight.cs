@@ -1,14 +1,8 @@
 using UnityEngine;
 using System;
-using com.game.Public.Message;
 using GameCore;
-using CynoBex.Data;
-using CynoBex.Data.Script;
 using OBBENOR;
-using DataTable;
-using CynoBex;
 using System.Collections.Generic;
-using com.game;
 
 /// <summary>
 /// Console command "thfight": parses a level and an index, then starts the TaoHua fight with a

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Diagnostics;
 using GameCore;
 using OBBENOR;
-using XXXXBase;
 
 /// <summary>
 /// Reply to a quick-clear (sweep) request. Field order in Marshal and UnMarshal is the wire layout

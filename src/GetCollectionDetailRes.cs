@@ -1,10 +1,5 @@
 using System.Collections.Generic;
 using OBBENOR;
-using uSource;
-using uSource.Network;
-using uSource.DataCenter;
-using uSource.Constant;
-using uSource.UnityNative;
 
 /// <summary>
 /// Details of one collection: the result, the leader ID, the name and the member list.

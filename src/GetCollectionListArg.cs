@@ -1,9 +1,4 @@
 using OBBENOR;
-using uSource;
-using uSource.Network;
-using uSource.DataCenter;
-using uSource.Constant;
-using uSource.UnityNative;
 
 /// <summary>
 /// List request that carries no fields, so the message type alone is the request.

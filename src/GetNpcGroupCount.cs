@@ -1,5 +1,4 @@
 using core.skill;
-using core.entity;
 using OBBENOR;
 using GameCore;
 

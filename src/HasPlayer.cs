@@ -1,7 +1,6 @@
 using GameCore;
 using OBBENOR;
 using core.skill;
-using core.entity;
 
 /// <summary>
 /// Condition that is true when a player is in the region given by the parameter.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Notification that sends the list of slots to set notification tags for.

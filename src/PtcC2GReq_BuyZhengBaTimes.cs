@@ -1,6 +1,4 @@
 using OBBENOR;
-using ProtocolBufferEx;
-using Common;
 using GameCore;
 
 /// <summary>

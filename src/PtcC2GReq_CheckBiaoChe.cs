@@ -1,4 +1,3 @@
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Client-to-server request asking the server to check the escort in one slot; the only payload is

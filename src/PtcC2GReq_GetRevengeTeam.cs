@@ -1,5 +1,4 @@
 using System;
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Request for the team of the player who robbed a given escort.

@@ -1,4 +1,3 @@
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Request for a new robbery target; it carries no fields, so the message type id alone is the

@@ -1,5 +1,4 @@
 using System;
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Request to pick one event on an escort, named by escort id and event index.

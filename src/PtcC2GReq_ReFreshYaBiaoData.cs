@@ -1,4 +1,3 @@
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Request to refresh escort data; an empty body, identified only by its type id.

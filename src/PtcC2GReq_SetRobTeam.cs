@@ -1,4 +1,3 @@
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Request that sets the team used for robbing.

@@ -1,4 +1,3 @@
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Request to start a robbery; it carries no fields and relies only on the type id.

@@ -1,5 +1,4 @@
 using System;
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Request to start revenge against a robber of a given escort.

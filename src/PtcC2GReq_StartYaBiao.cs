@@ -1,4 +1,3 @@
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Request to start an escort in a slot, with a level, a team and a gold-selection byte.

@@ -1,4 +1,3 @@
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Server reply to the escort check: a success flag, the escort state and any item drops.

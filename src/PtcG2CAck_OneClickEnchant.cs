@@ -2,7 +2,6 @@ using System;
 
 using OBBENOR;
 
-using core.Attributes;
 using core.unit;
 
 using GameCore;

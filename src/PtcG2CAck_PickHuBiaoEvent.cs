@@ -1,5 +1,4 @@
 using System;
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Server reply to an event pick: the echoed escort id and index, the success and win flags, and

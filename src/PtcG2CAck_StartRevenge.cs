@@ -1,5 +1,4 @@
 using System;
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Server reply to revenge, with the outcome flags, the echoed ids and battle drops.

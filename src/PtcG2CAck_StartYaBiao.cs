@@ -1,4 +1,3 @@
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Server reply to starting an escort, with a success flag and the resulting escort.

@@ -1,4 +1,3 @@
-using OBBENOR.Protocol;
 
 /// <summary>
 /// Server notification of a robbery result: the success and win flags and the drops.

@@ -5,7 +5,6 @@ using OBBENOR;
 using GameCore;
 using core;
 using core.unit;
-using fogs.proto.msg;
 using core.skill;
 
 //同步所有单位信息

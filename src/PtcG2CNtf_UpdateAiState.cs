@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using OBBENOR;
 using core;
 using GameCore;
-using fogs.proto.msg;
 
 //AI开关信息
 public class PtcG2CNtf_UpdateAiState : CProtocol {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using OBBENOR;
-using ProtocolBufferEx;
-using Common;
 using GameCore;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using core.attribute;
 using core.ativity;
 using GameCore;
 using OBBENOR;

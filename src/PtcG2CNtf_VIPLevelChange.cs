@@ -1,6 +1,3 @@
-using core.attribute;
-using core.task.behaviour;
-using core.task.listener;
 using GameCore;
 using OBBENOR;
 

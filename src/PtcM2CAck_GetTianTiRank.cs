@@ -1,4 +1,3 @@
-using core.attribute;
 using GameCore;
 using OBBENOR;
 

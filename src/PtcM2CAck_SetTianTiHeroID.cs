@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using core.attribute;
 using GameCore;
 using OBBENOR;
 

@@ -1,5 +1,4 @@
 using core.ativity;
-using core.attribute;
 using GameCore;
 using OBBENOR;
 

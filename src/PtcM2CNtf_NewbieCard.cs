@@ -1,5 +1,4 @@
 using System;
-using core.attribute;
 using GameCore;
 using OBBENOR;
 

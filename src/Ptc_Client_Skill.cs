@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using OBBENOR;
 using GameCore;
-using game.map.room;
-using core.map;
-using core.map.field;
 using core.unit;
-using core.action;
 using core.skill;
 
 /// <summary>

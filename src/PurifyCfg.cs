@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using OBBENOR;
 
-using core.Attributes;
 
 	/// <summary>
 	/// PurifyCfg

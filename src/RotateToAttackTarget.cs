@@ -1,10 +1,6 @@
 using OBBENOR;
 using Utility;
-using ExcelTable;
-using GameManager;
-using GameManager.XmlTableMgr;
 using UnityEngine;
-using Office.AI;
 
 /// <summary>
 /// Script action that rotates the unit toward the target before a cast. It returns 1 or 0.

@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Client stub for protocol 629. Replies and timeouts are received but change no local state, so

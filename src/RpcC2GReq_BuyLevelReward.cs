@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Buys a level reward. The local account records the level as bought only when the server confirms

@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Buys stamina. The server's current buy count is written back whether or not the purchase

@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Starts a skill cast. On rejection the local cast is rolled back; on acceptance nothing changes

@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Currency conversion. Successful results are kept in a bounded record list, and every result is

@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Enchant request. Only success changes hero state, and no message is posted for any result.

@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Claims a task prize. On success, daily tasks are marked ended and several alert groups refresh;

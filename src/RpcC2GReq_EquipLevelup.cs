@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Equipment level-up. Success writes the new level locally; the result message is posted for any

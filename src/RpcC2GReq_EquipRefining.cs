@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Equipment refining. On success the equipment ID and experience are both replaced from the reply.

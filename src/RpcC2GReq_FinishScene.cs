@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Finishing a scene changes no account state here. The request and reply are forwarded unchanged

@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 
 /// <summary>
 /// Final reward request for this event. The handlers are empty, so a reply changes no local state.

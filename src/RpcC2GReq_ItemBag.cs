@@ -1,6 +1,5 @@
 using System;
 using OBBENOR;
-using XXXXCL.Common;
 using GameCore;
 
 

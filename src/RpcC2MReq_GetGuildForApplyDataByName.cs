@@ -1,5 +1,4 @@
 using GameCore;
-using game.battleReplay;
 
 /// <summary>
 /// Request 404 looks up a guild by name for the apply-to-join screen; every reply, success or not,

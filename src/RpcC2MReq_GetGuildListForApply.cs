@@ -1,5 +1,4 @@
 using GameCore;
-using game.battleReplay;
 
 /// <summary>
 /// Request 378 loads the guild list for the apply screen, together with the IDs of guilds already

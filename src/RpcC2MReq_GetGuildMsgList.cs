@@ -1,5 +1,4 @@
 using GameCore;
-using game.battleReplay;
 
 /// <summary>
 /// Request 392 loads the guild message board list into the guild processor.

@@ -1,5 +1,4 @@
 using GameCore;
-using game.battleReplay;
 
 /// <summary>
 /// Request 467 fetches checked guild data for the account; the reply is not applied anywhere here.

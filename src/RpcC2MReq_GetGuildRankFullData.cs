@@ -1,5 +1,4 @@
 using GameCore;
-using game.battleReplay;
 
 /// <summary>
 /// Request 445 fetches fuller guild ranking data for the in-guild contest; the reply is not used

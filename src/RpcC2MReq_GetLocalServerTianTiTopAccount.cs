@@ -1,5 +1,4 @@
 using GameCore;
-using game.battleReplay;
 
 /// <summary>
 /// Request 459 asks for the top N ladder players on the local server; the argument and result types

@@ -1,5 +1,4 @@
 using GameCore;
-using game.battleReplay;
 
 /// <summary>
 /// Request 579 gets group info, one's own or another player's, and hands the whole reply to the

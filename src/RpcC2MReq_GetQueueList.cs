@@ -1,5 +1,4 @@
 using GameCore;
-using game.battleReplay;
 
 /// <summary>
 /// Request 297 gets a queue list by queue name; reply and timeout both do nothing here.

@@ -1,5 +1,4 @@
 using GameCore;
-using game.battleReplay;
 
 /// <summary>
 /// Request 595 challenges a group in the in-guild contest; it is marked cacheable.

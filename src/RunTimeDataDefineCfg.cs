@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OBBENOR;
-using XXXXGameData;
 
 //快照数据
 public class RoleAbstractCfg : CData

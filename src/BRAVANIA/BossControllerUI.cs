@@ -1,15 +1,12 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using StepData;
 using BRAVANIA;
 using BRAVANIA.UI;
 using OBBENOR;
 using core.unit;
-using core.battle;
 using events;
 using GameCore;
-using core.attribute;
 using UIProxy = Client.UIProxy;
 
 namespace BRAVANIA {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using LuaInterface;
-using zlib;
 
 namespace BRAVANIA 
 {

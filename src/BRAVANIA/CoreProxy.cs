@@ -3,7 +3,6 @@ using GameCore;
 using System;
 using System.Security.Cryptography;
 using UnityEngine;
-using XGame.Lib;
 using LuaInterface;
 
 namespace BRAVANIA

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GameCore;
 using System.Security.Cryptography;
 using UnityEngine;
-using XGame.Lib;
 using LuaInterface;
 
 namespace BRAVANIA

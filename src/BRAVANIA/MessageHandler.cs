@@ -1,13 +1,11 @@
 using UnityEngine;
 using System.Collections;
 using core.message;
-using AvatarEditor;
 using OBBENOR;
 using GameCore;
 using LuaInterface;
 using System.Collections.Generic;
 using core.skill;
-using core.npc;
 
 namespace BRAVANIA
 {

@@ -3,7 +3,6 @@ using GameCore;
 using core;
 using core.unit;
 using core.skill;
-using config;
 using UnityEngine;
 
 namespace BRAVANIA

@@ -6,8 +6,6 @@ using core.chat;
 using core.common.skill;
 using core.friend;
 using core.guild;
-using GameData;
-using Zaldara.Framework.Utility;
 using UnityEngine;
 using Protocol = svmessage.Protocol;
 

@@ -2,8 +2,6 @@
   using System.Collections;
   using System.Collections.Generic;
   using UnityEngine;
-  using Engine;
-  using Engine.Utility;
   using BRAVANIA.Data;
   namespace BRAVANIA
   {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using LuaInterface;
 using GameCore;
-using Client;
 
 namespace BRAVANIA
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;  
 using GameCore;
-using core.config;
-using FlatBuffers;
 using System;
 
 namespace BRAVANIA

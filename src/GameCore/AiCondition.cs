@@ -2,7 +2,6 @@ using core;
 using core.skill;
 using core.unit;
 using core.message;
-using system.zone;
 using OBBENOR;
 using core.buff;
 using core.process;

@@ -1,6 +1,5 @@
 using OBBENOR;
 using Mono.Xml;
-using gfx;
 using UnityEngine;
 
 namespace GameCore

@@ -1,8 +1,6 @@
-using GameData;
 using System;
 using System.Collections.Generic;
 using OBBENOR;
-using XXXXGameData;
 using core.process;
 namespace GameCore
 {

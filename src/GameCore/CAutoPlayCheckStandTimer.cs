@@ -1,5 +1,4 @@
 using OBBENOR;
-using XXXXGameData;
 
 namespace GameCore
 {

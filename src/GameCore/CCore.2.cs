@@ -14,7 +14,6 @@ using core.chat;
 using core.friend;
 using core.guild;
 using OBBENOR;
-using ntf;
 
 namespace GameCore
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using core.message;
-using core.impact;
 using core.skill;
 namespace GameCore
 {

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CGeometry2D;
-using XXXXEngine.Event;
-using XXXXEngine.Log;
 using OBBENOR;
-using OBBENOR.ValueT;
 
 namespace GameCore
 {

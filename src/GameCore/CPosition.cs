@@ -1,15 +1,10 @@
 using UnityEngine;
-using OBBENOR.Misc;
-using OBBENOR.Common;
 using core.script;
 using core.script.statement;
 using core.script.function;
 using core.unit;
 using core.buff;
 using core.skill;
-using core.effect;
-using core.map;
-using core.interaction;
 namespace GameCore
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using OBBENOR.Common;
 using UnityEngine;
 
 namespace GameCore

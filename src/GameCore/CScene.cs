@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using GameCore;
 using OBBENOR;
-using SkillContainer;
 using core;
 using core.skill;
 using core.unit;
 using core.buff;
-using core.ai;
 using core.message;
 
 namespace GameCore

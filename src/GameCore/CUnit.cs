@@ -7,7 +7,6 @@ using core.common;
 using core.buff;
 using core.unit;
 using core.skill;
-using core.effect;
 
 namespace GameCore
 {

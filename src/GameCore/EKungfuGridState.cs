@@ -1,9 +1,6 @@
 using LuaInterface;
 using GameCore;
-using FlatBuffers;
 using core;
-using core.config;
-using core.expression;
 
 using OBBENOR;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using LuaInterface;
 using GameCore;
 using core;
-using core.config;
-using core.expression;
 using core.chat;
 
 using OBBENOR;

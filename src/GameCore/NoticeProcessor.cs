@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GameCore;
-using core.mail;
 using core.ativity;
 
 namespace GameCore

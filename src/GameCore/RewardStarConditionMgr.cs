@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GameCore;
-using registercode;
 using OBBENOR;
 using core;
 using core.unit;

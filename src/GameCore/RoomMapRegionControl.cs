@@ -1,5 +1,4 @@
 using UnityEngine;
-using SharedCode;
 using System.Collections.Generic;
 using core;
 using core.unit;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using uGameCore;
 using GameCore;
-using XGame;
 using pb = global::Google.ProtocolBuffers;
 
 using CRI = OBBENOR.CLogProcessor;

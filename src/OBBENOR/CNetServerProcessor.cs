@@ -1,4 +1,3 @@
-using NetWork;
 using System;
 using System.Collections.Generic;
 using System.Linq;

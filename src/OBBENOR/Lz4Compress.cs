@@ -1,5 +1,5 @@
 using System;
-using LZ4;
+using K4os.Compression.LZ4;
 
 namespace OBBENOR
 {

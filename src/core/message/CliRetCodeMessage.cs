@@ -1,4 +1,3 @@
-using Module.NetToClient;
 
 
 namespace core.message

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using core.message;
 using core.script.statement;
 using core.unit;
-using core.util;
 using GameCore;
 using core.process;
 using OBBENOR;

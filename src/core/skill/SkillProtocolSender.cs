@@ -4,7 +4,6 @@ using core.process;
 using core.skill;
 using core.unit;
 using GameCore;
-using XXXXCR;
 using OBBENOR;
 namespace core.skill
 {

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using core.spell;
 using core.process;
-using core.prop;
-using core.condition;
 using core.script;
 using core.script.statement;
 using core.script.expression;

@@ -3,7 +3,6 @@ using pb = global::Google.ProtocolBuffers;
 using PBCollections = global::Google.ProtocolBuffers.Collections;
 using Lang = XGame.Lang;
 
-using uGameCore;
 
 namespace core.utility {
     /// <summary>

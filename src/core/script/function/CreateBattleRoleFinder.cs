@@ -5,8 +5,6 @@ namespace core.script.function
     using core.script.statement;
     using core.trigger;
     using core.buff;
-    using core.attackphysics;
-    using core.collision;
 
     /// <summary>
     /// 创建出场英雄查找器

@@ -7,8 +7,6 @@ namespace core.script.function
     using core.script.statement;
     using core.trigger;
     using core.buff;
-    using core.attackphysics;
-    using core.collision;
 
     using IBuffStatementBlock = core.script.statement.IUnitStatementBlock;
 

@@ -7,7 +7,6 @@ namespace core.script.function
     using core.script.statement;
     using core.trigger;
     using core.buff;
-    using core.attackphysics;
     using core.unit;
 
     /// <summary>

@@ -9,7 +9,6 @@ using core.message;
 using GameCore;
 using core.buff;
 using OBBENOR;
-using core.movement;
 
 namespace core.script.function
 {

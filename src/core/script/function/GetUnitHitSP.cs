@@ -3,11 +3,7 @@ using core.script.expression;
 using core.script.statement;
 using GameCore;
 using core.skill;
-using MathLib;
-using core.orientation;
 using core.process;
-using core.time;
-using core.property;
 using core.unit;
 
 namespace core.script.function

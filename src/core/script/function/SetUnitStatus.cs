@@ -1,7 +1,6 @@
 using core.script.expression;
 using core.script.statement;
 using GameCore;
-using core.strategy.unit;
 using core.unit;
 using core.process;
 

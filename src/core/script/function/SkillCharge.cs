@@ -3,7 +3,6 @@ using core.script.statement;
 using GameCore;
 using core.buff;
 using core.process;
-using core.strategy.unit;
 using core.unit;
 using core.skill;
 
