@@ -190,7 +190,7 @@ public class AccountSummaryInfo : OBBENOR.CData
         // Clone is a deep copy by round trip: this object is written into a fresh stream and read
         // back into a new instance. Nested objects and collections are therefore not shared with
         // the original.
-        OBBENOR.COctetsStream oOs = new OBBENOR.COctetsStream();
+        COctetsStream oOs = new COctetsStream();
         // CreateData supplies an instance of the same concrete type, so the cloned bytes are read
         // with this class's UnMarshal.
         OBBENOR.CData oData = CreateData();
@@ -201,7 +201,7 @@ public class AccountSummaryInfo : OBBENOR.CData
     public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
     {
         // The cast throws InvalidCastException for any IOctetsStream that is not a COctetsStream.
-        OBBENOR.COctetsStream _os = (OBBENOR.COctetsStream)os;
+        COctetsStream _os = (COctetsStream)os;
         // Write order is the wire format. Keep it identical to UnMarshal and append new fields at
         // the end.
         _os.Marshal(m_qwSaveSeq);
@@ -276,7 +276,7 @@ public class AccountSummaryInfo : OBBENOR.CData
     {
         // Reads must mirror Marshal field for field. A short or mismatched stream misaligns every
         // following value.
-        OBBENOR.COctetsStream _os = (OBBENOR.COctetsStream)os;
+        COctetsStream _os = (COctetsStream)os;
         // Scalars and strings are read by ref into the fields. Nested objects and collections are
         // passed as they are and filled in place, so those fields must already be non-null.
         _os.UnMarshal(ref m_qwSaveSeq);

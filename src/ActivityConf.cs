@@ -80,7 +80,7 @@ public class ActivityConf : OBBENOR.CData
     {
         // Deep copy by a stream round trip. The lists in the clone are new instances, not shared
         // with this one.
-        OBBENOR.COctetsStream oOs = new OBBENOR.COctetsStream();
+        COctetsStream oOs = new COctetsStream();
         OBBENOR.CData oData = CreateData();
         oOs.Marshal(this);
         oOs.UnMarshal(oData);
@@ -88,7 +88,7 @@ public class ActivityConf : OBBENOR.CData
     }
     public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
     {
-        OBBENOR.COctetsStream _os = (OBBENOR.COctetsStream)os;
+        COctetsStream _os = (COctetsStream)os;
         _os.Marshal(m_wDayOfLogin);
         _os.Marshal(m_nLoginReceiveGold);
         _os.Marshal(m_dwLoginReceiveYuanBao);
@@ -113,7 +113,7 @@ public class ActivityConf : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
     {
-        OBBENOR.COctetsStream _os = (OBBENOR.COctetsStream)os;
+        COctetsStream _os = (COctetsStream)os;
         _os.UnMarshal(ref m_wDayOfLogin);
         _os.UnMarshal(ref m_nLoginReceiveGold);
         _os.UnMarshal(ref m_dwLoginReceiveYuanBao);

@@ -54,7 +54,7 @@ public class ActivityInfo : OBBENOR.CData
     }
     public override OBBENOR.CData Clone()
     {
-        OBBENOR.COctetsStream oOs = new OBBENOR.COctetsStream();
+        COctetsStream oOs = new COctetsStream();
         OBBENOR.CData oData = CreateData();
         oOs.Marshal(this);
         oOs.UnMarshal(oData);
@@ -62,7 +62,7 @@ public class ActivityInfo : OBBENOR.CData
     }
     public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
     {
-        OBBENOR.COctetsStream _os = (OBBENOR.COctetsStream)os;
+        COctetsStream _os = (COctetsStream)os;
         _os.Marshal(m_btLoginReceiveFlag);
         _os.Marshal(m_btChargeReceiveFlag);
         _os.Marshal(m_btPackageReceiveFlag);
@@ -77,7 +77,7 @@ public class ActivityInfo : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
     {
-        OBBENOR.COctetsStream _os = (OBBENOR.COctetsStream)os;
+        COctetsStream _os = (COctetsStream)os;
         _os.UnMarshal(ref m_btLoginReceiveFlag);
         _os.UnMarshal(ref m_btChargeReceiveFlag);
         _os.UnMarshal(ref m_btPackageReceiveFlag);

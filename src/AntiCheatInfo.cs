@@ -28,7 +28,7 @@ public class AntiCheatInfo : OBBENOR.CData
     /// </summary>
     public override OBBENOR.CData Clone()
     {
-        OBBENOR.COctetsStream oOs = new OBBENOR.COctetsStream();
+        COctetsStream oOs = new COctetsStream();
         OBBENOR.CData oData = CreateData();
         oOs.Marshal(this);
         oOs.UnMarshal(oData);
@@ -36,7 +36,7 @@ public class AntiCheatInfo : OBBENOR.CData
     }
     public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
     {
-        OBBENOR.COctetsStream _os = (OBBENOR.COctetsStream)os;
+        COctetsStream _os = (COctetsStream)os;
         _os.Marshal(m_dwSpeedHackDetectedCount);
         _os.Marshal(m_dwSpeedHackDetectedTimeoutCount);
         return os;
@@ -44,7 +44,7 @@ public class AntiCheatInfo : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
     {
-        OBBENOR.COctetsStream _os = (OBBENOR.COctetsStream)os;
+        COctetsStream _os = (COctetsStream)os;
         _os.UnMarshal(ref m_dwSpeedHackDetectedCount);
         _os.UnMarshal(ref m_dwSpeedHackDetectedTimeoutCount);
         return os;

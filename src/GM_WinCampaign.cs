@@ -40,7 +40,7 @@ public class GM_WinCampaign : CGMFunc
         if (pCore.Scene.MapCfg == null) 
             return false;
 
-        if (pCore.Scene.MapCfg.MapType != com.game.Public.Message.EMapType.EMT_CAMPAIGN)
+        if (pCore.Scene.MapCfg.MapType != EMapType.EMT_CAMPAIGN)
             return false;
 
         // The controller is cast with "as" and is not checked for null before use.

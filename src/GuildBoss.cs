@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OBBENOR;
-using ECode = OBBENOR.CCode;
 
 /// <summary>
 /// One guild boss's state as sent to the client. The field order in Marshal and UnMarshal is the

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using OBBENOR;
-using ECode = OBBENOR.CCode;
 
 /// <summary>
 /// 玩家移动位置信息通知

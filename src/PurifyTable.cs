@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Schema;
 using System.IO;
 using OBBENOR;
-using TABLEOPENFLAG = OBBENOR.TableBase.TABLEOPENFLAG;
 
 /// <summary>
 /// Holds enchantment-suit configs keyed by EnchantSuitNumber, plus two-way maps between keys and

@@ -2,7 +2,6 @@ using UnityEngine;
 using OBBENOR;
 using BRAVANIA;
 using core.unit;
-using events;
 
 
 public class TutorialTriggerArea : MonoBehaviour

@@ -5,9 +5,8 @@ using BRAVANIA;
 using BRAVANIA.UI;
 using OBBENOR;
 using core.unit;
-using events;
 using GameCore;
-using UIProxy = Client.UIProxy;
+using static BRAVANIA.Client;
 
 namespace BRAVANIA {
     /// <summary>

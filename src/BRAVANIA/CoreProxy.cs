@@ -887,7 +887,7 @@ public sealed class CoreProxy
         // Only one key (dwPart) can ever be present, because other parts are skipped above.
         SortedDictionary<uint, List<uint>> sortDic = new SortedDictionary<uint, List<uint>>();
 
-        SortedDictionary<uint, GameCore.EquipCfg> equipCfgDic = core.TableMgr.EquipTable.GetAllEquipCfg();
+        SortedDictionary<uint, EquipCfg> equipCfgDic = core.TableMgr.EquipTable.GetAllEquipCfg();
         foreach (EquipCfg cfg in equipCfgDic.Values)
         {
             if ((uint)cfg.m_eEquipPart != dwPart)

@@ -7,7 +7,6 @@ using core.common.skill;
 using core.friend;
 using core.guild;
 using UnityEngine;
-using Protocol = svmessage.Protocol;
 
 namespace BRAVANIA
 {

@@ -7,6 +7,7 @@ using core;
 using LuaInterface;
 using BRAVANIA.Data;
 using BRAVANIA.UI;
+using static BRAVANIA.Client;
 
 namespace BRAVANIA
 {

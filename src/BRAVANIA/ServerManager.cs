@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using LuaInterface;
 using GameCore;
+using static BRAVANIA.Client;
 
 namespace BRAVANIA
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using core.message;
 using core.unit;
-using CPoint = CGeometry2D.CPoint;
+using CPoint = GameCore.CGeometry2D.CPoint;
 
 namespace GameCore
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GameCore;
-using pb = global::Google.ProtocolBuffers;
 
 using CRI = OBBENOR.CLogProcessor;
 
@@ -804,7 +803,7 @@ namespace GameCore
         /// </summary>
         public List<int> GetRandRemainHP(int totalHeroCount = 4)
         {
-            SortedDictionary<byte, CSVFile.YaBiaoFightReason> allReasons =
+            SortedDictionary<byte, YaBiaoFightReason> allReasons =
                 m_pCore.TableMgr.YaBiaoFightReasonTable.GetAllYaBiaoFightReason();
 
             uint totalRate = 0;
@@ -820,7 +819,7 @@ namespace GameCore
             int rtRand = r.Next(0, (int)totalRate);
 
             uint nowRate = 0;
-            CSVFile.YaBiaoFightReason target = null;
+            YaBiaoFightReason target = null;
             foreach (var rt in allReasons)
             {
                 nowRate += rt.Value.m_dwRate;
@@ -943,7 +942,7 @@ namespace GameCore
 			}
 			ret.heroCount = ret.heroList.Count;
 			ret.isGoldReward = false;
-			CSVFile.DropConf dc = m_pCore.TableMgr.DropTable.GetDropConf(yaBF.m_wDropBagID);
+			DropConf dc = m_pCore.TableMgr.DropTable.GetDropConf(yaBF.m_wDropBagID);
 			// A missing drop entry shows a reward of 0.
 			ret.numReward = dc != null ? dc.m_nGold : 0; 
 			ret.startTime = 0;
@@ -1280,12 +1279,5 @@ namespace GameCore
 
             return bcc.m_btCanRobTimes;
         }
-    }
-
-    public enum AnotherType
-    {
-        NormalPlayer,
-        RevengedPlayer,
-        NPCRobber
     }
 }

@@ -5,7 +5,7 @@ using System.Text;
 
 namespace OBBENOR
 {
-    public class CNetServerProcessor : NetWork.INetServerProcessor, ITcpCallBack
+    public class CNetServerProcessor : INetServerProcessor, ITcpCallBack
     {
         public CNetServerProcessor()
         {
@@ -399,7 +399,7 @@ namespace OBBENOR
             }
             return pPeerLink.GetProtocolProcessor().Send(dwPtcID, roOctetsStream, dwPtcSeq);
         }
-        public bool Send(UInt32 dwTcpLinkID, NetWork.CProtocol roProtocol, UInt32 dwPtcSeq)
+        public bool Send(UInt32 dwTcpLinkID, CProtocol roProtocol, UInt32 dwPtcSeq)
         {
             CPeerLink pPeerLink = GetPeerLink(dwTcpLinkID);
             if (pPeerLink == null)

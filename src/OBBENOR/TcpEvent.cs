@@ -3,16 +3,6 @@ using System;
 namespace OBBENOR
 {
   /**
-   * @brief TCP事件定义
-   */
-  enum ETcpEventType
-  {
-    eNetConnect = 1,
-    eNetClose,
-    eNetRecv
-  }
-
-  /**
    * @brief TCP事件类
    */
   class CTcpEvent

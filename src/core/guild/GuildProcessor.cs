@@ -203,7 +203,7 @@ namespace core.guild
 		{
 			if (null != myGuild)
 			{
-				DataTable.GlobalTable table = core.TableMgr.GlobalTable;
+				GlobalTable table = core.TableMgr.GlobalTable;
 				return table.GetGlobalCfg((uint)EGlobalCfgType.EGCT_GuildBoss).m_dwGuildBossOpenLevel <= myGuild.m_dwLevel;
 			}
 			return false;
@@ -213,7 +213,7 @@ namespace core.guild
 		{
 			if (null != myGuild)
 			{
-				DataTable.GlobalTable table = core.TableMgr.GlobalTable;
+				GlobalTable table = core.TableMgr.GlobalTable;
 				return table.GetGlobalCfg((uint)EGlobalCfgType.EGCT_GuildBoss).m_dwDefendKaiFengOpenLevel <= myGuild.m_dwLevel;
 			}
 			return false;
@@ -619,7 +619,7 @@ namespace core.guild
 
 		public List<string> GetBossOpenTimes()
 		{
-			DataTable.GlobalTable table = core.TableMgr.GlobalTable;
+			GlobalTable table = core.TableMgr.GlobalTable;
 			return table.GetGlobalCfg((uint)EGlobalCfgType.EGCT_GuildBoss).m_oGuildBossOpenTime;
 		}
 

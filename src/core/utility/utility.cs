@@ -1,7 +1,4 @@
 using System;
-using pb = global::Google.ProtocolBuffers;
-using PBCollections = global::Google.ProtocolBuffers.Collections;
-using Lang = XGame.Lang;
 
 
 namespace core.utility {
