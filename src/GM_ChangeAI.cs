@@ -52,9 +52,9 @@ public class GM_ChangeAI : CGMFunc
                 return true;
             }
 
-            // NONE stops auto-play, NOSKILL starts it with true, and every other value starts it
+            // NOAI stops auto-play, NOSKILL starts it with true, and every other value starts it
             // with false; the stored state is updated after each switch.
-            if (state == EAutoPlayState.EAPS_NONE)
+            if (state == EAutoPlayState.EAPS_NOAI)
             {
                 pkHero.UnitAiMgr.StopAutoPlay();
                 pkCore.SetCurAiState(state);

@@ -42,8 +42,8 @@ public class GM_ShowAttr : CGMFunc
 
         CCore core = pUserData as CCore;
 
-        // Does nothing, not even the invalid ID message, when the current map is an ArenaPVP map.
-        if (core.Scene.MapCfg.MapType != EMapType.ArenaPVP)
+        // Does nothing, not even the invalid ID message, when the current map is an online (PVP) arena map.
+        if (core.Scene.MapCfg.MapType != EMapType.EMT_ONLINE_ARENA)
         {
             bool bFind = false;
             foreach (CUnit unit in core.Scene.GetAllUnits())

@@ -72,7 +72,7 @@ public class PtcG2CNtf_ReviveUnit : CProtocol
 			CCore pCore = (CCore)pNetworkCallBack;
 
 			// Outside the guild boss map, the unit itself is revived in the scene.
-			if (pCore.Scene.MapCfg.m_eMapType != MapType.GuildBoss)
+			if (pCore.Scene.MapCfg.m_eMapType != EMapType.EMT_GUILD_BOSS)
 			{
 				pCore.UnitFactory.ReviveUnit(m_dwUnitOrRoleID, true, false);
 			}

@@ -68,7 +68,7 @@ public class RpcC2GReq_BuyTiLi : OBBENOR.CRpc
 
 		// Both branches store m_wCurBuyCount; only the last argument differs, 1 on success and 0
 		// otherwise, so the count stays in sync even on failure.
-		if (roRes.m_eErrCode == EBuyTiLiResult.BuyTiLiResult_Success)
+		if (roRes.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
 		{
             account.OnAccountValuesChange(EAccountValuesType.VALUESTYPE_BUYTILICOUNT, (UInt64)roRes.m_wCurBuyCount, 1);
 		}

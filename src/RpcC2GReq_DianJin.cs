@@ -52,7 +52,7 @@ public class RpcC2GReq_DianJin : OBBENOR.CRpc
 	{
         System.Collections.Generic.List<DianJinRes> DianJinRecordList = ((GameCore.CCore)(pNetworkCallBack)).DianJinProcessor.DianJinrRecord;
 
-		if (roRes.m_eResult == EDianJinResult.DianJinResult_Success)
+		if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 		{
 			// Drops the oldest entries from the front until there is room, keeping at most
 			// m_dwDianJinMaxCount. For example, max 5 with 5 records removes one, then adds,

@@ -54,7 +54,7 @@ public class RpcC2GReq_DoEnchant : OBBENOR.CRpc
 
 	public void OnReply(OBBENOR.INetworkCallBack pNetworkCallBack, UInt32 dwTcpLinkID, EnchantReqArg roArg, EnchantReqRes roRes)
 	{
-		if (roRes.m_eErrCode == EDoEnchantResult.DoEnchantResult_Success)
+		if (roRes.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
 		{
 			// The hero is looked up by the role ID from the request, not the reply. An unknown
 			// hero returns early and skips the notice update.

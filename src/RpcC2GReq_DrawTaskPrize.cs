@@ -56,7 +56,7 @@ public class RpcC2GReq_DrawTaskPrize : OBBENOR.CRpc
 	public void OnReply(OBBENOR.INetworkCallBack pNetworkCallBack, UInt32 dwTcpLinkID, DrawTaskReqArg roArg, DrawTaskReqRes roRes)
 	{
         GameCore.CCore core = (GameCore.CCore)pNetworkCallBack;
-        if (roRes.m_eErrCode == EDrawTaskResult.EDrawTaskResult_Success)
+        if (roRes.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
         {
             TaskTableCfg taskCfg = core.TableMgr.TaskTable.GetTaskTableCfg(roArg.m_wTaskID);
             // Only daily tasks are set to the end state here. Other types keep their state, and a

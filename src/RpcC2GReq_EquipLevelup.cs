@@ -56,7 +56,7 @@ public class RpcC2GReq_EquipLevelup : OBBENOR.CRpc
     public void OnReply(OBBENOR.INetworkCallBack pNetworkCallBack, UInt32 dwTcpLinkID, EquipLevelupReqArg roArg, EquipLevelupReqRes roRes)
     {
         GameCore.CCore core = (GameCore.CCore)pNetworkCallBack;
-        if (roRes.m_eErrCode == global::core.EEquipLevelupResult.EEquipLevelupResult_Success)
+        if (roRes.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
         {
             // If the hero is missing, the early return also skips the message below, so UI waiting
             // on it gets nothing.

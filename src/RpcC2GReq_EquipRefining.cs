@@ -55,7 +55,7 @@ public class RpcC2GReq_EquipRefining : OBBENOR.CRpc
     public void OnReply(OBBENOR.INetworkCallBack pNetworkCallBack, UInt32 dwTcpLinkID, EquipRefiningReqArg roArg, EquipRefiningReqRes roRes)
     {
         GameCore.CCore core = (GameCore.CCore)pNetworkCallBack;
-        if (roRes.m_eErrCode == global::core.EEquipRefiningResult.EEquipRefiningResult_Success)
+        if (roRes.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
         {
             // A missing hero returns early, so neither the notice update nor the result message
             // happens.

@@ -64,7 +64,7 @@ public class RpcC2MReq_ChangeGuildSetting : CRpc
 
 		// Local guild state changes only on success, so a failed request leaves the previous
 		// settings in place.
-		if (roRes.m_eResult == ERetCode.ERetCode_Success)
+		if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 		{
 			// The values come from the request argument, since the response supplies only a result
 			// code.

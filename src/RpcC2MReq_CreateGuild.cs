@@ -63,7 +63,7 @@ public class RpcC2MReq_CreateGuild : CRpc
 		GameCore.CCore oCore = (GameCore.CCore)pNetworkCallBack;
 		// The guild is reloaded only on success, so a failure leaves the player's guild state
 		// untouched.
-		if (roRes.m_eResult == ERetCode.ERetCode_Success)
+		if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 		{
 			oCore.GuildProcessor.UpdateMyGuild();
 		}

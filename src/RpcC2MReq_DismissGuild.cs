@@ -64,7 +64,7 @@ public class RpcC2MReq_DismissGuild : CRpc
 		GameCore.CCore oCore = pNetworkCallBack as GameCore.CCore;
 
 		// Local guild state is cleared only on success, so a rejected dismissal keeps the guild.
-		if (roRes.m_eResult == ERetCode.ERetCode_Success)
+		if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 		{
 			oCore.GuildProcessor.SetNoGuild();
 		}

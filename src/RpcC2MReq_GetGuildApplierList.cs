@@ -63,7 +63,7 @@ public class RpcC2MReq_GetGuildApplierList : OBBENOR.CRpc
     {
         // Only an OK result reaches the guild handler; any other result code leaves the stored
         // applier list unchanged.
-        if (roRes.m_eResult == EnumResult.EnumResult_OK)
+        if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
         {
             GameCore.CCore core = (GameCore.CCore)pNetworkCallBack;
             core.GuildProcessor.LoadGuildApplierList(roRes.m_oList);

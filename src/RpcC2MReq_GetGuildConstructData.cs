@@ -63,7 +63,7 @@ public class RpcC2MReq_GetGuildConstructData : OBBENOR.CRpc
     {
         // Only an OK result updates anything; on any other result the construction data and the
         // notice both stay unchanged.
-        if (roRes.m_eResult == EnumResult.EnumResult_OK)
+        if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
         {
             GameCore.CCore core = (GameCore.CCore)pNetworkCallBack;
             // The construction data is processed before the notice update, so the notice is

@@ -40,7 +40,7 @@ public class RpcC2MReq_GetGuildForApplyDataByName : OBBENOR.CRpc
 		// Uses as, so a callback that is not a CCore leaves core null and the post below throws.
 		CCore core = pNetworkCallBack as CCore;
 		core.guild.CGuildForApplyByNameReturnMessage m =  null;
-		if (roRes.m_eResult == GetGuildForApplyDataByNameRes.ResultEnum.Success)
+		if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 		{
 			m = new core.guild.CGuildForApplyByNameReturnMessage(roRes.m_oData);
 		}

@@ -37,7 +37,7 @@ public class RpcC2MReq_GetGuildListForApply : OBBENOR.CRpc
     {
 		// Only a successful reply updates the processor; any other result leaves the current list
 		// as it was and tells no one.
-		if(roRes.m_eResult == GetGuildListForApplyRes.ResultEnum.Success)
+		if(roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 		{
 			CCore core = pNetworkCallBack as CCore;
 			// The list and the applied IDs are handed over together, so both come from the same

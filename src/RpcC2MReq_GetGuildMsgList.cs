@@ -35,7 +35,7 @@ public class RpcC2MReq_GetGuildMsgList : OBBENOR.CRpc
 	public void OnReply(OBBENOR.INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, GetGuildMsgListArg roArg, GetGuildMsgListRes roRes)
     {
 		// On failure nothing is loaded or posted, so a waiting view gets no signal.
-		if(roRes.m_eResult == GetGuildMsgListRes.ResultEnum.Success)
+		if(roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 		{
 			CCore core = pNetworkCallBack as CCore;
 			core.GuildProcessor.LoadGuildMsgList(roRes.m_oMsgList);

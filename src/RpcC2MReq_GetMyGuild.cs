@@ -34,7 +34,7 @@ public class RpcC2MReq_GetMyGuild : OBBENOR.CRpc
 
 	public void OnReply(OBBENOR.INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, GetMyGuildArg roArg, GetMyGuildRes roRes)
     {
-		if(roRes.m_eResult == GetMyGuildRes.ResultEnum.Success)
+		if(roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 		{
 			CCore core = pNetworkCallBack as CCore;
 			// On success the processor loads the guild.

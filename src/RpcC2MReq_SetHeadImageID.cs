@@ -61,7 +61,7 @@ public class RpcC2MReq_SetHeadImageID : CRpc
     {
         // Both sides are cast to int, so the two enums are compared by numeric value. The image id
         // is taken from the sent argument, because the result carries only the code.
-        if ((int)roRes.m_eResult == (int)C2SReq_ErrorCode.ERR_SUCCEED)
+        if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
         {
             ((CCore)pNetworkCallBack).Account.SetHeadImage(roArg.m_dwHeadImageID);
         }

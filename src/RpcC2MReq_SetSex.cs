@@ -61,7 +61,7 @@ public class RpcC2MReq_SetSex : CRpc
     {
         // The enums are compared by int value. The gender comes from the request argument, not
         // from the reply.
-        if ((int)roRes.m_eResult == (int)C2SReq_ErrorCode.ERR_SUCCEED)
+        if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
         {
             ((CCore)pNetworkCallBack).Account.SetSex(roArg.m_eSex);
         }

@@ -94,7 +94,7 @@ namespace BRAVANIA
             }
             // The payment plugin is told only about successful logins, and only after the Lua
             // callback has run.
-            if (nRetCode == ECliRetCode.ecliSuc)
+            if (nRetCode == ECliRetCode.ECRC_SUCCESS)
                 PaymentPlugin.OnLoginAccount();
         }
 

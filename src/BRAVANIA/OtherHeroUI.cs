@@ -205,7 +205,7 @@ namespace BRAVANIA
                         m_CD.SetActive(false);
                         // The swap effect shows only when this hero is the preferred one and the
                         // map is not in the state IsOperateMap reports.
-                        bool showChangeFx = PVEState.Instance.CurrentPriorHero != EHeroType.EHT_None
+                        bool showChangeFx = PVEState.Instance.CurrentPriorHero != EHeroType.EHERO_TYPE_INVALIDE
                             && PVEState.Instance.CurrentPriorHero == hero.Unit.HeroType
                             && !PVEState.Instance.IsOperateMap();
                         // The prompt is dropped when the hero already under control is the

@@ -34,11 +34,11 @@ namespace GameCore
 
         /// <summary>
         /// Does nothing and returns false unless the unit has an AI manager with an NPC controller
-        /// and its AI type is EAT_NPCAI.
+        /// and its AI type is EAT_NPC.
         /// </summary>
         public override bool Execute(CUnit pUnit)
         {
-            if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPCAI)
+            if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }

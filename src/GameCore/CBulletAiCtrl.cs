@@ -39,7 +39,7 @@ namespace GameCore
 
         public bool AttackNeighbor()
         {
-            if ((this.m_nActionType != EBulletActionType.EBAT_NORMAL) && (this.m_nActionType != EBulletActionType.EBAT_BACK))
+            if ((this.m_nActionType != EBulletActionType.EBAT_POINTDIR) && (this.m_nActionType != EBulletActionType.EBAT_BACK))
             {
                 return false;
             }
@@ -226,7 +226,7 @@ namespace GameCore
         {
             // Straight-flying bullets aim one facing vector ahead of their own position, so the
             // destination moves with them.
-            if ((this.m_nActionType == EBulletActionType.EBAT_NORMAL) || ((this.m_nActionType == EBulletActionType.EBAT_BACK) && !this.m_bStartBack))
+            if ((this.m_nActionType == EBulletActionType.EBAT_POINTDIR) || ((this.m_nActionType == EBulletActionType.EBAT_BACK) && !this.m_bStartBack))
             {
                 return (base.m_pUnit.Position.Coordinate.m_fX + this.m_fDeltaX);
             }
@@ -249,7 +249,7 @@ namespace GameCore
 
         public float GetMoveDestZ(uint targetID)
         {
-            if ((this.m_nActionType == EBulletActionType.EBAT_NORMAL) || ((this.m_nActionType == EBulletActionType.EBAT_BACK) && !this.m_bStartBack))
+            if ((this.m_nActionType == EBulletActionType.EBAT_POINTDIR) || ((this.m_nActionType == EBulletActionType.EBAT_BACK) && !this.m_bStartBack))
             {
                 return (base.m_pUnit.Position.Coordinate.m_fZ + this.m_fDeltaZ);
             }
@@ -318,7 +318,7 @@ namespace GameCore
                     this.m_oNoAttack.Remove(this.m_nTargetUnitID);
                 }
             }
-            if ((this.m_nActionType == EBulletActionType.EBAT_NORMAL) || (this.m_nActionType == EBulletActionType.EBAT_BACK))
+            if ((this.m_nActionType == EBulletActionType.EBAT_POINTDIR) || (this.m_nActionType == EBulletActionType.EBAT_BACK))
             {
                 if (this.m_oAttackList.Count > 0)
                 {
@@ -358,7 +358,7 @@ namespace GameCore
 
         public void RotateToTarget()
         {
-            if (this.ActionType == EBulletActionType.EBAT_NORMAL)
+            if (this.ActionType == EBulletActionType.EBAT_POINTDIR)
             {
                 return;
             }
@@ -492,7 +492,7 @@ namespace GameCore
                 this.m_fDeltaZ = (float) faceVecByAngle.y;
                 this.TargetUnitID = 0;
             }
-            if (ebat == EBulletActionType.EBAT_NORMAL)
+            if (ebat == EBulletActionType.EBAT_POINTDIR)
             {
                 CGeometry2D.CPoint pointb = CGeometry2D.GetFaceVecByAngle(base.m_pUnit.Position.FaceTo);
                 this.m_fDeltaX = (float) pointb.x;

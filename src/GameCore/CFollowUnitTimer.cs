@@ -26,7 +26,7 @@ namespace GameCore
             if (m_pUnitAiMgr.Core.Scene == null)
                 return;
             // Following is skipped entirely on home maps.
-            if (m_pUnitAiMgr.Core.Scene.MapCfg.MapType == EMapType.ET_HOME)            
+            if (m_pUnitAiMgr.Core.Scene.MapCfg.MapType == EMapType.EMT_HOME)            
                 return;            
             if (m_pUnitAiMgr.Core.Account == null)
                 return;            

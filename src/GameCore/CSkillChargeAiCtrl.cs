@@ -180,9 +180,9 @@ namespace GameCore
             this.m_nTargetUnitID = targetID;
             this.m_wSkillID = skillID;
             this.m_bCloseBound = closeBound;
-            if (type == ESkillChargeType.ESCT_POS)
+            if (type == ESkillChargeType.ESCT_SPEED)
             {
-                // For ESCT_POS the parameter is an absolute speed, stored as a ratio to the unit's
+                // For ESCT_SPEED the parameter is an absolute speed, stored as a ratio to the unit's
                 // run speed.
                 this.m_fSpeed = parameter / this.m_pUnit.GetRunSpeed();
                 if (timeLimit > 0f)
@@ -230,7 +230,7 @@ namespace GameCore
                 {
                     this.m_fSpeed = parameter / this.m_pUnit.GetRunSpeed();
                     this.m_nEndTime = Environment.TickCount + ((int)timeLimit);
-                    // Unlike ESCT_POS, a timeLimit of exactly zero is kept here, so the charge
+                    // Unlike ESCT_SPEED, a timeLimit of exactly zero is kept here, so the charge
                     // ends at once; only a negative limit becomes 300000 ms.
                     if (timeLimit < 0f)
                     {

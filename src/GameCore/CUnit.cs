@@ -62,7 +62,7 @@ namespace GameCore
         }
         private uint m_dwUnitID = 0;
         protected EUnitType m_nUnitType = EUnitType.EUT_INVALID;
-        protected ENpcType m_nNpcType = ENpcType.ENT_INVALID;                     //如果是宝箱时，此处填写宝箱类型
+        protected ENpcType m_nNpcType = ENpcType.ENT_INVALID_NPC;                     //如果是宝箱时，此处填写宝箱类型
         private uint m_dwBulletOwnerID = 0;
         private ulong m_qwAccountID = 0;
 
@@ -572,7 +572,7 @@ namespace GameCore
 		        }
 		    }
 
-		    if (deadUnit.UnitAiMgr.AiType == EUnitAiType.EUAT_NPC &&
+		    if (deadUnit.UnitAiMgr.AiType == EAiType.EAT_NPC &&
 		        deadUnit.UnitAiMgr.NpcAiCtrl != null)
 		    {
 		        deadUnit.UnitAiMgr.NpcAiCtrl.DoOnDead();

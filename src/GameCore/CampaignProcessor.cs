@@ -809,7 +809,7 @@ namespace GameCore
 
 		public void OnOpenStarBaoBox(ushort wChapterID, ushort wDifficult, uint dwIndex, OpenStarBaoBoxRes oOpenStarBaoBoxRes)
 		{
-			if (oOpenStarBaoBoxRes.m_eResult == OpenStarBaoBoxRes.EResult.ERT_SUCCESS)
+			if (oOpenStarBaoBoxRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 			{
 				List<StarBaoBoxInfo> starBaoBoxInfo = this.GetStarBaoBoxInfo(wChapterID, wDifficult);
 				if (starBaoBoxInfo != null)

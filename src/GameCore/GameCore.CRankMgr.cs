@@ -19,15 +19,15 @@ namespace GameCore
         /// <summary>
         /// 排行榜信息
         /// </summary>
-        List<RankInfo>[] m_oRankList = new List<RankInfo>[(int)ERankType.ERT_COUNT];
+        List<RankInfo>[] m_oRankList = new List<RankInfo>[(int)ERankType.ERT_RANK_END];
         /// <summary>
         /// 自己的排名
         /// </summary>
-        uint[] m_dwRank = new uint[(int)ERankType.ERT_COUNT];
+        uint[] m_dwRank = new uint[(int)ERankType.ERT_RANK_END];
         /// <summary>
         /// 自己的上一次名次
         /// </summary>
-        uint[] m_dwLastRank = new uint[(int)ERankType.ERT_COUNT];
+        uint[] m_dwLastRank = new uint[(int)ERankType.ERT_RANK_END];
         /// <summary>
         /// 各称号最前面显示的RankInfo
         /// </summary>
@@ -151,8 +151,8 @@ namespace GameCore
         {
             // An out-of-range type gives null, and a valid type that has not been fetched yet also
             // gives null.
-            if (eRankType <= ERankType.ERT_INVALID 
-                || eRankType >= ERankType.ERT_COUNT)
+            if (eRankType <= ERankType.ERT_RANK_NONE 
+                || eRankType >= ERankType.ERT_RANK_END)
             {
                 return null;
             }
@@ -163,8 +163,8 @@ namespace GameCore
         /// </summary>
         public uint GetMyRank(ERankType eRankType)
         {
-            if (eRankType <= ERankType.ERT_INVALID
-                || eRankType >= ERankType.ERT_COUNT)
+            if (eRankType <= ERankType.ERT_RANK_NONE
+                || eRankType >= ERankType.ERT_RANK_END)
             {
                 // uint.MaxValue marks an invalid type, while a type never updated reads as 0.
                 return uint.MaxValue;
@@ -177,8 +177,8 @@ namespace GameCore
         /// </summary>
         public uint GetMyLastRank(ERankType eRankType)
         {
-            if (eRankType <= ERankType.ERT_INVALID
-                || eRankType >= ERankType.ERT_COUNT)
+            if (eRankType <= ERankType.ERT_RANK_NONE
+                || eRankType >= ERankType.ERT_RANK_END)
             {
                 return uint.MaxValue;
             }

@@ -34,12 +34,12 @@ namespace GameCore
 
             if (pTeamCallback != null)
             {
-                m_aTeamInfoMgr[(int)ETeamType.ETT_NORMAL].RegisterTeamCallBack(pTeamCallback);
+                m_aTeamInfoMgr[(int)ETeamType.ETT_NORMAL_TEAM].RegisterTeamCallBack(pTeamCallback);
             }
 
             if (pSystemTeamCallback != null)
             {
-                m_aTeamInfoMgr[(int)ETeamType.ETT_SYSTEM].RegisterTeamCallBack(pSystemTeamCallback);
+                m_aTeamInfoMgr[(int)ETeamType.ETT_SYSTEM_TEAM].RegisterTeamCallBack(pSystemTeamCallback);
             }
 
             return true;
@@ -190,9 +190,9 @@ namespace GameCore
         public void Print()
         {
             Console.Write("******************Normal Team Info*******************\n");
-            m_aTeamInfoMgr[(int)ETeamType.ETT_NORMAL].Print();
+            m_aTeamInfoMgr[(int)ETeamType.ETT_NORMAL_TEAM].Print();
             Console.Write("\n\n******************System Team Info*******************\n");
-            m_aTeamInfoMgr[(int)ETeamType.ETT_SYSTEM].Print();
+            m_aTeamInfoMgr[(int)ETeamType.ETT_SYSTEM_TEAM].Print();
         }
 
 

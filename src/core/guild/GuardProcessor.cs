@@ -366,7 +366,7 @@ namespace core.guild
         /// </summary>
         public void UpdateMyGroupInfo(GetMyGroupRes groupInfo)
         {
-            if (groupInfo.m_eResult == EGetMyGroupResult.EGGMGRET_SUCCESS)
+            if (groupInfo.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 myGroupInfo = groupInfo;
                 m_dwGuildExp = myGroupInfo.m_dwGuildExp;

@@ -84,7 +84,7 @@ namespace core.process
             uint actualElapsedMS = elapsedMS;
             // A process gets 0 ms on its initialising frame, so time before it started is not
             // counted.
-            if (process.State == ProcessState.Uninitialized)
+            if (process.State == ProcessState.Ready)
             {
                 process.Init();
                 actualElapsedMS = 0;
@@ -116,7 +116,7 @@ namespace core.process
             var lastProcess = currentProcess;
             currentProcess = process;
 
-            if (process.State == ProcessState.Uninitialized)
+            if (process.State == ProcessState.Ready)
             {
                 process.Init();
             }

@@ -218,7 +218,7 @@ namespace core.skill
                 bCanCastNext = false;
 
             ushort level = this.GetSkillLevel(skill.ID);
-            SkillSource source = Owner.Scene != null && Owner.Scene.IsOnlineScene ? SkillSource.Network : SkillSource.Local;
+            SkillSource source = Owner.Scene != null && Owner.Scene.IsOnlineScene ? SkillSource.Server : SkillSource.Client;
             CastSkillProcess process = new CastSkillProcess(Owner, skill, level, id, source);
             process.OnStateChanged += SkillProcess_OnStateChanged;
 
@@ -290,7 +290,7 @@ namespace core.skill
                 }
 
                 ushort level = this.GetSkillLevel(skill.ID);
-                SkillSource source = Owner.Scene != null && Owner.Scene.IsOnlineScene ? SkillSource.Network : SkillSource.Local;
+                SkillSource source = Owner.Scene != null && Owner.Scene.IsOnlineScene ? SkillSource.Server : SkillSource.Client;
                 CastSkillProcess process = new CastSkillProcess(Owner, skill, level, id, source);
                 process.OnStateChanged += SkillProcess_OnStateChanged;
 
@@ -337,7 +337,7 @@ namespace core.skill
             bCanCastNext = false;
 
             ushort level = this.GetSkillLevel(skill.ID);
-            SkillSource source = Owner.Scene != null && Owner.Scene.IsOnlineScene ? SkillSource.Network : SkillSource.Local;
+            SkillSource source = Owner.Scene != null && Owner.Scene.IsOnlineScene ? SkillSource.Server : SkillSource.Client;
             CastSkillProcess process = new CastSkillProcess(Owner, skill, level, id, source);
             process.OnStateChanged += SkillProcess_OnStateChanged;
 

@@ -139,7 +139,7 @@ namespace core.unit
                 {
                     Shield shield = this.shields[(int)type][index++];
                     left = shield.Absorb(left);
-                    if (((left == 0) && !bMixture) && (shield.ShowMessage == EShowMessage.Show))
+                    if (((left == 0) && !bMixture) && (shield.ShowMessage == EShowMessage.Yes))
                     {
                         // A negative LeftAbsorb marks a shield with no absorb cap, and reports
                         // invincibility instead of absorption.
@@ -168,7 +168,7 @@ namespace core.unit
                 {
                     Shield shield2 = this.shields[2][index++];
                     left = shield2.Absorb(left);
-                    if (((left == 0) && !bMixture) && (shield2.ShowMessage == EShowMessage.Show))
+                    if (((left == 0) && !bMixture) && (shield2.ShowMessage == EShowMessage.Yes))
                     {
                         if (shield2.LeftAbsorb >= 0)
                         {
