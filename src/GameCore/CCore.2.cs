@@ -17,7 +17,7 @@ using OBBENOR;
 
 namespace GameCore
 {
-	public class CCore : IAiCallBack
+	public partial class CCore : IAiCallBack
 		, INetworkCallBack
 	{
 		public CCore()

@@ -796,7 +796,11 @@ namespace core.skill
     public enum SkillSource
     {
         Client,
-        Server
+        Server,
+        /// <summary>
+        /// A stage begun by a parent skill; SkillProtocolSender sends nothing for it.
+        /// </summary>
+        Parent
     }
 }
 
