@@ -56,7 +56,7 @@ public class PtcC2GReq_ResetSaoDang : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        os.UnMarshal(out this.m_wMapID);
+        os.UnMarshal(ref this.m_wMapID);
         return os;
     }
 }

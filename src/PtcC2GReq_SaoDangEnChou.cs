@@ -62,9 +62,9 @@ public class PtcC2GReq_SaoDangEnChou : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        stream.UnMarshal(out this.m_eEnChouType);
-        os.UnMarshal(out this.m_nLevel);
-        os.UnMarshal(out this.m_nTimes);
+        stream.UnMarshal(ref this.m_eEnChouType);
+        os.UnMarshal(ref this.m_nLevel);
+        os.UnMarshal(ref this.m_nTimes);
         return os;
     }
 }

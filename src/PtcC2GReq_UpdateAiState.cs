@@ -57,8 +57,8 @@ public class PtcC2GReq_UpdateAiState : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        stream.UnMarshal(out this.m_eMapType);
-        os.UnMarshal(out this.m_btAiState);
+        stream.UnMarshal(ref this.m_eMapType);
+        os.UnMarshal(ref this.m_btAiState);
         return os;
     }
 }

@@ -58,8 +58,8 @@ public class PtcG2CAck_ChangeEnChouType : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        os.UnMarshal(out this.m_bSuccess);
-        stream.UnMarshal(out this.m_eEnChouType);
+        os.UnMarshal(ref this.m_bSuccess);
+        stream.UnMarshal(ref this.m_eEnChouType);
         return os;
     }
 

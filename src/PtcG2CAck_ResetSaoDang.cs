@@ -57,8 +57,8 @@ public class PtcG2CAck_ResetSaoDang : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        os.UnMarshal(out this.m_wMapID);
-        stream.UnMarshal(out this.m_eResult);
+        os.UnMarshal(ref this.m_wMapID);
+        stream.UnMarshal(ref this.m_eResult);
         return os;
     }
 

@@ -58,8 +58,8 @@ public class PtcG2CNtf_AddStarBaoBoxInfo : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        os.UnMarshal(out this.m_wChapterID);
-        os.UnMarshal(out this.m_wDifficult);
+        os.UnMarshal(ref this.m_wChapterID);
+        os.UnMarshal(ref this.m_wDifficult);
         stream.UnMarshal(this.m_oStarBaoBoxInfo);
         return os;
     }

@@ -56,9 +56,9 @@ public class PtcG2CNtf_AddUnitToScene : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        os.UnMarshal(out this.m_dwUnitID);
+        os.UnMarshal(ref this.m_dwUnitID);
         stream.UnMarshal(this.m_oPos);
-        os.UnMarshal(out this.m_fFaceTo);
+        os.UnMarshal(ref this.m_fFaceTo);
         return os;
     }
 

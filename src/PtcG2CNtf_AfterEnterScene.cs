@@ -57,8 +57,8 @@ public class PtcG2CNtf_AfterEnterScene : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        os.UnMarshal(out this.m_qwSceneID);
-        os.UnMarshal(out this.m_wMapID);
+        os.UnMarshal(ref this.m_qwSceneID);
+        os.UnMarshal(ref this.m_wMapID);
         stream.UnMarshal(this.m_oNtfEnterSceneInfo);
         return os;
     }

@@ -53,7 +53,7 @@ public class PtcG2CNtf_ChangeCampaignMissionStatus : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        os.UnMarshal(out this.m_wMapID);
+        os.UnMarshal(ref this.m_wMapID);
         stream.UnMarshal(this.m_oCampaignMissionStatus);
         return os;
     }

@@ -55,8 +55,8 @@ public class PtcG2CNtf_ChangeHero : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        os.UnMarshal(out this.m_bIsSystem);
-        os.UnMarshal(out this.m_dwRoleTemplateID);
+        os.UnMarshal(ref this.m_bIsSystem);
+        os.UnMarshal(ref this.m_dwRoleTemplateID);
         return os;
     }
 

@@ -57,8 +57,8 @@ public class PtcG2CNtf_FinishOnlineScene : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        stream.UnMarshal(out this.m_eResult);
-        os.UnMarshal(out this.m_dwTotalDamage);
+        stream.UnMarshal(ref this.m_eResult);
+        os.UnMarshal(ref this.m_dwTotalDamage);
         return os;
     }
 

@@ -50,7 +50,7 @@ public class PtcG2CNtf_RemoveUnitFromScene : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-        os.UnMarshal(out this.m_dwUnitID);
+        os.UnMarshal(ref this.m_dwUnitID);
         return os;
     }
 

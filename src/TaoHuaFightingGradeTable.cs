@@ -136,9 +136,9 @@ public class TaoHuaFightingGradeTable
                 }
                 try
                 {
-                    ((IOctetsStream)stm).UnMarshal(m_oMapKey2Line);
-                    ((IOctetsStream)stm).UnMarshal(m_oMapLine2Key);
-                    ((IOctetsStream)stm).UnMarshal(m_oMapCfg);
+                    ((COctetsStream)stm).UnMarshal(m_oMapKey2Line);
+                    ((COctetsStream)stm).UnMarshal(m_oMapLine2Key);
+                    ((COctetsStream)stm).UnMarshal(m_oMapCfg);
                 }
                 catch (Exception e)
                 {
@@ -286,9 +286,9 @@ public class TaoHuaFightingGradeTable
         if (FileCount == 1)
         {
             COctetsStream stm = new COctetsStream();
-            ((IOctetsStream)stm).Marshal(this.m_oMapKey2Line);
-            ((IOctetsStream)stm).Marshal(this.m_oMapLine2Key);
-            ((IOctetsStream)stm).Marshal(this.m_oMapCfg);
+            ((COctetsStream)stm).Marshal(this.m_oMapKey2Line);
+            ((COctetsStream)stm).Marshal(this.m_oMapLine2Key);
+            ((COctetsStream)stm).Marshal(this.m_oMapCfg);
             
             // Output names append ".bytes" to the real file name, so a text table "x.txt" becomes
             // "x.txt.bytes" and split files "x.txt1.bytes", "x.txt2.bytes" and so on.

@@ -188,7 +188,7 @@ public class UnlockFeatureTable
         }
 
         UInt32 dwIDOld = 0;
-        uint nRow = TabFile.GetRowCount();
+        uint nRow = (uint)TabFile.GetRowCount();
         for (int i = 0; i < nRow; i++)
         {
             string strTitle;

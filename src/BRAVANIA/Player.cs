@@ -405,7 +405,7 @@ namespace BRAVANIA
             return item.Name; 
         }
 
-        public RoleTable GetRoleTableMgr()
+        public GameCore.RoleTable GetRoleTableMgr()
         {
             return GameCore.CSingletonCore.Instance().Core.RoleTableMgr;
         }
@@ -605,7 +605,7 @@ namespace BRAVANIA
         {
             return GameCore.CSingletonCore.Instance().Core.Account.MailBag;
         }
-        public MapCfgTable GetMapMgr()
+        public GameCore.MapCfgTable GetMapMgr()
         {
             return GameCore.CSingletonCore.Instance().Core.MapTableMgr;
         }

@@ -276,7 +276,7 @@ namespace GameCore
                 if (m_bHasCasted == false && CanCastSkill((UInt16)m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex]) == true)
                 {
                     m_bHasCasted = false;
-                    return m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex];
+                    return (int)m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex];
                 }
                 // Walks at most one full lap; with a list of 3 and the index at 2, it checks slot
                 // 2 and wraps the index to 0.
@@ -291,7 +291,7 @@ namespace GameCore
                     if (CanCastSkill((UInt16)m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex]) == true)
                     {
                         m_bHasCasted = false;
-                        return m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex];
+                        return (int)m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex];
                     }
                 }
             }

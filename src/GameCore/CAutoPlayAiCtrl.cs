@@ -722,7 +722,7 @@ public class CAutoPlayAiCtrl : CAiCtrlBase
             if (!m_bHasCasted && CanCastSkill((ushort)m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex]))
             {
                 m_bHasCasted = false;
-                return m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex];
+                return (int)m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex];
             }
             // The loop runs at most once per combo entry, so it never spins forever when no combo
             // skill is castable. If none is castable, it falls through to the general list.
@@ -741,7 +741,7 @@ public class CAutoPlayAiCtrl : CAiCtrlBase
                 if (CanCastSkill((ushort)m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex]))
                 {
                     m_bHasCasted = false;
-                    return m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex];
+                    return (int)m_pAiCfg.m_oVecMainSkillList[0][m_nLastSkillIndex];
                 }
             }
            

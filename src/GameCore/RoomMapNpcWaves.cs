@@ -137,24 +137,24 @@ namespace GameCore
 				}
 			}
 
-			if (!EnemySkillList.Contains(pRoleItem.RegularSkill))
+			if (!EnemySkillList.Contains((uint)pRoleItem.RegularSkill))
 			{
-				EnemySkillList.Add(pRoleItem.RegularSkill);
+				EnemySkillList.Add((uint)pRoleItem.RegularSkill);
 			}
 			
 			for (int i = 0; i < pRoleItem.Skill.Count; ++i)
 			{
-				if (!EnemySkillList.Contains(pRoleItem.Skill[i]))
+				if (!EnemySkillList.Contains((uint)pRoleItem.Skill[i]))
 				{
-					EnemySkillList.Add(pRoleItem.Skill[i]);
+					EnemySkillList.Add((uint)pRoleItem.Skill[i]);
 				}
 			}
 			
 			for (int i = 0; i < pRoleItem.ExtraSkill.Count; ++i)
 			{
-				if (!EnemySkillList.Contains(pRoleItem.ExtraSkill[i]))
+				if (!EnemySkillList.Contains((uint)pRoleItem.ExtraSkill[i]))
 				{
-					EnemySkillList.Add(pRoleItem.ExtraSkill[i]);
+					EnemySkillList.Add((uint)pRoleItem.ExtraSkill[i]);
 				}
 			}
 		}

@@ -69,7 +69,7 @@ namespace OBBENOR
                         string strTimerName, 
                         uint dwIntervalMsec, 
                         uint dwCount, 
-                        uint dwOffsetMsec)
+                        uint dwOffsetMsec = 0)
 		{
 			// 不合法的定时器
 			if(pTimer == null)
