@@ -122,9 +122,20 @@ public enum EAttribute
     [System.ComponentModel.Description("����ǰ��ϵ��")]
     ATTR_SKILL_FORWARD_COEF,                // ����ǰ��ϵ��
 
+    // Attributes named only by the limits in AttributeProperty and the growth skip list in
+    // Attributes; added before ATTR_END so every value above keeps its number.
+    ATTR_STAR_LEVEL,
+    ATTR_TEAM,
+    ATTR_MOVE_SPEED,
+    ATTR_EXP,
+    ATTR_MONEY,
+    ATTR_FRIENDSHIP_POINT,
+    ATTR_ROLL_COUNT,
+    ATTR_CONSUME_POWER_RATIO,
+
     /// <summary>
     /// This is a sentinel and must stay last. Members count up by one from 0, so its value equals
-    /// the number of real attributes, here 38. A new attribute belongs above it. Inserting one
+    /// the number of real attributes, here 46. A new attribute belongs above it. Inserting one
     /// anywhere shifts the integer value of every later member.
     /// </summary>
     [System.ComponentModel.Description("���ﵥ�����е�����")]

@@ -52,9 +52,9 @@ public class GM_ShowAttr : CGMFunc
                 {
                     IAttributes att = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
                     StringBuilder info = new StringBuilder();
-                    // Walks the enum from 0 up to ATTR_NUM, so it relies on EAttribute values
+                    // Walks the enum from 0 up to ATTR_END, so it relies on EAttribute values
                     // being contiguous from 0. A gap would log a null name.
-                    for (int i = 0; i < (int)EAttribute.ATTR_NUM; i++)
+                    for (int i = 0; i < (int)EAttribute.ATTR_END; i++)
                     {
                         int value = att[(EAttribute)i];
                         string name = Enum.GetName(typeof(EAttribute), (EAttribute)i);

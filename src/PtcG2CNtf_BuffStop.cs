@@ -1,6 +1,7 @@
 using GameCore;
 using OBBENOR;
 using core.unit;
+using core.buff;
 
 
 /// <summary>

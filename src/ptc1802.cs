@@ -368,7 +368,7 @@ public class PtcG2CNtf_UpdateShopAutoRefresh : CProtocol
         // The refresh message is posted with a success code, since this is a server push rather
         // than a reply.
         GameCore.ShopGoodsRefreshMsg GoodsRefreshMsg = new GameCore.ShopGoodsRefreshMsg(m_wShopTypeID, m_oGoodsToSell, ECliRetCode.ECRC_SUCCESS);
-        pCoreData.MessageDispatcher.PostMessage((GameCore.CMessageBase)GoodsRefreshMsg);
+        pCoreData.MessageDispatcher.PostMessage((core.message.Message)GoodsRefreshMsg);
     }
 }
 

@@ -13,7 +13,7 @@ namespace GameCore
     public class Attributes : IAttributes
     {
         private UnitStatus unitStatus;
-        private int[] attributes = new int[(int)EAttribute.ATTR_NUM];
+        private int[] attributes = new int[(int)EAttribute.ATTR_END];
         private Dictionary<EAttribute, SegmentalAttribute> segmentalAttributes = new Dictionary<EAttribute, SegmentalAttribute>();
         private Dictionary<EAttribute, RecoverableAttribute> recoverableAttributes = new Dictionary<EAttribute, RecoverableAttribute>();
 
@@ -42,7 +42,7 @@ namespace GameCore
                 {
                     return attributes[(int)index];
                 }
-                // An index at or past ATTR_NUM is logged and reads as 0.
+                // An index at or past ATTR_END is logged and reads as 0.
                 CLogProcessor.Instance().LOG_CRI("Unknown attribute {0}", index);
                 return 0;
             }
@@ -386,7 +386,7 @@ namespace GameCore
                 currentLevel = 0;
                 attrGrownItem = null;
             }
-            for (int j = 0; j < (int)EAttribute.ATTR_NUM; ++j)
+            for (int j = 0; j < (int)EAttribute.ATTR_END; ++j)
             {
                 // These attributes are set elsewhere from RoleItem, from robot data or from
                 // fences, so the growth formula must skip them.

@@ -43,7 +43,7 @@ namespace GameCore
                 AttributeGrowItem NewItem = new AttributeGrowItem();
                 // The array covers every attribute so any EAttribute cast can index it; attributes
                 // not set below keep a growth of 0.
-                NewItem.AttributeGrowValue = new int[(int)EAttribute.ATTR_MAX];
+                NewItem.AttributeGrowValue = new int[(int)EAttribute.ATTR_END];
                 for (int i = 0; i < NewItem.AttributeGrowValue.Length; i++)
                 {
                     NewItem.AttributeGrowValue[i] = 0;

@@ -204,7 +204,7 @@ namespace core.guild
 			if (null != myGuild)
 			{
 				GlobalTable table = core.TableMgr.GlobalTable;
-				return table.GetGlobalCfg((uint)EGlobalCfgType.EGCT_GuildBoss).m_dwGuildBossOpenLevel <= myGuild.m_dwLevel;
+				return table.GetGlobalCfg((ushort)EGlobalCfgType.EGCT_GuildBoss).m_dwGuildBossOpenLevel <= myGuild.m_dwLevel;
 			}
 			return false;
 		}
@@ -214,7 +214,7 @@ namespace core.guild
 			if (null != myGuild)
 			{
 				GlobalTable table = core.TableMgr.GlobalTable;
-				return table.GetGlobalCfg((uint)EGlobalCfgType.EGCT_GuildBoss).m_dwDefendKaiFengOpenLevel <= myGuild.m_dwLevel;
+				return table.GetGlobalCfg((ushort)EGlobalCfgType.EGCT_GuildBoss).m_dwDefendKaiFengOpenLevel <= myGuild.m_dwLevel;
 			}
 			return false;
 		}
@@ -620,7 +620,7 @@ namespace core.guild
 		public List<string> GetBossOpenTimes()
 		{
 			GlobalTable table = core.TableMgr.GlobalTable;
-			return table.GetGlobalCfg((uint)EGlobalCfgType.EGCT_GuildBoss).m_oGuildBossOpenTime;
+			return table.GetGlobalCfg((ushort)EGlobalCfgType.EGCT_GuildBoss).m_oGuildBossOpenTime;
 		}
 
 		/// <summary>

@@ -33,7 +33,7 @@ namespace core.unit
 			/// Attributes not listed below keep a null Limit; AttributeRule reads .Max on every
 			/// change, so any attribute that can change needs an entry here.
 			/// </summary>
-			Limit[] limits = new Limit[(int)EAttribute.ATTR_MAX];
+			Limit[] limits = new Limit[(int)EAttribute.ATTR_END];
 			public LimitWrapper()
 			{
 				limits[(int)EAttribute.ATTR_LEVEL] = new Limit(0, 999);

@@ -3,6 +3,7 @@ using core.script.statement;
 using GameCore;
 using core.unit;
 using core.process;
+using core.skill;
 
 namespace core.script.function
 {

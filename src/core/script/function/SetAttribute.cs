@@ -4,6 +4,7 @@ using core.script.statement;
 using core.unit;
 using GameCore;
 using core.process;
+using core.skill;
 
 namespace core.script.function
 {

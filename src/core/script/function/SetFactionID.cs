@@ -2,6 +2,7 @@ using core.script.expression;
 using core.script.statement;
 using core.buff;
 using core.process;
+using core.skill;
 
 using GameCore;
 using core.unit;
