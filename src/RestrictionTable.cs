@@ -294,7 +294,7 @@ public class RestrictionTable
                     String strHeroType;
                     pTabFile.GetUtf16StringWithoutEmpty(i, "HeroType", String.Empty, out strHeroType);
                     /// 把字符串转换到枚举值
-                    if (strHeroType == String.Empty) strHeroType = "EHeroType.EHERO_TYPE_INVALIDE";
+                    if (strHeroType == String.Empty) strHeroType = "EHERO_TYPE_INVALIDE";
                     try
                     {
                         pRestrictionDetail.m_eHeroType = (EHeroType)Enum.Parse(typeof(EHeroType), strHeroType);  //EType具体值
