@@ -6,7 +6,6 @@ using BRAVANIA.UI;
 using OBBENOR;
 using core.unit;
 using GameCore;
-using static BRAVANIA.Client;
 
 namespace BRAVANIA {
     /// <summary>
@@ -68,16 +67,16 @@ namespace BRAVANIA {
             m_timeReviveSec = REVIVE_SEC;
 
 
-            m_reviveUI = UIProxy.AttachtUI("UI/Guild/Boss/UI_pause02", transform.gameObject);
-            UIProxy.RegisterClickEvent(m_reviveUI.transform.FindChild("Return_bn").gameObject, ReviveInPlace);
+            m_reviveUI = Client.UIProxy.AttachtUI("UI/Guild/Boss/UI_pause02", transform.gameObject);
+            Client.UIProxy.RegisterClickEvent(m_reviveUI.transform.FindChild("Return_bn").gameObject, ReviveInPlace);
             SetCostToRevive();
             // With a single hero there is no next hero to switch to, so the main button reads as
             // leaving the fight instead.
             if (unitTeam.Count == 1) {
-                UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/YDFH").gameObject, MultiLang.GetText("退出战斗"));
-                UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/Info").gameObject, MultiLang.GetText("退出战斗倒计时："));
+                Client.UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/YDFH").gameObject, MultiLang.GetText("退出战斗"));
+                Client.UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/Info").gameObject, MultiLang.GetText("退出战斗倒计时："));
             }
-            UIProxy.RegisterClickEvent(m_reviveUI.transform.FindChild("Main_bn").gameObject, ChangeToNextHero);
+            Client.UIProxy.RegisterClickEvent(m_reviveUI.transform.FindChild("Main_bn").gameObject, ChangeToNextHero);
             m_timeReviveUI = m_reviveUI.transform.FindChild("Main_bn/Number").gameObject;
             m_reviveUI.SetActive(false);
 
@@ -88,14 +87,14 @@ namespace BRAVANIA {
             // 伤害排行
             m_timeRfreshTopRankSec = REFRESH_TOPRANK_SEC;
 
-            m_topRankUI = UIProxy.AttachtUI("UI/Guild/Boss/UI_Guild_Boss_TopRank", transform.gameObject);
+            m_topRankUI = Client.UIProxy.AttachtUI("UI/Guild/Boss/UI_Guild_Boss_TopRank", transform.gameObject);
             m_myRankUI = m_topRankUI.transform.FindChild("Ranking/Number").gameObject;
             m_myDamageUI = m_topRankUI.transform.FindChild("Hurt/Number").gameObject;
-            UIProxy.SetLabelText(m_myRankUI, "0");
-            UIProxy.SetLabelText(m_myDamageUI, "0");
+            Client.UIProxy.SetLabelText(m_myRankUI, "0");
+            Client.UIProxy.SetLabelText(m_myDamageUI, "0");
 
             m_rankGrid = m_topRankUI.transform.FindChild("Hurt_Ranking/Grid").gameObject;
-            UIProxy.SetAllChildrenVisible(m_rankGrid, false);
+            Client.UIProxy.SetAllChildrenVisible(m_rankGrid, false);
             core.AddRpcHandlerDelegate(740u, OnTopRankReceive);
         }
 
@@ -175,7 +174,7 @@ namespace BRAVANIA {
             GuildBossHeroReviveCfg cfg = reviveTable.GetGuildBossHeroReviveCfg(key);
             currentReviveCost = cfg.m_dwCostYuanbao;
             Logger.Log("yuanbao: " + currentReviveCost);
-            UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Return_bn/Number").gameObject, currentReviveCost.ToString());
+            Client.UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Return_bn/Number").gameObject, currentReviveCost.ToString());
         }
 
         public void ReviveInPlace(GameObject reviveInPlaceBtn) {
@@ -193,7 +192,7 @@ namespace BRAVANIA {
             // The cost check happens before the request, so a player without enough currency only
             // gets a tip.
             if (core.Account.GetYuanBao() < currentReviveCost) {
-                UIProxy.ShowTip(MultiLang.GetText("钻石不足"), 3f); 
+                Client.UIProxy.ShowTip(MultiLang.GetText("钻石不足"), 3f); 
                 return;
             }
             if (m_currentDeadUnit != null) {
@@ -217,8 +216,8 @@ namespace BRAVANIA {
                 // When the last hero becomes active, the button wording switches to leaving the
                 // fight.
                 if (m_currentHeroIndex == m_unitTeam.Count - 1) {
-                    UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/YDFH").gameObject, MultiLang.GetText("退出战斗"));
-                    UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/Info").gameObject, MultiLang.GetText("退出战斗倒计时："));
+                    Client.UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/YDFH").gameObject, MultiLang.GetText("退出战斗"));
+                    Client.UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/Info").gameObject, MultiLang.GetText("退出战斗倒计时："));
                 }
             }
         }
@@ -247,9 +246,9 @@ namespace BRAVANIA {
         }
 
         void UpdateTopRank(GetGuildBossTopRankRes data) {
-            UIProxy.SetLabelText(m_myRankUI, data.m_btRank.ToString());
-            UIProxy.SetLabelText(m_myDamageUI, data.m_qwDamage.ToString());
-            UIProxy.SetAllChildrenVisible(m_rankGrid, false);
+            Client.UIProxy.SetLabelText(m_myRankUI, data.m_btRank.ToString());
+            Client.UIProxy.SetLabelText(m_myDamageUI, data.m_qwDamage.ToString());
+            Client.UIProxy.SetAllChildrenVisible(m_rankGrid, false);
             // Assumes the grid has at least as many children as rank entries. Children are renamed
             // with two-digit indices so the grid sort keeps rank order.
             for (int i = 0; i < data.m_oGuildBossTopRankList.Count; ++i) {
@@ -258,11 +257,11 @@ namespace BRAVANIA {
                 child.name = string.Format("{0}", i).PadLeft(2, '0');
                 
                 // Ranks shown to the player are 1-based.
-                UIProxy.SetLabelText(child.FindChild("Name").gameObject, string.Empty + (i + 1) + ". "  + item.m_strAccountName);
-                UIProxy.SetLabelText(child.FindChild("Number").gameObject, item.m_qwDamage.ToString());
+                Client.UIProxy.SetLabelText(child.FindChild("Name").gameObject, string.Empty + (i + 1) + ". "  + item.m_strAccountName);
+                Client.UIProxy.SetLabelText(child.FindChild("Number").gameObject, item.m_qwDamage.ToString());
                 child.gameObject.SetActive(true);
             }
-            UIProxy.GridRepositionNow(m_rankGrid);
+            Client.UIProxy.GridRepositionNow(m_rankGrid);
         }
 
         public void OnUnitDead(UnitDiedMessage m) {
@@ -302,7 +301,7 @@ namespace BRAVANIA {
 
 
         void UpdateTime() {
-            UIProxy.SetLabelText(m_timeReviveUI, FormatTime(m_timeReviveSec));
+            Client.UIProxy.SetLabelText(m_timeReviveUI, FormatTime(m_timeReviveSec));
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using BRAVANIA.Data;
 using GameCore;
-using static BRAVANIA.Client;
 
 namespace BRAVANIA
 {
@@ -72,9 +71,9 @@ namespace BRAVANIA
                 Mgr.RemoveChest(this);
                 return;
             }
-            m_icon = UIProxy.AttachtUI("UI/Widget/Item");
-            UIProxy.SetTexture(m_icon.transform.Find("Icon").gameObject, icon.Name);
-            UIProxy.SetTexture(m_icon.transform.Find("bg").gameObject, IconTable.Instance.GetIcon((int)itemConf.m_dwQualityIconID).Name);
+            m_icon = Client.UIProxy.AttachtUI("UI/Widget/Item");
+            Client.UIProxy.SetTexture(m_icon.transform.Find("Icon").gameObject, icon.Name);
+            Client.UIProxy.SetTexture(m_icon.transform.Find("bg").gameObject, IconTable.Instance.GetIcon((int)itemConf.m_dwQualityIconID).Name);
             m_icon.transform.Find("Att").gameObject.SetActive(false);
             m_icon.transform.Find("Number01").gameObject.SetActive(false);
             m_icon.transform.Find("Number02").gameObject.SetActive(false);

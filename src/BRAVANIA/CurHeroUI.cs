@@ -2,7 +2,6 @@ using UnityEngine;
 using BRAVANIA;
 using core.unit;
 using OBBENOR;
-using static BRAVANIA.Client;
 
 namespace BRAVANIA {
     /// <summary>
@@ -79,8 +78,8 @@ namespace BRAVANIA {
             float cur = iAttr[EAttribute.ATTR_HP];
             float max = iAttr[EAttribute.ATTR_MAX_HP];
             // A max HP of 0 would make this fill amount infinite or NaN.
-            UIProxy.SetFillAmount(m_UIHP, cur / max);
-			UIProxy.SetLabelText(m_UIHPText, string.Format("{0}/{1}", NumberToString(Mathf.Max(0, cur)), NumberToString(max)));
+            Client.UIProxy.SetFillAmount(m_UIHP, cur / max);
+			Client.UIProxy.SetLabelText(m_UIHPText, string.Format("{0}/{1}", NumberToString(Mathf.Max(0, cur)), NumberToString(max)));
         }
 
 
@@ -90,15 +89,15 @@ namespace BRAVANIA {
             // cleared.
             if (seg == MaxMPSeg && !m_UIMPNode2.activeInHierarchy) {
                 m_UIMPNode2.SetActive(true);
-                UIProxy.SetProgressValue(m_UIMP2, 1f);
+                Client.UIProxy.SetProgressValue(m_UIMP2, 1f);
                 m_UIMPFx2.SetActive(false);
-                UIProxy.SetProgressValue(m_UIMP1, 1f);
+                Client.UIProxy.SetProgressValue(m_UIMP1, 1f);
                 m_UIMPFx1.SetActive(false);
                 m_recoveryMP = 0f;
             } else if (seg == MaxMPSeg) {
                 float percent = iAttr.GetCurrentSegmentPercent(EAttribute.ATTR_TOLERANCE);
                 m_UIMPFx2.SetActive(percent > 0 && percent < 1);
-                UIProxy.SetProgressValue(m_UIMP2, percent);
+                Client.UIProxy.SetProgressValue(m_UIMP2, percent);
                 m_recoveryMP = 0f;
             } else if (seg < MaxMPSeg) {
                 m_UIMPNode2.SetActive(false);
@@ -116,26 +115,26 @@ namespace BRAVANIA {
                     float r = 1f - (m_recoveryMP - Time.time) / m_recoveryMPTime;
                     r = Mathf.Max(0, r);
                     m_UIMPFx1.SetActive(r > 0 && r < 1);
-                    UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[2]);
-                    UIProxy.SetProgressValue(m_UIMP1, r);
+                    Client.UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[2]);
+                    Client.UIProxy.SetProgressValue(m_UIMP1, r);
                 } else {
                     float fenceMax = (float)segAttr.Fences[2] - (float)segAttr.Fences[1];
                     float fenceMin = (float)segAttr.Fences[1] - (float)segAttr.Fences[0];
-                    UIProxy.SetProgressValue(m_UIMP3, fenceMin / (fenceMin + fenceMax));
+                    Client.UIProxy.SetProgressValue(m_UIMP3, fenceMin / (fenceMin + fenceMax));
                     if (seg == MaxMPSeg - 1) {
                         float percent = iAttr.GetCurrentSegmentPercent(EAttribute.ATTR_TOLERANCE);
                         // Maps the second segment onto the upper part of a shared bar. For
                         // example, with fences 0/40/100 and 50% through, (0.5*60+40)/100 = 0.7.
                         percent = (percent * fenceMax + fenceMin) / (fenceMin + fenceMax);
                         m_UIMPFx1.SetActive(percent > 0 && percent < 1);
-                        UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[1]);
-                        UIProxy.SetProgressValue(m_UIMP1, percent);
+                        Client.UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[1]);
+                        Client.UIProxy.SetProgressValue(m_UIMP1, percent);
                     } else if (seg < MaxMPSeg - 1) {
                         float percent = iAttr.GetCurrentSegmentPercent(EAttribute.ATTR_TOLERANCE);
                         percent =  percent * fenceMin / (fenceMin + fenceMax);
                         m_UIMPFx1.SetActive(percent > 0 && percent < 1);
-                        UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[0]);
-                        UIProxy.SetProgressValue(m_UIMP1, percent); 
+                        Client.UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[0]);
+                        Client.UIProxy.SetProgressValue(m_UIMP1, percent); 
                         // Emptying the first segment starts the grey recovery cooldown.
                         if (percent == 0) {
                             m_recoveryMP = m_recoveryMPTime + Time.time;
@@ -144,7 +143,7 @@ namespace BRAVANIA {
                 }
             } else {
                 m_UIMPFx1.SetActive(false);
-                UIProxy.SetProgressValue(m_UIMP1, 0);
+                Client.UIProxy.SetProgressValue(m_UIMP1, 0);
             }
         }
 

@@ -7,7 +7,6 @@ using core;
 using LuaInterface;
 using BRAVANIA.Data;
 using BRAVANIA.UI;
-using static BRAVANIA.Client;
 
 namespace BRAVANIA
 {
@@ -105,7 +104,7 @@ namespace BRAVANIA
 
                 m_btnExit = transform.Find("Loot_Item/Loot/bn").gameObject;
                 m_btnExit.SetActive(true);
-                UIProxy.RegisterClickEvent(m_btnExit, Exit);
+                Client.UIProxy.RegisterClickEvent(m_btnExit, Exit);
 
                 // On success, back stays disabled until ShowStarAndRequirement finishes and sets
                 // Exit as the default.
@@ -150,8 +149,8 @@ namespace BRAVANIA
                         }
                     }
 
-                    UIProxy.RegisterClickEvent(btnNext, RestartMission);
-                    UIProxy.RegisterClickEvent(btnRightAway, StartNextMission);
+                    Client.UIProxy.RegisterClickEvent(btnNext, RestartMission);
+                    Client.UIProxy.RegisterClickEvent(btnRightAway, StartNextMission);
                 }
                 else
                 {
@@ -237,7 +236,7 @@ namespace BRAVANIA
 
                 m_luaGotoMenu = LuaScriptMgr.Instance.GetLuaFunction("gCacheGotoMenu");
                 GameObject btnExit = transform.Find("bn").gameObject;
-                UIProxy.RegisterClickEvent(btnExit, Exit);
+                Client.UIProxy.RegisterClickEvent(btnExit, Exit);
                 // On failure, back works immediately and leaves the scene.
                 m_defaultBackHandler = Exit;
 
@@ -246,9 +245,9 @@ namespace BRAVANIA
                 GameObject btnGotoXuexi = grid.transform.Find("Info1/Requests_bn").gameObject;
                 GameObject btnGotoEquip = grid.transform.Find("Info2/Requests_bn").gameObject;
 
-                UIProxy.RegisterClickEvent(btnGotoSkill, GotoSkill);
-                UIProxy.RegisterClickEvent(btnGotoXuexi, GotoWuxue);
-                UIProxy.RegisterClickEvent(btnGotoEquip, GotoEquip);
+                Client.UIProxy.RegisterClickEvent(btnGotoSkill, GotoSkill);
+                Client.UIProxy.RegisterClickEvent(btnGotoXuexi, GotoWuxue);
+                Client.UIProxy.RegisterClickEvent(btnGotoEquip, GotoEquip);
             }
         }
         /// <summary>
@@ -266,7 +265,7 @@ namespace BRAVANIA
             GameObject uiMapName = transform.Find("Map_Name/Title").gameObject;
 
             GameObject teamLevelObj = transform.Find("Hero_Info/Team_Title/Team_Level/number").gameObject;
-            UIProxy.SetLabelText(teamLevelObj, core.Account.GetLevel().ToString());
+            Client.UIProxy.SetLabelText(teamLevelObj, core.Account.GetLevel().ToString());
             
             // 隐藏头像
             GameObject heros = transform.Find("Hero_Info/Hero_Grid").gameObject;
@@ -332,7 +331,7 @@ namespace BRAVANIA
             if (stars != null)
             {
                 uiMapName.SetActive(true);
-                UIProxy.SetLabelText(uiMapName.transform.Find("Text").gameObject, mapCfg.MapName);
+                Client.UIProxy.SetLabelText(uiMapName.transform.Find("Text").gameObject, mapCfg.MapName);
 
                 // At most three star icons are lit. They light in the order the successful
                 // conditions arrive, whatever the position of each condition.
@@ -361,7 +360,7 @@ namespace BRAVANIA
                         reqObj.transform.localPosition = Vector3.zero;
                         reqObj.transform.localScale = reqGrid.transform.localScale;
 
-                        UIProxy.GridRepositionNow(reqGrid);
+                        Client.UIProxy.GridRepositionNow(reqGrid);
                     }
 
                     GameObject reqCompleteObj = reqObj.transform.Find("Complete").gameObject;
@@ -371,7 +370,7 @@ namespace BRAVANIA
                         reqCompleteObj.SetActive(true);
 
                         GameObject reqCompleteText = reqCompleteObj.transform.Find("Info").gameObject;
-                        UIProxy.SetLabelText(reqCompleteText, requirement);
+                        Client.UIProxy.SetLabelText(reqCompleteText, requirement);
                         reqNotCompleteObj.SetActive(false);
 
                         if (starIndex < starCount)
@@ -388,7 +387,7 @@ namespace BRAVANIA
 
                         reqNotCompleteObj.SetActive(true);
                         GameObject reqText = reqNotCompleteObj.transform.Find("Info").gameObject;
-                        UIProxy.SetLabelText(reqText, requirement);
+                        Client.UIProxy.SetLabelText(reqText, requirement);
                     }
 
                     // In tower modes the challenge mode picks the star count. Mode 2 also lights
@@ -448,10 +447,10 @@ namespace BRAVANIA
                 // and the map grants a positive first reward.
                 if (m_cmStatus == null && mapCfg.m_dwFirstRewardYuanBao > 0)
                 {
-                    GameObject ybFx = UIProxy.AttachtUI("UI/Widget/UI_GetGem");
+                    GameObject ybFx = Client.UIProxy.AttachtUI("UI/Widget/UI_GetGem");
                     GameObject ybNum = ybFx.transform.Find("GetGem/Number/Number").gameObject;
 
-                    UIProxy.SetLabelText(ybNum, mapCfg.m_dwFirstRewardYuanBao.ToString());
+                    Client.UIProxy.SetLabelText(ybNum, mapCfg.m_dwFirstRewardYuanBao.ToString());
 
                     GameObject btnBG = ybFx.transform.Find("black_bg").gameObject;
 
@@ -464,7 +463,7 @@ namespace BRAVANIA
 						ShowGiftUI(mapCfg);
                     };
 
-                    UIProxy.RegisterClickEvent(btnBG, m_curBackHandler);
+                    Client.UIProxy.RegisterClickEvent(btnBG, m_curBackHandler);
 
                     // The popup is switched off and back on one frame later, which restarts its
                     // activation effects.
@@ -499,7 +498,7 @@ namespace BRAVANIA
 
             // The gold row is shown whenever the drop has gold, but on failure its count reads 0.
             goldObj.SetActive(dropInfo.m_nGold > 0);
-            UIProxy.SetLabelText(goldObj.transform.Find("number_have").gameObject, 
+            Client.UIProxy.SetLabelText(goldObj.transform.Find("number_have").gameObject, 
                 IsSuccessed ? dropInfo.m_nGold.ToString() : "0");
 
             GameObject diamondObj = lootItem.transform.Find("Grid/Gem").gameObject;
@@ -508,7 +507,7 @@ namespace BRAVANIA
             GameObject currencyObj = lootItem.transform.Find("Grid/Currency").gameObject;
             currencyObj.SetActive(false);
 
-            UIProxy.GridRepositionNow(gridNode);
+            Client.UIProxy.GridRepositionNow(gridNode);
 
             GameObject itemGrid = lootItem.transform.Find("Item_ScrollView/Item_Grid").gameObject;
 
@@ -526,7 +525,7 @@ namespace BRAVANIA
                         GameObject labelNode = lootItem.transform.Find("HSLJ").gameObject;
                         labelNode.SetActive(true);
                         GameObject label = labelNode.transform.Find("Number").gameObject;
-                        UIProxy.SetLabelText(label, core.Account.ArenaMgr.GetRankChanged().ToString());
+                        Client.UIProxy.SetLabelText(label, core.Account.ArenaMgr.GetRankChanged().ToString());
                     }
                 }
             }
@@ -541,13 +540,13 @@ namespace BRAVANIA
                     GameObject creditsNode = transform.Find("Loot_Item/Loot/Credits").gameObject;
                     creditsNode.SetActive(true);
                     goldObj.SetActive(tianTiBattleResult.m_oBattleRewardDropInfo.m_nGold > 0);
-                    UIProxy.SetLabelText(goldObj.transform.Find("number_have").gameObject,
+                    Client.UIProxy.SetLabelText(goldObj.transform.Find("number_have").gameObject,
                         tianTiBattleResult.m_oBattleRewardDropInfo.m_nGold.ToString());
                     diamondObj.SetActive(true);
                     diamondObj.SetActive(tianTiBattleResult.m_oBattleRewardDropInfo.m_wYuanBao > 0);
-                    UIProxy.SetLabelText(diamondObj.transform.Find("number_have").gameObject,
+                    Client.UIProxy.SetLabelText(diamondObj.transform.Find("number_have").gameObject,
                         tianTiBattleResult.m_oBattleRewardDropInfo.m_wYuanBao.ToString());
-                    UIProxy.GridRepositionNow(gridNode);
+                    Client.UIProxy.GridRepositionNow(gridNode);
 
                     GameObject itemTemplate = itemGrid.transform.GetChild(0).gameObject;
                     List<ItemChangeInfo> items = tianTiBattleResult.m_oBattleRewardDropInfo.m_oItems;
@@ -570,7 +569,7 @@ namespace BRAVANIA
                         SetItemInfo(itemObj, item.m_dwItemID, item.m_wItemDelta);
                     }
 
-                    UIProxy.GridRepositionNow(itemGrid);
+                    Client.UIProxy.GridRepositionNow(itemGrid);
 
                     int creditsDelta = tianTiBattleResult.m_nRewardScore;
                     // A zero change counts as a rise and uses the UP arrow. Only negative values
@@ -580,14 +579,14 @@ namespace BRAVANIA
                         creditsNode.transform.Find("UP").gameObject.SetActive(true);
                         GameObject labelNum = creditsNode.transform.Find("Number").gameObject;
                         labelNum.SetActive(true);
-                        UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
+                        Client.UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
                     }
                     else
                     {
                         creditsNode.transform.Find("Down").gameObject.SetActive(true);
                         GameObject labelNum = creditsNode.transform.Find("Number02").gameObject;
                         labelNum.SetActive(true);
-                        UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
+                        Client.UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
                     }
                 }
             }
@@ -603,13 +602,13 @@ namespace BRAVANIA
 
                 var currency = core.GetZhengBa().GetBattleReward();
                 SetCurrencyItem(currencyObj, currency.Key, currency.Value);
-                UIProxy.GridRepositionNow(gridNode);
+                Client.UIProxy.GridRepositionNow(gridNode);
 
                 CArenaSceneController sceneCtrl = core.Scene.SceneController as CArenaSceneController;
                 GameObject labelNode = lootItem.transform.Find("QXZB").gameObject;
                 labelNode.SetActive(true);
                 GameObject label = labelNode.transform.Find("Number").gameObject;
-                UIProxy.SetLabelText(label, sceneCtrl.AllDamage.ToString());
+                Client.UIProxy.SetLabelText(label, sceneCtrl.AllDamage.ToString());
             }
             else if (EMapType.EMT_ONLINE_CAMPAIGN == mapCfg.MapType || EMapType.EMT_DEFEND_KAIFENG == mapCfg.MapType)
             {
@@ -617,7 +616,7 @@ namespace BRAVANIA
                 // 107 is passed as the currency item id. The amount is the guild contribution from
                 // the last challenge.
                 SetCurrencyItem(currencyObj, 107, guildContribution);
-                UIProxy.GridRepositionNow(gridNode);
+                Client.UIProxy.GridRepositionNow(gridNode);
             }
             else
             {
@@ -658,7 +657,7 @@ namespace BRAVANIA
                 return;
             }
 
-            GameObject ybFx = UIProxy.AttachtUI("UI/Widget/UI_Herogift");
+            GameObject ybFx = Client.UIProxy.AttachtUI("UI/Widget/UI_Herogift");
             GameObject ybNum = ybFx.transform.Find("Herogift/Number/01").gameObject;
 
             GameObject func = ybFx.transform.Find("Herogift/pr/pr_f").gameObject;
@@ -671,11 +670,11 @@ namespace BRAVANIA
                 GameObject.Destroy(ybFx);
             };
 
-            UIProxy.RegisterClickEvent(btnBG, m_curBackHandler);
+            Client.UIProxy.RegisterClickEvent(btnBG, m_curBackHandler);
 
-            UIProxy.SetLabelText(ybNum, oweFrangNum.ToString());
+            Client.UIProxy.SetLabelText(ybNum, oweFrangNum.ToString());
             // Fill is owned over needed. For example, 12 owned of 30 needed fills 0.4 of the bar.
-            UIProxy.SetFillAmount(func, (float)(oweFrangNum) / (float)(fragNum));
+            Client.UIProxy.SetFillAmount(func, (float)(oweFrangNum) / (float)(fragNum));
         }
 
         /// <summary>
@@ -737,7 +736,7 @@ namespace BRAVANIA
                 SetItemInfo(itemObj, item.m_dwItemID, item.m_wItemDelta);
             }
 
-            UIProxy.GridRepositionNow(itemGrid);
+            Client.UIProxy.GridRepositionNow(itemGrid);
         }
 
         private void SetCurrencyItem(GameObject uiItem, uint itemID, uint count)
@@ -749,8 +748,8 @@ namespace BRAVANIA
             // for Coin_.
             icon = icon.Replace("Item_", "Coin_");
 
-            UIProxy.SetTexture(uiItem.transform.Find("Icon").gameObject, icon);
-            UIProxy.SetLabelText(uiItem.transform.Find("number_have").gameObject, count.ToString());
+            Client.UIProxy.SetTexture(uiItem.transform.Find("Icon").gameObject, icon);
+            Client.UIProxy.SetLabelText(uiItem.transform.Find("number_have").gameObject, count.ToString());
         }
 
         private void Exit(GameObject obj)
@@ -801,7 +800,7 @@ namespace BRAVANIA
             }
             else
             {
-                UIProxy.ShowTip(featureResult.hintTip, 1.0f);
+                Client.UIProxy.ShowTip(featureResult.hintTip, 1.0f);
             }
         }
 
@@ -814,7 +813,7 @@ namespace BRAVANIA
             }
             else
             {
-                UIProxy.ShowTip(featureResult.hintTip, 1.0f);
+                Client.UIProxy.ShowTip(featureResult.hintTip, 1.0f);
             }
         }
 
@@ -827,7 +826,7 @@ namespace BRAVANIA
             }
             else
             {
-                UIProxy.ShowTip(featureResult.hintTip, 1.0f);
+                Client.UIProxy.ShowTip(featureResult.hintTip, 1.0f);
             }
         }
 
@@ -959,7 +958,7 @@ namespace BRAVANIA
                 GameObject.Destroy(hero);
             }
 
-            UIProxy.GridRepositionNow(heros);
+            Client.UIProxy.GridRepositionNow(heros);
             StartCoroutine(PlayExpAmiamation());
         }
 
@@ -991,11 +990,11 @@ namespace BRAVANIA
                     // Bars with no change are drawn at their final value and skip the exp label.
                     if (progress.CurLevel == progress.PreLevel && progress.CurPercent == progress.PrePercent)
                     {
-                        UIProxy.SetProgressValue(progress.ProgressBar, progress.CurPercent);
+                        Client.UIProxy.SetProgressValue(progress.ProgressBar, progress.CurPercent);
                         continue;
                     }
                     int expAdd = (int)((float)progress.AddExp * percent);
-                    UIProxy.SetLabelText(progress.ExpLabel, string.Format("{0}{1}", "+", expAdd.ToString()));
+                    Client.UIProxy.SetLabelText(progress.ExpLabel, string.Format("{0}{1}", "+", expAdd.ToString()));
 
                     // total is the distance in bar-widths. For example, 0.6 at level 5 up to 0.3
                     // at level 6 gives 0.3 + 1 - 0.6 = 0.7. At percent 0.5 the value is 0.95. At
@@ -1016,13 +1015,13 @@ namespace BRAVANIA
                             progress.FxLevelUp.SetActive(true);
                         }
                     }
-                    UIProxy.SetProgressValue(progress.ProgressBar, value);
+                    Client.UIProxy.SetProgressValue(progress.ProgressBar, value);
 
                     // The level label changes only when the bar value drops, which happens after a
                     // wrap. It then shows PreLevel plus the wraps counted on this frame.
                     if (value <= progress.CurProgress)
                     {
-                        UIProxy.SetLabelText(progress.LevelLabel, (progress.PreLevel + levelUpCount).ToString());
+                        Client.UIProxy.SetLabelText(progress.LevelLabel, (progress.PreLevel + levelUpCount).ToString());
                     }
                     progress.CurProgress = value;
                 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using LuaInterface;
 using GameCore;
-using static BRAVANIA.Client;
 
 namespace BRAVANIA
 {
@@ -225,26 +224,26 @@ namespace BRAVANIA
         /// </summary>
         public void ShowServer(string root, List<AccountBriefInfo> accountBriefInfo, LuaFunction onSelectServer)
         {
-            m_uiRoot = UIProxy.AttachtUI(root);
+            m_uiRoot = Client.UIProxy.AttachtUI(root);
             m_onSelectServer = onSelectServer;
             m_accountBriefInfo = accountBriefInfo;
 
             GameObject btnClose = m_uiRoot.transform.Find("Title/Close_bn").gameObject;
-            UIProxy.RegisterClickEvent(btnClose, CloseUI);
+            Client.UIProxy.RegisterClickEvent(btnClose, CloseUI);
 
             GameObject btnRecommend = m_uiRoot.transform.Find("Servicer_Final/Servicer").gameObject;
             GameObject btnRecommendText = btnRecommend.transform.Find("Text").gameObject;
             if (m_lastLoginServer == null)
             {
-                UIProxy.SetLabelText(btnRecommendText, string.Empty);
+                Client.UIProxy.SetLabelText(btnRecommendText, string.Empty);
             }
             else
             {
-                UIProxy.SetLabelText(btnRecommendText, MultiLang.GetTextF("{0:D3}服 {1}", GetDisplayZoneID(m_lastLoginServer.m_wZoneID), m_lastLoginServer.m_strName));
+                Client.UIProxy.SetLabelText(btnRecommendText, MultiLang.GetTextF("{0:D3}服 {1}", GetDisplayZoneID(m_lastLoginServer.m_wZoneID), m_lastLoginServer.m_strName));
                 // Holds the raw zone id, not the display id, so that OnServerClick can find the
                 // config.
                 btnRecommend.name = m_lastLoginServer.m_wZoneID.ToString();
-                UIProxy.RegisterClickEvent(btnRecommend, OnServerClick);
+                Client.UIProxy.RegisterClickEvent(btnRecommend, OnServerClick);
             }
 
             GameObject grdGroup = m_uiRoot.transform.Find("Servicer_List/Scroll View/Grid").gameObject;
@@ -253,7 +252,7 @@ namespace BRAVANIA
             {
                 btnMyServer.SetActive(true);
                 btnMyServer.name = "my";
-                UIProxy.RegisterClickEvent(btnMyServer, OnServerGroupClick);
+                Client.UIProxy.RegisterClickEvent(btnMyServer, OnServerGroupClick);
             }
             else
             {
@@ -263,7 +262,7 @@ namespace BRAVANIA
             GameObject btnGroup = m_uiRoot.transform.Find("Servicer_List/Scroll View/Grid/Servicer_Group").gameObject;
             // Renamed before it is cloned, so each clone is renamed below.
             btnGroup.name = "promotion";
-            UIProxy.RegisterClickEvent(btnGroup, OnServerGroupClick);
+            Client.UIProxy.RegisterClickEvent(btnGroup, OnServerGroupClick);
             // Only groups that have at least one server get a button. OnServerGroupClick relies on
             // this when it reads serverList[0].
             for (int i = GetServerGroupCount(); i > 0; i--)
@@ -275,27 +274,27 @@ namespace BRAVANIA
                 }
 
                 GameObject obj = Object.Instantiate(btnGroup) as GameObject;
-                UIProxy.AddItemToGrid(obj, grdGroup);
+                Client.UIProxy.AddItemToGrid(obj, grdGroup);
                 obj.name = i.ToString();
-                UIProxy.RegisterClickEvent(obj, OnServerGroupClick);
+                Client.UIProxy.RegisterClickEvent(obj, OnServerGroupClick);
                 GameObject text = obj.transform.Find("Text").gameObject;
-                UIProxy.SetLabelText(text, MultiLang.GetTextF("{0:D3}--{1:D3}服", GetDisplayZoneID(serverList[0].m_wZoneID), GetDisplayZoneID(serverList[serverList.Count - 1].m_wZoneID)));
+                Client.UIProxy.SetLabelText(text, MultiLang.GetTextF("{0:D3}--{1:D3}服", GetDisplayZoneID(serverList[0].m_wZoneID), GetDisplayZoneID(serverList[serverList.Count - 1].m_wZoneID)));
             }
 
             // Opens the player's own characters when there are any, and otherwise opens the
             // promoted list.
             if (btnMyServer.activeInHierarchy)
             {
-                UIProxy.SetToggleSelected(btnMyServer, true);
+                Client.UIProxy.SetToggleSelected(btnMyServer, true);
                 OnServerGroupClick(btnMyServer);
             }
             else
             {
-                UIProxy.SetToggleSelected(btnGroup, true);
+                Client.UIProxy.SetToggleSelected(btnGroup, true);
                 OnServerGroupClick(btnGroup);
             }
 
-            UIProxy.GridRepositionNow(grdGroup);
+            Client.UIProxy.GridRepositionNow(grdGroup);
         }
 
         /// <summary>
@@ -334,18 +333,18 @@ namespace BRAVANIA
                 else
                 {
                     obj = Object.Instantiate(template) as GameObject;
-                    UIProxy.AddItemToGrid(obj, grdServer);
+                    Client.UIProxy.AddItemToGrid(obj, grdServer);
                 }
 
                 obj.SetActive(true);
                 GameObject labelName = obj.transform.Find("Title/Player_Name").gameObject;
-                UIProxy.SetLabelText(labelName, info.m_strAccountName);
+                Client.UIProxy.SetLabelText(labelName, info.m_strAccountName);
                 GameObject iconRoot = obj.transform.Find("Player_Head").gameObject;
                 GameObject icon = null;
                 // The head widget is attached only once per row and reused afterwards.
                 if (iconRoot.transform.childCount == 0)
                 {
-                    icon = UIProxy.AttachtUI("UI/Widget/Player_Head", iconRoot);
+                    icon = Client.UIProxy.AttachtUI("UI/Widget/Player_Head", iconRoot);
                 }
                 else
                 {
@@ -356,15 +355,15 @@ namespace BRAVANIA
                 if (null != iconItem)
                 {
                     GameObject goIcon = icon.transform.Find("Head").gameObject;
-                    UIProxy.SetTexture(goIcon, iconItem.Name);
+                    Client.UIProxy.SetTexture(goIcon, iconItem.Name);
                 }
 
                 GameObject labelLevel = icon.transform.Find("Level/Number").gameObject;
-                UIProxy.SetLabelText(labelLevel, info.m_wLevel.ToString());
+                Client.UIProxy.SetLabelText(labelLevel, info.m_wLevel.ToString());
                 GameObject lableServer = obj.transform.Find("Text").gameObject;
-                UIProxy.SetLabelText(lableServer, MultiLang.GetTextF("{0:D3}服 {1}", GetDisplayZoneID(serverCfg.m_wZoneID), serverCfg.m_strName));
+                Client.UIProxy.SetLabelText(lableServer, MultiLang.GetTextF("{0:D3}服 {1}", GetDisplayZoneID(serverCfg.m_wZoneID), serverCfg.m_strName));
                 obj.name = info.m_wBirthZoneID.ToString();
-                UIProxy.RegisterClickEvent(obj, OnServerClick);
+                Client.UIProxy.RegisterClickEvent(obj, OnServerClick);
                 index++;
             }
 
@@ -375,7 +374,7 @@ namespace BRAVANIA
                 Object.Destroy(grdServer.transform.GetChild(i).gameObject);
             }
 
-            UIProxy.GridRepositionNow(grdServer);
+            Client.UIProxy.GridRepositionNow(grdServer);
         }
 
         /// <summary>
@@ -386,7 +385,7 @@ namespace BRAVANIA
         {
             root.SetActive(true);
             GameObject labelTitle = root.transform.Find("Title/Text").gameObject;
-            UIProxy.SetLabelText(labelTitle, title);
+            Client.UIProxy.SetLabelText(labelTitle, title);
             GameObject grdServer = root.transform.Find("Grid").gameObject;
             int itemCount = grdServer.transform.childCount;
             if (0 == itemCount)
@@ -408,16 +407,16 @@ namespace BRAVANIA
                 else
                 {
                     obj = Object.Instantiate(template) as GameObject;
-                    UIProxy.AddItemToGrid(obj, grdServer);
+                    Client.UIProxy.AddItemToGrid(obj, grdServer);
                 }
 
                 obj.SetActive(true);
                 GameObject text = obj.transform.Find("Text").gameObject;
-                UIProxy.SetLabelText(text, MultiLang.GetTextF("{0:D3}服 {1}", GetDisplayZoneID(serverCfg.m_wZoneID), serverCfg.m_strName));
+                Client.UIProxy.SetLabelText(text, MultiLang.GetTextF("{0:D3}服 {1}", GetDisplayZoneID(serverCfg.m_wZoneID), serverCfg.m_strName));
                 GameObject goNew = obj.transform.Find("New").gameObject;
                 goNew.SetActive(serverCfg.m_bNewServer);
                 obj.name = serverCfg.m_wZoneID.ToString();
-                UIProxy.RegisterClickEvent(obj, OnServerClick);
+                Client.UIProxy.RegisterClickEvent(obj, OnServerClick);
                 index++;
             }
 
@@ -431,7 +430,7 @@ namespace BRAVANIA
                 template.SetActive(false);
             }
 
-            UIProxy.GridRepositionNow(grdServer);
+            Client.UIProxy.GridRepositionNow(grdServer);
         }
 
         /// <summary>
