@@ -237,7 +237,7 @@ namespace core.buff
 
                 // A malformed SpecialEffectID aborts the whole load at once, unlike ID and Type
                 // errors.
-                if (!StringUtility.ToArray(specialEffectIDsStr, '|', buff.SpecialEffectIDs))
+                if (!specialEffectIDsStr.ToArray('|', buff.SpecialEffectIDs))
                 {
                     OBBENOR.CLogProcessor.Instance().LOG_CRI("SkillTable::Load, Column name 'SpecialEffectID' is error in Row {0}!", i + 3);
                     return false;
