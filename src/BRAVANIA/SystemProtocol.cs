@@ -180,9 +180,9 @@ namespace BRAVANIA
             void ShowGetManyItemTips(List<ItemChangeInfo> items, int timeDelta);
             void EnsureUISpeechButton(GameObject go);
             void SetUISpeechButtonChannel(GameObject go, uint channelID, uint targetID);
-            string GetAudioFilename(GameCore.ChatMessage msg);
-            void SaveAudioFile(GameCore.ChatMessage msg);
-            void PlayAudio(GameCore.ChatMessage msg);
+            string GetAudioFilename(core.chat.ChatMessage msg);
+            void SaveAudioFile(core.chat.ChatMessage msg);
+            void PlayAudio(core.chat.ChatMessage msg);
             /// <summary>
             /// Keep the returned Coroutine to stop this run through the Coroutine overload of
             /// StopCoroutineEx.

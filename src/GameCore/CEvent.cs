@@ -616,7 +616,7 @@ namespace GameCore
     /// </summary>
     public class CChatMsgComingEvent : CEvent
     {
-        public CChatMsgComingEvent(EChatChannel channel, GameCore.ChatMessage message) : base(EEventType.EVENT_CHAT_MSG_COMING, 1, null)
+        public CChatMsgComingEvent(EChatChannel channel, core.chat.ChatMessage message) : base(EEventType.EVENT_CHAT_MSG_COMING, 1, null)
         {
             this.Channel = channel;
             this.Message = message;
@@ -624,6 +624,6 @@ namespace GameCore
 
         public EChatChannel Channel { get; private set; }
 
-        public GameCore.ChatMessage Message { get; private set; }
+        public core.chat.ChatMessage Message { get; private set; }
     }
 }
