@@ -7,7 +7,6 @@ using core.common.skill;
 using core.friend;
 using core.guild;
 using UnityEngine;
-using Protocol = svmessage.Protocol;
 
 namespace BRAVANIA
 {
@@ -406,7 +405,7 @@ namespace BRAVANIA
             return item.Name; 
         }
 
-        public RoleTable GetRoleTableMgr()
+        public GameCore.RoleTable GetRoleTableMgr()
         {
             return GameCore.CSingletonCore.Instance().Core.RoleTableMgr;
         }
@@ -606,7 +605,7 @@ namespace BRAVANIA
         {
             return GameCore.CSingletonCore.Instance().Core.Account.MailBag;
         }
-        public MapCfgTable GetMapMgr()
+        public GameCore.MapCfgTable GetMapMgr()
         {
             return GameCore.CSingletonCore.Instance().Core.MapTableMgr;
         }
