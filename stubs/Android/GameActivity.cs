@@ -1,0 +1,127 @@
+// Stands in for the game's Android activity (Java, not in this source) and the login/payment SDK
+// behind it, as reached through UnityPlayer.currentActivity by BRAVANIA.PaymentPlugin and
+// BRAVANIA.Client. It answers plainly and records every call:
+//   GetPlatformArg   -> PlatformArg ("" by default: fewer than 3 parts, the game keeps its defaults)
+//   GetUserIdentity  -> UserIdentity, GetAccountToken -> AccountToken ("" by default)
+//   GetNetworkStatus -> NetworkStatus (0 by default: the game falls back to Unity's reachability)
+//   OnLogin, OnLogout, SubmitUserInfoOn*  -> recorded only
+//   ShowAlert(title, desc, callbackMethod) -> recorded in Alerts; nobody clicks
+//   PaymentSDKPay(...)  -> recorded in Orders; the SDK stand-in never reports a payment: orders
+//                         stay unpaid
+//   Unzip(path)         -> recorded only (the game's resources are already in place here)
+// The SDK's answers reach the game through UnitySendMessage(objectName, method, message), as the
+// Java side does; only a caller of its own (a test) may use it to report a click or a payment.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace AndroidBridge
+{
+    public static class GameActivity
+    {
+        public sealed class Call
+        {
+            public readonly string Method;
+            public readonly object[] Args;
+
+            public Call(string method, object[] args)
+            {
+                Method = method;
+                Args = args;
+            }
+
+            public override string ToString()
+            {
+                return Method + "(" + string.Join(", ", Array.ConvertAll(Args, a => a == null ? "null" : a.ToString())) + ")";
+            }
+        }
+
+        private static readonly object s_lock = new object();
+        private static readonly List<Call> s_calls = new List<Call>();
+        private static readonly List<Call> s_orders = new List<Call>();
+        private static readonly List<Call> s_alerts = new List<Call>();
+
+        public static string PlatformArg { get; set; } = string.Empty;
+        public static string UserIdentity { get; set; } = string.Empty;
+        public static string AccountToken { get; set; } = string.Empty;
+        public static int NetworkStatus { get; set; }
+
+        /// <summary>Every call the game made, in order.</summary>
+        public static List<Call> Calls
+        {
+            get { lock (s_lock) return new List<Call>(s_calls); }
+        }
+
+        /// <summary>PaymentSDKPay calls: (fen, order serial, product name, count, user, role, product id, fen, "1").</summary>
+        public static List<Call> Orders
+        {
+            get { lock (s_lock) return new List<Call>(s_orders); }
+        }
+
+        /// <summary>ShowAlert calls: (title, text, callback method name).</summary>
+        public static List<Call> Alerts
+        {
+            get { lock (s_lock) return new List<Call>(s_alerts); }
+        }
+
+        public static void Reset()
+        {
+            lock (s_lock)
+            {
+                s_calls.Clear();
+                s_orders.Clear();
+                s_alerts.Clear();
+            }
+            PlatformArg = string.Empty;
+            UserIdentity = string.Empty;
+            AccountToken = string.Empty;
+            NetworkStatus = 0;
+        }
+
+        internal static object Invoke(string method, object[] args)
+        {
+            Call call = new Call(method, (object[])args.Clone());
+            lock (s_lock)
+                s_calls.Add(call);
+            switch (method)
+            {
+                case "GetPlatformArg": return PlatformArg;
+                case "GetUserIdentity": return UserIdentity;
+                case "GetAccountToken": return AccountToken;
+                case "GetNetworkStatus": return NetworkStatus;
+                case "OnLogin":
+                case "OnLogout":
+                case "SubmitUserInfoOnLoginGame":
+                case "SubmitUserInfoOnCreatRole":
+                case "SubmitUserInfoOnRoleLvChange":
+                case "Unzip":
+                    return null;
+                case "ShowAlert":
+                    lock (s_lock)
+                        s_alerts.Add(call);
+                    return null;
+                case "PaymentSDKPay":
+                    lock (s_lock)
+                        s_orders.Add(call);
+                    return null;
+                default:
+                    throw new AndroidJavaException(string.Format("java.lang.NoSuchMethodError: no method {0} in the activity", method));
+            }
+        }
+
+        /// <summary>
+        /// What the Java side calls to answer: the method of that name on the named object's
+        /// scripts gets the message (Unity's UnitySendMessage).
+        /// </summary>
+        public static void UnitySendMessage(string gameObjectName, string methodName, string message)
+        {
+            GameObject go = GameObject.Find(gameObjectName);
+            if (go == null)
+            {
+                Debug.LogWarning(string.Format("UnitySendMessage: object {0} not found", gameObjectName));
+                return;
+            }
+            go.SendMessage(methodName, message);
+        }
+    }
+}

@@ -1,0 +1,415 @@
+// Stands in for ulua's LuaInterface.LuaState, LuaFunction, LuaTable, LuaStatic and exceptions,
+// handing on to NLua (Lua 5.4; ulua ran LuaJIT, i.e. Lua 5.1).
+//
+// As in ulua, every Lua function that reaches C# is a LuaInterface.LuaFunction, whether it comes
+// as an argument of a C# method called from Lua, as a result of a Lua call, or read from a
+// global: the game tests `x is LuaFunction` on values typed object. NLua itself hands over
+// NLua.LuaFunction, so LuaState installs a small Lua-side hook on NLua's method and constructor
+// call metatables ("luaNet_function", "luaNet_class") that turns function arguments into
+// LuaInterface.LuaFunction objects first (one per Lua function, so the same function is the same
+// object). A call whose overloads take a delegate instead is retried with the plain function.
+// Values going the other way are unwrapped, so Lua sees its own functions and tables again.
+//
+// Lua files are read through LuaStatic.Load (ulua's hook); by default from Resources: the name
+// "corelua/init" (a trailing ".lua" is optional) is the TextAsset "corelua/init.lua", i.e. the file
+// corelua/init.lua.txt or corelua/init.lua.bytes under Resources.RootPath. `require` uses the same
+// loader, and Lua's print goes to UnityEngine.Debug.Log.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+
+namespace LuaInterface
+{
+    public class LuaException : Exception
+    {
+        public LuaException(string message) : base(message) { }
+        public LuaException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class LuaScriptException : LuaException
+    {
+        public LuaScriptException(string message, string source) : base(message)
+        {
+            Source = source;
+        }
+
+        public LuaScriptException(Exception innerException, string source) : base(innerException.Message, innerException)
+        {
+            Source = source;
+        }
+    }
+
+    /// <summary>
+    /// ulua's hook for reading Lua files; the default reads them from Resources. (ulua types it
+    /// with the delegate ReadLuaFile, which this game declares in its own LuaDefines.cs, out of
+    /// this library's reach, so it is a Func here.)
+    /// </summary>
+    public static class LuaStatic
+    {
+        public static Func<string, byte[]> Load = DefaultLoader;
+
+        public static byte[] DefaultLoader(string name)
+        {
+            string path = name.EndsWith(".lua", StringComparison.Ordinal) ? name : name + ".lua";
+            UnityEngine.TextAsset ta = UnityEngine.Resources.Load(path, typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset;
+            return ta == null ? null : ta.bytes;
+        }
+    }
+
+    public class LuaState : IDisposable
+    {
+        private const string HookScript = @"
+local wrapNative, log, loadChunk = ...
+local reg = debug.getregistry()
+local cache = {}
+local function wrap(f)
+  local w = cache[f]
+  if w == nil then
+    w = wrapNative(f)
+    cache[f] = w
+  end
+  return w
+end
+local function argError(e)
+  local s = tostring(e)
+  return s:find('Invalid arguments to method', 1, true) ~= nil or s:find('argument match', 1, true) ~= nil
+end
+local function hook(mt)
+  if mt == nil or mt.__call == nil then return end
+  local orig = mt.__call
+  mt.__call = function(self, ...)
+    local n = select('#', ...)
+    local args = table.pack(...)
+    local any = false
+    for i = 1, n do
+      if type(args[i]) == 'function' then args[i] = wrap(args[i]); any = true end
+    end
+    if not any then return orig(self, ...) end
+    local res = table.pack(pcall(orig, self, table.unpack(args, 1, n)))
+    if res[1] then return table.unpack(res, 2, res.n) end
+    if argError(res[2]) then return orig(self, ...) end
+    error(res[2], 0)
+  end
+end
+hook(reg['luaNet_function'])
+hook(reg['luaNet_class'])
+print = function(...)
+  local t = {}
+  for i = 1, select('#', ...) do t[#t + 1] = tostring((select(i, ...))) end
+  log(table.concat(t, '\t'))
+end
+table.insert(package.searchers, 2, function(name)
+  local chunk = loadChunk(name)
+  if chunk == nil then return '\n\tno file in LuaStatic.Load for ' .. name end
+  return chunk
+end)
+return wrap
+";
+
+        internal readonly NLua.Lua m_lua;
+        private readonly NLua.LuaFunction m_wrap;
+        private static readonly Dictionary<NLua.Lua, LuaState> s_states = new Dictionary<NLua.Lua, LuaState>();
+
+        public LuaState()
+        {
+            m_lua = new NLua.Lua();
+            m_lua.State.Encoding = Encoding.UTF8;
+            m_lua.LoadCLRPackage();
+            lock (s_states)
+                s_states[m_lua] = this;
+            NLua.LuaFunction hook = m_lua.LoadString(HookScript, "LuaInterface");
+            m_lua.RegisterFunction("__luainterface_wrap", typeof(LuaFunction).GetMethod("FromNative", BindingFlags.Static | BindingFlags.NonPublic));
+            m_lua.RegisterFunction("__luainterface_log", typeof(LuaState).GetMethod("LuaLog", BindingFlags.Static | BindingFlags.NonPublic));
+            m_lua.RegisterFunction("__luainterface_load", this, typeof(LuaState).GetMethod("LoadChunk", BindingFlags.Instance | BindingFlags.NonPublic));
+            object[] r = hook.Call(m_lua["__luainterface_wrap"], m_lua["__luainterface_log"], m_lua["__luainterface_load"]);
+            m_wrap = (NLua.LuaFunction)r[0];
+            m_lua.DoString("__luainterface_wrap = nil __luainterface_log = nil __luainterface_load = nil");
+        }
+
+        public object this[string fullPath]
+        {
+            get { return ToCS(m_lua[fullPath]); }
+            set { m_lua[fullPath] = ToLua(value); }
+        }
+
+        public object[] DoString(string chunk)
+        {
+            return DoString(chunk, "chunk");
+        }
+
+        public object[] DoString(string chunk, string chunkName)
+        {
+            try
+            {
+                return ToCS(m_lua.DoString(chunk, chunkName));
+            }
+            catch (NLua.Exceptions.LuaException e)
+            {
+                throw new LuaScriptException(e, chunkName);
+            }
+        }
+
+        public object[] DoString(byte[] chunk, string chunkName)
+        {
+            try
+            {
+                return ToCS(m_lua.DoString(chunk, chunkName));
+            }
+            catch (NLua.Exceptions.LuaException e)
+            {
+                throw new LuaScriptException(e, chunkName);
+            }
+        }
+
+        /// <summary>Runs a Lua file read through LuaStatic.Load; null (and an error logged) when there is none.</summary>
+        public object[] DoFile(string fileName)
+        {
+            byte[] bytes = LuaStatic.Load(fileName);
+            if (bytes == null)
+            {
+                UnityEngine.Debug.LogError(string.Format("Loader lua file failed: {0}", fileName));
+                return null;
+            }
+            return DoString(bytes, ChunkName(fileName));
+        }
+
+        public LuaFunction GetFunction(string fullPath)
+        {
+            return this[fullPath] as LuaFunction;
+        }
+
+        public LuaTable GetTable(string fullPath)
+        {
+            return this[fullPath] as LuaTable;
+        }
+
+        public LuaFunction LoadString(string chunk, string name)
+        {
+            return Wrap(m_lua.LoadString(chunk, name));
+        }
+
+        public void Close()
+        {
+            Dispose();
+        }
+
+        public void Dispose()
+        {
+            lock (s_states)
+                s_states.Remove(m_lua);
+            m_lua.Dispose();
+        }
+
+        private static string ChunkName(string fileName)
+        {
+            return "@" + (fileName.EndsWith(".lua", StringComparison.Ordinal) ? fileName : fileName + ".lua");
+        }
+
+        private NLua.LuaFunction LoadChunk(string name)
+        {
+            byte[] bytes = LuaStatic.Load(name.Replace('.', '/'));
+            if (bytes == null)
+                return null;
+            string text = Encoding.UTF8.GetString(bytes);
+            if (text.Length > 0 && text[0] == '\uFEFF')
+                text = text.Substring(1);
+            return m_lua.LoadString(text, ChunkName(name));
+        }
+
+        private static void LuaLog(string text)
+        {
+            UnityEngine.Debug.Log(text);
+        }
+
+        internal static LuaState Of(NLua.Lua lua)
+        {
+            lock (s_states)
+            {
+                LuaState s;
+                return s_states.TryGetValue(lua, out s) ? s : null;
+            }
+        }
+
+        // ---- values crossing over ----
+
+        internal LuaFunction Wrap(NLua.LuaFunction f)
+        {
+            if (f == null)
+                return null;
+            object[] r = m_wrap.Call(f);
+            return r != null && r.Length > 0 ? r[0] as LuaFunction : null;
+        }
+
+        internal object ToCS(object v)
+        {
+            NLua.LuaFunction f = v as NLua.LuaFunction;
+            if (f != null)
+                return Wrap(f);
+            NLua.LuaTable t = v as NLua.LuaTable;
+            if (t != null)
+                return new LuaTable(this, t);
+            return v;
+        }
+
+        internal object[] ToCS(object[] values)
+        {
+            if (values == null)
+                return null;
+            object[] r = new object[values.Length];
+            for (int i = 0; i < values.Length; i++)
+                r[i] = ToCS(values[i]);
+            return r;
+        }
+
+        internal static object ToLua(object v)
+        {
+            LuaFunction f = v as LuaFunction;
+            if (f != null)
+                return f.m_function;
+            LuaTable t = v as LuaTable;
+            if (t != null)
+                return t.m_table;
+            return v;
+        }
+
+        internal static object[] ToLua(object[] values)
+        {
+            if (values == null)
+                return new object[0];
+            object[] r = new object[values.Length];
+            for (int i = 0; i < values.Length; i++)
+                r[i] = ToLua(values[i]);
+            return r;
+        }
+    }
+
+    public class LuaFunction : IDisposable
+    {
+        internal readonly NLua.LuaFunction m_function;
+        private readonly LuaState m_state;
+
+        internal LuaFunction(LuaState state, NLua.LuaFunction function)
+        {
+            m_state = state;
+            m_function = function;
+        }
+
+        /// <summary>Called from the Lua-side hook (once per Lua function).</summary>
+        private static LuaFunction FromNative(NLua.LuaFunction function)
+        {
+            NLua.Lua lua;
+            FieldInfo luaField = typeof(NLua.LuaBase).GetField("_lua", BindingFlags.Instance | BindingFlags.NonPublic);
+            lua = luaField == null ? null : luaField.GetValue(function) as NLua.Lua;
+            return new LuaFunction(lua == null ? null : LuaState.Of(lua), function);
+        }
+
+        /// <summary>Calls the function; Lua errors come as LuaScriptException.</summary>
+        public object[] Call(params object[] args)
+        {
+            try
+            {
+                object[] r = m_function.Call(LuaState.ToLua(args));
+                return m_state == null ? r : m_state.ToCS(r);
+            }
+            catch (NLua.Exceptions.LuaException e)
+            {
+                throw new LuaScriptException(e, m_function.ToString());
+            }
+        }
+
+        public object[] Call()
+        {
+            return Call(new object[0]);
+        }
+
+        public void Release()
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+
+        public override string ToString()
+        {
+            return "function";
+        }
+    }
+
+    public class LuaTable : IEnumerable
+    {
+        internal readonly NLua.LuaTable m_table;
+        private readonly LuaState m_state;
+
+        internal LuaTable(LuaState state, NLua.LuaTable table)
+        {
+            m_state = state;
+            m_table = table;
+        }
+
+        public object this[string field]
+        {
+            get { return m_state.ToCS(m_table[field]); }
+            set { m_table[field] = LuaState.ToLua(value); }
+        }
+
+        public object this[object field]
+        {
+            get { return m_state.ToCS(m_table[field]); }
+            set { m_table[field] = LuaState.ToLua(value); }
+        }
+
+        public ICollection Keys
+        {
+            get { return m_table.Keys; }
+        }
+
+        public ICollection Values
+        {
+            get
+            {
+                List<object> list = new List<object>();
+                foreach (object v in m_table.Values)
+                    list.Add(m_state.ToCS(v));
+                return list;
+            }
+        }
+
+        public int Count
+        {
+            get { return m_table.Keys.Count; }
+        }
+
+        public IDictionaryEnumerator GetEnumerator()
+        {
+            Hashtable h = new Hashtable();
+            IDictionaryEnumerator e = m_table.GetEnumerator();
+            while (e.MoveNext())
+                h[e.Key] = m_state.ToCS(e.Value);
+            return h.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        public override bool Equals(object o)
+        {
+            LuaTable other = o as LuaTable;
+            return other != null && m_table.Equals(other.m_table);
+        }
+
+        public override int GetHashCode()
+        {
+            return m_table.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return "table";
+        }
+    }
+}

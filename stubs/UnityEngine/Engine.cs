@@ -1,0 +1,706 @@
+// Stands in for Unity's engine services: Time, Screen, Application, SystemInfo, Input, PlayerPrefs,
+// Debug, LayerMask, Handheld and their enums. The host (runner, tests) sets what a device would
+// report through the public setters marked "host".
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class UnityException : Exception
+    {
+        public UnityException() { }
+        public UnityException(string message) : base(message) { }
+    }
+
+    public static class Time
+    {
+        private static readonly Stopwatch s_clock = Stopwatch.StartNew();
+        private static float s_timeScale = 1f;
+
+        public static float time { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float smoothDeltaTime { get { return deltaTime; } }
+        public static float timeSinceLevelLoad { get { return time - s_levelLoadTime; } }
+        public static float fixedTime { get { return time; } }
+        public static int frameCount { get; private set; }
+        public static int renderedFrameCount { get { return frameCount; } }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        private static float s_levelLoadTime;
+
+        public static float realtimeSinceStartup
+        {
+            get { return (float)s_clock.Elapsed.TotalSeconds; }
+        }
+
+        public static float timeScale
+        {
+            get { return s_timeScale; }
+            set
+            {
+                if (value < 0f)
+                    throw new ArgumentException("Time.timeScale is out of range. Needs to be between 0 and 100.");
+                s_timeScale = value;
+            }
+        }
+
+        internal static void Advance(float unscaledDt)
+        {
+            frameCount++;
+            unscaledDeltaTime = unscaledDt;
+            unscaledTime += unscaledDt;
+            deltaTime = unscaledDt * s_timeScale;
+            time += deltaTime;
+        }
+
+        internal static void EndFrame()
+        {
+        }
+
+        internal static void LevelLoaded()
+        {
+            s_levelLoadTime = time;
+        }
+
+        internal static void ResetClock()
+        {
+            time = 0f;
+            deltaTime = 0f;
+            unscaledTime = 0f;
+            unscaledDeltaTime = 0f;
+            frameCount = 0;
+            s_timeScale = 1f;
+            s_levelLoadTime = 0f;
+        }
+    }
+
+    public enum ScreenOrientation
+    {
+        Unknown = 0,
+        Portrait = 1,
+        PortraitUpsideDown = 2,
+        LandscapeLeft = 3,
+        LandscapeRight = 4,
+        AutoRotation = 5,
+        Landscape = 3,
+    }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1280;
+        public static int height { get; private set; } = 720;
+        public static float dpi { get; set; } = 160f;
+        public static bool fullScreen { get; set; }
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+        public static int sleepTimeout { get; set; }
+        public static bool autorotateToPortrait { get; set; }
+        public static bool autorotateToPortraitUpsideDown { get; set; }
+        public static bool autorotateToLandscapeLeft { get; set; } = true;
+        public static bool autorotateToLandscapeRight { get; set; } = true;
+
+        /// <summary>Also the host's way to give the screen size.</summary>
+        public static void SetResolution(int w, int h, bool full)
+        {
+            width = w;
+            height = h;
+            fullScreen = full;
+        }
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        OSXWebPlayer = 3,
+        OSXDashboardPlayer = 4,
+        WindowsWebPlayer = 5,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        PS3 = 9,
+        XBOX360 = 10,
+        Android = 11,
+        NaCl = 12,
+        LinuxPlayer = 13,
+        FlashPlayer = 15,
+        MetroPlayerX86 = 18,
+        MetroPlayerX64 = 19,
+        MetroPlayerARM = 20,
+        WP8Player = 21,
+        BB10Player = 22,
+        TizenPlayer = 23,
+        PSP2 = 24,
+        PS4 = 25,
+        PSMPlayer = 26,
+        XboxOne = 27,
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable = 0,
+        ReachableViaCarrierDataNetwork = 1,
+        ReachableViaLocalAreaNetwork = 2,
+    }
+
+    public enum ThreadPriority
+    {
+        Low = 0,
+        BelowNormal = 1,
+        Normal = 2,
+        High = 4,
+    }
+
+    public enum LogType
+    {
+        Error = 0,
+        Assert = 1,
+        Warning = 2,
+        Log = 3,
+        Exception = 4,
+    }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        private static string s_persistentDataPath;
+        private static string s_dataPath;
+        private static LogCallback s_logCallback;
+
+        /// <summary>The platform reported; host: set it to act as another device.</summary>
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+
+        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
+        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
+        public static bool isPlaying { get { return true; } }
+        public static bool isLoadingLevel { get { return false; } }
+        public static bool runInBackground { get; set; }
+        public static int targetFrameRate { get; set; } = -1;
+        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
+        public static string version { get; set; } = "1.0";
+        public static string bundleIdentifier { get; set; } = string.Empty;
+        public static string productName { get; set; } = string.Empty;
+        public static string companyName { get; set; } = string.Empty;
+        public static string unityVersion { get { return "4.7.2f1"; } }
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Chinese;
+        public static string loadedLevelName { get; private set; } = string.Empty;
+        public static int loadedLevel { get { return 0; } }
+
+        /// <summary>Host: "no network" or "on mobile data" can be set here.</summary>
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+        /// <summary>
+        /// A folder the game may write. Host: set it; by default a folder under the system temp
+        /// folder.
+        /// </summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                if (s_persistentDataPath == null)
+                    s_persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-persistent");
+                Directory.CreateDirectory(s_persistentDataPath);
+                return s_persistentDataPath;
+            }
+            set { s_persistentDataPath = value; }
+        }
+
+        public static string temporaryCachePath
+        {
+            get { return Path.Combine(persistentDataPath, "Cache"); }
+        }
+
+        /// <summary>The game's data folder: by default the folder that holds Resources/.</summary>
+        public static string dataPath
+        {
+            get { return s_dataPath ?? Path.GetDirectoryName(Path.GetFullPath(Resources.RootPath).TrimEnd(Path.DirectorySeparatorChar)); }
+            set { s_dataPath = value; }
+        }
+
+        public static string streamingAssetsPath
+        {
+            get { return Path.Combine(dataPath, "StreamingAssets"); }
+        }
+
+        /// <summary>True once Quit was called; the host ends its frame loop then.</summary>
+        public static bool QuitRequested { get; private set; }
+
+        public static void Quit()
+        {
+            QuitRequested = true;
+        }
+
+        public static AsyncOperation LoadLevelAsync(string levelName)
+        {
+            EngineLoop.LoadLevel(levelName, false);
+            return new AsyncOperation();
+        }
+
+        public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
+        {
+            EngineLoop.LoadLevel(levelName, true);
+            return new AsyncOperation();
+        }
+
+        public static void LoadLevel(string levelName)
+        {
+            EngineLoop.LoadLevel(levelName, false);
+        }
+
+        public static void LoadLevelAdditive(string levelName)
+        {
+            EngineLoop.LoadLevel(levelName, true);
+        }
+
+        internal static void SetLoadedLevel(string name)
+        {
+            loadedLevelName = name;
+            Time.LevelLoaded();
+        }
+
+        public static void OpenURL(string url)
+        {
+            Debug.Log("Application.OpenURL: " + url);
+        }
+
+        public static void RegisterLogCallback(LogCallback handler)
+        {
+            s_logCallback = handler;
+        }
+
+        public static event LogCallback logMessageReceived;
+
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            if (s_logCallback != null)
+                s_logCallback(condition, stackTrace, type);
+            if (logMessageReceived != null)
+                logMessageReceived(condition, stackTrace, type);
+        }
+    }
+
+    public enum SystemLanguage
+    {
+        Chinese = 6,
+        English = 10,
+        ChineseSimplified = 40,
+        ChineseTraditional = 41,
+        Unknown = 42,
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier { get; set; } = "000000000000";
+        public static string deviceModel { get; set; } = "Standalone";
+        public static string deviceName { get; set; } = Environment.MachineName;
+        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+        public static int systemMemorySize { get; set; } = 2048;
+        public static int graphicsMemorySize { get; set; } = 512;
+        public static int processorCount { get { return Environment.ProcessorCount; } }
+        public static string graphicsDeviceName { get; set; } = "None";
+        public static bool supportsRenderTextures { get { return true; } }
+    }
+
+    // ---- input ----
+
+    public enum TouchPhase
+    {
+        Began = 0,
+        Moved = 1,
+        Stationary = 2,
+        Ended = 3,
+        Canceled = 4,
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Tab = 9,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276,
+        Home = 278,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        RightShift = 303,
+        LeftShift = 304,
+        RightControl = 305,
+        LeftControl = 306,
+        Menu = 319,
+        Mouse0 = 323,
+        Mouse1 = 324,
+        Mouse2 = 325,
+    }
+
+    /// <summary>
+    /// Input state of the frame. No device is read: the host feeds touches, the mouse and keys
+    /// with the Set* methods, and they hold until changed.
+    /// </summary>
+    public static class Input
+    {
+        private static Touch[] s_touches = new Touch[0];
+        private static readonly HashSet<int> s_mouseHeld = new HashSet<int>();
+        private static readonly HashSet<int> s_mouseDown = new HashSet<int>();
+        private static readonly HashSet<int> s_mouseUp = new HashSet<int>();
+        private static readonly HashSet<KeyCode> s_keysHeld = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
+        private static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
+
+        public static bool multiTouchEnabled { get; set; } = true;
+        public static Vector3 mousePosition { get; set; }
+        public static int touchCount { get { return s_touches.Length; } }
+        public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
+        public static bool anyKey { get { return s_keysHeld.Count > 0 || s_mouseHeld.Count > 0; } }
+        public static bool anyKeyDown { get { return s_keysDown.Count > 0 || s_mouseDown.Count > 0; } }
+        public static Vector3 acceleration { get; set; }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= s_touches.Length)
+                throw new ArgumentException("Index out of bounds.");
+            return s_touches[index];
+        }
+
+        public static bool GetMouseButton(int button) { return s_mouseHeld.Contains(button); }
+        public static bool GetMouseButtonDown(int button) { return s_mouseDown.Contains(button); }
+        public static bool GetMouseButtonUp(int button) { return s_mouseUp.Contains(button); }
+        public static bool GetKey(KeyCode key) { return s_keysHeld.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return false; }
+
+        public static float GetAxis(string axisName)
+        {
+            float v;
+            return s_axes.TryGetValue(axisName, out v) ? v : 0f;
+        }
+
+        public static float GetAxisRaw(string axisName)
+        {
+            return GetAxis(axisName);
+        }
+
+        // Host levers.
+        public static void SetTouches(params Touch[] touches) { s_touches = touches ?? new Touch[0]; }
+        public static void SetAxis(string axisName, float value) { s_axes[axisName] = value; }
+
+        public static void SetMouseButton(int button, bool held)
+        {
+            bool was = s_mouseHeld.Contains(button);
+            if (held && !was) { s_mouseHeld.Add(button); s_mouseDown.Add(button); }
+            if (!held && was) { s_mouseHeld.Remove(button); s_mouseUp.Add(button); }
+        }
+
+        public static void SetKey(KeyCode key, bool held)
+        {
+            if (held && s_keysHeld.Add(key)) s_keysDown.Add(key);
+            if (!held) s_keysHeld.Remove(key);
+        }
+
+        /// <summary>Host: ends the frame's Down/Up edges (call after a frame ran).</summary>
+        public static void ClearFrameEdges()
+        {
+            s_mouseDown.Clear();
+            s_mouseUp.Clear();
+            s_keysDown.Clear();
+        }
+    }
+
+    // ---- saved settings ----
+
+    /// <summary>
+    /// Kept in memory; with FilePath set (host) they are also read from and written through to
+    /// that file, one "key&lt;TAB&gt;type&lt;TAB&gt;value" line each.
+    /// </summary>
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+        private static string s_filePath;
+
+        public static string FilePath
+        {
+            get { return s_filePath; }
+            set
+            {
+                s_filePath = value;
+                s_values.Clear();
+                if (value != null && File.Exists(value))
+                {
+                    foreach (string line in File.ReadAllLines(value, Encoding.UTF8))
+                    {
+                        string[] parts = line.Split(new[] { '\t' }, 3);
+                        if (parts.Length < 3)
+                            continue;
+                        string v = Unescape(parts[2]);
+                        if (parts[1] == "int") s_values[parts[0]] = int.Parse(v, CultureInfo.InvariantCulture);
+                        else if (parts[1] == "float") s_values[parts[0]] = float.Parse(v, CultureInfo.InvariantCulture);
+                        else s_values[parts[0]] = v;
+                    }
+                }
+            }
+        }
+
+        public static void SetInt(string key, int value) { s_values[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { s_values[key] = value; Save(); }
+        public static void SetString(string key, string value) { s_values[key] = value; Save(); }
+
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue)
+        {
+            object v;
+            return s_values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+        }
+
+        public static float GetFloat(string key) { return GetFloat(key, 0f); }
+        public static float GetFloat(string key, float defaultValue)
+        {
+            object v;
+            return s_values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
+        }
+
+        public static string GetString(string key) { return GetString(key, string.Empty); }
+        public static string GetString(string key, string defaultValue)
+        {
+            object v;
+            return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+        }
+
+        public static bool HasKey(string key) { return s_values.ContainsKey(key); }
+        public static void DeleteKey(string key) { s_values.Remove(key); Save(); }
+        public static void DeleteAll() { s_values.Clear(); Save(); }
+
+        public static void Save()
+        {
+            if (s_filePath == null)
+                return;
+            StringBuilder sb = new StringBuilder();
+            foreach (KeyValuePair<string, object> kv in s_values)
+            {
+                string type = kv.Value is int ? "int" : kv.Value is float ? "float" : "string";
+                string v = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                sb.Append(kv.Key).Append('\t').Append(type).Append('\t').Append(Escape(v)).Append('\n');
+            }
+            string dir = Path.GetDirectoryName(Path.GetFullPath(s_filePath));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(s_filePath, sb.ToString(), Encoding.UTF8);
+        }
+
+        private static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\r", "\\r").Replace("\t", "\\t"); }
+
+        private static string Unescape(string s)
+        {
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < s.Length; i++)
+            {
+                if (s[i] == '\\' && i + 1 < s.Length)
+                {
+                    char c = s[++i];
+                    sb.Append(c == 'n' ? '\n' : c == 'r' ? '\r' : c == 't' ? '\t' : c);
+                }
+                else
+                    sb.Append(s[i]);
+            }
+            return sb.ToString();
+        }
+    }
+
+    // ---- logging ----
+
+    public static class Debug
+    {
+        public static bool isDebugBuild { get { return true; } }
+
+        /// <summary>Host: where the log lines go (standard error by default).</summary>
+        public static TextWriter Output { get; set; } = Console.Error;
+
+        public static void Log(object message) { Write(LogType.Log, message); }
+        public static void Log(object message, Object context) { Write(LogType.Log, message); }
+        public static void LogWarning(object message) { Write(LogType.Warning, message); }
+        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
+        public static void LogError(object message) { Write(LogType.Error, message); }
+        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
+        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
+        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
+        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
+
+        public static void LogException(Exception exception)
+        {
+            Write(LogType.Exception, exception);
+        }
+
+        public static void LogException(Exception exception, Object context)
+        {
+            Write(LogType.Exception, exception);
+        }
+
+        public static void Assert(bool condition)
+        {
+            if (!condition)
+                Write(LogType.Assert, "Assertion failed");
+        }
+
+        public static void Assert(bool condition, string message)
+        {
+            if (!condition)
+                Write(LogType.Assert, message);
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+        public static void Break() { }
+
+        private static void Write(LogType type, object message)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            string prefix = type == LogType.Log ? string.Empty : type.ToString() + ": ";
+            TextWriter w = Output;
+            if (w != null)
+            {
+                lock (w)
+                    w.WriteLine(prefix + text);
+            }
+            Application.RaiseLog(text, type == LogType.Exception ? ((Exception)message).StackTrace ?? string.Empty : string.Empty, type);
+        }
+    }
+
+    // ---- layers ----
+
+    public struct LayerMask
+    {
+        private static readonly string[] s_names = new string[32];
+        private int m_Mask;
+
+        static LayerMask()
+        {
+            s_names[0] = "Default";
+            s_names[1] = "TransparentFX";
+            s_names[2] = "Ignore Raycast";
+            s_names[4] = "Water";
+            s_names[5] = "UI";
+        }
+
+        public int value
+        {
+            get { return m_Mask; }
+            set { m_Mask = value; }
+        }
+
+        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
+
+        /// <summary>
+        /// The project's layer names are set in the editor, not in code. Here the built-in ones
+        /// keep their numbers and any other name gets the next free user layer (8..31) when first
+        /// asked for, so each name keeps one layer for the whole run.
+        /// </summary>
+        public static int NameToLayer(string layerName)
+        {
+            if (string.IsNullOrEmpty(layerName))
+                return -1;
+            lock (s_names)
+            {
+                for (int i = 0; i < 32; i++)
+                    if (s_names[i] == layerName)
+                        return i;
+                for (int i = 8; i < 32; i++)
+                    if (s_names[i] == null)
+                    {
+                        s_names[i] = layerName;
+                        return i;
+                    }
+            }
+            return -1;
+        }
+
+        public static string LayerToName(int layer)
+        {
+            return layer >= 0 && layer < 32 ? s_names[layer] ?? string.Empty : string.Empty;
+        }
+
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (string n in layerNames)
+            {
+                int l = NameToLayer(n);
+                if (l >= 0)
+                    mask |= 1 << l;
+            }
+            return mask;
+        }
+    }
+
+    // ---- video ----
+
+    public enum FullScreenMovieControlMode
+    {
+        Full = 0,
+        Minimal = 1,
+        CancelOnInput = 2,
+        Hidden = 3,
+    }
+
+    public enum FullScreenMovieScalingMode
+    {
+        None = 0,
+        AspectFit = 1,
+        AspectFill = 2,
+        Fill = 3,
+    }
+
+    /// <summary>No video player here: a movie "plays" for no time and is logged.</summary>
+    public static class Handheld
+    {
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
+        {
+            Debug.Log("Handheld.PlayFullScreenMovie: " + path);
+            return true;
+        }
+
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
+        {
+            return PlayFullScreenMovie(path, bgColor, controlMode, FullScreenMovieScalingMode.AspectFit);
+        }
+
+        public static bool PlayFullScreenMovie(string path)
+        {
+            return PlayFullScreenMovie(path, Color.black, FullScreenMovieControlMode.Full, FullScreenMovieScalingMode.AspectFit);
+        }
+
+        public static void Vibrate()
+        {
+        }
+    }
+}
