@@ -127,8 +127,7 @@ namespace OBBENOR
         if (dwMsecTimerOut != UInt32.MaxValue)
         {
           m_pConnectTimer = new CConnectTimer(m_pTcpProcessor, m_dwTcpLinkID);
-          // The timeout value is multiplied by 1000 before being passed to SetTimer.
-          m_pTcpProcessor.GetTimerMgr().SetTimer(m_pConnectTimer, "connect timer", 1000 * dwMsecTimerOut, 1, 0);
+          m_pTcpProcessor.GetTimerMgr().SetTimer(m_pConnectTimer, "connect timer", dwMsecTimerOut, 1, 0);
         }
 
         m_pSocketLock.Lock();
