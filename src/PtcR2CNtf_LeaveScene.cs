@@ -72,7 +72,7 @@ public class PtcR2CNtf_LeaveScene : CProtocol {
 
 	public override void Process( INetworkCallBack pNetworkCallBack, uint dwTcpLinkID )
 	{
-		((CCore)pNetworkCallBack).OnLeaveScene(m_qwSceneID, m_wMapID, m_qwAccountID);
+		((CCore)pNetworkCallBack).OnLeaveScene(m_qwSceneID, m_wMapID, m_qwAccountID, false, true);
 	}
 }
 //@PROTOCOL_END

@@ -45,7 +45,14 @@ public sealed class CoreProxy
     // Interfaces for Scene
     public static bool RequestEnterScene(ushort wMapID, object d)
     {  
-        // Returns true without contacting the core; wMapID and d are ignored.
+        Client.Instance.DelayShowWaitDlg(Client.WaitDlgDelay0, Client.WaitDlgMsg1, Client.WaitDlgDelay1, Client.WaitDlgMsg2, Client.WaitDlgDelay2);
+        if (!CSingletonCore.Instance().Core.EnterScene(wMapID, new EnterSceneInfo()))
+        {
+            Logger.Log("Request enter scene failed!");
+            return false;
+        }
+
+        RegisterOnEnterScene(d);
         return true;
     }
 

@@ -1348,7 +1348,7 @@ namespace GameCore
 
 			PtcC2RReq_Login oPtcC2RReq_Login = new PtcC2RReq_Login();
 			oPtcC2RReq_Login.m_oLoginArg.m_strActivateCode = strActivateCode;
-			oPtcC2RReq_Login.m_oLoginArg.m_strServerName = oCServerCfg.m_wZoneID.ToString();
+			oPtcC2RReq_Login.m_oLoginArg.m_strServerName = wZoneID.ToString();
 			oPtcC2RReq_Login.m_oLoginArg.m_strUserIdentity = strUserIdentity;
 			oPtcC2RReq_Login.m_oLoginArg.m_strToken = strToken;
 			oPtcC2RReq_Login.m_oLoginArg.m_bIsSessionLogin = bSessionLogin;

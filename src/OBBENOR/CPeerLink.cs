@@ -61,14 +61,12 @@ namespace OBBENOR
             m_bRecvKeepLive = true;
         }
 
-        /// <summary>
-        /// Kills only the keep-alive and send timers; the check-link timer is left registered with
-        /// the timer manager.
-        /// </summary>
         public void Destructor()
         {
             m_pNetServerProcessor.GetTimerMgr().KillTimer(m_pKeepLiveTimer);
             m_pKeepLiveTimer = null;
+            m_pNetServerProcessor.GetTimerMgr().KillTimer(m_pCheckLinkTimer);
+            m_pCheckLinkTimer = null;
             m_pNetServerProcessor.GetTimerMgr().KillTimer(m_pSendKeepLiveTimer);
             m_pSendKeepLiveTimer = null;
             m_pProtocolProcessor.UnInit();

@@ -737,22 +737,6 @@ namespace core.skill
     }
 
     /// <summary>
-    /// 目标查找模式
-    /// </summary>
-    [Serializable, Description("目标查找模式")]
-    public enum UnitFinderMode
-    {
-        [Description("整个场景查找")]
-        Scene,        //从场景中查找
-        [Description("在选中的目标中查找")]
-        Selected,    //在选中的目标中查找
-        [Description("在选中的侠客中查找")]
-        BattleRole,  //意义完整一点的话，这里应该是在相应队伍CD中查找 
-        [Description("复合查找模式")]
-        MultiFinder
-    }
-
-    /// <summary>
     /// 技能学习接口
     /// </summary>
     public interface ILearnedSkill : IUnitComponent
@@ -806,15 +790,6 @@ namespace core.skill
         void OnAttack(SkillHitMessage msg, int depth = 0);
         void OnBeforeBeAttacked(CUnit caster);
         void OnBeAttacked(SkillHitMessage msg);
-    }
-
-    /// <summary>
-    /// 目标查找接口
-    /// </summary>
-    public interface IUnitFinder
-    {
-        ICollection<CUnit> Find();
-        UnitFinderMode Mode { get; }
     }
 
     [Serializable]
