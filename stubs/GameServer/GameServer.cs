@@ -1,0 +1,484 @@
+// Stand-in for the game's servers (session gate, login, scene, GM, ping) on 127.0.0.1. A plain
+// stand-in, not a game server: it speaks the client's framing and answers the few messages the
+// client's start, login, scene-entry, GM, ping and session paths send, with replies built from
+// what it was sent. Messages are the client's own classes (src/), so both sides share one format.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using OBBENOR;
+
+namespace GameServer
+{
+    public class CGameServer
+    {
+        /// <summary>The client's RC4 key: CCore sets sm_strEncryptKey to this (GameCore/CCore.2.cs).</summary>
+        public const string DEFAULT_ENCRYPT_KEY = "ENCRYPT_KEY_PLACEHOLDER";
+
+        private class CSession
+        {
+            public ulong m_qwSessionID;
+            public uint m_dwLastRecvSeq;        // highest client seq handled, kept across reconnects
+            public ulong m_qwAccountID;
+            public string m_strAccountName = string.Empty;
+        }
+
+        private readonly object m_oLock = new object();
+        private readonly Dictionary<ulong, CSession> m_oSessions = new Dictionary<ulong, CSession>();
+        private readonly Dictionary<string, ulong> m_oAccountIDs = new Dictionary<string, ulong>();
+        private readonly List<CConnection> m_oConnections = new List<CConnection>();
+        private ulong m_qwNextSessionID = 0x1000;
+        private ulong m_qwNextAccountID = 10001;
+        private ulong m_qwNextSceneID = 1;
+        private readonly uint m_dwStartTime = _Now();
+        private TcpListener m_oListener;
+        private Thread m_oAcceptThread;
+        private volatile bool m_bStopping;
+
+        public string EncryptKey = DEFAULT_ENCRYPT_KEY;
+        public Action<string> Log = Console.WriteLine;
+
+        /// <summary>When set, frames of these ids get no answer (to test the client's timeouts).</summary>
+        public readonly HashSet<uint> Withhold = new HashSet<uint>();
+
+        public int Port { get; private set; }
+
+        public void Start(int nPort)
+        {
+            m_oListener = new TcpListener(IPAddress.Loopback, nPort);
+            m_oListener.Start();
+            Port = ((IPEndPoint)m_oListener.LocalEndpoint).Port;
+            m_oAcceptThread = new Thread(_AcceptLoop) { IsBackground = true, Name = "GameServer accept" };
+            m_oAcceptThread.Start();
+            Log("GameServer: listening on 127.0.0.1:" + Port);
+        }
+
+        public void Stop()
+        {
+            m_bStopping = true;
+            m_oListener.Stop();
+            DropAllLinks();
+        }
+
+        /// <summary>Closes every client socket without ending the sessions (the client reconnects).</summary>
+        public void DropAllLinks()
+        {
+            List<CConnection> oConnections;
+            lock (m_oLock)
+            {
+                oConnections = new List<CConnection>(m_oConnections);
+            }
+            foreach (CConnection oConnection in oConnections)
+            {
+                oConnection.Close();
+            }
+        }
+
+        /// <summary>The last client seq handled in the session, or 0 if it is unknown.</summary>
+        public uint GetLastRecvSeq(ulong qwSessionID)
+        {
+            lock (m_oLock)
+            {
+                CSession oSession;
+                return m_oSessions.TryGetValue(qwSessionID, out oSession) ? oSession.m_dwLastRecvSeq : 0;
+            }
+        }
+
+        public event Action<ulong, uint, uint> OnGameFrame;     // session, protocol id, seq
+
+        private void _AcceptLoop()
+        {
+            while (!m_bStopping)
+            {
+                Socket oSocket;
+                try
+                {
+                    oSocket = m_oListener.AcceptSocket();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                CConnection oConnection = new CConnection(this, oSocket);
+                lock (m_oLock)
+                {
+                    m_oConnections.Add(oConnection);
+                }
+                new Thread(oConnection.Run) { IsBackground = true, Name = "GameServer link" }.Start();
+            }
+        }
+
+        private static uint _Now()
+        {
+            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        private COctets _Key()
+        {
+            COctets oKey = new COctets();
+            oKey.PushBack(System.Text.Encoding.UTF8.GetBytes(EncryptKey));
+            return oKey;
+        }
+
+        private class CConnection
+        {
+            private readonly CGameServer m_pServer;
+            private readonly Socket m_oSocket;
+            private readonly CFrameReader m_oReader;
+            private readonly CFrameWriter m_oWriter;
+            private readonly object m_oSendLock = new object();
+            private readonly List<CFrame> m_oHeldFrames = new List<CFrame>();
+            private CSession m_pSession;
+
+            public CConnection(CGameServer pServer, Socket oSocket)
+            {
+                m_pServer = pServer;
+                m_oSocket = oSocket;
+                m_oReader = new CFrameReader(pServer._Key());
+                m_oWriter = new CFrameWriter(pServer._Key());
+            }
+
+            public void Close()
+            {
+                try
+                {
+                    m_oSocket.Shutdown(SocketShutdown.Both);
+                }
+                catch (Exception)
+                {
+                }
+                m_oSocket.Close();
+            }
+
+            public void Run()
+            {
+                byte[] pBuf = new byte[8192];
+                try
+                {
+                    while (true)
+                    {
+                        int nRead = m_oSocket.Receive(pBuf);
+                        if (nRead <= 0)
+                        {
+                            break;
+                        }
+                        m_oReader.Feed(pBuf, nRead);
+                        CFrame oFrame;
+                        while ((oFrame = m_oReader.Next()) != null)
+                        {
+                            _OnFrame(oFrame);
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    if (!(e is SocketException) && !(e is ObjectDisposedException))
+                    {
+                        m_pServer.Log("GameServer: link error " + e);
+                    }
+                }
+                Close();
+                lock (m_pServer.m_oLock)
+                {
+                    m_pServer.m_oConnections.Remove(this);
+                }
+            }
+
+            private void _Send(uint dwProtocolID, CData oData)
+            {
+                COctetsStream oBody = new COctetsStream();
+                oBody.Marshal(oData);
+                _Send(dwProtocolID, oBody);
+            }
+
+            /// <summary>Frames are encoded and sent under one lock: the RC4 keystream runs in send order.</summary>
+            private void _Send(uint dwProtocolID, COctetsStream oBody)
+            {
+                lock (m_oSendLock)
+                {
+                    m_oSocket.Send(m_oWriter.Encode(dwProtocolID, oBody.Data(), (int)oBody.Size()));
+                }
+            }
+
+            private void _OnFrame(CFrame oFrame)
+            {
+                uint dwID = oFrame.m_dwProtocolID;
+                if (dwID == new CPtcSendSessionID().GetProtocolID())
+                {
+                    _OnSessionRequest(oFrame);
+                    return;
+                }
+                if (dwID == new CPtcKeepLive().GetProtocolID())
+                {
+                    _Send(new CPtcKeepLiveAck().GetProtocolID(), new CPtcKeepLiveAck());
+                    return;
+                }
+                if (dwID == new CPtcCloseSession().GetProtocolID())
+                {
+                    if (m_pSession != null)
+                    {
+                        lock (m_pServer.m_oLock)
+                        {
+                            m_pServer.m_oSessions.Remove(m_pSession.m_qwSessionID);
+                        }
+                    }
+                    Close();
+                    return;
+                }
+                if (dwID == new CPtcReqRecvSeq().GetProtocolID())
+                {
+                    _Send(new CPtcAckRecvSeq().GetProtocolID(), new CPtcAckRecvSeq(m_pSession != null ? m_pSession.m_dwLastRecvSeq : 0));
+                    return;
+                }
+
+                // The client sends game frames before its session request is answered (its link
+                // buffers them ahead of the connect); they wait until the session is bound.
+                if (m_pSession == null)
+                {
+                    m_oHeldFrames.Add(oFrame);
+                    return;
+                }
+                _OnGameFrame(oFrame);
+            }
+
+            /// <summary>
+            /// Payload {u64 session (0 = new), u32 last seq the client received}, as
+            /// CPtcSendSessionID marshals it.
+            /// </summary>
+            private void _OnSessionRequest(CFrame oFrame)
+            {
+                ulong qwSessionID = 0;
+                uint dwClientRecvSeq = 0;
+                oFrame.m_oBody.UnMarshal(ref qwSessionID);
+                oFrame.m_oBody.UnMarshal(ref dwClientRecvSeq);
+
+                CSession pSession = null;
+                lock (m_pServer.m_oLock)
+                {
+                    if (qwSessionID == 0)
+                    {
+                        pSession = new CSession();
+                        pSession.m_qwSessionID = m_pServer.m_qwNextSessionID++;
+                        m_pServer.m_oSessions[pSession.m_qwSessionID] = pSession;
+                    }
+                    else
+                    {
+                        m_pServer.m_oSessions.TryGetValue(qwSessionID, out pSession);
+                    }
+                }
+
+                if (pSession == null)
+                {
+                    m_pServer.Log("GameServer: unknown session " + qwSessionID + ", refused");
+                    _Send(new CPtcSessionClosedNotify().GetProtocolID(), new CPtcSessionClosedNotify());
+                    return;
+                }
+
+                m_pSession = pSession;
+                if (qwSessionID == 0)
+                {
+                    m_pServer.Log("GameServer: new session " + pSession.m_qwSessionID);
+                    _Send(new CPtcNewSessionSuccess().GetProtocolID(), new CPtcNewSessionSuccess(pSession.m_qwSessionID));
+                }
+                else
+                {
+                    m_pServer.Log("GameServer: session " + pSession.m_qwSessionID + " reconnected, last seq " + pSession.m_dwLastRecvSeq);
+                    _Send(new CPtcReconnectSessionSuccess().GetProtocolID(), new CPtcReconnectSessionSuccess(pSession.m_qwSessionID, pSession.m_dwLastRecvSeq));
+                }
+
+                List<CFrame> oHeld = new List<CFrame>(m_oHeldFrames);
+                m_oHeldFrames.Clear();
+                foreach (CFrame oHeldFrame in oHeld)
+                {
+                    _OnGameFrame(oHeldFrame);
+                }
+            }
+
+            private void _OnGameFrame(CFrame oFrame)
+            {
+                // Seq 0 is unsequenced; a seq at or below the last one handled is a resend.
+                if (oFrame.m_dwPtcSeq != 0)
+                {
+                    if (oFrame.m_dwPtcSeq <= m_pSession.m_dwLastRecvSeq)
+                    {
+                        return;
+                    }
+                    m_pSession.m_dwLastRecvSeq = oFrame.m_dwPtcSeq;
+                }
+
+                Action<ulong, uint, uint> oOnGameFrame = m_pServer.OnGameFrame;
+                if (oOnGameFrame != null)
+                {
+                    oOnGameFrame(m_pSession.m_qwSessionID, oFrame.m_dwProtocolID, oFrame.m_dwPtcSeq);
+                }
+                if (m_pServer.Withhold.Contains(oFrame.m_dwProtocolID))
+                {
+                    return;
+                }
+
+                switch (oFrame.m_dwProtocolID)
+                {
+                    case PtcC2RReq_Login.PROTOCOL_TYPE:
+                        _OnLogin(oFrame);
+                        break;
+                    case PtcC2GReq_EnterScene.PROTOCOL_TYPE:
+                        _OnEnterScene(oFrame);
+                        break;
+                    case PtcC2MReq_GMMessage.PROTOCOL_TYPE:
+                        _OnGMMessage(oFrame);
+                        break;
+                    case RpcC2GReq_Ping.PROTOCOL_TYPE:
+                        _OnPing(oFrame);
+                        break;
+                    case PtcC2RReq_Logout.PROTOCOL_TYPE:
+                        _Send(PtcR2CNtf_Logout.PROTOCOL_TYPE, new PtcR2CNtf_Logout());
+                        break;
+                    default:
+                        m_pServer.Log("GameServer: protocol " + oFrame.m_dwProtocolID + " not answered");
+                        break;
+                }
+            }
+
+            private void _OnLogin(CFrame oFrame)
+            {
+                PtcC2RReq_Login oLogin = new PtcC2RReq_Login();
+                oFrame.m_oBody.UnMarshal(oLogin);
+                LoginArg oArg = oLogin.m_oLoginArg;
+
+                ushort wZoneID = 1;
+                ushort.TryParse(oArg.m_strServerName, out wZoneID);
+                ulong qwAccountID = _AccountID(oArg);
+                string strName = oArg.m_bByAccountID ? "account" + qwAccountID : oArg.m_strUserIdentity;
+                m_pServer.Log("GameServer: login " + oArg.m_strUserIdentity + " zone " + oArg.m_strServerName + (oArg.m_bIsLoginForGetAllAccount ? " (account list)" : ""));
+
+                if (oArg.m_bIsLoginForGetAllAccount)
+                {
+                    AccountBriefInfo oBrief = new AccountBriefInfo();
+                    oBrief.m_qwAccountID = qwAccountID;
+                    oBrief.m_wSrcZoneID = wZoneID;
+                    oBrief.m_wBirthZoneID = wZoneID;
+                    oBrief.m_strUserIdentity = oArg.m_strUserIdentity;
+                    oBrief.m_strActivateCode = oArg.m_strActivateCode;
+                    oBrief.m_strAccountName = strName;
+                    oBrief.m_wLevel = 1;
+
+                    PtcB2CNtf_GetAllAccountBriefInfo oList = new PtcB2CNtf_GetAllAccountBriefInfo();
+                    oList.m_oVecAccountBriefInfo.Add(oBrief);
+                    _Send(PtcB2CNtf_GetAllAccountBriefInfo.PROTOCOL_TYPE, oList);
+                    return;
+                }
+
+                uint dwNow = _Now();
+                PtcR2CAck_Login oAck = new PtcR2CAck_Login();
+                AccountInfo oAccountInfo = oAck.m_oLoginRes.m_oAccountInfo;
+                oAccountInfo.m_qwAccountID = qwAccountID;
+                AccountSummaryInfo oSummaryInfo = oAccountInfo.m_oAccountSummary.m_oAccountSummaryInfo;
+                oSummaryInfo.m_strName = strName;
+                oSummaryInfo.m_strUniqueID = oArg.m_strUserIdentity;
+                oSummaryInfo.m_wSrcZoneID = wZoneID;
+                oSummaryInfo.m_wBirthZoneID = wZoneID;
+                oSummaryInfo.m_wLevel = 1;
+                oSummaryInfo.m_dwCreateTime = m_pServer.m_dwStartTime;
+                oSummaryInfo.m_dwLoginTime = dwNow;
+                oAck.m_oLoginRes.m_eCliRetCode = ECliRetCode.ECRC_SUCCESS;
+                oAck.m_oLoginRes.m_dwLoginServerTime = dwNow;
+                oAck.m_oLoginRes.m_dwStartServerTime = m_pServer.m_dwStartTime;
+
+                m_pSession.m_qwAccountID = qwAccountID;
+                m_pSession.m_strAccountName = strName;
+                _Send(PtcR2CAck_Login.PROTOCOL_TYPE, oAck);
+            }
+
+            /// <summary>One account per user identity, kept while the stand-in runs; a login by
+            /// account ID carries the ID as its identity.</summary>
+            private ulong _AccountID(LoginArg oArg)
+            {
+                ulong qwAccountID;
+                if (oArg.m_bByAccountID && ulong.TryParse(oArg.m_strUserIdentity, out qwAccountID))
+                {
+                    return qwAccountID;
+                }
+                lock (m_pServer.m_oLock)
+                {
+                    if (!m_pServer.m_oAccountIDs.TryGetValue(oArg.m_strUserIdentity, out qwAccountID))
+                    {
+                        qwAccountID = m_pServer.m_qwNextAccountID++;
+                        m_pServer.m_oAccountIDs[oArg.m_strUserIdentity] = qwAccountID;
+                    }
+                }
+                return qwAccountID;
+            }
+
+            private void _OnEnterScene(CFrame oFrame)
+            {
+                PtcC2GReq_EnterScene oReq = new PtcC2GReq_EnterScene();
+                oFrame.m_oBody.UnMarshal(oReq);
+
+                NtfEnterSceneInfo oInfo = new NtfEnterSceneInfo();
+                oInfo.m_oVecHeroID.AddRange(oReq.m_oEnterSceneInfo.m_oVecHeroID);
+                oInfo.m_qwEnemyAccountID = oReq.m_oEnterSceneInfo.m_qwEnemyAccountID;
+                oInfo.m_oEnemyHeros.AddRange(oReq.m_oEnterSceneInfo.m_oEnemyHeros);
+                if (m_pSession.m_qwAccountID != 0)
+                {
+                    oInfo.m_oMapAccountName[m_pSession.m_qwAccountID] = m_pSession.m_strAccountName;
+                }
+
+                ulong qwSceneID;
+                lock (m_pServer.m_oLock)
+                {
+                    qwSceneID = m_pServer.m_qwNextSceneID++;
+                }
+                m_pServer.Log("GameServer: enter scene " + qwSceneID + " map " + oReq.m_wMapID);
+
+                PtcR2CNtf_EnterScene oEnter = new PtcR2CNtf_EnterScene();
+                oEnter.m_qwSceneID = qwSceneID;
+                oEnter.m_wMapID = oReq.m_wMapID;
+                oEnter.m_dwCurServerTime = _Now();
+                oEnter.m_oNtfEnterSceneInfo = oInfo;
+                _Send(PtcR2CNtf_EnterScene.PROTOCOL_TYPE, oEnter);
+
+                PtcG2CNtf_AfterEnterScene oAfter = new PtcG2CNtf_AfterEnterScene();
+                oAfter.m_qwSceneID = qwSceneID;
+                oAfter.m_wMapID = oReq.m_wMapID;
+                oAfter.m_oNtfEnterSceneInfo = oInfo;
+                _Send(PtcG2CNtf_AfterEnterScene.PROTOCOL_TYPE, oAfter);
+            }
+
+            private void _OnGMMessage(CFrame oFrame)
+            {
+                PtcC2MReq_GMMessage oReq = new PtcC2MReq_GMMessage();
+                oFrame.m_oBody.UnMarshal(oReq);
+                m_pServer.Log("GameServer: GM " + oReq.m_strMessage);
+
+                PtcX2CAck_GMMessage oAck = new PtcX2CAck_GMMessage();
+                oAck.m_eGMMessageType = oReq.m_eGMMessageType;
+                oAck.m_strMessage = oReq.m_strMessage;
+                oAck.m_bResult = true;
+                oAck.m_strReturnInfo = oReq.m_strMessage;
+                _Send(PtcX2CAck_GMMessage.PROTOCOL_TYPE, oAck);
+            }
+
+            /// <summary>
+            /// RPC call payload: u32 (handle | 0x80000000), then the argument; the reply carries the
+            /// bare handle, then the result (OBBENOR CRpcTag/CRpcData).
+            /// </summary>
+            private void _OnPing(CFrame oFrame)
+            {
+                uint dwTag = 0;
+                oFrame.m_oBody.UnMarshal(ref dwTag);
+                if ((dwTag & 0x80000000) == 0)
+                {
+                    return;
+                }
+                PingArg oArg = new PingArg();
+                oFrame.m_oBody.UnMarshal(oArg);
+
+                COctetsStream oRes = new COctetsStream();
+                oRes.Marshal(dwTag & 0x7FFFFFFF);
+                oRes.Marshal(new PingRes());
+                _Send(RpcC2GReq_Ping.PROTOCOL_TYPE, oRes);
+            }
+        }
+    }
+}
