@@ -449,7 +449,7 @@ namespace GameServer
             {
                 PtcC2MReq_GMMessage oReq = new PtcC2MReq_GMMessage();
                 oFrame.m_oBody.UnMarshal(oReq);
-                m_pServer.Log("GameServer: GM " + oReq.m_strMessage);
+                m_pServer.Log("GameServer: GM " + (oReq.m_strMessage.Length > 200 ? oReq.m_strMessage.Substring(0, 200) + "..." : oReq.m_strMessage));
 
                 PtcX2CAck_GMMessage oAck = new PtcX2CAck_GMMessage();
                 oAck.m_eGMMessageType = oReq.m_eGMMessageType;

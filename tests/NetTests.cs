@@ -1,0 +1,180 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using GameCore;
+using GameServer;
+using OBBENOR;
+using Xunit;
+
+/// <summary>
+/// The client's network path through CCore (small-client mode: networking and the server list
+/// only; replies are observed through the core's protocol and RPC handler delegates) against the
+/// game-server stand-in on loopback.
+/// </summary>
+public class NetTests : IDisposable
+{
+    private class CallBack : ICoreCallBack
+    {
+        public readonly List<ulong> m_oSessionConnects = new List<ulong>();
+        public readonly List<ulong> m_oConnects = new List<ulong>();
+        public int m_nCloses;
+
+        public void OnConnect(uint dwTcpLinkID, ulong qwSessionID) { m_oConnects.Add(qwSessionID); }
+        public void OnClose(uint dwTcpLinkID, ulong qwSessionID) { ++m_nCloses; }
+        public void OnSessionConnect(uint dwTcpLinkID, ulong qwSessionID) { m_oSessionConnects.Add(qwSessionID); }
+        public void OnSessionClose(uint dwTcpLinkID, ulong qwSessionID) { }
+        public void OnLogout(LogoutInfo oLogoutInfo) { }
+        public void OnLoginAccount(ECliRetCode nRetCode, AccountInfo oAccountInfo, uint dwStartServerTime) { }
+        public void OnGetChargeSn(string strChargeSn) { }
+        public void OnEnterScene(ulong qwSceneID, ushort wMapID) { }
+        public void OnAfterEnterScene(ulong qwSceneID, ushort wMapID) { }
+        public void OnLeaveScene(ulong qwSceneID, ushort wMapID, ulong qwAccountID) { }
+        public void OnGMCmdAck(EGMMessageType eGMMessageType, string strMessage, bool bResult, string strReason) { }
+        public void OnPrintDebugMessage(string strMessage) { }
+        public void OnValuesChange(EAccountValuesType eValuesType, ulong qwCurValue, int nValueDelta) { }
+        public void OnReplyAccountBriefInfoList(List<AccountBriefInfo> oVecAccountBriefInfo) { }
+        public void OnReqAccountBriefInfoListTimerout() { }
+        public void HandleEvent(CEvent poEvent) { }
+        public void OnWaitReplyTimeout() { }
+        public void OnLongWaitReplyTimeout() { }
+        public void OnRecvPtc() { }
+        public string ReadFile(string strPath) { return File.Exists(strPath) ? File.ReadAllText(strPath) : null; }
+        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream) { return false; }
+        public bool SetLuaGlobalVariable(string strVariableName, object val) { return false; }
+        public object[] CallLuaFunction(string strFuncName, params object[] oArgs) { return null; }
+        public object[] CallLuaFunctionByHandle(object oFunc, params object[] oArgs) { return null; }
+        public bool DoLuaFile(string strLuaFile) { return false; }
+        public bool DoLuaString(string strLua) { return false; }
+    }
+
+    private readonly CGameServer m_oServer = new CGameServer();
+    private readonly CallBack m_oCallBack = new CallBack();
+    private readonly CCore m_oCore = new CCore();
+    private readonly string m_strResDir;
+    private readonly List<uint> m_oServerSeqs = new List<uint>();
+
+    public NetTests()
+    {
+        m_oServer.Log = s => { };
+        m_oServer.OnGameFrame += (qwSessionID, dwProtocolID, dwSeq) => { lock (m_oServerSeqs) { m_oServerSeqs.Add(dwSeq); } };
+        m_oServer.Start(0);
+
+        // The shipped server list, pointed at the stand-in's port.
+        string strRoot = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(strRoot, "runner")))
+        {
+            strRoot = Path.GetDirectoryName(strRoot.TrimEnd('/', '\\'));
+        }
+        string strServerList = File.ReadAllText(Path.Combine(strRoot, "runner/Resources/Tables/serverlist.xml"));
+        m_strResDir = Path.Combine(Path.GetTempPath(), "nettests-" + Guid.NewGuid().ToString("N")) + "/";
+        Directory.CreateDirectory(m_strResDir + "Tables");
+        File.WriteAllText(m_strResDir + "Tables/serverlist.xml", Regex.Replace(strServerList, "port=\"\\d+\"", "port=\"" + m_oServer.Port + "\""));
+
+        CSecTime.Init();
+        IEnumerator oInit = m_oCore.Init(null, m_strResDir, m_oCallBack, (uint)Environment.TickCount, true);
+        while (oInit.MoveNext())
+        {
+        }
+    }
+
+    public void Dispose()
+    {
+        m_oServer.Stop();
+        Directory.Delete(m_strResDir, true);
+    }
+
+    private bool _Pump(Func<bool> oUntil, int nMsec = 5000)
+    {
+        int nEnd = Environment.TickCount + nMsec;
+        while (Environment.TickCount < nEnd)
+        {
+            m_oCore.ProcessMsg((uint)Environment.TickCount, false);
+            if (oUntil())
+            {
+                return true;
+            }
+            Thread.Sleep(5);
+        }
+        return oUntil();
+    }
+
+    private PtcR2CAck_Login _Login(string strUserIdentity)
+    {
+        PtcR2CAck_Login oAck = null;
+        m_oCore.AddProtocolHandlerDelegate(PtcR2CAck_Login.PROTOCOL_TYPE, (id, o, e) => oAck = (PtcR2CAck_Login)o);
+        Assert.True(m_oCore.LoginAccount(1, strUserIdentity, "token", string.Empty, "pc", "mac", 0));
+        Assert.True(_Pump(() => oAck != null), "no login reply");
+        return oAck;
+    }
+
+    private List<string> _CollectGMAcks()
+    {
+        List<string> oAcks = new List<string>();
+        m_oCore.AddProtocolHandlerDelegate(PtcX2CAck_GMMessage.PROTOCOL_TYPE, (id, o, e) => oAcks.Add(((PtcX2CAck_GMMessage)o).m_strMessage));
+        return oAcks;
+    }
+
+    [Fact]
+    public void ConnectAndLoginGetsTheAccountBuiltFromTheLogin()
+    {
+        PtcR2CAck_Login oAck = _Login("tester");
+
+        Assert.Single(m_oCallBack.m_oSessionConnects);
+        Assert.NotEqual(0UL, m_oCallBack.m_oSessionConnects[0]);
+        Assert.Equal(ECliRetCode.ECRC_SUCCESS, oAck.m_oLoginRes.m_eCliRetCode);
+        Assert.NotEqual(0UL, oAck.m_oLoginRes.m_oAccountInfo.m_qwAccountID);
+        Assert.Equal("tester", oAck.m_oLoginRes.m_oAccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_strName);
+        Assert.Equal((ushort)1, oAck.m_oLoginRes.m_oAccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wSrcZoneID);
+        // The login goes out before the session binds and again after it: the stand-in sees seq 1 once.
+        lock (m_oServerSeqs)
+        {
+            Assert.Equal(new List<uint> { 1 }, m_oServerSeqs);
+        }
+    }
+
+    [Fact]
+    public void DroppedLinkReconnectsIntoTheSameSessionAndResendsTheUnackedRequest()
+    {
+        _Login("tester");
+        ulong qwSessionID = m_oCallBack.m_oSessionConnects[0];
+        List<string> oAcks = _CollectGMAcks();
+
+        m_oServer.DropAllLinks();
+        Assert.True(_Pump(() => m_oCallBack.m_nCloses == 1), "drop not seen");
+        m_oCore.SendGMCmd("!sent while down");   // no link: only queued, with seq 2
+
+        Assert.True(_Pump(() => oAcks.Count == 1), "request not resent after reconnect");
+        Assert.Equal("sent while down", oAcks[0]);
+        Assert.Equal(new List<ulong> { qwSessionID }, m_oCallBack.m_oConnects);
+        Assert.Single(m_oCallBack.m_oSessionConnects);
+        Assert.Equal(2u, m_oServer.GetLastRecvSeq(qwSessionID));
+    }
+
+    [Fact]
+    public void LongFrameReadsBackBothWays()
+    {
+        _Login("tester");
+        List<string> oAcks = _CollectGMAcks();
+        string strText = "begin " + new string('x', 30000) + " end";
+
+        m_oCore.SendGMCmd("!" + strText);
+
+        Assert.True(_Pump(() => oAcks.Count == 1), "no GM ack");
+        Assert.Equal(strText, oAcks[0]);
+    }
+
+    [Fact]
+    public void PingRpcGetsItsReply()
+    {
+        _Login("tester");
+        int nReplies = 0;
+        m_oCore.AddRpcHandlerDelegate(RpcC2GReq_Ping.PROTOCOL_TYPE, (id, oArg, oRes, oExt) => ++nReplies);
+
+        Assert.True(m_oCore.CallPingRpc(12345));
+
+        Assert.True(_Pump(() => nReplies == 1), "no ping reply");
+    }
+}
