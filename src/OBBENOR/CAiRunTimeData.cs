@@ -616,7 +616,7 @@ namespace OBBENOR
             }
 
             CStartedPollInfo oStartedPollInfo = new CStartedPollInfo(pPoll, this);
-            oStartedPollInfo.m_oPollTimer.Bind<CStartedPollInfo>(oStartedPollInfo);
+            oStartedPollInfo.m_oPollTimer.Bind(oStartedPollInfo);
             m_pTimerMgr.SetTimer(oStartedPollInfo.m_oPollTimer, "CAiRunTimeData::StartPoll, poll timer", dwIntervalTime, UInt32.MaxValue, 0u);
             m_oMapStartedPollInfo[strPollName] = oStartedPollInfo;
             return true;
