@@ -4,7 +4,7 @@ using System.IO;
 
 namespace OBBENOR
 {
-    public class StringUtility
+    public static class StringUtility
     {
         /// <summary>
         /// Appends the full path of every .lua file under strDir, depth first, listing each
@@ -299,13 +299,11 @@ namespace OBBENOR
 		}
 
 		/// <summary>
-		/// Works like the set overload, but keeps input order and duplicates.
+		/// Works like the set overload, but keeps input order and duplicates, and also takes
+		/// numbers (e.g. "1|2|3" into a List&lt;uint&gt;).
 		/// </summary>
-		static public bool ToArray<T>(string strLine, char cSeperator, List<T> oResult) where T : struct
+		static public bool ToArray<T>(this string strLine, char cSeperator, List<T> oResult) where T : struct
 		{
-			if (!typeof(T).IsEnum)
-				return false;
-
 			strLine	=	strLine.Trim();
 			if (strLine.Length == 0)
 				return true;
@@ -319,7 +317,7 @@ namespace OBBENOR
 
 				try
 				{
-					T tOut	=	(T)System.Enum.Parse(typeof(T), sp[i]);
+					T tOut	=	typeof(T).IsEnum ? (T)System.Enum.Parse(typeof(T), sp[i]) : (T)System.Convert.ChangeType(sp[i], typeof(T));
 					oResult.Add(tOut);
 				}
 				catch (Exception _e)

@@ -142,6 +142,14 @@ namespace core.script.function
             return true;
         }
 
+        /// <summary>
+        /// The fence added by the last Do.
+        /// </summary>
+        public override object Value
+        {
+            get { return newFence; }
+        }
+
         public override object Clone()
         {
             // The clone keeps the applied fence but not the parameters, so it can undo the change

@@ -8,7 +8,6 @@ namespace core.script.function
     using core.buff;
     using core.unit;
 
-    using IBuffStatementBlock = core.script.statement.IUnitStatementBlock;
 
     /// <summary>
     /// 创建属性改变触发器

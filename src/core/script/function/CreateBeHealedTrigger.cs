@@ -7,7 +7,6 @@ namespace core.script.function
     using core.trigger;
     using core.buff;
 
-    using IBuffStatementBlock = core.script.statement.IUnitStatementBlock;
 
     /// <summary>
     /// 创建被治疗触发器

@@ -8,7 +8,6 @@ namespace core.script.function
     using core.trigger;
     using core.buff;
 
-    using IBuffStatementBlock = core.script.statement.IUnitStatementBlock;
 
 		[Document(Name = "CreateBuff", Prototype = "CreateBuff(var $id, var $duration, var $effect)",
 		Description = "创建Buff", Return = "Buff对象", Parameters = "id: buff的id；duration: 持续时间函数；effect: 效果函数",

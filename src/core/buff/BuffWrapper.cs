@@ -1,0 +1,397 @@
+using System;
+using System.Collections.Generic;
+using core.script;
+using core.script.function;
+using core.trigger;
+using core.utility;
+using GameCore;
+using OBBENOR;
+
+namespace core.buff
+{
+    /// <summary>
+    /// A buff running on a unit, added by the client. Its script runs with its own Runtime: the
+    /// duration function gives the length (UInt32.MaxValue: until removed), the effect function
+    /// runs at Start under a trace, and Stop undoes what the effect traced and uninstalls its
+    /// triggers.
+    /// </summary>
+    public class BuffWrapper : IBuffWrapper
+    {
+        public event Action<IBuffWrapper> OnBuffStarted;
+        public event Action<IBuffWrapper> OnBuffStarting;
+        public event Action<IBuffWrapper> OnBuffStopped;
+
+        private EBuffSource source;
+        private uint sourceID;
+        private uint startTime;
+        private GeneralTimer durationTimer;
+        private LinkedListNode<Stack<IUndoableFunction>> tracer;
+        private List<Trigger> triggers = new List<Trigger>();
+
+        public BuffWrapper(Buff buff, ushort level, uint addByUnitID, EBuffSource source, uint sourceID, BuffList buffList)
+        {
+            this.Buff = buff;
+            this.Level = level;
+            this.AddByUnitID = addByUnitID;
+            this.source = source;
+            this.sourceID = sourceID;
+            this.BuffList = buffList;
+
+            this.Runtime = this.Owner.Core.BuffManager.Runtime.Clone() as Runtime;
+            this.Duration = CalcDuration();
+        }
+
+        public CUnit AddByUnit
+        {
+            get
+            {
+                CScene scene = this.Owner.Scene;
+                return scene == null ? null : scene.GetUnit(this.AddByUnitID);
+            }
+        }
+
+        public uint AddByUnitID { get; private set; }
+
+        public Buff Buff { get; private set; }
+
+        public BuffList BuffList { get; private set; }
+
+        public uint Duration { get; private set; }
+
+        public bool IsRunning { get; private set; }
+
+        public uint LeftTime
+        {
+            get
+            {
+                if (this.Duration == UInt32.MaxValue)
+                {
+                    return UInt32.MaxValue;
+                }
+                if (!this.IsRunning)
+                {
+                    return this.Duration;
+                }
+                uint elapsed = this.Owner.Core.FrameBeginTime - this.startTime;
+                return elapsed >= this.Duration ? 0 : this.Duration - elapsed;
+            }
+        }
+
+        public ushort Level { get; set; }
+
+        public CUnit Owner
+        {
+            get { return this.BuffList.Owner; }
+        }
+
+        public Runtime Runtime { get; private set; }
+
+        public bool Resetting { get; private set; }
+
+        public void Start()
+        {
+            if (this.IsRunning)
+            {
+                return;
+            }
+
+            if (this.OnBuffStarting != null)
+                this.OnBuffStarting(this);
+
+            this.IsRunning = true;
+            this.startTime = this.Owner.Core.FrameBeginTime;
+
+            RunEffect();
+            StartTimer();
+
+            if (this.OnBuffStarted != null)
+                this.OnBuffStarted(this);
+        }
+
+        public void Stop()
+        {
+            if (!this.IsRunning)
+            {
+                return;
+            }
+            this.IsRunning = false;
+
+            StopTimer();
+            UndoEffect();
+
+            if (this.OnBuffStopped != null)
+                this.OnBuffStopped(this);
+        }
+
+        /// <summary>
+        /// Adding a buff that is already on the unit: the effect of the old level is undone, the
+        /// effect runs again at the buff's level and the duration starts again.
+        /// </summary>
+        public void Reset(ushort oldLevel, ushort newLevel)
+        {
+            if (!this.IsRunning)
+            {
+                return;
+            }
+
+            this.Resetting = true;
+            try
+            {
+                StopTimer();
+                UndoEffect();
+
+                this.Duration = CalcDuration();
+                this.startTime = this.Owner.Core.FrameBeginTime;
+
+                RunEffect();
+                StartTimer();
+            }
+            finally
+            {
+                this.Resetting = false;
+            }
+
+            BuffResetMessage msg = new BuffResetMessage(this);
+            this.Owner.Core.MessageDispatcher.PostMessage(msg);
+        }
+
+        public void InstallTrigger(Trigger trigger)
+        {
+            if (trigger == null)
+            {
+                return;
+            }
+
+            if (trigger.Install())
+            {
+                this.triggers.Add(trigger);
+            }
+        }
+
+        private uint CalcDuration()
+        {
+            if (this.Buff.Duration == null)
+            {
+                return UInt32.MaxValue;
+            }
+            return this.Owner.Core.BuffManager.CallFunction<uint>(this, this.Buff.Duration, this, this.AddByUnit, this.Owner);
+        }
+
+        private void RunEffect()
+        {
+            this.tracer = null;
+            IFunction action = this.Buff.Action as IFunction;
+            if (action == null)
+            {
+                return;
+            }
+
+            this.Runtime.BeginTrace();
+            try
+            {
+                this.Owner.Core.BuffManager.CallFunction<object>(this, action, this, this.AddByUnit, this.Owner);
+            }
+            finally
+            {
+                this.tracer = this.Runtime.EndTrace();
+            }
+        }
+
+        private void UndoEffect()
+        {
+            foreach (Trigger trigger in this.triggers)
+            {
+                trigger.Uninstall();
+            }
+            this.triggers.Clear();
+
+            if (this.tracer != null)
+            {
+                this.Runtime.Undo(this.tracer);
+                this.tracer = null;
+            }
+        }
+
+        private void StartTimer()
+        {
+            if (this.Duration == UInt32.MaxValue)
+            {
+                return;
+            }
+
+            this.durationTimer = new GeneralTimer(this.Owner.Core, OnDurationTimer, Math.Max(this.Duration, 1u), 1, 0);
+            this.durationTimer.Install();
+        }
+
+        private void StopTimer()
+        {
+            if (this.durationTimer != null)
+            {
+                this.durationTimer.Uninstall();
+                this.durationTimer = null;
+            }
+        }
+
+        private void OnDurationTimer()
+        {
+            // The timer has run out by itself; nothing is left to kill.
+            this.durationTimer = null;
+            Stop();
+        }
+    }
+
+    /// <summary>
+    /// A buff the server put on a unit: the server sends its effects, so no script runs here; the
+    /// wrapper keeps its level and time and stops when the time is up.
+    /// </summary>
+    public class ServerBuffWrapper : IBuffWrapper
+    {
+        public event Action<IBuffWrapper> OnBuffStarted;
+        public event Action<IBuffWrapper> OnBuffStarting;
+        public event Action<IBuffWrapper> OnBuffStopped;
+
+        private uint leftTimeAtStart;
+        private uint startTime;
+        private GeneralTimer durationTimer;
+
+        public ServerBuffWrapper(BuffInfo buffInfo, BuffList buffList)
+        {
+            this.BuffList = buffList;
+            this.Buff = buffList.Owner.Core.BuffManager.GetBuff(buffInfo.m_wBuffID);
+            this.Level = buffInfo.m_wBuffLevel;
+            this.AddByUnitID = buffInfo.m_dwAddByUnitID;
+            this.Duration = buffInfo.m_dwDuration;
+            this.leftTimeAtStart = buffInfo.m_dwLeftTime;
+            this.Runtime = buffList.Owner.Core.BuffManager.Runtime.Clone() as Runtime;
+        }
+
+        public CUnit AddByUnit
+        {
+            get
+            {
+                CScene scene = this.Owner.Scene;
+                return scene == null ? null : scene.GetUnit(this.AddByUnitID);
+            }
+        }
+
+        public uint AddByUnitID { get; private set; }
+
+        public Buff Buff { get; private set; }
+
+        public BuffList BuffList { get; private set; }
+
+        public uint Duration { get; private set; }
+
+        public bool IsRunning { get; private set; }
+
+        public uint LeftTime
+        {
+            get
+            {
+                if (this.leftTimeAtStart == UInt32.MaxValue)
+                {
+                    return UInt32.MaxValue;
+                }
+                if (!this.IsRunning)
+                {
+                    return this.leftTimeAtStart;
+                }
+                uint elapsed = this.Owner.Core.FrameBeginTime - this.startTime;
+                return elapsed >= this.leftTimeAtStart ? 0 : this.leftTimeAtStart - elapsed;
+            }
+        }
+
+        public ushort Level { get; set; }
+
+        public CUnit Owner
+        {
+            get { return this.BuffList.Owner; }
+        }
+
+        public Runtime Runtime { get; private set; }
+
+        public bool Resetting { get; private set; }
+
+        public void Start()
+        {
+            if (this.IsRunning)
+            {
+                return;
+            }
+
+            if (this.OnBuffStarting != null)
+                this.OnBuffStarting(this);
+
+            this.IsRunning = true;
+            StartTimer();
+
+            if (this.OnBuffStarted != null)
+                this.OnBuffStarted(this);
+        }
+
+        public void Stop()
+        {
+            if (!this.IsRunning)
+            {
+                return;
+            }
+            this.IsRunning = false;
+
+            if (this.durationTimer != null)
+            {
+                this.durationTimer.Uninstall();
+                this.durationTimer = null;
+            }
+
+            if (this.OnBuffStopped != null)
+                this.OnBuffStopped(this);
+        }
+
+        /// <summary>
+        /// The buff was added again: its time starts over.
+        /// </summary>
+        public void Reset(ushort oldLevel, ushort newLevel)
+        {
+            if (!this.IsRunning)
+            {
+                return;
+            }
+
+            this.Resetting = true;
+            if (this.durationTimer != null)
+            {
+                this.durationTimer.Uninstall();
+                this.durationTimer = null;
+            }
+            this.leftTimeAtStart = this.Duration;
+            StartTimer();
+            this.Resetting = false;
+
+            BuffResetMessage msg = new BuffResetMessage(this);
+            this.Owner.Core.MessageDispatcher.PostMessage(msg);
+        }
+
+        /// <summary>
+        /// Triggers belong to buff scripts, which run on the server for these buffs.
+        /// </summary>
+        public void InstallTrigger(Trigger trigger)
+        {
+        }
+
+        private void StartTimer()
+        {
+            this.startTime = this.Owner.Core.FrameBeginTime;
+            if (this.leftTimeAtStart == UInt32.MaxValue)
+            {
+                return;
+            }
+
+            this.durationTimer = new GeneralTimer(this.Owner.Core, delegate()
+            {
+                this.durationTimer = null;
+                Stop();
+            }, Math.Max(this.leftTimeAtStart, 1u), 1, 0);
+            this.durationTimer.Install();
+        }
+    }
+}
