@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using Xunit;
+
+using GameCore;
+using OBBENOR;
+using core.buff;
+using core.process;
+using core.script;
+using core.skill;
+using core.unit;
+
+/// <summary>
+/// Skills and buffs through the skill script: a core holding just the parts a cast needs (timers,
+/// processes, messages, skill and buff managers), two units, and the data under Data/skills.
+/// </summary>
+public class SkillTests
+{
+    /// <summary>
+    /// The game's file reader, serving a folder, plus the files Build writes.
+    /// </summary>
+    public class FolderReader : DispatchProxy
+    {
+        public string Root;
+        public Dictionary<string, byte[]> Written = new Dictionary<string, byte[]>();
+
+        protected override object Invoke(MethodInfo method, object[] args)
+        {
+            if (method.Name == "ReadFile")
+            {
+                byte[] data = Read((string)args[0]);
+                return data == null ? string.Empty : Encoding.UTF8.GetString(data);
+            }
+            if (method.Name == "ReadOctetsFile")
+            {
+                byte[] data = Read((string)args[0]);
+                if (data == null)
+                    return false;
+                ((IOctetsStream)args[1]).PushBack(data);
+                return true;
+            }
+            return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+        }
+
+        byte[] Read(string path)
+        {
+            byte[] data;
+            if (Written.TryGetValue(path, out data))
+                return data;
+            string file = Path.Combine(Root, path);
+            return File.Exists(file) ? File.ReadAllBytes(file) : null;
+        }
+    }
+
+    static string DataDir([CallerFilePath] string source = "")
+    {
+        return Path.Combine(Path.GetDirectoryName(source), "Data", "skills");
+    }
+
+    static string ShippedDir([CallerFilePath] string source = "")
+    {
+        return Path.Combine(Path.GetDirectoryName(source), "..", "runner", "Resources");
+    }
+
+    static void Set(object target, string member, object value)
+    {
+        Type type = target.GetType();
+        FieldInfo field = type.GetField(member, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        if (field != null)
+        {
+            field.SetValue(target, value);
+            return;
+        }
+        type.GetProperty(member).GetSetMethod(true).Invoke(target, new object[] { value });
+    }
+
+    CCore core;
+    FolderReader reader;
+
+    CCore MakeCore(string root)
+    {
+        core = new CCore();
+        CSingletonCore.Instance().Core = core;
+
+        ICoreCallBack callBack = DispatchProxy.Create<ICoreCallBack, FolderReader>();
+        reader = (FolderReader)(object)callBack;
+        reader.Root = root;
+        Set(core, "m_oClientCallBack", callBack);
+
+        CTimerMgr timers = new CTimerMgr();
+        timers.Init(0);
+        Set(core, "m_pTimerMgr", timers);
+        core.SetFrameBeginTime(0);
+        Set(core, "processManager", new ProcessManager());
+        Set(core, "MessageDispatcher", new global::core.message.Dispatcher());
+        Set(core, "m_poScene", new CScene(1));
+
+        // Tables loaded and empty: no restriction between unit types.
+        CTableMgr tables = new CTableMgr();
+        Set(tables.RestrictionTable, "m_bRealLoad", true);
+        Set(core, "m_oTableMgr", tables);
+        return core;
+    }
+
+    CUnit AddUnit(uint id)
+    {
+        RoleTableCfg cfg = new RoleTableCfg();
+        cfg.m_dwID = id;
+        cfg.m_eUnitType = EUnitType.EUT_NPC;
+        CUnit unit = new CUnit(core, EUnitType.EUT_NPC, ENpcType.ENT_NORMAL_NPC, id, new RoleItem(cfg), null, 0, 0);
+
+        Attributes attributes = new Attributes();
+        attributes.Init(unit);
+        unit.SetComponent(EUnitComponentType.Attribute, attributes);
+        BuffList buffs = new BuffList();
+        unit.SetComponent(EUnitComponentType.BuffList, buffs);
+        buffs.Init(unit);
+
+        attributes[EAttribute.ATTR_MAX_HP] = 100;
+        attributes[EAttribute.ATTR_HP] = 100;
+        attributes[EAttribute.ATTR_PHYSICS_ATTACK] = 10;
+
+        Set(unit, "m_bIsInScene", true);
+        object map = typeof(CUnitFactory).GetField("m_oMapID2Unit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(core.UnitFactory);
+        ((SortedDictionary<uint, CUnit>)map)[id] = unit;
+        return unit;
+    }
+
+    static int Attr(CUnit unit, EAttribute attr)
+    {
+        return (unit.GetComponent(EUnitComponentType.Attribute) as IAttributes)[attr];
+    }
+
+    [Fact]
+    public void SkillScriptCastByOneUnitDamagesAnother()
+    {
+        MakeCore(DataDir());
+        SkillManagerOf(core);
+        CUnit caster = AddUnit(1);
+        CUnit target = AddUnit(2);
+
+        core.SkillManager.LoadSkill(9001);
+        Skill skill = core.SkillManager.Find(9001);
+        Assert.Equal(1, skill.SectionCount);
+
+        CastSkillProcess cast = new CastSkillProcess(caster, skill, 1, 9001, SkillSource.Client);
+        core.ProcessManager.RunImmediately(cast);
+
+        Assert.Equal(70, Attr(target, EAttribute.ATTR_HP));
+        Assert.Equal(100, Attr(caster, EAttribute.ATTR_HP));
+    }
+
+    [Fact]
+    public void BuffAddedByScriptChangesAttributeUntilItEnds()
+    {
+        MakeCore(DataDir());
+        SkillManagerOf(core);
+        BuffManager buffs = new BuffManager(core);
+        Set(core, "BuffManager", buffs);
+        // No binary yet: the first Init fails on it; Build makes it from the tables.
+        buffs.Init("Tables/");
+        buffs.Build((file, bytes) => reader.Written[file] = bytes, null);
+        Assert.True(buffs.Reload());
+
+        CUnit caster = AddUnit(1);
+        CUnit target = AddUnit(2);
+
+        core.SkillManager.Parser.Parse("AddBuff(GetUnitByID(2), 9101, 1, 1, EBuffSource.Skill, 0);").Execute(core.SkillManager.Runtime);
+        Assert.Equal(60, Attr(target, EAttribute.ATTR_PHYSICS_ATTACK));
+        Assert.NotNull((target.GetComponent(EUnitComponentType.BuffList) as BuffList).FindBuffByID(9101));
+
+        core.SetFrameBeginTime(1500);
+        core.TimerMgr.Update(1500);
+
+        Assert.Equal(10, Attr(target, EAttribute.ATTR_PHYSICS_ATTACK));
+        Assert.Null((target.GetComponent(EUnitComponentType.BuffList) as BuffList).FindBuffByID(9101));
+        Assert.Equal(10, Attr(caster, EAttribute.ATTR_PHYSICS_ATTACK));
+    }
+
+    [Fact]
+    public void UnknownFunctionIsAParseError()
+    {
+        ScriptParser parser = new SkillScriptParser(null);
+
+        ScriptError error = Assert.Throws<ScriptError>(() => parser.Parse("var $a := 1;\nvar $b := NoSuchFunction($a);"));
+        Assert.Equal(2, error.Line);
+        Assert.Contains("NoSuchFunction", error.Message);
+
+        // A known function with the wrong argument count is an error too; a script function
+        // defined after its call is not.
+        Assert.Throws<ScriptError>(() => parser.Parse("Max();"));
+        parser.Parse("var $c := Later(1); function Later(var $x) { return $x; }");
+    }
+
+    [Fact]
+    public void ShippedSkillAndBuffDataLoad()
+    {
+        MakeCore(ShippedDir());
+        SkillManagerOf(core);
+        BuffManager buffs = new BuffManager(core);
+        Set(core, "BuffManager", buffs);
+        Assert.True(buffs.Init("Tables/"));
+        Assert.True(new FightingGradeMgr(core).Init("Tables/FightingGradeScript.txt"));
+
+        core.SkillManager.LoadSkill(1);
+        core.SkillManager.LoadSkill(2);
+        Assert.Equal(1, core.SkillManager.Find(1).SectionCount);
+        Assert.Equal(2, core.SkillManager.Find(2).SectionCount);
+    }
+
+    void SkillManagerOf(CCore core)
+    {
+        global::core.common.skill.SkillManager skills = new global::core.common.skill.SkillManager(core);
+        Set(core, "m_oSkillManager", skills);
+        Assert.True(skills.Init("Tables/"));
+    }
+}
