@@ -51,7 +51,7 @@ namespace GameCore
             // Units without an NPC skill controller fail this check, so the rule does not fire for
             // them.
             if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null
-                                        || pUnit.UnitAiMgr.AiType != EAiType.AT_NPC_SKILL)
+                                        || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -88,7 +88,7 @@ namespace GameCore
         public override bool Check(CUnit pUnit)
         {
             if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null
-                                        || pUnit.UnitAiMgr.AiType != EAiType.AT_NPC_SKILL)
+                                        || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -123,7 +123,7 @@ namespace GameCore
         public override bool Check(CUnit pUnit)
         {
             if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null
-                                        || pUnit.UnitAiMgr.AiType != EAiType.AT_NPC_SKILL)
+                                        || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -164,7 +164,7 @@ namespace GameCore
         public override bool Check(CUnit pUnit)
         {
             if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null
-                                        || pUnit.UnitAiMgr.AiType != EAiType.AT_NPC_SKILL)
+                                        || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }

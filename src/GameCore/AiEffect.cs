@@ -62,7 +62,7 @@ namespace GameCore
         public override bool Execute(CUnit pUnit)
         {
             if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null
-                                        || pUnit.UnitAiMgr.AiType != EAiType.AT_NPC_SKILL)
+                                        || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -94,7 +94,7 @@ namespace GameCore
         public override bool Execute(CUnit pUnit)
         {
             if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null
-                                        || pUnit.UnitAiMgr.AiType != EAiType.AT_NPC_SKILL)
+                                        || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -131,7 +131,7 @@ namespace GameCore
         public override bool Execute(CUnit pUnit)
         {
             if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null
-                                        || pUnit.UnitAiMgr.AiType != EAiType.AT_NPC_SKILL)
+                                        || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -173,7 +173,7 @@ namespace GameCore
         public override bool Execute(CUnit pUnit)
         {
             if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null
-                                        || pUnit.UnitAiMgr.AiType != EAiType.AT_NPC_SKILL)
+                                        || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -205,7 +205,7 @@ namespace GameCore
         public override bool Execute(CUnit pUnit)
         {
             if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null
-                                        || pUnit.UnitAiMgr.AiType != EAiType.AT_NPC_SKILL)
+                                        || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -237,7 +237,7 @@ namespace GameCore
         public override bool Execute(CUnit pUnit)
         {
             if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null
-                                        || pUnit.UnitAiMgr.AiType != EAiType.AT_NPC_SKILL)
+                                        || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }

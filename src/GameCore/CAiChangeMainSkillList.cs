@@ -38,7 +38,7 @@ namespace GameCore
         /// </summary>
         public override bool Execute(CUnit pUnit)
         {
-            if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPCAI)
+            if (pUnit.UnitAiMgr == null || pUnit.UnitAiMgr.NpcAiCtrl == null || pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }

@@ -203,7 +203,7 @@ namespace GameCore
                     continue;
 
                 // 暂时不允许投掷到守卫npc
-                if (utit.UnitAiMgr.AiType == EAiType.EAT_PURE && utit.UnitAiMgr.NpcAiCtrl != null && !utit.UnitAiMgr.IsActivate)
+                if (utit.UnitAiMgr.AiType == EAiType.EAT_NPC && utit.UnitAiMgr.NpcAiCtrl != null && !utit.UnitAiMgr.IsActivate)
                     continue;
                 if (utit.UnitType == EUnitType.EUT_NPC && utit.NpcType == ENpcType.ENT_TRAP)
                     continue;

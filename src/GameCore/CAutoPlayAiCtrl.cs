@@ -501,7 +501,7 @@ public class CAutoPlayAiCtrl : CAiCtrlBase
             }
 
             //Ai没激活(不用打修门石)
-            if (pUnit.UnitAiMgr.AiType == AI_TYPE.AI_NPC && pUnit.UnitAiMgr.NpcAiCtrl != null && !pUnit.UnitAiMgr.IsActivate)
+            if (pUnit.UnitAiMgr.AiType == EAiType.EAT_NPC && pUnit.UnitAiMgr.NpcAiCtrl != null && !pUnit.UnitAiMgr.IsActivate)
             {
                 continue;
             }

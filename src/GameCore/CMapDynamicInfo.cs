@@ -13,10 +13,10 @@ namespace GameCore
         {
             CGridDynamicBlock pBlock = new CGridDynamicBlock();
             // Copies the index so the copy never shares it with the original.
-            pBlock.m_pBlockIndex = (CBlockIndex) m_pBlockIndex.DeepCopy();
+            pBlock.m_pBlockIndex = (CIndex) m_pBlockIndex.DeepCopy();
             return pBlock;
         }
-        public CBlockIndex m_pBlockIndex;
+        public CIndex m_pBlockIndex;
     }
 
     /// <summary>
@@ -227,7 +227,7 @@ namespace GameCore
         /// can stack on one cell. Returns the ID, or 0 when not initialised, out of range, or
         /// allocation fails.
         /// </summary>
-        public ulong AddDynamicBlock(CBlockIndex roIndex)
+        public ulong AddDynamicBlock(CIndex roIndex)
         {
             if (m_poBlockinfo == null)
             {
@@ -271,7 +271,7 @@ namespace GameCore
             }
 
             // fill info
-            pGridDynamicBlock.m_pBlockIndex = (CBlockIndex)roIndex.DeepCopy();
+            pGridDynamicBlock.m_pBlockIndex = (CIndex)roIndex.DeepCopy();
             // add dynamic cell info
             uint dwValue = 0;
             // Local position inside the chunk via modulo, e.g. cell (23, 7) is (3, 7) in chunk (2,
@@ -310,7 +310,7 @@ namespace GameCore
             }
 
             // get block index
-            CBlockIndex roIndex = pDynamicBlock.m_pBlockIndex;
+            CIndex roIndex = pDynamicBlock.m_pBlockIndex;
 
             // caculate chunk index
             uint dwChunkIndex = 0;
@@ -356,7 +356,7 @@ namespace GameCore
         /// True when at least one obstacle is counted on the cell. Out-of-range cells and absent
         /// chunks give false.
         /// </summary>
-        public bool IsBlocked(CBlockIndex roIndex)
+        public bool IsBlocked(CIndex roIndex)
         {
             if (m_poBlockinfo == null)
             {

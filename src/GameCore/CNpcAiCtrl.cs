@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBENOR;
+using CPoint = GameCore.CGeometry2D.CPoint;
 
 namespace GameCore
 {
@@ -200,7 +201,7 @@ namespace GameCore
                 return m_nTargetUnitID;
             }
 
-            CPoint thisPoint = CGeometry2D.CGeometry2D.FloatV3ToPoint2(m_pUnit.Position.Coordinate);
+            CPoint thisPoint = CGeometry2D.FloatV3ToPoint2(m_pUnit.Position.Coordinate);
             // Start with a distance of 1e8 so any real hostile is closer; if none qualifies the
             // result is 0.
             float dist = 1e+08f;
@@ -254,8 +255,8 @@ namespace GameCore
                     continue;
                 }
 
-                CPoint unitPos = CGeometry2D.CGeometry2D.FloatV3ToPoint2(unit.Position.Coordinate);
-                float curDist = (float)CGeometry2D.CGeometry2D.Distance(thisPoint, unitPos);
+                CPoint unitPos = CGeometry2D.FloatV3ToPoint2(unit.Position.Coordinate);
+                float curDist = (float)CGeometry2D.Distance(thisPoint, unitPos);
                 if (unit.UnitID == m_pUnit.UnitAiMgr.PriorityAttack)
                 {
                     // A distance of -1 beats every real distance, so the priority unit wins
@@ -404,7 +405,7 @@ namespace GameCore
 
             // Distance is measured between the raw coordinates, with no bounding-box radius taken
             // off.
-            float fCurDist = (float)CGeometry2D.CGeometry2D.Distance(m_pUnit.Position.Coordinate, m_pNextAttackTarget.Position.Coordinate);
+            float fCurDist = (float)CGeometry2D.Distance(m_pUnit.Position.Coordinate, m_pNextAttackTarget.Position.Coordinate);
             if(greateOrLess)
             {
                 return fCurDist > rate;
@@ -557,17 +558,17 @@ namespace GameCore
                 return false;
             }
 
-            CPoint thisPoint = CGeometry2D.CGeometry2D.FloatV3ToPoint2(m_pUnit.Position.Coordinate);
-            CPoint targetPoint = CGeometry2D.CGeometry2D.FloatV3ToPoint2(pUnit.Position.Coordinate);
+            CPoint thisPoint = CGeometry2D.FloatV3ToPoint2(m_pUnit.Position.Coordinate);
+            CPoint targetPoint = CGeometry2D.FloatV3ToPoint2(pUnit.Position.Coordinate);
             // Only steps back when the target is closer than 1.0.
-            if (CGeometry2D.CGeometry2D.Distance(thisPoint, targetPoint) >= 1.0)
+            if (CGeometry2D.Distance(thisPoint, targetPoint) >= 1.0)
             {
                 return false;
             }
 
             // Nudges units that nearly overlap apart so the direction away from the target is
             // defined.
-            if (CGeometry2D.CGeometry2D.Distance(thisPoint, targetPoint) <= 0.001f)
+            if (CGeometry2D.Distance(thisPoint, targetPoint) <= 0.001f)
             {
                 thisPoint.x += 0.1;
             }
@@ -575,19 +576,19 @@ namespace GameCore
             List<CPoint> path;
             // Aims at the point mirrored through this unit, away from the target, with a path
             // length of 1.25 minus the current distance: at 0.4 apart it walks up to 0.85.
-            Core.Scene.GetNavigate().FindDirectPath(thisPoint, thisPoint - (targetPoint - thisPoint), out path, 1.25f - (float)CGeometry2D.CGeometry2D.Distance(thisPoint, targetPoint), true);
+            Core.Scene.GetNavigate().FindDirectPath(thisPoint, thisPoint - (targetPoint - thisPoint), out path, 1.25f - (float)CGeometry2D.Distance(thisPoint, targetPoint), true);
             if (path == null || path.Count == 0)
             {
                 return false;
             }
 
             // Steps shorter than 0.2 are skipped as not worth a move.
-            if (CGeometry2D.CGeometry2D.Distance(thisPoint, path[0]) < 0.2f)
+            if (CGeometry2D.Distance(thisPoint, path[0]) < 0.2f)
             {
                 return false;
             }
 
-            Core.PathMgr.RequestMove(m_pUnit, m_pUnit.Position.Coordinate, CGeometry2D.CGeometry2D.Point2ToFloatV3(path[0]), EMoveState.MOVE_STATE_WALK, true, 1f, false, true, false);
+            Core.PathMgr.RequestMove(m_pUnit, m_pUnit.Position.Coordinate, CGeometry2D.Point2ToFloatV3(path[0]), EMoveState.MOVE_STATE_WALK, true, 1f, false, true, false);
             return true;
         }
 

@@ -44,7 +44,7 @@ namespace GameCore
                     return;
                 }
 
-                float curDis = (float)CGeometry2D.CGeometry2D.Distance(m_pPointWalkAiCtrl.Unit.Position.Coordinate, m_pPointWalkAiCtrl.Core.Account.CurHero.Position.Coordinate);
+                float curDis = (float)CGeometry2D.Distance(m_pPointWalkAiCtrl.Unit.Position.Coordinate, m_pPointWalkAiCtrl.Core.Account.CurHero.Position.Coordinate);
                 // Counts as reached within both radii plus 0.5, so units of radius 0.5 and 0.6
                 // reach at below 1.6 apart.
                 if (curDis < curUnitBoundingBox.Radius + heroBoundingBox.Radius + 0.5f)
@@ -58,7 +58,7 @@ namespace GameCore
             }
             else
             {
-                float curDis = (float)CGeometry2D.CGeometry2D.Distance(m_pPointWalkAiCtrl.Unit.UnitAiMgr.m_oMoveDest, CGeometry2D.CGeometry2D.FloatV3ToPoint2(m_pPointWalkAiCtrl.Unit.Position.Coordinate));
+                float curDis = (float)CGeometry2D.Distance(m_pPointWalkAiCtrl.Unit.UnitAiMgr.m_oMoveDest, CGeometry2D.FloatV3ToPoint2(m_pPointWalkAiCtrl.Unit.Position.Coordinate));
                 // Point walk ends within 0.5 of the destination; the timer is killed after
                 // ReturnNpcAi so it won't fire again.
                 if (curDis < 0.5f)

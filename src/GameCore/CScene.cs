@@ -869,7 +869,7 @@ namespace GameCore
             CMouldBlock mouldBlock = m_poDynamicblockproxy.CreateBoundBoxMouldBlock(dPosX, dPosY, dWidth, dHeight, dAngle);
             uint nID = m_poDynamicblockproxy.AddMouldBlock(mouldBlock, 4,
                     4,
-                    new CBlockIndex((short)((dPosX) * m_poBlockInfo.CoordXiShu), (short)((dPosY) * m_poBlockInfo.CoordXiShu)));
+                    new CIndex((short)((dPosX) * m_poBlockInfo.CoordXiShu), (short)((dPosY) * m_poBlockInfo.CoordXiShu)));
             oEvent.DoorID = nID;
             m_pDoorChangeTimer.AddEvent(oEvent);
             return nID;

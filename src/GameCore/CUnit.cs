@@ -572,7 +572,7 @@ namespace GameCore
 		        }
 		    }
 
-		    if (deadUnit.UnitAiMgr.AiType == EUnitAiType.EUAT_NPC &&
+		    if (deadUnit.UnitAiMgr.AiType == EAiType.EAT_NPC &&
 		        deadUnit.UnitAiMgr.NpcAiCtrl != null)
 		    {
 		        deadUnit.UnitAiMgr.NpcAiCtrl.DoOnDead();

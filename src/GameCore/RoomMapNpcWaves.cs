@@ -115,14 +115,14 @@ namespace GameCore
 		/// </summary>
 		public void AddRoleSkill(uint roleID)
 		{
-			RoleItem pRoleItem = CSingleton<CCore>.Instance().Core.GetRoleItem(roleID);
+			RoleItem pRoleItem = CSingletonCore.Instance().Core.GetRoleItem(roleID);
 			if (pRoleItem == null)
 			{
 				return;
 			}
 
 			uint uiAiCfgID = pRoleItem.AiCfgID;
-			CAiCfg pAi = CSingleton<CCore>.Instance().Core.AiCfgMgr.GetAiCfg(uiAiCfgID);
+			CAiCfg pAi = CSingletonCore.Instance().Core.AiCfgMgr.GetAiCfg(uiAiCfgID);
 			if (pAi != null)
 			{
 				for (int j = 0; j < pAi.m_oVecMainSkillList.Count; j++)

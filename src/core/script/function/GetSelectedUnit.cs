@@ -46,7 +46,7 @@ namespace core.script.function
                     target = caster.Scene.GetUnit(caster.UnitAiMgr.AutoAttackAiCtrl.TargetUnitID);
                 }
             }
-            else if (caster.UnitAiMgr.AiType == EAiType.EAT_NONE)
+            else if (caster.UnitAiMgr.AiType == EAiType.EAT_NPC)
             {
                 if (caster.UnitAiMgr.NpcAiCtrl != null)
                 {
