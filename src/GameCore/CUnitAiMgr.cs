@@ -1925,7 +1925,7 @@ namespace GameCore
         /// </summary>
         public void PlayTextOnScreen(string strText)
         {
-            Core.MessageDispatcher.PostMessage(new core.chat.AiTextMessage(m_pUnit, strText));
+            Core.MessageDispatcher.PostMessage(new core.chat.AiTextMessage(strText));
         }
         #endregion
     }
