@@ -34,7 +34,7 @@ namespace GameCore
 
         /// <summary>
         /// Does nothing and returns false unless the unit has an AI manager with an NPC controller
-        /// and its AI type is EAT_NPCAI.
+        /// and its AI type is EAT_NPC.
         /// </summary>
         public override bool Execute(CUnit pUnit)
         {

@@ -203,8 +203,8 @@ namespace core.guild
 		{
 			if (null != myGuild)
 			{
-				DataTable.GlobalTable table = core.TableMgr.GlobalTable;
-				return table.GetGlobalCfg((uint)EGlobalCfgType.EGCT_GuildBoss).m_dwGuildBossOpenLevel <= myGuild.m_dwLevel;
+				GlobalTable table = core.TableMgr.GlobalTable;
+				return table.GetGlobalCfg((ushort)EGlobalCfgType.EGCT_GuildBoss).m_dwGuildBossOpenLevel <= myGuild.m_dwLevel;
 			}
 			return false;
 		}
@@ -213,8 +213,8 @@ namespace core.guild
 		{
 			if (null != myGuild)
 			{
-				DataTable.GlobalTable table = core.TableMgr.GlobalTable;
-				return table.GetGlobalCfg((uint)EGlobalCfgType.EGCT_GuildBoss).m_dwDefendKaiFengOpenLevel <= myGuild.m_dwLevel;
+				GlobalTable table = core.TableMgr.GlobalTable;
+				return table.GetGlobalCfg((ushort)EGlobalCfgType.EGCT_GuildBoss).m_dwDefendKaiFengOpenLevel <= myGuild.m_dwLevel;
 			}
 			return false;
 		}
@@ -619,8 +619,8 @@ namespace core.guild
 
 		public List<string> GetBossOpenTimes()
 		{
-			DataTable.GlobalTable table = core.TableMgr.GlobalTable;
-			return table.GetGlobalCfg((uint)EGlobalCfgType.EGCT_GuildBoss).m_oGuildBossOpenTime;
+			GlobalTable table = core.TableMgr.GlobalTable;
+			return table.GetGlobalCfg((ushort)EGlobalCfgType.EGCT_GuildBoss).m_oGuildBossOpenTime;
 		}
 
 		/// <summary>
