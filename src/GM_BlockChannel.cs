@@ -37,11 +37,14 @@ public class GM_BlockChannel : CGMFunc
     }
 
     /// <summary>
-    /// Execution has no effect beyond reporting success with an empty message.
+    /// Asks the server to block or unblock the channel's text; the reply updates the chat
+    /// processor's block settings.
     /// </summary>
     protected override bool _Execute(object pUserData, string strParam, string[] oVecStringParam, out string strReturnMessage)
     {
         strReturnMessage = string.Empty;
+        CCore pCore = pUserData as CCore;
+        pCore.ChatProcessor.BlockChannel(m_nChannel, m_bBlock);
 
         return true;
     }

@@ -4,8 +4,8 @@ using GameCore;
 using OBBENOR;
 
 /// <summary>
-/// Console command "ChangeGuildAccessType": parses a new type value, but the execute step shown
-/// does not use it.
+/// Console command "ChangeGuildAccessType": sets my guild's access type, keeping its icon, minimum
+/// member level and ad.
 /// </summary>
 public class GM_ChangeGuildAccessType : CGMFunc
 {
@@ -38,11 +38,15 @@ public class GM_ChangeGuildAccessType : CGMFunc
     {
         strReturnMessage = string.Empty;
 
-        // The core is fetched but nothing is called, so this command always returns true without
-        // side effects.
         CCore pCore = pUserData as CCore;
-        
-        return true;
+        GuildClientData oGuild = pCore.GuildProcessor.GetGuildData();
+        if (oGuild == null)
+        {
+            return false;
+        }
+
+        // The other settings are sent as the guild has them, so only this one changes.
+        return pCore.GuildProcessor.ChangeGuildSettting(oGuild.m_dwIconID, (EGuildAccessType)m_nNewType, oGuild.m_dwMinMemberLevel, oGuild.m_strAd);
     }
 
 }

@@ -3,8 +3,7 @@ using GameCore;
 using OBBENOR;
 
 /// <summary>
-/// Console command "ChangeGuildAd": parses a text argument, but the execute step shown does not use
-/// it.
+/// Console command "ChangeGuildAd": sets my guild's recruiting ad, keeping its other settings.
 /// </summary>
 public class GM_ChangeGuildAd : CGMFunc
 {
@@ -37,11 +36,15 @@ public class GM_ChangeGuildAd : CGMFunc
     {
         strReturnMessage = string.Empty;
 
-        // The core is fetched but nothing is called, so this command always returns true without
-        // side effects.
         CCore pCore = pUserData as CCore;
-        
-        return true;
+        GuildClientData oGuild = pCore.GuildProcessor.GetGuildData();
+        if (oGuild == null)
+        {
+            return false;
+        }
+
+        // The other settings are sent as the guild has them, so only this one changes.
+        return pCore.GuildProcessor.ChangeGuildSettting(oGuild.m_dwIconID, oGuild.m_eAccessType, oGuild.m_dwMinMemberLevel, m_strAd);
     }
 
 }

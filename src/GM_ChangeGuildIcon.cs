@@ -4,8 +4,7 @@ using GameCore;
 using OBBENOR;
 
 /// <summary>
-/// Console command "ChangeGuildIcon": parses an unsigned icon id, but the execute step shown does
-/// not use it.
+/// Console command "ChangeGuildIcon": sets my guild's icon, keeping its other settings.
 /// </summary>
 public class GM_ChangeGuildIcon : CGMFunc
 {
@@ -38,11 +37,15 @@ public class GM_ChangeGuildIcon : CGMFunc
     {
         strReturnMessage = string.Empty;
 
-        // The core is fetched but nothing is called, so this command always returns true without
-        // side effects.
         CCore pCore = pUserData as CCore;
-        
-        return true;
+        GuildClientData oGuild = pCore.GuildProcessor.GetGuildData();
+        if (oGuild == null)
+        {
+            return false;
+        }
+
+        // The other settings are sent as the guild has them, so only this one changes.
+        return pCore.GuildProcessor.ChangeGuildSettting(m_dwIconID, oGuild.m_eAccessType, oGuild.m_dwMinMemberLevel, oGuild.m_strAd);
     }
 
 }

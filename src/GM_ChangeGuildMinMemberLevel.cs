@@ -4,8 +4,8 @@ using GameCore;
 using OBBENOR;
 
 /// <summary>
-/// Console command "ChangeGuildMinMemberLevel": parses an unsigned level, but the execute step
-/// shown does not use it.
+/// Console command "ChangeGuildMinMemberLevel": sets the lowest level that may join my guild,
+/// keeping its other settings.
 /// </summary>
 public class GM_ChangeGuildMinMemberLevel : CGMFunc
 {
@@ -38,11 +38,15 @@ public class GM_ChangeGuildMinMemberLevel : CGMFunc
     {
         strReturnMessage = string.Empty;
 
-        // The core is fetched but nothing is called, so this command always returns true without
-        // side effects.
         CCore pCore = pUserData as CCore;
-        
-        return true;
+        GuildClientData oGuild = pCore.GuildProcessor.GetGuildData();
+        if (oGuild == null)
+        {
+            return false;
+        }
+
+        // The other settings are sent as the guild has them, so only this one changes.
+        return pCore.GuildProcessor.ChangeGuildSettting(oGuild.m_dwIconID, oGuild.m_eAccessType, m_dwNewLevel, oGuild.m_strAd);
     }
 
 }

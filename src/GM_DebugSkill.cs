@@ -2,7 +2,7 @@ using GameCore;
 using OBBENOR;
 
 /// <summary>
-/// Console command "DebugSkill &lt;bool&gt;": parses a flag; execution always reports success.
+/// Console command "DebugSkill &lt;bool&gt;": switches the core's debug flag on or off.
 /// </summary>
 public class GM_DebugSkill : CGMFunc
 {
@@ -38,7 +38,7 @@ public class GM_DebugSkill : CGMFunc
         strReturnMessage = string.Empty;
 
         CCore pkCore = pUserData as CCore;
-		
+        pkCore.m_bIsDebug = m_bValue;
         return true;
     }
 }

@@ -36,7 +36,7 @@ public class GM_GetChatList : OBBENOR.CGMFunc
         CCore pCore = pUserData as CCore;
         // The list comes back but is never copied into strReturnMessage, so the caller always gets
         // an empty message.
-        List<ChatMessage> msgList = pCore.ChatProcessor.GetMessages(m_nChannel);
+        List<core.chat.ChatMessage> msgList = pCore.ChatProcessor.GetMessages(m_nChannel);
 
         return true;
     }

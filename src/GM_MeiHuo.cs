@@ -2,8 +2,8 @@ using System;
 using GameCore;
 
 /// <summary>
-/// Console command "MeiHuo". It parses a unit ID, and its body only returns success without acting
-/// on it.
+/// Console command "MeiHuo" (charm): the unit with the given ID in the current scene goes over to
+/// the faction of my current hero.
 /// </summary>
 public class GM_MeiHuo : OBBENOR.CGMFunc
 {
@@ -30,6 +30,19 @@ public class GM_MeiHuo : OBBENOR.CGMFunc
     {
         strReturnMessage = string.Empty;
         CCore pCore = pUserData as CCore;
+        if (pCore.Scene == null)
+        {
+            return false;
+        }
+
+        CUnit pUnit = pCore.Scene.GetUnit(m_dwUnitID);
+        CUnit pHero = pCore.Account.CurHero as CUnit;
+        if (pUnit == null || pHero == null)
+        {
+            return false;
+        }
+
+        pUnit.FactionID = pHero.FactionID;
         return true;
     }
 }

@@ -1,7 +1,8 @@
 using GameCore;
 
 /// <summary>
-/// Console command "ReoLoadCoreLua". It takes no parameters and always succeeds without acting.
+/// Console command "ReoLoadCoreLua". It takes no parameters and runs the core's Lua entry script
+/// corelua/init again, so edited core Lua takes effect without a restart.
 /// </summary>
 public class GM_ReoLoadCoreLua : OBBENOR.CGMFunc
 {
@@ -24,7 +25,8 @@ public class GM_ReoLoadCoreLua : OBBENOR.CGMFunc
     {
         strReturnMessage = string.Empty;
         CCore pCore = pUserData as CCore;
-
+        bool ret = pCore.ClientCallBack.DoLuaFile("corelua/init");
+        strReturnMessage = string.Format("ReoLoadCoreLua {0}", ret ? "OK" : "Fail");
         return true;
     }
 }

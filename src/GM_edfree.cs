@@ -3,7 +3,8 @@ using OBBENOR;
 
 
 /// <summary>
-/// Console command "edfree": takes no parameters; execution always reports success.
+/// Console command "edfree": takes no parameters and ends the free charge that "Stfree" started on
+/// my current hero.
 /// </summary>
 public class GM_edfree : CGMFunc
 {
@@ -34,9 +35,13 @@ public class GM_edfree : CGMFunc
         strReturnMessage = string.Empty;
 
         CCore pkCore = pUserData as CCore;
+        CUnit hero = pkCore.Account.CurHero as CUnit;
+        if (hero == null)
+        {
+            return false;
+        }
 
-
-
+        hero.UnitAiMgr.StopSkillCharge();
         return true;
     }
 }
