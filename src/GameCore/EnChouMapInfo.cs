@@ -23,4 +23,13 @@ namespace GameCore
 		public List<uint> LowBuffHero;
 		public uint BossID;
 	}
+
+	/// <summary>
+	/// The same display snapshot for a WuShuang level (WuShuangProcessor.GetWuShuangMissionInfo);
+	/// it fills the shared fields and names its mode in wuShuangType instead of enChouType.
+	/// </summary>
+	public class WuShuangMapInfo : EnChouMapInfo
+	{
+		public EWuShuangType wuShuangType;
+	}
 }
