@@ -45,6 +45,15 @@ namespace BRAVANIA
             get { return null != m_playing; }
         }
 
+        public bool HasStory(string name)
+        {
+            if (null == m_stories)
+            {
+                ReloadStoryFile();
+            }
+            return !string.IsNullOrEmpty(name) && m_stories.ContainsKey(name);
+        }
+
         public bool ReloadStoryFile()
         {
             m_stories = new Dictionary<string, List<StoryLine>>();
