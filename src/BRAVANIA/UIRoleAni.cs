@@ -18,7 +18,7 @@ namespace BRAVANIA
         float m_rotationY = 180;
         bool m_hitRole;
 
-        DisplayActionItem m_item = null;
+        DisplayActionItem m_item = default(DisplayActionItem);
         float m_playInterval;
         void Start()
         {
