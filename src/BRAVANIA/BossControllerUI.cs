@@ -7,7 +7,7 @@ using OBBENOR;
 using core.unit;
 using events;
 using GameCore;
-using UIProxy = Client.UIProxy;
+using static BRAVANIA.Client;
 
 namespace BRAVANIA {
     /// <summary>

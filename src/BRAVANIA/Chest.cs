@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using BRAVANIA.Data;
 using GameCore;
-using UIProxy = Client.UIProxy;
+using static BRAVANIA.Client;
 
 namespace BRAVANIA
 {

@@ -94,7 +94,7 @@ namespace BRAVANIA
             }
             // The payment plugin is told only about successful logins, and only after the Lua
             // callback has run.
-            if (nRetCode == ECliRetCode.ecliSuc)
+            if (nRetCode == ECliRetCode.ECRC_SUCCESS)
                 PaymentPlugin.OnLoginAccount();
         }
 
@@ -289,7 +289,7 @@ namespace BRAVANIA
             // The order number is split on '_' and its first field must equal the current account
             // ID as a decimal string, so "12345_abc" reaches the payment plugin only while account
             // 12345 is logged in. A number without '_' is compared whole.
-            if(strList[0].Equals(string.Empty + GameCore.CoreProxy.GetGameCore().GetAccount().GetAccountID()))
+            if(strList[0].Equals(string.Empty + CoreProxy.GetGameCore().GetAccount().GetAccountID()))
             {
                 PaymentPlugin.Charge(strChargeSn);
             }

@@ -758,7 +758,7 @@ public sealed class CoreProxy
         // auto-play is left as it is.
         if (unit.UnitAiMgr.AiType != EAiType.EAT_SKILLCHARGE || unit.UnitAiMgr.SkillChargeAiCtrl == null)
         {       
-            if (aiStates != EAutoPlayState.EAPS_NONE)
+            if (aiStates != EAutoPlayState.EAPS_NOAI)
             {
                 // EAPS_NOSKILL starts auto-play with true, and any other non-none state starts it
                 // with false.

@@ -2,7 +2,7 @@ using UnityEngine;
 using BRAVANIA;
 using core.unit;
 using OBBENOR;
-using UIProxy = Client.UIProxy;
+using static BRAVANIA.Client;
 
 namespace BRAVANIA {
     /// <summary>

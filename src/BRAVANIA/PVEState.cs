@@ -35,6 +35,7 @@ namespace BRAVANIA
         private GameObject m_finishUI = null;
         private PveUITimer m_refreshTimer = null;
         private bool m_isFinished = false;
+        private BossControllerUI m_bossController = null;
 
         public static PVEState EnterBattle()
         {
@@ -131,11 +132,25 @@ namespace BRAVANIA
                     CreateRole(unit);
                 }
             }
+            if (IsGuildBoss() && null != BattleUI)
+            {
+                List<CUnit> team = new List<CUnit>();
+                foreach (HeroUI hero in m_heroUIs)
+                {
+                    team.Add(hero.Unit);
+                }
+                m_bossController = new BossControllerUI();
+                m_bossController.Initialize(BattleUI.transform, team);
+            }
         }
 
         void IState.Update()
         {
             UserControl.Instance.Update();
+            if (null != m_bossController)
+            {
+                m_bossController.Update();
+            }
             if (null != m_arrow)
             {
                 m_arrow.UpdateArrow();
@@ -175,6 +190,11 @@ namespace BRAVANIA
             m_npcList.Clear();
             m_heroUIs.Clear();
             UserControl.Instance.CurrentHero = null;
+            if (null != m_bossController)
+            {
+                m_bossController.Destroy();
+                m_bossController = null;
+            }
             if (null != m_arrow)
             {
                 m_arrow.Destroy();
@@ -412,6 +432,10 @@ namespace BRAVANIA
 
         public void NotifyBossControllerUnitDead(UnitDiedMessage msg)
         {
+            if (null != m_bossController)
+            {
+                m_bossController.OnUnitDead(msg);
+            }
         }
     }
 }

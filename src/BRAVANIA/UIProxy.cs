@@ -9,7 +9,7 @@ using ICSharpCode.SharpZipLib.Zip;
 
 namespace BRAVANIA
 {
-    namespace UI
+    namespace UI.NGUI
     {
         /// <summary>
         /// The UI helper that Client.UIProxy holds (added by name to the client's object): builds UI
