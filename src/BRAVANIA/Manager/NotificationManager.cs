@@ -4,8 +4,8 @@ using UnityEngine;
 namespace BRAVANIA.Manager
 {
     /// <summary>
-    /// Clears notifications on start and when the app resumes, and schedules them when it pauses.
-    /// The scheduling methods have empty bodies.
+    /// Clears notifications on start and when the app resumes, and schedules them when it pauses,
+    /// through the device's local notification service.
     /// </summary>
     public class NotificationManager : MonoBehaviour
     {
@@ -27,16 +27,33 @@ namespace BRAVANIA.Manager
             }
         }
 
+        /// <summary>
+        /// At the given hour today, or tomorrow when that hour has passed.
+        /// </summary>
         public static void NotificationMessage(string message, int hour, bool isRepeatDay)
         {
+            DateTime now = DateTime.Now;
+            DateTime date = new DateTime(now.Year, now.Month, now.Day, hour, 0, 0);
+            if (date <= now)
+            {
+                date = date.AddDays(1);
+            }
+            NotificationMessage(message, date, isRepeatDay);
         }
 
         public static void NotificationMessage(string message, DateTime newDate, bool isRepeatDay)
         {
+            LocalNotification notification = new LocalNotification();
+            notification.fireDate = newDate;
+            notification.alertBody = message;
+            notification.repeatInterval = isRepeatDay ? CalendarInterval.Day : CalendarInterval.Never;
+            NotificationServices.ScheduleLocalNotification(notification);
         }
 
         private void CleanNotification()
         {
+            NotificationServices.ClearLocalNotifications();
+            NotificationServices.CancelAllLocalNotifications();
         }
     }
 }
