@@ -40,10 +40,11 @@ namespace OBBENOR
             return m_dwTimeSec;
         }
 
-        /// <summary>The local day number, equal for two times of the same calendar day.</summary>
+        /// <summary>The time at the start of this time's local day, equal for two times of the same calendar day.</summary>
         public uint GetTimeModDay()
         {
-            return (uint)(_Local().Date - new DateTime(1970, 1, 1)).TotalDays;
+            DateTime oDay = _Local().Date;
+            return (uint)(DateTime.SpecifyKind(oDay, DateTimeKind.Local).ToUniversalTime() - s_oEpoch).TotalSeconds;
         }
 
         public bool SetTime(uint dwTimeSec)
@@ -60,6 +61,17 @@ namespace OBBENOR
             }
             m_dwTimeSec = (uint)qwTimeSec;
             return true;
+        }
+
+        /// <summary>A local date and time as the tables write it, such as "2015-06-01 00:00:00".</summary>
+        public bool SetTime(string strTime)
+        {
+            DateTime oLocal;
+            if (!DateTime.TryParse(strTime, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeLocal, out oLocal))
+            {
+                return false;
+            }
+            return SetTime((ulong)(oLocal.ToUniversalTime() - s_oEpoch).TotalSeconds);
         }
 
         public bool SetTime(int nYear, int nMonth, int nDay, int nHour, int nMinute, int nSecond)
