@@ -7,7 +7,7 @@
 // NLua.LuaFunction, so LuaState installs a small Lua-side hook on NLua's method and constructor
 // call metatables ("luaNet_function", "luaNet_class") that turns function arguments into
 // LuaInterface.LuaFunction objects first (one per Lua function, so the same function is the same
-// object). A call whose overloads take a delegate instead is retried with the plain function.
+// object), except where the method called takes a delegate there: NLua makes that delegate.
 // Values going the other way are unwrapped, so Lua sees its own functions and tables again.
 //
 // Lua files are read through LuaStatic.Load (ulua's hook); by default from Resources: the name
@@ -61,21 +61,19 @@ namespace LuaInterface
     public class LuaState : IDisposable
     {
         private const string HookScript = @"
-local wrapNative, log, loadChunk = ...
+local wrapNative, delegateArgs, log, loadChunk = ...
 local reg = debug.getregistry()
+local callNative = reg['luaNet_function'].__call
 local cache = {}
 local function wrap(f)
   local w = cache[f]
   if w == nil then
-    w = wrapNative(f)
+    w = callNative(wrapNative, f)
     cache[f] = w
   end
   return w
 end
-local function argError(e)
-  local s = tostring(e)
-  return s:find('Invalid arguments to method', 1, true) ~= nil or s:find('argument match', 1, true) ~= nil
-end
+local masks = setmetatable({}, { __mode = 'k' })
 local function hook(mt)
   if mt == nil or mt.__call == nil then return end
   local orig = mt.__call
@@ -84,13 +82,18 @@ local function hook(mt)
     local args = table.pack(...)
     local any = false
     for i = 1, n do
-      if type(args[i]) == 'function' then args[i] = wrap(args[i]); any = true end
+      if type(args[i]) == 'function' then any = true break end
     end
     if not any then return orig(self, ...) end
-    local res = table.pack(pcall(orig, self, table.unpack(args, 1, n)))
-    if res[1] then return table.unpack(res, 2, res.n) end
-    if argError(res[2]) then return orig(self, ...) end
-    error(res[2], 0)
+    local mask = masks[self]
+    if mask == nil then
+      mask = callNative(delegateArgs, self) or ''
+      masks[self] = mask
+    end
+    for i = 1, n do
+      if type(args[i]) == 'function' and mask:sub(i, i) ~= '1' then args[i] = wrap(args[i]) end
+    end
+    return orig(self, table.unpack(args, 1, n))
   end
 end
 hook(reg['luaNet_function'])
@@ -121,11 +124,12 @@ return wrap
                 s_states[m_lua] = this;
             NLua.LuaFunction hook = m_lua.LoadString(HookScript, "LuaInterface");
             m_lua.RegisterFunction("__luainterface_wrap", typeof(LuaFunction).GetMethod("FromNative", BindingFlags.Static | BindingFlags.NonPublic));
+            m_lua.RegisterFunction("__luainterface_args", typeof(LuaState).GetMethod("DelegateArgs", BindingFlags.Static | BindingFlags.NonPublic));
             m_lua.RegisterFunction("__luainterface_log", typeof(LuaState).GetMethod("LuaLog", BindingFlags.Static | BindingFlags.NonPublic));
             m_lua.RegisterFunction("__luainterface_load", this, typeof(LuaState).GetMethod("LoadChunk", BindingFlags.Instance | BindingFlags.NonPublic));
-            object[] r = hook.Call(m_lua["__luainterface_wrap"], m_lua["__luainterface_log"], m_lua["__luainterface_load"]);
+            object[] r = hook.Call(m_lua["__luainterface_wrap"], m_lua["__luainterface_args"], m_lua["__luainterface_log"], m_lua["__luainterface_load"]);
             m_wrap = (NLua.LuaFunction)r[0];
-            m_lua.DoString("__luainterface_wrap = nil __luainterface_log = nil __luainterface_load = nil");
+            m_lua.DoString("__luainterface_wrap = nil __luainterface_args = nil __luainterface_log = nil __luainterface_load = nil");
         }
 
         public object this[string fullPath]
@@ -216,6 +220,54 @@ return wrap
             if (text.Length > 0 && text[0] == '\uFEFF')
                 text = text.Substring(1);
             return m_lua.LoadString(text, ChunkName(name));
+        }
+
+        /// <summary>
+        /// For the method or constructor Lua is calling: one character per Lua argument position,
+        /// '1' where some overload takes a delegate there (the plain Lua function must go through,
+        /// for NLua to make the delegate).
+        /// </summary>
+        private static string DelegateArgs(object callee)
+        {
+            const BindingFlags np = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            List<KeyValuePair<MethodBase, int>> candidates = new List<KeyValuePair<MethodBase, int>>();
+            Delegate d = callee as Delegate;
+            if (d != null && d.Target != null && d.Target.GetType().FullName == "NLua.Method.LuaMethodWrapper")
+            {
+                object w = d.Target;
+                Type wt = w.GetType();
+                bool isStatic = (bool)wt.GetField("_isStatic", np).GetValue(w);
+                object target = wt.GetField("_target", np).GetValue(w);
+                int offset = isStatic || target != null ? 0 : 1;
+                MethodInfo[] members = wt.GetField("_members", np).GetValue(w) as MethodInfo[];
+                MethodBase method = wt.GetField("_method", np).GetValue(w) as MethodBase;
+                if (members != null)
+                    foreach (MethodInfo m in members)
+                        candidates.Add(new KeyValuePair<MethodBase, int>(m, offset));
+                if (method != null)
+                    candidates.Add(new KeyValuePair<MethodBase, int>(method, offset));
+            }
+            else if (callee != null && callee.GetType().FullName == "NLua.ProxyType")
+            {
+                Type t = callee.GetType().GetProperty("UnderlyingSystemType").GetValue(callee) as Type;
+                if (t != null)
+                    foreach (ConstructorInfo c in t.GetConstructors())
+                        candidates.Add(new KeyValuePair<MethodBase, int>(c, 0));
+            }
+            List<char> mask = new List<char>();
+            foreach (KeyValuePair<MethodBase, int> kv in candidates)
+            {
+                ParameterInfo[] ps = kv.Key.GetParameters();
+                for (int i = 0; i < ps.Length; i++)
+                {
+                    int pos = i + kv.Value;
+                    while (mask.Count <= pos)
+                        mask.Add('0');
+                    if (typeof(Delegate).IsAssignableFrom(ps[i].ParameterType))
+                        mask[pos] = '1';
+                }
+            }
+            return new string(mask.ToArray());
         }
 
         private static void LuaLog(string text)
