@@ -82,6 +82,32 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// The app goes to the background (true) or comes back (false): OnApplicationPause is
+        /// sent to every live behaviour, as Unity does on a device.
+        /// </summary>
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour b in Snapshot())
+                if (IsLive(b) && b.m_awoken)
+                    Messages.Call(b, "OnApplicationPause", paused);
+        }
+
+        /// <summary>
+        /// What Unity does when the player quits: OnApplicationQuit to every live behaviour, then
+        /// every object is destroyed (OnDisable, OnDestroy).
+        /// </summary>
+        public static void Shutdown()
+        {
+            foreach (MonoBehaviour b in Snapshot())
+                if (IsLive(b) && b.m_awoken)
+                    Messages.Call(b, "OnApplicationQuit");
+            foreach (GameObject go in SceneObjects())
+                if (go.transform.parent == null)
+                    DestroyNow(go);
+            s_pendingDestroy.Clear();
+        }
+
+        /// <summary>
         /// Drops every object and resets time: a new empty scene (for hosts that run several
         /// sessions in one process, such as tests).
         /// </summary>
