@@ -9,6 +9,8 @@
 // LuaInterface.LuaFunction objects first (one per Lua function, so the same function is the same
 // object), except where the method called takes a delegate there: NLua makes that delegate.
 // Values going the other way are unwrapped, so Lua sees its own functions and tables again.
+// Numbers that Lua returns or that C# reads from Lua come as double, as in ulua (LuaJIT has no
+// integer subtype); arguments of C# methods called from Lua are converted by NLua.
 //
 // Lua files are read through LuaStatic.Load (ulua's hook); by default from Resources: the name
 // "corelua/init" (a trailing ".lua" is optional) is the TextAsset "corelua/init.lua", i.e. the file
@@ -294,8 +296,14 @@ return wrap
             return r != null && r.Length > 0 ? r[0] as LuaFunction : null;
         }
 
+        /// <summary>
+        /// A Lua value for C#: functions and tables wrapped, and numbers as double, as ulua
+        /// (LuaJIT, no integer subtype) hands them over.
+        /// </summary>
         internal object ToCS(object v)
         {
+            if (v is long)
+                return (double)(long)v;
             NLua.LuaFunction f = v as NLua.LuaFunction;
             if (f != null)
                 return Wrap(f);
