@@ -14,12 +14,6 @@ namespace UnityEngine
         StopAll = 4,
     }
 
-    public enum QueueMode
-    {
-        CompleteOthers = 0,
-        PlayNow = 2,
-    }
-
     public enum WrapMode
     {
         Once = 1,
@@ -30,18 +24,10 @@ namespace UnityEngine
         Clamp = 1,
     }
 
-    public enum AnimationBlendMode
-    {
-        Blend = 0,
-        Additive = 1,
-    }
-
     public class AnimationClip : Object
     {
         public float length { get; set; } = 1f;
-        public float frameRate { get; set; } = 30f;
         public WrapMode wrapMode { get; set; } = WrapMode.Default;
-        public bool legacy { get; set; } = true;
     }
 
     public class AnimationState
@@ -62,9 +48,7 @@ namespace UnityEngine
         public AnimationClip clip { get; private set; }
         public string name { get; set; }
         public int layer { get; set; }
-        public float weight { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
 
         public bool enabled
         {
@@ -124,12 +108,6 @@ namespace UnityEngine
             set { m_startTime = m_speed == 0f ? Time.time : Time.time - value / m_speed; }
         }
 
-        public float normalizedTime
-        {
-            get { return clip.length <= 0f ? 0f : time / clip.length; }
-            set { time = value * clip.length; }
-        }
-
         internal void StartAt(float startTime)
         {
             m_playing = true;
@@ -142,9 +120,7 @@ namespace UnityEngine
         private Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; } = WrapMode.Default;
-        public bool animatePhysics { get; set; }
 
         public AnimationState this[string name]
         {
@@ -160,17 +136,6 @@ namespace UnityEngine
             get { return m_states.Values.Any(s => s.IsPlayingNow); }
         }
 
-        public int GetClipCount()
-        {
-            return m_states.Count;
-        }
-
-        public AnimationClip GetClip(string name)
-        {
-            AnimationState s = this[name];
-            return s == null ? null : s.clip;
-        }
-
         public void AddClip(AnimationClip clip, string newName)
         {
             AnimationState s = new AnimationState(this, clip, newName);
@@ -179,17 +144,6 @@ namespace UnityEngine
             m_states[newName] = s;
             if (this.clip == null)
                 this.clip = clip;
-        }
-
-        public void RemoveClip(string clipName)
-        {
-            m_states.Remove(clipName);
-        }
-
-        public void RemoveClip(AnimationClip clip)
-        {
-            foreach (string k in m_states.Where(kv => kv.Value.clip == clip).Select(kv => kv.Key).ToList())
-                m_states.Remove(k);
         }
 
         public bool IsPlaying(string name)
@@ -201,11 +155,6 @@ namespace UnityEngine
         public bool Play()
         {
             return clip != null && Play(clip.name);
-        }
-
-        public bool Play(PlayMode mode)
-        {
-            return clip != null && Play(clip.name, mode);
         }
 
         public bool Play(string animation)
@@ -243,46 +192,22 @@ namespace UnityEngine
             Play(animation, mode);
         }
 
-        public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
-        {
-            AnimationState s = this[animation];
-            if (s != null && !s.IsPlayingNow)
-                s.StartAt(Time.time);
-        }
-
         /// <summary>Starts the clip once every clip of its layer now playing has ended.</summary>
-        public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer)
+        public AnimationState CrossFadeQueued(string animation)
         {
             AnimationState s = this[animation];
             if (s == null)
                 return null;
-            if (queue == QueueMode.PlayNow)
-            {
-                Play(animation, mode);
-                return s;
-            }
             float start = Time.time;
             foreach (AnimationState other in m_states.Values)
-                if (other != s && other.m_playing && (mode == PlayMode.StopAll || other.layer == s.layer))
+                if (other != s && other.m_playing && other.layer == s.layer)
                 {
                     float end = other.EndTime;
-                    if (float.IsPositiveInfinity(end))
-                        continue;
-                    if (end > start)
+                    if (!float.IsPositiveInfinity(end) && end > start)
                         start = end;
                 }
             s.StartAt(start);
             return s;
-        }
-
-        public AnimationState CrossFadeQueued(string animation)
-        {
-            return PlayQueued(animation);
-        }
-
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer)
-        {
-            return PlayQueued(animation, queue, mode);
         }
 
         public void Stop()
@@ -296,24 +221,6 @@ namespace UnityEngine
             AnimationState s = this[name];
             if (s != null)
                 s.m_playing = false;
-        }
-
-        public void Rewind()
-        {
-            foreach (AnimationState s in m_states.Values)
-                if (s.m_playing)
-                    s.time = 0f;
-        }
-
-        public void Rewind(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null && s.m_playing)
-                s.time = 0f;
-        }
-
-        public void Sample()
-        {
         }
 
         public IEnumerator GetEnumerator()

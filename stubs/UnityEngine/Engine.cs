@@ -23,16 +23,10 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float timeSinceLevelLoad { get { return time - s_levelLoadTime; } }
-        public static float fixedTime { get { return time; } }
         public static int frameCount { get; private set; }
-        public static int renderedFrameCount { get { return frameCount; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        private static float s_levelLoadTime;
 
         public static float realtimeSinceStartup
         {
@@ -54,7 +48,6 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = unscaledDt;
-            unscaledTime += unscaledDt;
             deltaTime = unscaledDt * s_timeScale;
             time += deltaTime;
         }
@@ -63,20 +56,13 @@ namespace UnityEngine
         {
         }
 
-        internal static void LevelLoaded()
-        {
-            s_levelLoadTime = time;
-        }
-
         internal static void ResetClock()
         {
             time = 0f;
             deltaTime = 0f;
-            unscaledTime = 0f;
             unscaledDeltaTime = 0f;
             frameCount = 0;
             s_timeScale = 1f;
-            s_levelLoadTime = 0f;
         }
     }
 
@@ -95,28 +81,14 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
-        public static float dpi { get; set; } = 160f;
-        public static bool fullScreen { get; set; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout { get; set; }
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-        public static bool autorotateToLandscapeRight { get; set; } = true;
 
         /// <summary>Also the host's way to give the screen size.</summary>
         public static void SetResolution(int w, int h, bool full)
         {
             width = w;
             height = h;
-            fullScreen = full;
         }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public enum RuntimePlatform
@@ -154,15 +126,7 @@ namespace UnityEngine
         ReachableViaLocalAreaNetwork = 2,
     }
 
-    public enum ThreadPriority
-    {
-        Low = 0,
-        BelowNormal = 1,
-        Normal = 2,
-        High = 4,
-    }
-
-    public enum LogType
+    internal enum LogType
     {
         Error = 0,
         Assert = 1,
@@ -173,30 +137,15 @@ namespace UnityEngine
 
     public static class Application
     {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         private static string s_persistentDataPath;
         private static string s_dataPath;
-        private static LogCallback s_logCallback;
 
         /// <summary>The platform reported; host: set it to act as another device.</summary>
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 
-        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isLoadingLevel { get { return false; } }
         public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
-        public static string version { get; set; } = "1.0";
-        public static string bundleIdentifier { get; set; } = string.Empty;
-        public static string productName { get; set; } = string.Empty;
-        public static string companyName { get; set; } = string.Empty;
-        public static string unityVersion { get { return "4.7.2f1"; } }
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Chinese;
-        public static string loadedLevelName { get; private set; } = string.Empty;
-        public static int loadedLevel { get { return 0; } }
 
         /// <summary>Host: "no network" or "on mobile data" can be set here.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -215,11 +164,6 @@ namespace UnityEngine
                 return s_persistentDataPath;
             }
             set { s_persistentDataPath = value; }
-        }
-
-        public static string temporaryCachePath
-        {
-            get { return Path.Combine(persistentDataPath, "Cache"); }
         }
 
         /// <summary>The game's data folder: by default the folder that holds Resources/.</summary>
@@ -254,63 +198,6 @@ namespace UnityEngine
             return new AsyncOperation();
         }
 
-        public static void LoadLevel(string levelName)
-        {
-            EngineLoop.LoadLevel(levelName, false);
-        }
-
-        public static void LoadLevelAdditive(string levelName)
-        {
-            EngineLoop.LoadLevel(levelName, true);
-        }
-
-        internal static void SetLoadedLevel(string name)
-        {
-            loadedLevelName = name;
-            Time.LevelLoaded();
-        }
-
-        public static void OpenURL(string url)
-        {
-            Debug.Log("Application.OpenURL: " + url);
-        }
-
-        public static void RegisterLogCallback(LogCallback handler)
-        {
-            s_logCallback = handler;
-        }
-
-        public static event LogCallback logMessageReceived;
-
-        internal static void RaiseLog(string condition, string stackTrace, LogType type)
-        {
-            if (s_logCallback != null)
-                s_logCallback(condition, stackTrace, type);
-            if (logMessageReceived != null)
-                logMessageReceived(condition, stackTrace, type);
-        }
-    }
-
-    public enum SystemLanguage
-    {
-        Chinese = 6,
-        English = 10,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42,
-    }
-
-    public static class SystemInfo
-    {
-        public static string deviceUniqueIdentifier { get; set; } = "000000000000";
-        public static string deviceModel { get; set; } = "Standalone";
-        public static string deviceName { get; set; } = Environment.MachineName;
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static int systemMemorySize { get; set; } = 2048;
-        public static int graphicsMemorySize { get; set; } = 512;
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static string graphicsDeviceName { get; set; } = "None";
-        public static bool supportsRenderTextures { get { return true; } }
     }
 
     // ---- input ----
@@ -326,11 +213,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -371,17 +254,10 @@ namespace UnityEngine
         private static readonly HashSet<int> s_mouseHeld = new HashSet<int>();
         private static readonly HashSet<int> s_mouseDown = new HashSet<int>();
         private static readonly HashSet<int> s_mouseUp = new HashSet<int>();
-        private static readonly HashSet<KeyCode> s_keysHeld = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
         private static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 
-        public static bool multiTouchEnabled { get; set; } = true;
         public static Vector3 mousePosition { get; set; }
         public static int touchCount { get { return s_touches.Length; } }
-        public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
-        public static bool anyKey { get { return s_keysHeld.Count > 0 || s_mouseHeld.Count > 0; } }
-        public static bool anyKeyDown { get { return s_keysDown.Count > 0 || s_mouseDown.Count > 0; } }
-        public static Vector3 acceleration { get; set; }
 
         public static Touch GetTouch(int index)
         {
@@ -393,19 +269,11 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return s_mouseHeld.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return s_mouseDown.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return s_mouseUp.Contains(button); }
-        public static bool GetKey(KeyCode key) { return s_keysHeld.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
 
         public static float GetAxis(string axisName)
         {
             float v;
             return s_axes.TryGetValue(axisName, out v) ? v : 0f;
-        }
-
-        public static float GetAxisRaw(string axisName)
-        {
-            return GetAxis(axisName);
         }
 
         // Host levers.
@@ -419,18 +287,11 @@ namespace UnityEngine
             if (!held && was) { s_mouseHeld.Remove(button); s_mouseUp.Add(button); }
         }
 
-        public static void SetKey(KeyCode key, bool held)
-        {
-            if (held && s_keysHeld.Add(key)) s_keysDown.Add(key);
-            if (!held) s_keysHeld.Remove(key);
-        }
-
         /// <summary>Host: ends the frame's Down/Up edges (call after a frame ran).</summary>
         public static void ClearFrameEdges()
         {
             s_mouseDown.Clear();
             s_mouseUp.Clear();
-            s_keysDown.Clear();
         }
     }
 
@@ -469,33 +330,25 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { s_values[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { s_values[key] = value; Save(); }
         public static void SetString(string key, string value) { s_values[key] = value; Save(); }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue)
         {
             object v;
             return s_values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue)
         {
             object v;
             return s_values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
         }
 
-        public static string GetString(string key) { return GetString(key, string.Empty); }
         public static string GetString(string key, string defaultValue)
         {
             object v;
             return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
         }
-
-        public static bool HasKey(string key) { return s_values.ContainsKey(key); }
-        public static void DeleteKey(string key) { s_values.Remove(key); Save(); }
-        public static void DeleteAll() { s_values.Clear(); Save(); }
 
         public static void Save()
         {
@@ -536,50 +389,18 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
 
         /// <summary>Host: where the log lines go (standard error by default).</summary>
         public static TextWriter Output { get; set; } = Console.Error;
 
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
 
         public static void LogException(Exception exception)
         {
             Write(LogType.Exception, exception);
         }
-
-        public static void LogException(Exception exception, Object context)
-        {
-            Write(LogType.Exception, exception);
-        }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-                Write(LogType.Assert, "Assertion failed");
-        }
-
-        public static void Assert(bool condition, string message)
-        {
-            if (!condition)
-                Write(LogType.Assert, message);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
 
         private static void Write(LogType type, object message)
         {
@@ -591,7 +412,6 @@ namespace UnityEngine
                 lock (w)
                     w.WriteLine(prefix + text);
             }
-            Application.RaiseLog(text, type == LogType.Exception ? ((Exception)message).StackTrace ?? string.Empty : string.Empty, type);
         }
     }
 
@@ -600,7 +420,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         private static readonly string[] s_names = new string[32];
-        private int m_Mask;
 
         static LayerMask()
         {
@@ -610,15 +429,6 @@ namespace UnityEngine
             s_names[4] = "Water";
             s_names[5] = "UI";
         }
-
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
 
         /// <summary>
         /// The project's layer names are set in the editor, not in code. Here the built-in ones
@@ -644,22 +454,6 @@ namespace UnityEngine
             return -1;
         }
 
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < 32 ? s_names[layer] ?? string.Empty : string.Empty;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int l = NameToLayer(n);
-                if (l >= 0)
-                    mask |= 1 << l;
-            }
-            return mask;
-        }
     }
 
     // ---- video ----
@@ -689,18 +483,5 @@ namespace UnityEngine
             return true;
         }
 
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
-        {
-            return PlayFullScreenMovie(path, bgColor, controlMode, FullScreenMovieScalingMode.AspectFit);
-        }
-
-        public static bool PlayFullScreenMovie(string path)
-        {
-            return PlayFullScreenMovie(path, Color.black, FullScreenMovieControlMode.Full, FullScreenMovieScalingMode.AspectFit);
-        }
-
-        public static void Vibrate()
-        {
-        }
     }
 }

@@ -323,7 +323,6 @@ namespace UnityEngine
             GameObject level = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
             if (level != null)
                 Object.Instantiate(level).name = name;
-            Application.SetLoadedLevel(name);
             foreach (MonoBehaviour b in Snapshot())
                 if (IsLive(b) && b.isActiveAndEnabled)
                     Messages.Call(b, "OnLevelWasLoaded", 0);

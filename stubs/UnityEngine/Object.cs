@@ -10,22 +10,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1,
-    }
-
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSave = 4,
-        NotEditable = 8,
-        HideAndDontSave = 13,
-    }
-
     /// <summary>
     /// Base of everything the engine owns. Like Unity, a destroyed object compares equal to null
     /// and converts to false.
@@ -41,13 +25,6 @@ namespace UnityEngine
         {
             get { return m_name; }
             set { m_name = value; }
-        }
-
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID()
-        {
-            return m_instanceID;
         }
 
         private static bool IsNull(Object o)
@@ -106,18 +83,6 @@ namespace UnityEngine
             EngineLoop.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-                return;
-            EngineLoop.DestroyNow(obj);
-        }
-
-        public static void DestroyObject(Object obj)
-        {
-            Destroy(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             if (IsNull(target))
@@ -134,23 +99,6 @@ namespace UnityEngine
             if (IsNull(original))
                 throw new ArgumentException("The Object you want to instantiate is null.");
             return original.CloneObject(null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object clone = Instantiate(original);
-            GameObject go = clone as GameObject ?? (clone is Component ? ((Component)clone).gameObject : null);
-            if (go != null)
-            {
-                go.transform.position = position;
-                go.transform.rotation = rotation;
-            }
-            return clone;
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
         }
 
         /// <summary>
@@ -173,36 +121,6 @@ namespace UnityEngine
             return MemberwiseClone();
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            return FindObjectsOfType(type).FirstOrDefault();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            List<Object> found = new List<Object>();
-            foreach (GameObject go in EngineLoop.SceneObjects())
-            {
-                if (!go.activeInHierarchy)
-                    continue;
-                if (type.IsInstanceOfType(go))
-                    found.Add(go);
-                foreach (Component c in go.m_components)
-                    if (!c.m_destroyed && type.IsInstanceOfType(c))
-                        found.Add(c);
-            }
-            return found.ToArray();
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        }
     }
 
     /// <summary>
@@ -227,12 +145,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
-        }
-
         internal GameObject(string name, bool isAsset)
         {
             this.name = name;
@@ -252,11 +164,6 @@ namespace UnityEngine
             set { m_tag = value ?? "Untagged"; }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return m_tag == tag;
-        }
-
         public Transform transform
         {
             get { return m_transform; }
@@ -266,8 +173,6 @@ namespace UnityEngine
         {
             get { return this; }
         }
-
-        public bool isStatic { get; set; }
 
         public bool activeSelf
         {
@@ -285,13 +190,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Unity 4's old form of activeSelf/SetActive.</summary>
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (m_activeSelf == value)
@@ -306,12 +204,6 @@ namespace UnityEngine
                 if (now != before[go])
                     EngineLoop.OnActiveChanged(go, now);
             }
-        }
-
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform t in m_transform.SelfAndDescendants())
-                t.m_gameObject.SetActive(state);
         }
 
         // ---- components ----
@@ -369,12 +261,12 @@ namespace UnityEngine
             return null;
         }
 
-        public Component[] GetComponents(Type type)
+        internal Component[] GetComponents(Type type)
         {
             return m_components.Where(c => !c.m_destroyed && type.IsInstanceOfType(c)).ToArray();
         }
 
-        public T[] GetComponents<T>()
+        internal T[] GetComponents<T>()
         {
             return GetComponents(typeof(T)).Cast<T>().ToArray();
         }
@@ -414,26 +306,9 @@ namespace UnityEngine
             return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
         }
 
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                Component c = t.m_gameObject.GetComponent(type);
-                if (c != null)
-                    return c;
-            }
-            return null;
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return (T)(object)GetComponentInParent(typeof(T));
-        }
-
         // Unity 4's shortcut properties.
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
@@ -441,23 +316,14 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
+            SendMessage(methodName, null);
         }
 
         /// <summary>
-        /// Calls the method of that name (any visibility) on every MonoBehaviour of this object.
+        /// Calls the method of that name (any visibility) on every MonoBehaviour of this object;
+        /// an error is logged when none has it.
         /// </summary>
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             foreach (Component c in m_components.ToArray())
@@ -467,23 +333,8 @@ namespace UnityEngine
                 if (Messages.Send(c, methodName, value))
                     received = true;
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
                 Debug.LogError(string.Format("SendMessage {0} has no receiver!", methodName));
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            foreach (Transform t in m_transform.SelfAndDescendants())
-            {
-                if (!t.m_gameObject.activeInHierarchy)
-                    continue;
-                foreach (Component c in t.m_gameObject.m_components.ToArray())
-                    if (!c.m_destroyed && c is MonoBehaviour && Messages.Send(c, methodName, parameter))
-                        received = true;
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError(string.Format("BroadcastMessage {0} has no receiver!", methodName));
         }
 
         // ---- finding ----
@@ -518,22 +369,12 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (GameObject go in EngineLoop.SceneObjects())
                 if (go.m_tag == tag && go.activeInHierarchy)
                     return go;
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineLoop.SceneObjects().Where(go => go.m_tag == tag && go.activeInHierarchy).ToArray();
         }
 
         // ---- cloning ----
@@ -592,38 +433,20 @@ namespace UnityEngine
             set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_gameObject.CompareTag(tag);
-        }
-
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
         public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return m_gameObject.GetComponents(type); }
-        public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
         public Component GetComponentInChildren(Type t) { return m_gameObject.GetComponentInChildren(t); }
         public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
         public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return m_gameObject.GetComponentsInChildren(t, includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_gameObject.BroadcastMessage(methodName, parameter, options); }
 
         // Unity 4's shortcut properties.
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
@@ -667,7 +490,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
+        internal bool isActiveAndEnabled
         {
             get { return m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy; }
         }
@@ -683,8 +506,6 @@ namespace UnityEngine
         internal bool m_started;
         internal List<CoroutineRunner> m_coroutines = new List<CoroutineRunner>();
         internal List<InvokeTimer> m_invokes = new List<InvokeTimer>();
-
-        public bool useGUILayout { get; set; }
 
         internal override void ResetEngineState()
         {
@@ -724,11 +545,6 @@ namespace UnityEngine
             return StartCoroutineNamed(routine, methodName);
         }
 
-        public Coroutine StartCoroutine_Auto(IEnumerator routine)
-        {
-            return StartCoroutine(routine);
-        }
-
         private Coroutine StartCoroutineNamed(IEnumerator routine, string methodName)
         {
             if (routine == null)
@@ -748,13 +564,6 @@ namespace UnityEngine
         {
             foreach (CoroutineRunner r in m_coroutines.ToArray())
                 if (r.MethodName == methodName)
-                    r.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (CoroutineRunner r in m_coroutines.ToArray())
-                if (r.Routine == routine)
                     r.Stop();
         }
 
@@ -792,20 +601,11 @@ namespace UnityEngine
             m_invokes.RemoveAll(i => i.MethodName == methodName);
         }
 
-        public bool IsInvoking()
-        {
-            return m_invokes.Count > 0;
-        }
-
         public bool IsInvoking(string methodName)
         {
             return m_invokes.Exists(i => i.MethodName == methodName);
         }
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     internal sealed class InvokeTimer

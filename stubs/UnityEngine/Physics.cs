@@ -1,7 +1,6 @@
 // Stands in for Unity's physics queries: Physics.Raycast/RaycastAll against the colliders in the
-// scene (box, sphere, capsule and CharacterController shapes, real ray maths), RaycastHit, the
-// collider components and Rigidbody. There is no simulation: nothing falls or collides, and
-// CharacterController.Move just moves.
+// scene (BoxCollider and the CharacterController's capsule, real ray maths), RaycastHit and the
+// collider components. There is no simulation: nothing falls or collides.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -16,27 +15,11 @@ namespace UnityEngine
 
         public Collider collider { get { return m_Collider; } }
         public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-        public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
         public float distance { get { return m_Distance; } set { m_Distance = value; } }
-        public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
-        public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.GetComponent<Rigidbody>(); } }
-    }
-
-    public enum CollisionFlags
-    {
-        None = 0,
-        Sides = 1,
-        Above = 2,
-        Below = 4,
     }
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int AllLayers = -1;
-
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
         {
@@ -48,44 +31,6 @@ namespace UnityEngine
             }
             hitInfo = hits.OrderBy(h => h.distance).First();
             return true;
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-        {
-            return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, float distance, int layerMask)
-        {
-            RaycastHit hit;
-            return Raycast(ray, out hit, distance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, float distance)
-        {
-            RaycastHit hit;
-            return Raycast(ray, out hit, distance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, distance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
-        {
-            RaycastHit hit;
-            return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
         }
 
         public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
@@ -105,39 +50,6 @@ namespace UnityEngine
                 }
             }
             return hits.ToArray();
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float distance)
-        {
-            return RaycastAll(ray, distance, DefaultRaycastLayers);
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray)
-        {
-            return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layermask)
-        {
-            return RaycastAll(new Ray(origin, direction), distance, layermask);
-        }
-
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-        {
-            List<Collider> found = new List<Collider>();
-            foreach (GameObject go in EngineLoop.SceneObjects())
-            {
-                if (!go.activeInHierarchy || ((1 << go.layer) & layerMask) == 0)
-                    continue;
-                foreach (Collider c in go.GetComponents<Collider>())
-                    if (c.enabled && Vector3.Distance(c.ClosestCenter(position), position) <= radius + c.BoundingRadius)
-                        found.Add(c);
-            }
-            return found.ToArray();
-        }
-
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-        {
         }
 
         // Ray against a sphere in world space; t is the distance along the (unit) ray direction.
@@ -165,14 +77,8 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
 
-        public Rigidbody attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody>(); }
-        }
-
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
+        internal bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
         {
             hitInfo = default(RaycastHit);
             float t;
@@ -191,16 +97,6 @@ namespace UnityEngine
             t = 0f;
             normal = Vector3.zero;
             return false;
-        }
-
-        internal virtual Vector3 ClosestCenter(Vector3 p)
-        {
-            return transform.position;
-        }
-
-        internal virtual float BoundingRadius
-        {
-            get { return 0f; }
         }
 
         protected float MaxScale
@@ -294,111 +190,20 @@ namespace UnityEngine
             return true;
         }
 
-        internal override float BoundingRadius
-        {
-            get { return Vector3.Scale(size, transform.lossyScale).magnitude * 0.5f; }
-        }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-
-        internal override bool Intersect(Ray ray, out float t, out Vector3 normal)
-        {
-            Vector3 c = transform.TransformPoint(center);
-            bool hit = Physics.RaySphere(ray, c, radius * MaxScale, out t);
-            normal = hit ? (ray.GetPoint(t) - c).normalized : Vector3.zero;
-            return hit;
-        }
-
-        internal override float BoundingRadius
-        {
-            get { return radius * MaxScale; }
-        }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public int direction { get; set; } = 1;
-
-        internal override bool Intersect(Ray ray, out float t, out Vector3 normal)
-        {
-            return IntersectCapsule(ray, center, height, radius, out t, out normal);
-        }
-
-        internal override float BoundingRadius
-        {
-            get { return Mathf.Max(radius, height * 0.5f) * MaxScale; }
-        }
-    }
-
-    public class MeshCollider : Collider
-    {
-    }
-
-    /// <summary>A capsule collider that moves where it is told (no sliding against walls).</summary>
+    /// <summary>The character's capsule (upright, of radius and height about center) for ray queries.</summary>
     public class CharacterController : Collider
     {
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public Vector3 center { get; set; } = Vector3.zero;
-        public float slopeLimit { get; set; } = 45f;
-        public float stepOffset { get; set; } = 0.3f;
-        public bool detectCollisions { get; set; } = true;
-        public bool isGrounded { get; private set; } = true;
-        public Vector3 velocity { get; private set; }
-        public CollisionFlags collisionFlags { get { return CollisionFlags.None; } }
-
-        public CollisionFlags Move(Vector3 motion)
-        {
-            transform.position += motion;
-            velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
-            return CollisionFlags.None;
-        }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            Move(speed * Time.deltaTime);
-            return true;
-        }
 
         internal override bool Intersect(Ray ray, out float t, out Vector3 normal)
         {
             return IntersectCapsule(ray, center, height, radius, out t, out normal);
         }
 
-        internal override float BoundingRadius
-        {
-            get { return Mathf.Max(radius, height * 0.5f) * MaxScale; }
-        }
     }
 
-    public enum ForceMode
-    {
-        Force = 0,
-        Acceleration = 5,
-        Impulse = 1,
-        VelocityChange = 2,
-    }
-
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
-
-        public void AddForce(Vector3 force) { }
-        public void AddForce(Vector3 force, ForceMode mode) { }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void Sleep() { }
-        public void WakeUp() { }
-    }
 }

@@ -1,6 +1,7 @@
-// Stands in for Unity's rendering side: Camera (with real projection maths for ScreenPointToRay
-// and WorldToScreenPoint), Renderer, Material, Shader, Texture, Texture2D (pixels kept; PNG files
-// decoded), RenderTexture, AudioClip, AudioSource and Light. Nothing is drawn: there is no screen.
+// Stands in for Unity's rendering and sound side: Camera (with real projection maths for
+// ScreenPointToRay and WorldToScreenPoint), Renderer, Material, Shader, Texture, Texture2D (pixels
+// kept; PNG files decoded), RenderTexture, AudioClip and AudioSource. Nothing is drawn or played:
+// there is no screen and no sound device.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,22 +26,17 @@ namespace UnityEngine
         public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public RenderTexture targetTexture { get; set; }
-        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-        public bool useOcclusionCulling { get; set; } = true;
-        public bool hdr { get; set; }
 
         public float aspect
         {
             get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; }
         }
 
-        public float pixelWidth { get { return Screen.width * rect.width; } }
-        public float pixelHeight { get { return Screen.height * rect.height; } }
+        public float pixelWidth { get { return Screen.width; } }
+        public float pixelHeight { get { return Screen.height; } }
 
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
         public static Camera main
@@ -59,19 +55,7 @@ namespace UnityEngine
             }
         }
 
-        public static Camera current { get { return main; } }
-
-        public static Camera[] allCameras
-        {
-            get
-            {
-                return EngineLoop.SceneObjects().Where(g => g.activeInHierarchy)
-                                 .SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled)
-                                 .OrderBy(c => c.depth).ToArray();
-            }
-        }
-
-        public Vector3 WorldToViewportPoint(Vector3 position)
+        internal Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             if (orthographic)
@@ -90,10 +74,10 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(rect.x * Screen.width + v.x * pixelWidth, rect.y * Screen.height + v.y * pixelHeight, v.z);
+            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
         }
 
-        public Vector3 ViewportToWorldPoint(Vector3 position)
+        internal Vector3 ViewportToWorldPoint(Vector3 position)
         {
             Vector3 local;
             if (orthographic)
@@ -110,22 +94,12 @@ namespace UnityEngine
             return transform.position + transform.rotation * local;
         }
 
-        public Vector3 ScreenToViewportPoint(Vector3 position)
+        internal Vector3 ScreenToViewportPoint(Vector3 position)
         {
-            return new Vector3((position.x - rect.x * Screen.width) / pixelWidth, (position.y - rect.y * Screen.height) / pixelHeight, position.z);
+            return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
         }
 
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            return new Vector3(rect.x * Screen.width + position.x * pixelWidth, rect.y * Screen.height + position.y * pixelHeight, position.z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(ScreenToViewportPoint(position));
-        }
-
-        public Ray ViewportPointToRay(Vector3 position)
+        internal Ray ViewportPointToRay(Vector3 position)
         {
             if (orthographic)
             {
@@ -148,10 +122,7 @@ namespace UnityEngine
         private Material m_ownMaterial;
 
         public bool enabled { get; set; } = true;
-        public bool castShadows { get; set; } = true;
-        public bool receiveShadows { get; set; } = true;
         public bool useLightProbes { get; set; }
-        public int sortingOrder { get; set; }
 
         /// <summary>No camera draws here, so a renderer counts as visible while its object is active.</summary>
         public bool isVisible
@@ -184,32 +155,12 @@ namespace UnityEngine
             }
         }
 
-        public Material[] materials
-        {
-            get { return new[] { material }; }
-            set { material = value != null && value.Length > 0 ? value[0] : null; }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return m_sharedMaterial == null ? new Material[0] : new[] { m_sharedMaterial }; }
-            set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; }
-        }
-
         internal override Component CloneComponent()
         {
             Renderer r = (Renderer)base.CloneComponent();
             r.m_ownMaterial = null;
             return r;
         }
-    }
-
-    public class MeshRenderer : Renderer
-    {
-    }
-
-    public class SkinnedMeshRenderer : Renderer
-    {
     }
 
     public class Shader : Object
@@ -231,12 +182,6 @@ namespace UnityEngine
             return s;
         }
 
-        public bool isSupported { get { return true; } }
-
-        public static int PropertyToID(string name)
-        {
-            return name.GetHashCode();
-        }
     }
 
     /// <summary>
@@ -259,23 +204,9 @@ namespace UnityEngine
             shader = source.shader;
             name = source.name;
             m_values = new Dictionary<string, object>(source.m_values);
-            renderQueue = source.renderQueue;
         }
 
         public Shader shader { get; set; }
-        public int renderQueue { get; set; } = -1;
-
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
-
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
 
         public bool HasProperty(string propertyName)
         {
@@ -283,70 +214,20 @@ namespace UnityEngine
         }
 
         public void SetFloat(string propertyName, float value) { m_values[propertyName] = value; }
-        public void SetInt(string propertyName, int value) { m_values[propertyName] = (float)value; }
         public void SetVector(string propertyName, Vector4 vector) { m_values[propertyName] = vector; }
-        public void SetColor(string propertyName, Color color) { m_values[propertyName] = (Vector4)color; }
-        public void SetTexture(string propertyName, Texture texture) { m_values[propertyName] = texture; }
 
-        public float GetFloat(string propertyName)
-        {
-            object v;
-            return m_values.TryGetValue(propertyName, out v) && v is float ? (float)v : 0f;
-        }
-
-        public Vector4 GetVector(string propertyName)
-        {
-            object v;
-            return m_values.TryGetValue(propertyName, out v) && v is Vector4 ? (Vector4)v : (propertyName == "_Color" ? (Vector4)Color.white : Vector4.zero);
-        }
-
-        public Color GetColor(string propertyName)
-        {
-            return GetVector(propertyName);
-        }
-
-        public Texture GetTexture(string propertyName)
-        {
-            object v;
-            return m_values.TryGetValue(propertyName, out v) ? v as Texture : null;
-        }
-    }
-
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2,
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1,
-    }
-
-    public enum TextureFormat
-    {
-        Alpha8 = 1,
-        ARGB4444 = 2,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5,
     }
 
     public class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
     }
 
     /// <summary>
-    /// Keeps its pixels (row by row from the bottom row, like Unity). PNG bytes are decoded by
-    /// LoadImage, and Resources loads .png files that way (8-bit grey, grey+alpha, RGB, RGBA or
-    /// palette, not interlaced); other image files load with no pixels.
+    /// Keeps its pixels (row by row from the bottom row, like Unity). Resources decodes .png files
+    /// into it (8-bit grey, grey+alpha, RGB, RGBA or palette, not interlaced); other image files
+    /// load with no pixels.
     /// </summary>
     public class Texture2D : Texture
     {
@@ -359,16 +240,10 @@ namespace UnityEngine
             Resize(width, height);
         }
 
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height)
-        {
-            this.format = format;
-        }
-
-        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
         public override int width { get { return m_width; } set { } }
         public override int height { get { return m_height; } set { } }
 
-        public bool Resize(int width, int height)
+        internal bool Resize(int width, int height)
         {
             m_width = Math.Max(0, width);
             m_height = Math.Max(0, height);
@@ -381,40 +256,7 @@ namespace UnityEngine
             return (Color[])m_pixels.Clone();
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            x = Mathf.Clamp(x, 0, m_width - 1);
-            y = Mathf.Clamp(y, 0, m_height - 1);
-            return m_pixels[y * m_width + x];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && y >= 0 && x < m_width && y < m_height)
-                m_pixels[y * m_width + x] = color;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null || colors.Length != m_pixels.Length)
-                throw new ArgumentException("Texture2D.SetPixels: size of data does not match the texture.");
-            Array.Copy(colors, m_pixels, colors.Length);
-        }
-
-        public void Apply()
-        {
-        }
-
-        public void Apply(bool updateMipmaps)
-        {
-        }
-
-        public byte[] EncodeToPNG()
-        {
-            return PngCodec.Encode(m_width, m_height, m_pixels);
-        }
-
-        public bool LoadImage(byte[] data)
+        internal bool LoadImage(byte[] data)
         {
             int w, h;
             Color[] px = PngCodec.Decode(data, out w, out h);
@@ -441,32 +283,13 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
         }
 
-        public int depth { get; set; }
-        public static RenderTexture active { get; set; }
-
-        public bool Create() { return true; }
-        public void Release() { }
-
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0)
-        {
-            return new RenderTexture(width, height, depthBuffer);
-        }
-
-        public static void ReleaseTemporary(RenderTexture temp)
-        {
-        }
     }
 
     /// <summary>A sound asset; no audio is decoded or played.</summary>
     public class AudioClip : Object
     {
-        public float length { get; set; }
-        public int samples { get { return 0; } }
-        public int channels { get { return 0; } }
-        public int frequency { get { return 0; } }
     }
 
     /// <summary>Holds what it is told; plays nothing (there is no sound device).</summary>
@@ -474,53 +297,17 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public bool ignoreListenerVolume { get; set; }
-        public float time { get; set; }
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = clip != null; }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
-        {
-        }
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
-
-    public enum LightType
-    {
-        Spot = 0,
-        Directional = 1,
-        Point = 2,
-    }
-
-    public class Light : Behaviour
-    {
-        public LightType type { get; set; } = LightType.Point;
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
-        public int cullingMask { get; set; } = -1;
-    }
-
-    /// <summary>PNG reading and writing for Texture2D (zlib through System.IO.Compression).</summary>
+    /// <summary>PNG reading for Texture2D (zlib through System.IO.Compression).</summary>
     internal static class PngCodec
     {
         private static readonly byte[] s_signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
@@ -627,70 +414,5 @@ namespace UnityEngine
             return pixels;
         }
 
-        public static byte[] Encode(int width, int height, Color[] pixels)
-        {
-            MemoryStream raw = new MemoryStream();
-            for (int row = 0; row < height; row++)
-            {
-                raw.WriteByte(0);
-                int y = height - 1 - row;
-                for (int x = 0; x < width; x++)
-                {
-                    Color32 c = pixels[y * width + x];
-                    raw.WriteByte(c.r);
-                    raw.WriteByte(c.g);
-                    raw.WriteByte(c.b);
-                    raw.WriteByte(c.a);
-                }
-            }
-            MemoryStream z = new MemoryStream();
-            using (ZLibStream zs = new ZLibStream(z, CompressionLevel.Optimal, true))
-                raw.WriteTo(zs);
-            MemoryStream png = new MemoryStream();
-            png.Write(s_signature, 0, 8);
-            byte[] ihdr = new byte[13];
-            WriteBE(ihdr, 0, width);
-            WriteBE(ihdr, 4, height);
-            ihdr[8] = 8;
-            ihdr[9] = 6;
-            Chunk(png, "IHDR", ihdr);
-            Chunk(png, "IDAT", z.ToArray());
-            Chunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        private static void WriteBE(byte[] b, int o, int v)
-        {
-            b[o] = (byte)(v >> 24);
-            b[o + 1] = (byte)(v >> 16);
-            b[o + 2] = (byte)(v >> 8);
-            b[o + 3] = (byte)v;
-        }
-
-        private static void Chunk(Stream s, string type, byte[] body)
-        {
-            byte[] len = new byte[4];
-            WriteBE(len, 0, body.Length);
-            s.Write(len, 0, 4);
-            byte[] t = System.Text.Encoding.ASCII.GetBytes(type);
-            s.Write(t, 0, 4);
-            s.Write(body, 0, body.Length);
-            uint crc = Crc(t, body);
-            byte[] c = new byte[4];
-            WriteBE(c, 0, (int)crc);
-            s.Write(c, 0, 4);
-        }
-
-        private static uint Crc(byte[] type, byte[] body)
-        {
-            uint crc = 0xFFFFFFFF;
-            foreach (byte b in type.Concat(body))
-            {
-                crc ^= b;
-                for (int k = 0; k < 8; k++)
-                    crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-            }
-            return crc ^ 0xFFFFFFFF;
-        }
     }
 }

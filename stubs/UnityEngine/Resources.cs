@@ -53,16 +53,6 @@ namespace UnityEngine
             }
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path, typeof(T)) as T;
-        }
-
         /// <summary>
         /// The asset of that name and type, or null. The same asset object comes back for the
         /// same name, like Unity.
@@ -91,39 +81,9 @@ namespace UnityEngine
             return null;
         }
 
-        public static ResourceRequest LoadAsync(string path)
-        {
-            return LoadAsync(path, typeof(Object));
-        }
-
         public static ResourceRequest LoadAsync(string path, Type type)
         {
             return new ResourceRequest(Load(path, type));
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return LoadAsync(path, typeof(T));
-        }
-
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            string dir = Path.Combine(RootPath, path.Replace('/', Path.DirectorySeparatorChar));
-            if (!Directory.Exists(dir))
-                return new Object[0];
-            List<Object> list = new List<Object>();
-            foreach (string file in Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal))
-            {
-                string name = (path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(file)).TrimStart('/');
-                Object o = Load(name, systemTypeInstance);
-                if (o != null && !list.Contains(o))
-                    list.Add(o);
-            }
-            return list.ToArray();
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
         }
 
         /// <summary>Forgets cached assets that nothing else holds (here: the whole cache).</summary>
@@ -384,9 +344,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public class ResourceRequest : AsyncOperation
@@ -435,17 +392,8 @@ namespace UnityEngine
             return new AssetBundle();
         }
 
-        public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
-        {
-            return new AssetBundleCreateRequest(CreateFromMemoryImmediate(binary));
-        }
-
-        public bool Contains(string name) { return false; }
-        public Object Load(string name) { return null; }
         public Object Load(string name, Type type) { return null; }
         public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(null); }
-        public Object[] LoadAll() { return new Object[0]; }
-        public Object[] LoadAll(Type type) { return new Object[0]; }
 
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -453,84 +401,29 @@ namespace UnityEngine
         }
     }
 
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        private readonly AssetBundle m_bundle;
-
-        internal AssetBundleCreateRequest(AssetBundle bundle)
-        {
-            m_bundle = bundle;
-        }
-
-        public AssetBundle assetBundle { get { return m_bundle; } }
-    }
-
     /// <summary>
-    /// Fetches file:// URLs from disk at once. Other URLs are not fetched: no network traffic
-    /// leaves this stand-in; error tells so.
+    /// Reads file:// URLs from disk at once. Other URLs are not fetched: no network traffic
+    /// leaves this stand-in, and they come back with no data.
     /// </summary>
     public class WWW : IDisposable
     {
-        private readonly string m_url;
         private readonly byte[] m_bytes;
-        private readonly string m_error;
 
         public WWW(string url)
         {
-            m_url = url;
             if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
                 string path = url.Substring("file://".Length);
                 if (File.Exists(path))
                     m_bytes = File.ReadAllBytes(path);
-                else
-                    m_error = "Couldn't open file " + path;
-            }
-            else
-            {
-                m_error = "WWW stand-in: only file:// URLs are read";
             }
         }
 
-        public WWW(string url, byte[] postData) : this(url)
-        {
-        }
-
-        public WWW(string url, WWWForm form) : this(url)
-        {
-        }
-
-        public string url { get { return m_url; } }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-        public string error { get { return m_error; } }
-        public byte[] bytes { get { return m_bytes ?? new byte[0]; } }
-        public string text { get { return m_bytes == null ? string.Empty : Encoding.UTF8.GetString(m_bytes); } }
         public AssetBundle assetBundle { get { return m_bytes == null ? null : AssetBundle.CreateFromMemoryImmediate(m_bytes); } }
-        public Texture2D texture { get { return new Texture2D(0, 0); } }
-
-        public static string EscapeURL(string s)
-        {
-            return Uri.EscapeDataString(s);
-        }
 
         public void Dispose()
         {
-        }
-    }
-
-    public sealed class WWWForm
-    {
-        private readonly Dictionary<string, string> m_fields = new Dictionary<string, string>();
-
-        public void AddField(string fieldName, string value)
-        {
-            m_fields[fieldName] = value;
-        }
-
-        public void AddField(string fieldName, int i)
-        {
-            m_fields[fieldName] = i.ToString(CultureInfo.InvariantCulture);
         }
     }
 }
