@@ -15,7 +15,8 @@
 // given by its path from the root; parents are made as needed. Blank lines and lines starting
 // with '#' are skipped. After the path an optional ':' lists components by class name, comma
 // separated, each optionally with "(key=value; key=value)" setting public fields or properties
-// of that component (strings, numbers, bools). A line whose path is '.' is the root itself.
+// of that component (strings, numbers, bools, enums; Vector2/Vector3/Color as "x,y[,z[,w]]").
+// A line whose path is '.' is the root itself.
 // Each path may end in "[tag=X, layer=N, active=false]" to set the object's tag, layer or
 // active flag. An Animation's unknown keys are its clips with their length in seconds, and
 // "/loop" after the length makes the clip loop (e.g. idle=1.0/loop).
@@ -232,7 +233,17 @@ namespace UnityEngine
                 if (p.Length != 2)
                     continue;
                 string key = p[0].Trim(), value = p[1].Trim();
-                if (!SetMember(c, key, value))
+                bool set;
+                try
+                {
+                    set = SetMember(c, key, value);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogWarning(string.Format("{0}:{1}: {2}.{3} = '{4}': {5}", file, lineNo, typeName, key, value, e.Message));
+                    continue;
+                }
+                if (!set)
                 {
                     Animation anim = c as Animation;
                     bool loop = value.EndsWith("/loop");
@@ -267,6 +278,15 @@ namespace UnityEngine
         {
             if (type == typeof(string))
                 return value;
+            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
+            {
+                float[] f = value.Split(',').Select(x => float.Parse(x.Trim(), CultureInfo.InvariantCulture)).ToArray();
+                if (type == typeof(Vector2))
+                    return new Vector2(f[0], f[1]);
+                if (type == typeof(Vector3))
+                    return new Vector3(f[0], f[1], f[2]);
+                return f.Length > 3 ? new Color(f[0], f[1], f[2], f[3]) : new Color(f[0], f[1], f[2]);
+            }
             if (type.IsEnum)
                 return Enum.Parse(type, value);
             if (type == typeof(bool))
