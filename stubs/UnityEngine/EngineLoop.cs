@@ -344,7 +344,7 @@ namespace UnityEngine
                         timer.DueTime += timer.RepeatRate;
                     else
                         b.m_invokes.Remove(timer);
-                    if (!b.m_gameObject.activeInHierarchy && timer.RepeatRate <= 0f)
+                    if (!b.m_gameObject.activeInHierarchy)
                         continue;
                     Messages.Call(b, timer.MethodName);
                     if (!IsLive(b))
