@@ -110,15 +110,12 @@ public class LuaScriptMgr
         return func;
     }
 
-    /// <summary>Calls a Lua global function; null (and an error logged) when there is none, like ulua.</summary>
+    /// <summary>Calls a Lua global function; null when there is none, like ulua.</summary>
     public object[] CallLuaFunction(string name, params object[] args)
     {
         LuaFunction func = GetLuaFunction(name);
         if (func == null)
-        {
-            Debug.LogError(string.Format("Lua function {0} not exists", name));
             return null;
-        }
         return func.Call(args);
     }
 
