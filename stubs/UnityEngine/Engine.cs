@@ -151,15 +151,15 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         /// <summary>
-        /// A folder the game may write. Host: set it; by default a folder under the system temp
-        /// folder.
+        /// A folder the game may write. Host: set it; by default "PersistentData" beside the
+        /// program, so separate builds do not share it.
         /// </summary>
         public static string persistentDataPath
         {
             get
             {
                 if (s_persistentDataPath == null)
-                    s_persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-persistent");
+                    s_persistentDataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData");
                 Directory.CreateDirectory(s_persistentDataPath);
                 return s_persistentDataPath;
             }
