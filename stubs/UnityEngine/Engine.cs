@@ -1,6 +1,7 @@
-// Stands in for Unity's engine services: Time, Screen, Application, SystemInfo, Input, PlayerPrefs,
-// Debug, LayerMask, Handheld and their enums. The host (runner, tests) sets what a device would
-// report through the public setters marked "host".
+// Stands in for Unity's engine services: Time, Screen, Application, Input, PlayerPrefs, Debug,
+// LayerMask, Handheld and their enums. The host (runner, tests) sets what a device would report
+// through the setters and Set* methods marked "host" (Screen.SetResolution, Application.platform,
+// Application.persistentDataPath, Input.Set*, PlayerPrefs.FilePath, Debug.Output).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -245,7 +246,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Input state of the frame. No device is read: the host feeds touches, the mouse and keys
+    /// Input state of the frame. No device is read: the host feeds touches, the mouse and axes
     /// with the Set* methods, and they hold until changed.
     /// </summary>
     public static class Input
@@ -389,7 +390,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-
         /// <summary>Host: where the log lines go (standard error by default).</summary>
         public static TextWriter Output { get; set; } = Console.Error;
 
