@@ -17,7 +17,7 @@ namespace UnityEngine
     public class Object
     {
         private static int s_nextInstanceID = 1;
-        private readonly int m_instanceID = s_nextInstanceID++;
+        private int m_instanceID = s_nextInstanceID++;
         internal bool m_destroyed;
         private string m_name = string.Empty;
 
@@ -106,21 +106,17 @@ namespace UnityEngine
         /// </summary>
         internal virtual Object CloneObject(Transform parent)
         {
-            Object copy = (Object)MemberwiseClone();
-            copy.m_destroyedReset();
-            return copy;
+            return (Object)ShallowCopy();
         }
 
-        private void m_destroyedReset()
-        {
-            m_destroyed = false;
-        }
-
+        /// <summary>A field-by-field copy that is a new, live object.</summary>
         internal object ShallowCopy()
         {
-            return MemberwiseClone();
+            Object copy = (Object)MemberwiseClone();
+            copy.m_destroyed = false;
+            copy.m_instanceID = s_nextInstanceID++;
+            return copy;
         }
-
     }
 
     /// <summary>
@@ -464,7 +460,6 @@ namespace UnityEngine
         internal virtual Component CloneComponent()
         {
             Component c = (Component)ShallowCopy();
-            c.m_destroyed = false;
             c.ResetEngineState();
             return c;
         }
