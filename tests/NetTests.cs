@@ -21,11 +21,12 @@ public class NetTests : IDisposable
         public readonly List<ulong> m_oSessionConnects = new List<ulong>();
         public readonly List<ulong> m_oConnects = new List<ulong>();
         public int m_nCloses;
+        public readonly List<ulong> m_oSessionCloses = new List<ulong>();
 
         public void OnConnect(uint dwTcpLinkID, ulong qwSessionID) { m_oConnects.Add(qwSessionID); }
         public void OnClose(uint dwTcpLinkID, ulong qwSessionID) { ++m_nCloses; }
         public void OnSessionConnect(uint dwTcpLinkID, ulong qwSessionID) { m_oSessionConnects.Add(qwSessionID); }
-        public void OnSessionClose(uint dwTcpLinkID, ulong qwSessionID) { }
+        public void OnSessionClose(uint dwTcpLinkID, ulong qwSessionID) { m_oSessionCloses.Add(qwSessionID); }
         public void OnLogout(LogoutInfo oLogoutInfo) { }
         public void OnLoginAccount(ECliRetCode nRetCode, AccountInfo oAccountInfo, uint dwStartServerTime) { }
         public void OnGetChargeSn(string strChargeSn) { }
@@ -151,6 +152,20 @@ public class NetTests : IDisposable
         Assert.Equal(new List<ulong> { qwSessionID }, m_oCallBack.m_oConnects);
         Assert.Single(m_oCallBack.m_oSessionConnects);
         Assert.Equal(2u, m_oServer.GetLastRecvSeq(qwSessionID));
+    }
+
+    [Fact]
+    public void ReconnectRefusedByTheServerClosesTheSession()
+    {
+        _Login("tester");
+        ulong qwSessionID = m_oCallBack.m_oSessionConnects[0];
+
+        m_oServer.ForgetSessions();
+        m_oServer.DropAllLinks();
+
+        Assert.True(_Pump(() => m_oCallBack.m_oSessionCloses.Count > 0), "session not closed");
+        Assert.Equal(new List<ulong> { qwSessionID }, m_oCallBack.m_oSessionCloses);
+        Assert.Empty(m_oCallBack.m_oConnects);
     }
 
     [Fact]

@@ -75,6 +75,15 @@ namespace GameServer
             }
         }
 
+        /// <summary>Forgets every session, as a restarted server would: a reconnect is then refused.</summary>
+        public void ForgetSessions()
+        {
+            lock (m_oLock)
+            {
+                m_oSessions.Clear();
+            }
+        }
+
         /// <summary>The last client seq handled in the session, or 0 if it is unknown.</summary>
         public uint GetLastRecvSeq(ulong qwSessionID)
         {
