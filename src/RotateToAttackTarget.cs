@@ -1,4 +1,5 @@
 using OBBENOR;
+using Utility;
 using UnityEngine;
 
 /// <summary>

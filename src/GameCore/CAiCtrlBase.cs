@@ -1,4 +1,5 @@
 using OBBENOR;
+using Mono.Xml;
 using UnityEngine;
 
 namespace GameCore
