@@ -115,14 +115,14 @@ namespace GameCore
 		/// </summary>
 		public void AddRoleSkill(uint roleID)
 		{
-			RoleItem pRoleItem = CSingleton<CCore>.Instance().Core.GetRoleItem(roleID);
+			RoleItem pRoleItem = CSingletonCore.Instance().Core.GetRoleItem(roleID);
 			if (pRoleItem == null)
 			{
 				return;
 			}
 
 			uint uiAiCfgID = pRoleItem.AiCfgID;
-			CAiCfg pAi = CSingleton<CCore>.Instance().Core.AiCfgMgr.GetAiCfg(uiAiCfgID);
+			CAiCfg pAi = CSingletonCore.Instance().Core.AiCfgMgr.GetAiCfg(uiAiCfgID);
 			if (pAi != null)
 			{
 				for (int j = 0; j < pAi.m_oVecMainSkillList.Count; j++)
@@ -137,24 +137,24 @@ namespace GameCore
 				}
 			}
 
-			if (!EnemySkillList.Contains(pRoleItem.RegularSkill))
+			if (!EnemySkillList.Contains((uint)pRoleItem.RegularSkill))
 			{
-				EnemySkillList.Add(pRoleItem.RegularSkill);
+				EnemySkillList.Add((uint)pRoleItem.RegularSkill);
 			}
 			
 			for (int i = 0; i < pRoleItem.Skill.Count; ++i)
 			{
-				if (!EnemySkillList.Contains(pRoleItem.Skill[i]))
+				if (!EnemySkillList.Contains((uint)pRoleItem.Skill[i]))
 				{
-					EnemySkillList.Add(pRoleItem.Skill[i]);
+					EnemySkillList.Add((uint)pRoleItem.Skill[i]);
 				}
 			}
 			
 			for (int i = 0; i < pRoleItem.ExtraSkill.Count; ++i)
 			{
-				if (!EnemySkillList.Contains(pRoleItem.ExtraSkill[i]))
+				if (!EnemySkillList.Contains((uint)pRoleItem.ExtraSkill[i]))
 				{
-					EnemySkillList.Add(pRoleItem.ExtraSkill[i]);
+					EnemySkillList.Add((uint)pRoleItem.ExtraSkill[i]);
 				}
 			}
 		}
