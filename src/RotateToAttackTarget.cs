@@ -1,5 +1,4 @@
 using OBBENOR;
-using Utility;
 using UnityEngine;
 
 /// <summary>

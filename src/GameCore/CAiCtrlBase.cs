@@ -1,5 +1,4 @@
 using OBBENOR;
-using Mono.Xml;
 using UnityEngine;
 
 namespace GameCore
