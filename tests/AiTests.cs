@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using OBBENOR;
 using Xunit;
 
@@ -224,6 +225,33 @@ machine m
         CAiRunTimeData rt = Load("import \"npc.txt\"\n", "n", new Dictionary<string, string> {
             { "ai/npc.txt", "machine n { initstate S; state S { } }" } });
         Assert.True(rt.Start());
+    }
+
+    /// <summary>Files by path below a folder.</summary>
+    class FolderFileReader : IFileReader
+    {
+        string m_strRoot;
+        public FolderFileReader(string strRoot) { m_strRoot = strRoot; }
+        public string ReadFile(string strPath) { string s = Path.Combine(m_strRoot, strPath); return File.Exists(s) ? File.ReadAllText(s) : string.Empty; }
+        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream) { return false; }
+    }
+
+    static string ShippedDir([CallerFilePath] string source = "")
+    {
+        return Path.Combine(Path.GetDirectoryName(source), "..", "runner", "Resources");
+    }
+
+    [Fact]
+    public void ShippedListLoadsWithTheGameFunctionsAndHasEveryMachineTheGameCreates()
+    {
+        IAiController pAiController = AI.CreateAiController();
+        pAiController.SetFileReader(new FolderFileReader(ShippedDir()));
+        Assert.True(CAiRegisterMgr.RegisterAllAi(pAiController));
+        Assert.True(pAiController.Init("Tables/ai/ailist.txt", m_oTimerMgr, null, null));
+        foreach (string strName in "npccommonai npcnoaction npctrapai autoplay autoattack arenaauto bulletskill pointwalk followhero skillcharge freecharge roomscene arenascene".Split(' '))
+        {
+            Assert.NotEqual(0u, pAiController.CreateAi(strName, null));
+        }
     }
 
     [Fact]
