@@ -1,10 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using OBBENOR;
 using Xunit;
 
+/// <summary>
+/// In the "Engine" collection: the shipped-files test sets the Resources folder and the console is
+/// captured, both global.
+/// </summary>
+[Collection("Engine")]
 public class AiTests
 {
     /// <summary>Files by name, as the client's resource reader hands them over.</summary>
@@ -227,31 +233,47 @@ machine m
         Assert.True(rt.Start());
     }
 
-    /// <summary>Files by path below a folder.</summary>
-    class FolderFileReader : IFileReader
-    {
-        string m_strRoot;
-        public FolderFileReader(string strRoot) { m_strRoot = strRoot; }
-        public string ReadFile(string strPath) { string s = Path.Combine(m_strRoot, strPath); return File.Exists(s) ? File.ReadAllText(s) : string.Empty; }
-        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream) { return false; }
-    }
-
     static string ShippedDir([CallerFilePath] string source = "")
     {
         return Path.Combine(Path.GetDirectoryName(source), "..", "runner", "Resources");
     }
 
-    [Fact]
-    public void ShippedListLoadsWithTheGameFunctionsAndHasEveryMachineTheGameCreates()
+    static void Set(object target, string member, object value)
     {
+        target.GetType().GetField(member, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    /// <summary>
+    /// The shipped files, read as the client reads them (CoreCallBack over Resources), load with
+    /// the functions CAiRegisterMgr registers and the aitable conditions and effects of the core.
+    /// </summary>
+    [Fact]
+    public void ShippedFilesLoadWithTheGameFunctionsAndHaveEveryMachineTheGameCreates()
+    {
+        UnityEngine.Resources.RootPath = ShippedDir();
+        if (BRAVANIA.ResMgr.Instance == null)
+            new UnityEngine.GameObject("ResMgr").AddComponent<BRAVANIA.ResMgr>();
+
         IAiController pAiController = AI.CreateAiController();
-        pAiController.SetFileReader(new FolderFileReader(ShippedDir()));
+        pAiController.SetFileReader(BRAVANIA.CoreCallBack.Instance);
         Assert.True(CAiRegisterMgr.RegisterAllAi(pAiController));
         Assert.True(pAiController.Init("Tables/ai/ailist.txt", m_oTimerMgr, null, null));
         foreach (string strName in "npccommonai npcnoaction npctrapai autoplay autoattack arenaauto bulletskill pointwalk followhero skillcharge freecharge roomscene arenascene".Split(' '))
         {
             Assert.NotEqual(0u, pAiController.CreateAi(strName, null));
         }
+
+        GameCore.CCore pCore = new GameCore.CCore();
+        Set(pCore, "m_oClientCallBack", BRAVANIA.CoreCallBack.Instance);
+        GameCore.CAiConditionMgr pAiConditionMgr = new GameCore.CAiConditionMgr(pCore);
+        Assert.True(pAiConditionMgr.Init());
+        Set(pCore, "m_pAiConditionMgr", pAiConditionMgr);
+        GameCore.CAiEffectMgr pAiEffectMgr = new GameCore.CAiEffectMgr(pCore);
+        Assert.True(pAiEffectMgr.Init());
+        Set(pCore, "m_pAiEffectMgr", pAiEffectMgr);
+        GameCore.CAiCfgMgr pAiCfgMgr = new GameCore.CAiCfgMgr(pCore);
+        Assert.True(pAiCfgMgr.Init("Tables/ai/aitable.txt"));
+        Assert.NotNull(pAiCfgMgr.GetAiCfg(1));
     }
 
     [Fact]
