@@ -167,6 +167,35 @@ machine m
     }
 
     [Fact]
+    public void AsyncSleepHoldsOnlyItsBlockAndASwitchDropsIt()
+    {
+        CAiRunTimeData rt = Load(@"
+machine m
+{
+    var $a, $b
+    initstate S
+    state S
+    {
+        init
+        {
+            AsyncRandSleep(100, 100)
+            $a = 1
+        }
+        event E { $b = 1 }
+        event Go { SwitchState(""T"") }
+    }
+    state T { }
+}");
+        Assert.True(rt.Start());
+        rt.FireEvent("E");
+        Assert.Equal(1, Value(rt, "$b"));
+        rt.FireEvent("Go");
+        Pass(200);
+        Assert.Equal("T", rt.GetCurState().GetName());
+        Assert.Equal(0, Value(rt, "$a"));
+    }
+
+    [Fact]
     public void WaitResumesAtTheNextStatementWhenItsConditionHoldsOrTimesOut()
     {
         CAiRunTimeData rt = Load(@"
