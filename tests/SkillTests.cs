@@ -161,7 +161,8 @@ public class SkillTests
         SkillManagerOf(core);
         BuffManager buffs = new BuffManager(core);
         Set(core, "BuffManager", buffs);
-        // No binary yet: the first Init fails on it; Build makes it from the tables.
+        // No binary yet: Init reads the buff table, Build makes the binary from the tables, and
+        // Reload runs it.
         buffs.Init("Tables/");
         buffs.Build((file, bytes) => reader.Written[file] = bytes, null);
         Assert.True(buffs.Reload());
