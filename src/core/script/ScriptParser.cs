@@ -790,7 +790,6 @@ namespace core.script
 
         IExpression ParseAssignment()
         {
-            Token start = Peek;
             IExpression lhs = ParseTernary();
             if (IsOp(Peek, "=") || IsOp(Peek, ":="))
             {
@@ -938,7 +937,6 @@ namespace core.script
                 else if (IsOp(Peek, "("))
                 {
                     // Calling what an expression yields: a function held in a variable or a table.
-                    Token open = Peek;
                     IExpression[] args = ParseArguments();
                     Functor functor = new Functor(expr);
                     functor.Init(args);
@@ -1130,7 +1128,7 @@ namespace core.script
         /// </summary>
         IExpression ParseLambda()
         {
-            Token start = Expect("<");
+            Expect("<");
 
             List<Token> captured = new List<Token>();
             if (!IsOp(Peek, ">"))
