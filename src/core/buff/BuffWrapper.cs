@@ -13,7 +13,8 @@ namespace core.buff
     /// A buff running on a unit, added by the client. Its script runs with its own Runtime: the
     /// duration function gives the length (UInt32.MaxValue: until removed), the effect function
     /// runs at Start under a trace, and Stop undoes what the effect traced and uninstalls its
-    /// triggers.
+    /// triggers. A Reset runs the effect again but keeps the triggers (InstallBuffTrigger installs
+    /// none while resetting).
     /// </summary>
     public class BuffWrapper : IBuffWrapper
     {
@@ -117,6 +118,7 @@ namespace core.buff
             this.IsRunning = false;
 
             StopTimer();
+            UninstallTriggers();
             UndoEffect();
 
             if (this.OnBuffStopped != null)
@@ -125,7 +127,8 @@ namespace core.buff
 
         /// <summary>
         /// Adding a buff that is already on the unit: the effect of the old level is undone, the
-        /// effect runs again at the buff's level and the duration starts again.
+        /// effect runs again at the buff's level and the duration starts again; installed triggers
+        /// stay.
         /// </summary>
         public void Reset(ushort oldLevel, ushort newLevel)
         {
@@ -197,14 +200,17 @@ namespace core.buff
             }
         }
 
-        private void UndoEffect()
+        private void UninstallTriggers()
         {
             foreach (Trigger trigger in this.triggers)
             {
                 trigger.Uninstall();
             }
             this.triggers.Clear();
+        }
 
+        private void UndoEffect()
+        {
             if (this.tracer != null)
             {
                 this.Runtime.Undo(this.tracer);
