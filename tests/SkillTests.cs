@@ -170,7 +170,11 @@ public class SkillTests
         CUnit caster = AddUnit(1);
         CUnit target = AddUnit(2);
 
-        core.SkillManager.Parser.Parse("AddBuff(GetUnitByID(2), 9101, 1, 1, EBuffSource.Skill, 0);").Execute(core.SkillManager.Runtime);
+        var addBuff = core.SkillManager.Parser.Parse("AddBuff(GetUnitByID(2), 9101, 1, 1, EBuffSource.Skill, 0);");
+        addBuff.Execute(core.SkillManager.Runtime);
+        Assert.Equal(60, Attr(target, EAttribute.ATTR_PHYSICS_ATTACK));
+        // Added again, the buff starts over: its effect is undone and done again, not doubled.
+        addBuff.Execute(core.SkillManager.Runtime);
         Assert.Equal(60, Attr(target, EAttribute.ATTR_PHYSICS_ATTACK));
         Assert.NotNull((target.GetComponent(EUnitComponentType.BuffList) as BuffList).FindBuffByID(9101));
 
