@@ -209,7 +209,9 @@ public class SkillTests
         BuffManager buffs = new BuffManager(core);
         Set(core, "BuffManager", buffs);
         Assert.True(buffs.Init("Tables/"));
-        Assert.True(new FightingGradeMgr(core).Init("Tables/FightingGradeScript.txt"));
+        FightingGradeMgr grades = new FightingGradeMgr(core);
+        Assert.True(grades.Init("Tables/FightingGradeScript.txt"));
+        Assert.NotNull(grades.Parser.GetFunction("GetHeroFightingGrade", 1));
 
         core.SkillManager.LoadSkill(1);
         core.SkillManager.LoadSkill(2);
