@@ -19,7 +19,7 @@ namespace core.script
     ///   function Name(var $a, var $b) { ... }
     ///   if (c) s [else s]   while (c) s   for (init; c; step) s   foreach (var $a in expr) s
     ///   repeat s until (c);   return [expr];   break;   continue;   expr;
-    /// Expressions, lowest precedence first: lvalue = expr; c ? a : b; ||; &&;
+    /// Expressions, lowest precedence first: lvalue = expr; c ? a : b; ||; &amp;&amp;;
     ///   == != &lt; &lt;= &gt; &gt;= in; + -; * / %; unary - ! &amp; @(list, item); postfix
     ///   a[i], a.name, f(...); primaries: numbers, "text", `id`, true, false, null, this, $var,
     ///   [a, b], { key = expr, ... }, Enum.Member, Name(args), Name (a function as a value),
