@@ -96,6 +96,7 @@ public class SkillTests
         Set(core, "m_pTimerMgr", timers);
         core.SetFrameBeginTime(0);
         Set(core, "processManager", new ProcessManager());
+        Set(core, "CoolDownManager", new CoolDownManager());
         Set(core, "MessageDispatcher", new global::core.message.Dispatcher());
         Set(core, "m_poScene", new CScene(1));
 
@@ -217,6 +218,9 @@ public class SkillTests
         core.SkillManager.LoadSkill(2);
         Assert.Equal(1, core.SkillManager.Find(1).SectionCount);
         Assert.Equal(2, core.SkillManager.Find(2).SectionCount);
+        // Skill 2's own cool-down is registered with its time; skill 1 has none.
+        Assert.Equal(5000u, core.CoolDownManager.GetCoolDownInfo(core.SkillManager.Find(2).CoolDownID).Time);
+        Assert.Equal(CoolDownManager.InvalidID, core.SkillManager.Find(1).CoolDownID);
     }
 
     void SkillManagerOf(CCore core)

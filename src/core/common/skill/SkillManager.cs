@@ -8,6 +8,7 @@ using GameCore;
 
 using core.script;
 using core.script.statement;
+using core.skill;
 
 namespace core.common.skill
 {
@@ -173,13 +174,25 @@ namespace core.common.skill
                 table.GetValue<uint>(i, "CastTime", castTime, out castTime);
                 skill.CastTime = castTime;
 
-                int coolDownID = 0;
-                table.GetValue<int>(i, "CoolDownID", coolDownID, out coolDownID);
-                skill.CoolDownID = coolDownID;
+                // The skill's own cool-down is registered under the skill's ID, so
+                // StartSkillCoolDown finds its time; a skill without one keeps InvalidID.
+                uint coolDown = 0;
+                table.GetValue<uint>(i, "CoolDown", coolDown, out coolDown);
+                skill.CoolDownID = CoolDownManager.InvalidID;
+                if (coolDown > 0)
+                {
+                    skill.CoolDownID = this.core.CoolDownManager.Register(CoolDownType.Skill, id, coolDown, false, false);
+                }
 
-                int sharedCoolDownID = 0;
-                table.GetValue<int>(i, "SharedCoolDownID", sharedCoolDownID, out sharedCoolDownID);
-                skill.SharedCoolDownID = sharedCoolDownID;
+                // Skills of one shared group (SharedCoolDownID in the table, 0 for none) share a
+                // cool-down; its time comes with each skill (SharedCoolDown).
+                int sharedGroup = 0;
+                table.GetValue<int>(i, "SharedCoolDownID", sharedGroup, out sharedGroup);
+                skill.SharedCoolDownID = CoolDownManager.InvalidID;
+                if (sharedGroup > 0)
+                {
+                    skill.SharedCoolDownID = this.core.CoolDownManager.GetCoolDownID(CoolDownType.Shared, sharedGroup);
+                }
 
                 uint sharedCoolDown = 0;
                 table.GetValue<uint>(i, "SharedCoolDown", sharedCoolDown, out sharedCoolDown);
