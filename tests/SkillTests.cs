@@ -96,6 +96,7 @@ public class SkillTests
         Set(core, "m_pTimerMgr", timers);
         core.SetFrameBeginTime(0);
         Set(core, "processManager", new ProcessManager());
+        Set(core, "CoolDownManager", new CoolDownManager());
         Set(core, "MessageDispatcher", new global::core.message.Dispatcher());
         Set(core, "m_poScene", new CScene(1));
 
@@ -161,7 +162,8 @@ public class SkillTests
         SkillManagerOf(core);
         BuffManager buffs = new BuffManager(core);
         Set(core, "BuffManager", buffs);
-        // No binary yet: the first Init fails on it; Build makes it from the tables.
+        // No binary yet: Init reads the buff table, Build makes the binary from the tables, and
+        // Reload runs it.
         buffs.Init("Tables/");
         buffs.Build((file, bytes) => reader.Written[file] = bytes, null);
         Assert.True(buffs.Reload());
@@ -169,7 +171,11 @@ public class SkillTests
         CUnit caster = AddUnit(1);
         CUnit target = AddUnit(2);
 
-        core.SkillManager.Parser.Parse("AddBuff(GetUnitByID(2), 9101, 1, 1, EBuffSource.Skill, 0);").Execute(core.SkillManager.Runtime);
+        var addBuff = core.SkillManager.Parser.Parse("AddBuff(GetUnitByID(2), 9101, 1, 1, EBuffSource.Skill, 0);");
+        addBuff.Execute(core.SkillManager.Runtime);
+        Assert.Equal(60, Attr(target, EAttribute.ATTR_PHYSICS_ATTACK));
+        // Added again, the buff starts over: its effect is undone and done again, not doubled.
+        addBuff.Execute(core.SkillManager.Runtime);
         Assert.Equal(60, Attr(target, EAttribute.ATTR_PHYSICS_ATTACK));
         Assert.NotNull((target.GetComponent(EUnitComponentType.BuffList) as BuffList).FindBuffByID(9101));
 
@@ -204,12 +210,17 @@ public class SkillTests
         BuffManager buffs = new BuffManager(core);
         Set(core, "BuffManager", buffs);
         Assert.True(buffs.Init("Tables/"));
-        Assert.True(new FightingGradeMgr(core).Init("Tables/FightingGradeScript.txt"));
+        FightingGradeMgr grades = new FightingGradeMgr(core);
+        Assert.True(grades.Init("Tables/FightingGradeScript.txt"));
+        Assert.NotNull(grades.Parser.GetFunction("GetHeroFightingGrade", 1));
 
         core.SkillManager.LoadSkill(1);
         core.SkillManager.LoadSkill(2);
         Assert.Equal(1, core.SkillManager.Find(1).SectionCount);
         Assert.Equal(2, core.SkillManager.Find(2).SectionCount);
+        // Skill 2's own cool-down is registered with its time; skill 1 has none.
+        Assert.Equal(5000u, core.CoolDownManager.GetCoolDownInfo(core.SkillManager.Find(2).CoolDownID).Time);
+        Assert.Equal(CoolDownManager.InvalidID, core.SkillManager.Find(1).CoolDownID);
     }
 
     void SkillManagerOf(CCore core)

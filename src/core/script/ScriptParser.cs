@@ -19,7 +19,7 @@ namespace core.script
     ///   function Name(var $a, var $b) { ... }
     ///   if (c) s [else s]   while (c) s   for (init; c; step) s   foreach (var $a in expr) s
     ///   repeat s until (c);   return [expr];   break;   continue;   expr;
-    /// Expressions, lowest precedence first: lvalue = expr; c ? a : b; ||; &&;
+    /// Expressions, lowest precedence first: lvalue = expr; c ? a : b; ||; &amp;&amp;;
     ///   == != &lt; &lt;= &gt; &gt;= in; + -; * / %; unary - ! &amp; @(list, item); postfix
     ///   a[i], a.name, f(...); primaries: numbers, "text", `id`, true, false, null, this, $var,
     ///   [a, b], { key = expr, ... }, Enum.Member, Name(args), Name (a function as a value),
@@ -790,7 +790,6 @@ namespace core.script
 
         IExpression ParseAssignment()
         {
-            Token start = Peek;
             IExpression lhs = ParseTernary();
             if (IsOp(Peek, "=") || IsOp(Peek, ":="))
             {
@@ -938,7 +937,6 @@ namespace core.script
                 else if (IsOp(Peek, "("))
                 {
                     // Calling what an expression yields: a function held in a variable or a table.
-                    Token open = Peek;
                     IExpression[] args = ParseArguments();
                     Functor functor = new Functor(expr);
                     functor.Init(args);
@@ -1130,7 +1128,7 @@ namespace core.script
         /// </summary>
         IExpression ParseLambda()
         {
-            Token start = Expect("<");
+            Expect("<");
 
             List<Token> captured = new List<Token>();
             if (!IsOp(Peek, ">"))
