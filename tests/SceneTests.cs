@@ -1,11 +1,30 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using core.message;
+using core.unit;
 using GameCore;
+using GameServer;
+using OBBENOR;
 using Xunit;
+
+/// <summary>
+/// The scene tests share the navigation scratch pools (CBlockResMgr) and the process-wide core, so
+/// they run one at a time.
+/// </summary>
+[CollectionDefinition("scene", DisableParallelization = true)]
+public class SceneCollection
+{
+}
 
 /// <summary>
 /// Navigation over a scene's walk grid, built the way CScene.SetMapData builds it: CBlockInfo.Init
 /// hands out the navigator and the dynamic block proxy that doors use.
 /// </summary>
+[Collection("scene")]
 public class SceneTests
 {
     private CNavigate m_oNavigate;
@@ -123,5 +142,267 @@ public class SceneTests
         {
             Assert.True(p.x < 5.0, "walked into the wall");
         }
+    }
+}
+
+/// <summary>
+/// A PVE room map played through CCore as the program runs it: the core starts on the shipped
+/// data, logs in and enters map 101 against the game-server stand-in, and the test does what the
+/// client does around it (hands over the walk grid when the map loads, marks each unit's view as
+/// built, starts the mission, pumps frames).
+/// </summary>
+[Collection("scene")]
+public class SceneFlowTests : IDisposable
+{
+    private const ushort MAP_ID = 101;
+    private const uint HERO_ROLE = 1001;
+    private const uint NPC_ROLE = 2001;
+
+    private class CallBack : ICoreCallBack
+    {
+        public readonly List<CMoveToEvent> m_oMoves = new List<CMoveToEvent>();
+
+        public void OnConnect(uint dwTcpLinkID, ulong qwSessionID) { }
+        public void OnClose(uint dwTcpLinkID, ulong qwSessionID) { }
+        public void OnSessionConnect(uint dwTcpLinkID, ulong qwSessionID) { }
+        public void OnSessionClose(uint dwTcpLinkID, ulong qwSessionID) { }
+        public void OnLogout(LogoutInfo oLogoutInfo) { }
+        public void OnLoginAccount(ECliRetCode nRetCode, AccountInfo oAccountInfo, uint dwStartServerTime) { }
+        public void OnGetChargeSn(string strChargeSn) { }
+
+        /// <summary>
+        /// The map has loaded: its walk grid (10 x 10 metres, all walkable) goes to the scene.
+        /// </summary>
+        public void OnEnterScene(ulong qwSceneID, ushort wMapID)
+        {
+            bool[,] oGrid = new bool[10, 10];
+            for (int x = 0; x < 10; x++)
+            {
+                for (int y = 0; y < 10; y++)
+                {
+                    oGrid[x, y] = true;
+                }
+            }
+            CSingletonCore.Instance().Core.Scene.SetMapData(oGrid, 1, 0f, 0f, 0f);
+        }
+
+        public void OnAfterEnterScene(ulong qwSceneID, ushort wMapID)
+        {
+            CSingletonCore.Instance().Core.Scene.MissionStart = true;
+        }
+
+        public void OnLeaveScene(ulong qwSceneID, ushort wMapID, ulong qwAccountID) { }
+        public void OnGMCmdAck(EGMMessageType eGMMessageType, string strMessage, bool bResult, string strReason) { }
+        public void OnPrintDebugMessage(string strMessage) { }
+        public void OnValuesChange(EAccountValuesType eValuesType, ulong qwCurValue, int nValueDelta) { }
+        public void OnReplyAccountBriefInfoList(List<AccountBriefInfo> oVecAccountBriefInfo) { }
+        public void OnReqAccountBriefInfoListTimerout() { }
+
+        public void HandleEvent(CEvent poEvent)
+        {
+            if (poEvent.EventType == EEventType.EVENT_NEW_UNIT)
+            {
+                poEvent.Entity.UnityHasInit = true;
+            }
+            else if (poEvent.EventType == EEventType.EVENT_MOVETO)
+            {
+                m_oMoves.Add((CMoveToEvent)poEvent);
+            }
+        }
+
+        public void OnWaitReplyTimeout() { }
+        public void OnLongWaitReplyTimeout() { }
+        public void OnRecvPtc() { }
+
+        /// <summary>
+        /// Tables the data set does not ship read as empty tables.
+        /// </summary>
+        public string ReadFile(string strPath)
+        {
+            if (File.Exists(strPath))
+            {
+                return File.ReadAllText(strPath);
+            }
+            if (strPath.Contains("/Tables/") && strPath.EndsWith(".txt") && !strPath.Contains("/ai/"))
+            {
+                return "empty\r\nx\r\n";
+            }
+            return null;
+        }
+
+        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream) { return false; }
+        public bool SetLuaGlobalVariable(string strVariableName, object val) { return false; }
+        public object[] CallLuaFunction(string strFuncName, params object[] oArgs) { return null; }
+        public object[] CallLuaFunctionByHandle(object oFunc, params object[] oArgs) { return null; }
+        public bool DoLuaFile(string strLuaFile) { return false; }
+        public bool DoLuaString(string strLua) { return false; }
+    }
+
+    private readonly CGameServer m_oServer = new CGameServer();
+    private readonly CallBack m_oCallBack = new CallBack();
+    private readonly string m_strResDir;
+    private readonly CCore m_oCore;
+
+    public SceneFlowTests()
+    {
+        m_oServer.Log = s => { };
+        m_oServer.Start(0);
+
+        string strRoot = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(strRoot, "runner")))
+        {
+            strRoot = Path.GetDirectoryName(strRoot.TrimEnd('/', '\\'));
+        }
+        string strShipped = Path.Combine(strRoot, "runner/Resources");
+        m_strResDir = Path.Combine(Path.GetTempPath(), "scenetests-" + Guid.NewGuid().ToString("N")) + "/";
+        foreach (string strFile in Directory.GetFiles(strShipped, "*", SearchOption.AllDirectories))
+        {
+            string strTo = m_strResDir + Path.GetRelativePath(strShipped, strFile);
+            Directory.CreateDirectory(Path.GetDirectoryName(strTo));
+            File.Copy(strFile, strTo);
+        }
+        string strServerList = m_strResDir + "Tables/serverlist.xml";
+        File.WriteAllText(strServerList, Regex.Replace(File.ReadAllText(strServerList), "port=\"\\d+\"", "port=\"" + m_oServer.Port + "\""));
+
+        CTableMgr oTableMgr = new CTableMgr();
+        Assert.True(oTableMgr.Init(m_strResDir, m_oCallBack, false, string.Empty, true));
+        // Lua is not part of these tests (build mode); everything else starts as in the client.
+        IEnumerator oInit = CSingletonCore.Instance().Init(oTableMgr, m_strResDir, m_oCallBack, (uint)Environment.TickCount, true, true);
+        while (oInit.MoveNext())
+        {
+        }
+        m_oCore = CSingletonCore.Instance().Core;
+        Assert.NotNull(m_oCore.MessageDispatcher);
+    }
+
+    public void Dispose()
+    {
+        CSingletonCore.Instance().UnInit();
+        m_oServer.Stop();
+        Directory.Delete(m_strResDir, true);
+    }
+
+    private bool _Pump(Func<bool> oUntil, int nMsec = 5000)
+    {
+        int nEnd = Environment.TickCount + nMsec;
+        while (Environment.TickCount < nEnd)
+        {
+            m_oCore.ProcessMsg((uint)Environment.TickCount, false);
+            if (oUntil())
+            {
+                return true;
+            }
+            Thread.Sleep(5);
+        }
+        return oUntil();
+    }
+
+    private void _Enter()
+    {
+        Assert.True(m_oCore.LoginAccount(1, "scenes", "token", string.Empty, "pc", "mac", 0));
+        Assert.True(_Pump(() => m_oCore.Account != null && m_oCore.Account.GetAccountID() != 0), "no login");
+        EnterSceneInfo oInfo = new EnterSceneInfo();
+        oInfo.m_oVecHeroID.Add(HERO_ROLE);
+        Assert.True(m_oCore.EnterScene(MAP_ID, oInfo));
+        Assert.True(_Pump(() => m_oCore.Scene != null && m_oCore.Account.CurHero != null && m_oCore.Scene.IsExist(m_oCore.Account.CurHero)), "not in the scene");
+    }
+
+    private List<CUnit> _LivingNpcs()
+    {
+        List<CUnit> oNpcs = new List<CUnit>();
+        foreach (CUnit pUnit in m_oCore.Scene.GetAllUnits())
+        {
+            if (pUnit.UnitType == EUnitType.EUT_NPC && pUnit.UnitState != EUnitState.EUS_DEAD)
+            {
+                oNpcs.Add(pUnit);
+            }
+        }
+        return oNpcs;
+    }
+
+    private static void _Kill(List<CUnit> oUnits)
+    {
+        foreach (CUnit pUnit in oUnits)
+        {
+            IAttributes oAttr = pUnit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
+            oAttr[EAttribute.ATTR_HP] = 0;
+        }
+    }
+
+    [Fact]
+    public void EnteringTheMapSpawnsTheFirstWaveAndItsAiRunsAtTheHero()
+    {
+        _Enter();
+        CUnit pHero = m_oCore.Account.CurHero;
+        Assert.Equal(HERO_ROLE, pHero.RoleItem.ID);
+        Assert.Equal(2.5f, pHero.Position.Coordinate.m_fX);
+        Assert.IsType<CRoomSceneController>(m_oCore.Scene.SceneController);
+
+        Assert.True(_Pump(() => _LivingNpcs().Count == 2), "first wave missing");
+        CRoomSceneController pRoom = (CRoomSceneController)m_oCore.Scene.SceneController;
+        Assert.Equal(0, pRoom.GetCurGroupIndex());
+        foreach (CUnit pNpc in _LivingNpcs())
+        {
+            Assert.Equal(NPC_ROLE, pNpc.RoleItem.ID);
+            Assert.Equal(8.5f, pNpc.Position.Coordinate.m_fX);
+            Assert.Equal(EAiType.EAT_NPC, pNpc.UnitAiMgr.AiType);
+        }
+
+        // Each NPC's AI picks the hero and runs at it.
+        Assert.True(_Pump(() =>
+        {
+            int nRunning = 0;
+            foreach (CUnit pNpc in _LivingNpcs())
+            {
+                if (m_oCallBack.m_oMoves.Exists(e => e.Entity == pNpc && e.MoveState == EMoveState.MOVE_STATE_RUN))
+                {
+                    nRunning++;
+                }
+            }
+            return nRunning == 2;
+        }), "the wave does not move");
+        foreach (CMoveToEvent oMove in m_oCallBack.m_oMoves)
+        {
+            if (oMove.Entity.UnitType != EUnitType.EUT_NPC)
+            {
+                continue;
+            }
+            double dBefore = CGeometry2D.Distance(oMove.Entity.BirthPos, pHero.Position.Coordinate);
+            double dAfter = CGeometry2D.Distance(oMove.DstPos, pHero.Position.Coordinate);
+            Assert.True(dAfter < dBefore, "moves away from the hero");
+        }
+    }
+
+    [Fact]
+    public void KillingAWaveOpensTheNextAndClearingTheMapWins()
+    {
+        int nWins = 0;
+        int nFails = 0;
+        _Enter();
+        m_oCore.MessageDispatcher.AddHandler(MessageType.SuccessCampaign, m => nWins++);
+        m_oCore.MessageDispatcher.AddHandler(MessageType.FailCampaign, m => nFails++);
+        CRoomSceneController pRoom = (CRoomSceneController)m_oCore.Scene.SceneController;
+
+        Assert.True(_Pump(() => _LivingNpcs().Count == 2), "first wave missing");
+        List<CUnit> oFirstWave = _LivingNpcs();
+        _Kill(oFirstWave);
+        Assert.True(_Pump(() => pRoom.RegionClear(0, 0)));
+        Assert.False(pRoom.Win);
+
+        // The second wave is a single NPC at (8.5, 7.5).
+        Assert.True(_Pump(() => _LivingNpcs().Count == 1), "second wave missing");
+        Assert.Equal(1, pRoom.GetCurGroupIndex());
+        CUnit pLast = _LivingNpcs()[0];
+        Assert.Equal(7.5f, pLast.Position.Coordinate.m_fZ);
+        Assert.DoesNotContain(pLast, oFirstWave);
+        Assert.Equal(0, nWins);
+
+        _Kill(_LivingNpcs());
+        Assert.True(_Pump(() => nWins == 1), "no win");
+        Assert.True(pRoom.Win);
+        Assert.Equal(0, nFails);
+        Assert.Equal(1u, pRoom.GetRewardStar());
+        // The finish screen then reports the mission with its stars.
+        Assert.True(m_oCore.GetCampaign().FinishMission());
     }
 }
