@@ -83,9 +83,12 @@ namespace core.unit
        
             }
       
+			// Attributes given no limit above (SP, speeds, heal, acceleration...) are not clamped.
+			static readonly Limit Unbounded = new Limit(int.MinValue, int.MaxValue);
+
 			public Limit this[EAttribute index]
 			{
-				get { return limits[(int)index]; }
+				get { return limits[(int)index] ?? Unbounded; }
 				// The setter replaces a limit for all units at once because Limits is static.
 				set { limits[(int)index] = value; }
 			}
