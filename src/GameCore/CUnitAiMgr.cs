@@ -19,6 +19,7 @@ namespace GameCore
     {
         private CUnit m_pUnit;
         private uint m_dwAiID = 0;
+        private bool m_bAiRunning = false;
         private EAiType m_eAiType = EAiType.EAT_NPC;
         private EAiType m_ePrevAiType = EAiType.EAT_NPC;
         private bool m_bIsUnInit = false;
@@ -307,7 +308,6 @@ namespace GameCore
                 Core.TimerMgr.KillTimer(m_oCheckHandlerTimer);
             }
             ReleaseLastAttackPoint();
-            StopAi();
             _StopCtrl();
             m_bIsFollowing = false;
             m_bIsUnInit = true;
@@ -337,15 +337,21 @@ namespace GameCore
             {
                 return false;
             }
-            return Core.AiController.Start(m_dwAiID);
+            m_bAiRunning = Core.AiController.Start(m_dwAiID);
+            return m_bAiRunning;
         }
 
+        /// <summary>
+        /// Only a running script is stopped; a unit can be stopped from several places on its way
+        /// out (death, removal, leaving the scene).
+        /// </summary>
         public void StopAi()
         {
-            if (m_dwAiID == 0)
+            if (m_dwAiID == 0 || !m_bAiRunning)
             {
                 return;
             }
+            m_bAiRunning = false;
             Core.AiController.Stop(m_dwAiID);
         }
 
@@ -373,6 +379,8 @@ namespace GameCore
             {
                 return false;
             }
+            // A running script is stopped first, so its polls and waits end with it.
+            StopAi();
             bool bRet = Core.AiController.RemoveAi(m_dwAiID);
             m_dwAiID = 0;
             return bRet;
