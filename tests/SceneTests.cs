@@ -171,7 +171,8 @@ public class SceneFlowTests : IDisposable
         public void OnGetChargeSn(string strChargeSn) { }
 
         /// <summary>
-        /// The map has loaded: its walk grid (10 x 10 metres, all walkable) goes to the scene.
+        /// The map has loaded: its walk grid goes to the scene, 10 x 10 metres with a wall at x = 5
+        /// that has a gap at y = 4..5 (where the room's door stands).
         /// </summary>
         public void OnEnterScene(ulong qwSceneID, ushort wMapID)
         {
@@ -180,7 +181,7 @@ public class SceneFlowTests : IDisposable
             {
                 for (int y = 0; y < 10; y++)
                 {
-                    oGrid[x, y] = true;
+                    oGrid[x, y] = (x != 5 || y == 4 || y == 5);
                 }
             }
             CSingletonCore.Instance().Core.Scene.SetMapData(oGrid, 1, 0f, 0f, 0f);
@@ -385,6 +386,12 @@ public class SceneFlowTests : IDisposable
 
         Assert.True(_Pump(() => _LivingNpcs().Count == 2), "first wave missing");
         List<CUnit> oFirstWave = _LivingNpcs();
+        // One NPC left alive holds the wave.
+        _Kill(oFirstWave.GetRange(0, 1));
+        _Pump(() => false, 800);
+        Assert.False(pRoom.RegionClear(0, 0));
+        Assert.Equal(0, pRoom.GetCurGroupIndex());
+        Assert.Single(_LivingNpcs());
         _Kill(oFirstWave);
         Assert.True(_Pump(() => pRoom.RegionClear(0, 0)));
         Assert.False(pRoom.Win);
@@ -404,5 +411,47 @@ public class SceneFlowTests : IDisposable
         Assert.Equal(1u, pRoom.GetRewardStar());
         // The finish screen then reports the mission with its stars.
         Assert.True(m_oCore.GetCampaign().FinishMission());
+    }
+
+    [Fact]
+    public void AllHeroesDeadFailsTheMapOnce()
+    {
+        int nWins = 0;
+        int nFails = 0;
+        _Enter();
+        m_oCore.MessageDispatcher.AddHandler(MessageType.SuccessCampaign, m => nWins++);
+        m_oCore.MessageDispatcher.AddHandler(MessageType.FailCampaign, m => nFails++);
+        CRoomSceneController pRoom = (CRoomSceneController)m_oCore.Scene.SceneController;
+        Assert.True(_Pump(() => _LivingNpcs().Count == 2), "first wave missing");
+
+        _Kill(new List<CUnit> { m_oCore.Account.CurHero });
+        Assert.True(_Pump(() => nFails == 1), "no fail");
+        Assert.False(pRoom.Win);
+        Assert.Equal(0u, pRoom.GetRewardStar());
+
+        // The fight is over: a late win changes nothing.
+        pRoom.OnWinCampaign();
+        _Pump(() => false, 300);
+        Assert.Equal(0, nWins);
+        Assert.False(pRoom.Win);
+    }
+
+    [Fact]
+    public void AClosedRoomDoorBlocksItsGapUntilOpened()
+    {
+        _Enter();
+        CRoomSceneController pRoom = (CRoomSceneController)m_oCore.Scene.SceneController;
+        CNavigate oNavigate = m_oCore.Scene.GetNavigate();
+        CGeometry2D.CPoint oWest = new CGeometry2D.CPoint(2.5, 4.5);
+        CGeometry2D.CPoint oEast = new CGeometry2D.CPoint(8.5, 4.5);
+        Assert.True(oNavigate.ReachAble(oWest, oEast));
+
+        pRoom.CloseDoor(0);
+        Assert.False(oNavigate.ReachAble(oWest, oEast));
+        // Closing again leaves the one door in place.
+        pRoom.CloseDoor(0);
+
+        pRoom.OpenDoor(0);
+        Assert.True(oNavigate.ReachAble(oWest, oEast));
     }
 }
