@@ -241,12 +241,14 @@ public class SceneFlowTests : IDisposable
 
     private readonly CGameServer m_oServer = new CGameServer();
     private readonly CallBack m_oCallBack = new CallBack();
+    private readonly List<uint> m_oServerProtocols = new List<uint>();
     private readonly string m_strResDir;
     private readonly CCore m_oCore;
 
     public SceneFlowTests()
     {
         m_oServer.Log = s => { };
+        m_oServer.OnGameFrame += (qwSessionID, dwProtocolID, dwSeq) => { lock (m_oServerProtocols) { m_oServerProtocols.Add(dwProtocolID); } };
         m_oServer.Start(0);
 
         string strRoot = AppContext.BaseDirectory;
@@ -298,13 +300,16 @@ public class SceneFlowTests : IDisposable
         return oUntil();
     }
 
-    private void _Enter()
+    private void _Enter(ushort wMapID = MAP_ID, EnterSceneInfo oInfo = null)
     {
         Assert.True(m_oCore.LoginAccount(1, "scenes", "token", string.Empty, "pc", "mac", 0));
         Assert.True(_Pump(() => m_oCore.Account != null && m_oCore.Account.GetAccountID() != 0), "no login");
-        EnterSceneInfo oInfo = new EnterSceneInfo();
+        if (oInfo == null)
+        {
+            oInfo = new EnterSceneInfo();
+        }
         oInfo.m_oVecHeroID.Add(HERO_ROLE);
-        Assert.True(m_oCore.EnterScene(MAP_ID, oInfo));
+        Assert.True(m_oCore.EnterScene(wMapID, oInfo));
         Assert.True(_Pump(() => m_oCore.Scene != null && m_oCore.Account.CurHero != null && m_oCore.Scene.IsExist(m_oCore.Account.CurHero)), "not in the scene");
     }
 
@@ -453,5 +458,38 @@ public class SceneFlowTests : IDisposable
 
         pRoom.OpenDoor(0);
         Assert.True(oNavigate.ReachAble(oWest, oEast));
+    }
+
+    [Fact]
+    public void OfflineArenaBuildsTheEnemyTeamAndEndsWhenItIsDead()
+    {
+        int nWins = 0;
+        EnterSceneInfo oInfo = new EnterSceneInfo();
+        oInfo.m_qwEnemyAccountID = 99;
+        HeroInfo oEnemy = new HeroInfo();
+        oEnemy.m_dwTemplateID = HERO_ROLE;
+        oEnemy.m_wLevel = 1;
+        oEnemy.m_wStarLevel = 1;
+        oInfo.m_oEnemyHeros.Add(oEnemy);
+        _Enter(102, oInfo);
+        m_oCore.MessageDispatcher.AddHandler(MessageType.SuccessCampaign, m => nWins++);
+
+        CArenaSceneController pArena = Assert.IsType<CArenaSceneController>(m_oCore.Scene.SceneController);
+        CUnit pHero = m_oCore.Account.CurHero;
+        Assert.Single(pArena.BattleHeros);
+        CUnit pEnemy = pArena.BattleHeros[0];
+        Assert.True(m_oCore.Scene.IsExist(pEnemy));
+        Assert.Equal(99ul, pEnemy.AccountID);
+        Assert.Equal(8.5f, pEnemy.Position.Coordinate.m_fX);
+        Assert.Equal(EBattleRelation.BATTLE_RELATION_OPPOSITE, pHero.GetRelation(pEnemy));
+        // Both sides fight by themselves.
+        Assert.Equal(EAiType.EAT_ARENAAUTO, pHero.UnitAiMgr.AiType);
+        Assert.Equal(EAiType.EAT_ARENAAUTO, pEnemy.UnitAiMgr.AiType);
+        Assert.False(pArena.IsAllEnemyDead());
+
+        _Kill(pArena.BattleHeros);
+        Assert.True(_Pump(() => nWins == 1), "no win");
+        Assert.True(pArena.IsAllEnemyDead());
+        Assert.True(_Pump(() => { lock (m_oServerProtocols) { return m_oServerProtocols.Contains(PtcC2GReq_FinishArena.PROTOCOL_TYPE); } }), "arena result not sent");
     }
 }
