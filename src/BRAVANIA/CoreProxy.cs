@@ -45,7 +45,14 @@ public sealed class CoreProxy
     // Interfaces for Scene
     public static bool RequestEnterScene(ushort wMapID, object d)
     {  
-        // Returns true without contacting the core; wMapID and d are ignored.
+        Client.Instance.DelayShowWaitDlg(Client.WaitDlgDelay0, Client.WaitDlgMsg1, Client.WaitDlgDelay1, Client.WaitDlgMsg2, Client.WaitDlgDelay2);
+        if (!CSingletonCore.Instance().Core.EnterScene(wMapID, new EnterSceneInfo()))
+        {
+            Logger.Log("Request enter scene failed!");
+            return false;
+        }
+
+        RegisterOnEnterScene(d);
         return true;
     }
 
@@ -758,7 +765,7 @@ public sealed class CoreProxy
         // auto-play is left as it is.
         if (unit.UnitAiMgr.AiType != EAiType.EAT_SKILLCHARGE || unit.UnitAiMgr.SkillChargeAiCtrl == null)
         {       
-            if (aiStates != EAutoPlayState.EAPS_NONE)
+            if (aiStates != EAutoPlayState.EAPS_NOAI)
             {
                 // EAPS_NOSKILL starts auto-play with true, and any other non-none state starts it
                 // with false.
@@ -887,7 +894,7 @@ public sealed class CoreProxy
         // Only one key (dwPart) can ever be present, because other parts are skipped above.
         SortedDictionary<uint, List<uint>> sortDic = new SortedDictionary<uint, List<uint>>();
 
-        SortedDictionary<uint, GameCore.EquipCfg> equipCfgDic = core.TableMgr.EquipTable.GetAllEquipCfg();
+        SortedDictionary<uint, EquipCfg> equipCfgDic = core.TableMgr.EquipTable.GetAllEquipCfg();
         foreach (EquipCfg cfg in equipCfgDic.Values)
         {
             if ((uint)cfg.m_eEquipPart != dwPart)
