@@ -85,6 +85,6 @@ public class GM_MoveTo : OBBENOR.CGMFunc
         // The move starts from the unit's current position. A return value of 0 from RequestMove
         // counts as failure.
         return core.PathMgr.RequestMove(unit, unit.Position.Coordinate, 
-                CGeometry2D.Point2ToFloatV3(new CGeometry2D.CPoint((double)x, (double)z)), (EMoveState)state) != 0;
+                CGeometry2D.Point2ToFloatV3(new CGeometry2D.CPoint((double)x, (double)z)), (EMoveState)state, false) != 0;
     }
 }

@@ -81,7 +81,7 @@ namespace GameCore
 			VipTableCfg oCfg = m_pCore.TableMgr.VipTable.GetVipTableCfg(oAccount.GetVipLevel());
 			if (oCfg == null)
 			{
-				CLogProcessor.Instance().LOG_ERR("DianJinProcessor::GetMaxDianJinCount, no vip cfg:{0}", oAccount.GetVipLevel());
+				CLogProcessor.Instance().LOG_WRN("DianJinProcessor::GetMaxDianJinCount, no vip cfg:{0}", oAccount.GetVipLevel());
 				return 0;
 			}
 			m_dwDianJinMaxCount = (int)oCfg.m_dwDianJinCount;

@@ -543,7 +543,7 @@ namespace GameCore
             core.script.function.IFunction oFunc = m_pCore.FightingGradeMgr.Parser.GetFunction(FIGHTING_GRADE_FUNCTION, 1) as core.script.function.IFunction;
             if (oFunc == null)
             {
-                CLogProcessor.Instance().LOG_ERR("HeroDevelop::GetHeroFightingGrade, no script function {0}", FIGHTING_GRADE_FUNCTION);
+                CLogProcessor.Instance().LOG_WRN("HeroDevelop::GetHeroFightingGrade, no script function {0}", FIGHTING_GRADE_FUNCTION);
                 return 0;
             }
             int[] aOldAttrs = m_aGradeAttrs;
@@ -640,7 +640,7 @@ namespace GameCore
         /// </summary>
         private int[] _CalcAttributes(HeroInfo oHero, bool bWithDevelop)
         {
-            int[] aAttrs = new int[(int)EAttribute.ATTR_NUM];
+            int[] aAttrs = new int[(int)EAttribute.ATTR_END];
             RoleItem oRole = m_pCore.RoleTableMgr.GetRole(oHero.m_dwTemplateID);
             if (oRole == null)
             {

@@ -40,10 +40,11 @@ namespace OBBENOR
             return m_dwTimeSec;
         }
 
-        /// <summary>The local day number, equal for two times of the same calendar day.</summary>
+        /// <summary>The time of the local midnight that starts this time's day, in seconds, so two
+        /// times of the same calendar day give the same value and days differ by 86400.</summary>
         public uint GetTimeModDay()
         {
-            return (uint)(_Local().Date - new DateTime(1970, 1, 1)).TotalDays;
+            return (uint)(new DateTimeOffset(_Local().Date).ToUnixTimeSeconds());
         }
 
         public bool SetTime(uint dwTimeSec)
@@ -73,6 +74,19 @@ namespace OBBENOR
             {
                 return false;
             }
+        }
+
+        /// <summary>Local time written as ToString writes it, "yyyy-MM-dd HH:mm:ss"; false when the
+        /// text is not such a time.</summary>
+        public bool SetTime(string strTime)
+        {
+            DateTime oLocal;
+            if (!DateTime.TryParseExact(strTime.Trim(), "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture,
+                    System.Globalization.DateTimeStyles.AssumeLocal, out oLocal))
+            {
+                return false;
+            }
+            return SetTime(oLocal.Year, oLocal.Month, oLocal.Day, oLocal.Hour, oLocal.Minute, oLocal.Second);
         }
 
         public uint GetAbsoluteYearFrom1900() { return (uint)(_Local().Year - 1900); }

@@ -9,8 +9,9 @@ namespace core.ativity
         public LevelGoods(GameCore.CCore core)
         {
             this.core = core;
-            // The bought-level set is updated only when the server's bought message arrives.
-            core.MessageDispatcher.InsertHandler(MessageType.LevelGoodsBought, Buy);
+            // The bought-level set is updated only when the server's bought message arrives; the
+            // handler goes first so the set is current when the other handlers run.
+            core.MessageDispatcher.InsertHandler(MessageType.LevelGoodsBought, Buy, 0);
         }
 
         public enum ErrorCode

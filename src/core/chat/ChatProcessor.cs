@@ -111,7 +111,7 @@ namespace core.chat
 
 			if ((int)eChannel < 0 || (int)eChannel >= m_aChannelMessages.Length)
 			{
-				CLogProcessor.Instance().LOG_ERR("ChatProcessor::RecvMessage, unknown channel:{0}", eChannel);
+				CLogProcessor.Instance().LOG_WRN("ChatProcessor::RecvMessage, unknown channel:{0}", eChannel);
 				return;
 			}
 			m_aChannelMessages[(int)eChannel].Add(oMsg);
@@ -125,7 +125,7 @@ namespace core.chat
 		{
 			if ((int)eChannel < 0 || (int)eChannel >= m_aChannelMessages.Length)
 			{
-				CLogProcessor.Instance().LOG_ERR("ChatProcessor::RecvChatList, unknown channel:{0}", eChannel);
+				CLogProcessor.Instance().LOG_WRN("ChatProcessor::RecvChatList, unknown channel:{0}", eChannel);
 				return;
 			}
 			List<ChatMessage> oList = m_aChannelMessages[(int)eChannel];
