@@ -15,8 +15,12 @@ namespace OBBENOR
 
             m_dwCurParamPos = 0;
             m_oVecParam = oVecParam;
-            if (!_ParseParam())
+            m_bBadParam = false;
+            // A parameter that is given but does not read as its type refuses the command; the
+            // reply then shows the command's format. A missing one keeps its default.
+            if (!_ParseParam() || m_bBadParam)
             {
+                strReturnMessage = GetGMFuncName() + "(" + m_strCommandFormat + ")";
                 return false;
             }
 
@@ -72,6 +76,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -92,6 +97,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -112,6 +118,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -132,6 +139,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -152,6 +160,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -172,6 +181,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -192,6 +202,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -212,6 +223,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -232,6 +244,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -252,6 +265,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -272,6 +286,7 @@ namespace OBBENOR
             }
             catch (System.Exception)
             {
+                m_bBadParam = true;
                 return false;
             }
 
@@ -280,5 +295,6 @@ namespace OBBENOR
 
         private string[] m_oVecParam;
         private uint m_dwCurParamPos;
+        private bool m_bBadParam;
     }
 }

@@ -1,0 +1,211 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using GameCore;
+using GameServer;
+using OBBENOR;
+using core.unit;
+using Xunit;
+
+/// <summary>
+/// The GM console through CCore.SendGMCmd, as the console calls it: local commands on a core that
+/// holds a scene, server commands against the game-server stand-in on loopback.
+/// </summary>
+public class GmTests : IDisposable
+{
+    private class CallBack : ICoreCallBack
+    {
+        public readonly List<string> m_oPrinted = new List<string>();
+        public readonly List<List<AccountBriefInfo>> m_oBriefLists = new List<List<AccountBriefInfo>>();
+
+        public void OnPrintDebugMessage(string strMessage) { m_oPrinted.Add(strMessage); }
+        public void OnReplyAccountBriefInfoList(List<AccountBriefInfo> oVecAccountBriefInfo) { m_oBriefLists.Add(oVecAccountBriefInfo); }
+        public void OnConnect(uint dwTcpLinkID, ulong qwSessionID) { }
+        public void OnClose(uint dwTcpLinkID, ulong qwSessionID) { }
+        public void OnSessionConnect(uint dwTcpLinkID, ulong qwSessionID) { }
+        public void OnSessionClose(uint dwTcpLinkID, ulong qwSessionID) { }
+        public void OnLogout(LogoutInfo oLogoutInfo) { }
+        public void OnLoginAccount(ECliRetCode nRetCode, AccountInfo oAccountInfo, uint dwStartServerTime) { }
+        public void OnGetChargeSn(string strChargeSn) { }
+        public void OnEnterScene(ulong qwSceneID, ushort wMapID) { }
+        public void OnAfterEnterScene(ulong qwSceneID, ushort wMapID) { }
+        public void OnLeaveScene(ulong qwSceneID, ushort wMapID, ulong qwAccountID) { }
+        public void OnGMCmdAck(EGMMessageType eGMMessageType, string strMessage, bool bResult, string strReason) { }
+        public void OnValuesChange(EAccountValuesType eValuesType, ulong qwCurValue, int nValueDelta) { }
+        public void OnReqAccountBriefInfoListTimerout() { }
+        public void HandleEvent(CEvent poEvent) { }
+        public void OnWaitReplyTimeout() { }
+        public void OnLongWaitReplyTimeout() { }
+        public void OnRecvPtc() { }
+        public string ReadFile(string strPath) { return File.Exists(strPath) ? File.ReadAllText(strPath) : null; }
+        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream) { return false; }
+        public bool SetLuaGlobalVariable(string strVariableName, object val) { return false; }
+        public object[] CallLuaFunction(string strFuncName, params object[] oArgs) { return null; }
+        public object[] CallLuaFunctionByHandle(object oFunc, params object[] oArgs) { return null; }
+        public bool DoLuaFile(string strLuaFile) { return false; }
+        public bool DoLuaString(string strLua) { return false; }
+    }
+
+    private readonly CGameServer m_oServer = new CGameServer();
+    private readonly CallBack m_oCallBack = new CallBack();
+    private readonly CCore m_oCore = new CCore();
+    private readonly string m_strResDir;
+
+    public GmTests()
+    {
+        m_oServer.Log = s => { };
+        m_oServer.Start(0);
+
+        // The shipped server list, pointed at the stand-in's port.
+        string strRoot = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(strRoot, "runner")))
+        {
+            strRoot = Path.GetDirectoryName(strRoot.TrimEnd('/', '\\'));
+        }
+        string strServerList = File.ReadAllText(Path.Combine(strRoot, "runner/Resources/Tables/serverlist.xml"));
+        m_strResDir = Path.Combine(Path.GetTempPath(), "gmtests-" + Guid.NewGuid().ToString("N")) + "/";
+        Directory.CreateDirectory(m_strResDir + "Tables");
+        File.WriteAllText(m_strResDir + "Tables/serverlist.xml", Regex.Replace(strServerList, "port=\"\\d+\"", "port=\"" + m_oServer.Port + "\""));
+
+        // Networking and the server list only; the GM processor the way the full Init makes it.
+        CSecTime.Init();
+        CSingletonCore.Instance().Core = m_oCore;
+        IEnumerator oInit = m_oCore.Init(null, m_strResDir, m_oCallBack, (uint)Environment.TickCount, true);
+        while (oInit.MoveNext())
+        {
+        }
+        CGmProcessor oGm = new CGmProcessor();
+        Assert.True(oGm.Init());
+        Set(m_oCore, "m_oGmProcessor", oGm);
+    }
+
+    public void Dispose()
+    {
+        m_oServer.Stop();
+        Directory.Delete(m_strResDir, true);
+    }
+
+    private static void Set(object target, string member, object value)
+    {
+        Type type = target.GetType();
+        FieldInfo field = type.GetField(member, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        if (field != null)
+        {
+            field.SetValue(target, value);
+            return;
+        }
+        type.GetProperty(member).GetSetMethod(true).Invoke(target, new object[] { value });
+    }
+
+    private bool _Pump(Func<bool> oUntil, int nMsec = 5000)
+    {
+        int nEnd = Environment.TickCount + nMsec;
+        while (Environment.TickCount < nEnd)
+        {
+            m_oCore.ProcessMsg((uint)Environment.TickCount, false);
+            if (oUntil())
+            {
+                return true;
+            }
+            Thread.Sleep(5);
+        }
+        return oUntil();
+    }
+
+    /// <summary>
+    /// A scene holding one unit with 1000 max HP.
+    /// </summary>
+    private IAttributes _SceneWithUnit(uint dwUnitID)
+    {
+        Set(m_oCore, "MessageDispatcher", new core.message.Dispatcher());
+        CScene oScene = new CScene(1);
+        Set(m_oCore, "m_poScene", oScene);
+
+        RoleTableCfg oCfg = new RoleTableCfg();
+        oCfg.m_dwID = dwUnitID;
+        oCfg.m_eUnitType = EUnitType.EUT_NPC;
+        CUnit oUnit = new CUnit(m_oCore, EUnitType.EUT_NPC, ENpcType.ENT_NORMAL_NPC, dwUnitID, new RoleItem(oCfg), null, 0, 0);
+        Attributes oAttr = new Attributes();
+        oAttr.Init(oUnit);
+        oUnit.SetComponent(EUnitComponentType.Attribute, oAttr);
+        oAttr[EAttribute.ATTR_MAX_HP] = 1000;
+        oAttr[EAttribute.ATTR_HP] = 1000;
+
+        object oMap = typeof(CScene).GetField("m_oMapID2Unit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oScene);
+        ((SortedDictionary<uint, CUnit>)oMap)[dwUnitID] = oUnit;
+        return oAttr;
+    }
+
+    private List<string> _CollectGMAcks()
+    {
+        List<string> oAcks = new List<string>();
+        m_oCore.AddProtocolHandlerDelegate(PtcX2CAck_GMMessage.PROTOCOL_TYPE, (id, o, e) => oAcks.Add(((PtcX2CAck_GMMessage)o).m_strMessage));
+        return oAcks;
+    }
+
+    [Fact]
+    public void EveryCommandIsRegistered()
+    {
+        Assert.Equal(147, m_oCore.GmProcessor.GmMgr.Find("*").Count);
+        Assert.NotNull(m_oCore.GmProcessor.GmMgr.GetGMFunc("sethp"));
+    }
+
+    [Fact]
+    public void LocalCommandWithParametersChangesTheCore()
+    {
+        IAttributes oAttr = _SceneWithUnit(7);
+
+        m_oCore.SendGMCmd("SetHP 7 25");
+
+        Assert.Equal(250, oAttr[EAttribute.ATTR_HP]);
+        Assert.Empty(m_oCallBack.m_oPrinted);
+    }
+
+    [Fact]
+    public void BadParameterIsRefusedWithTheCommandsFormat()
+    {
+        IAttributes oAttr = _SceneWithUnit(7);
+
+        m_oCore.SendGMCmd("SetHP seven 25");
+
+        Assert.Equal(1000, oAttr[EAttribute.ATTR_HP]);
+        Assert.Equal(new List<string> { "SetHP(m_dwUnitID:\"UInt32\", m_dwRate:\"UInt32\")" }, m_oCallBack.m_oPrinted);
+
+        // A parameter left out keeps its default: no unit 0, nothing printed, nothing changed.
+        m_oCore.SendGMCmd("SetHP");
+        Assert.Equal(1000, oAttr[EAttribute.ATTR_HP]);
+        Assert.Single(m_oCallBack.m_oPrinted);
+    }
+
+    [Fact]
+    public void ServerCommandSendsItsRequestAndTheReplyReachesTheCore()
+    {
+        // Replies go to their processors, as in the full client.
+        object oNet = typeof(CCore).GetField("m_pNetServerProcessor", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m_oCore);
+        Set(oNet, "m_bNotProcessProtocol", false);
+
+        m_oCore.SendGMCmd("ReqAccountBriefInfoList gmtester token");
+
+        Assert.True(_Pump(() => m_oCallBack.m_oBriefLists.Count == 1), "no account list reply");
+        Assert.Single(m_oCallBack.m_oBriefLists[0]);
+        // The core keeps the list it handed on.
+        Assert.Same(m_oCallBack.m_oBriefLists[0], typeof(CCore).GetField("m_oVecAccountBriefInfo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m_oCore));
+    }
+
+    [Fact]
+    public void UnknownNameGoesToTheServer()
+    {
+        Assert.True(m_oCore.LoginAccount(1, "gmtester", "token", string.Empty, "pc", "mac", 0));
+        List<string> oAcks = _CollectGMAcks();
+
+        m_oCore.SendGMCmd("additem 1001 5");
+
+        Assert.True(_Pump(() => oAcks.Count == 1), "no GM ack");
+        Assert.Equal("additem 1001 5", oAcks[0]);
+        Assert.Empty(m_oCallBack.m_oPrinted);
+    }
+}
