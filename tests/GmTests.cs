@@ -73,7 +73,6 @@ public class GmTests : IDisposable
 
         // Networking and the server list only; the GM processor the way the full Init makes it.
         CSecTime.Init();
-        CSingletonCore.Instance().Core = m_oCore;
         IEnumerator oInit = m_oCore.Init(null, m_strResDir, m_oCallBack, (uint)Environment.TickCount, true);
         while (oInit.MoveNext())
         {
