@@ -11,6 +11,10 @@ using OBBENOR;
 using core.unit;
 using Xunit;
 
+// The test classes share the core singleton (CSingletonCore) and the server clock (CSecTime), so
+// they run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The GM console through CCore.SendGMCmd, as the console calls it: local commands on a core that
 /// holds a scene, server commands against the game-server stand-in on loopback.
@@ -73,6 +77,7 @@ public class GmTests : IDisposable
 
         // Networking and the server list only; the GM processor the way the full Init makes it.
         CSecTime.Init();
+        CSingletonCore.Instance().Core = m_oCore;
         IEnumerator oInit = m_oCore.Init(null, m_strResDir, m_oCallBack, (uint)Environment.TickCount, true);
         while (oInit.MoveNext())
         {
