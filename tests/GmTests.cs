@@ -201,6 +201,37 @@ public class GmTests : IDisposable
     }
 
     [Fact]
+    public void ChatCommandSendsTheLineAndReceivedLinesAreKeptByChannel()
+    {
+        Set(m_oCore, "m_oEventProcessor", new CEventProcessor(m_oCore));
+        core.chat.ChatProcessor oChat = new core.chat.ChatProcessor(m_oCore);
+        Assert.True(oChat.Init());
+        Set(m_oCore, "m_pChatProcessor", oChat);
+        List<uint> oServerPtcs = new List<uint>();
+        m_oServer.OnGameFrame += (qwSessionID, dwProtocolID, dwSeq) => { lock (oServerPtcs) { oServerPtcs.Add(dwProtocolID); } };
+        Assert.True(m_oCore.LoginAccount(1, "gmtester", "token", string.Empty, "pc", "mac", 0));
+
+        m_oCore.SendGMCmd("Chat 1 \"hello all\" 0");
+
+        Assert.True(_Pump(() => { lock (oServerPtcs) { return oServerPtcs.Contains(PtcC2MReq_Chat.PROTOCOL_TYPE); } }), "chat line not sent");
+
+        m_oCore.ProcessChat(EChatChannel.CC_GUILD, 5, "other", 3, 0, "hi", 0, new List<byte> { 1, 2 }, 2, 100, false, 0, string.Empty, 0);
+        List<core.chat.ChatMessage> oGuild = oChat.GetMessages((int)EChatChannel.CC_GUILD);
+        Assert.Single(oGuild);
+        Assert.Equal("hi", oGuild[0].Text);
+        Assert.Equal(new List<byte> { 1, 2 }, oGuild[0].Voice);
+        Assert.Empty(oChat.GetMessages((int)EChatChannel.CC_WORLD));
+        Assert.Empty(oChat.GetMessages((int)EChatChannel.CC_TOTAL));
+
+        // A history list replaces what the channel held.
+        ChatMessageData oData = new ChatMessageData();
+        oData.m_strText = "old";
+        m_oCore.ProcessChat(EChatChannel.CC_GUILD, new List<ChatMessageData> { oData });
+        Assert.Single(oChat.GetMessages((int)EChatChannel.CC_GUILD));
+        Assert.Equal("old", oChat.GetMessages((int)EChatChannel.CC_GUILD)[0].Text);
+    }
+
+    [Fact]
     public void UnknownNameGoesToTheServer()
     {
         Assert.True(m_oCore.LoginAccount(1, "gmtester", "token", string.Empty, "pc", "mac", 0));
