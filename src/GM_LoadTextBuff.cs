@@ -1,8 +1,9 @@
 using GameCore;
 
 /// <summary>
-/// Console command "LoadTextBuff". It parses one bool, but its body does nothing with it and always
-/// succeeds.
+/// Console command "LoadTextBuff &lt;bool&gt;". With 1 it builds the buff script binary again from
+/// the text tables (BuffEffect, YokeBuffEffect), writes it under the resource folder and loads it;
+/// with 0 it loads the binary as it is.
 /// </summary>
 public class GM_LoadTextBuff : OBBENOR.CGMFunc
 {
@@ -29,7 +30,12 @@ public class GM_LoadTextBuff : OBBENOR.CGMFunc
     {
         strReturnMessage = string.Empty;
         CCore pCore = pUserData as CCore;
-
+        if (m_bValue)
+        {
+            pCore.BuffManager.Build((strFile, aBytes) => System.IO.File.WriteAllBytes(System.IO.Path.Combine(pCore.ResourceDirPath, strFile), aBytes), null);
+        }
+        bool ret = pCore.BuffManager.Reload();
+        strReturnMessage = string.Format("LoadTextBuff {0}", ret ? "OK" : "Fail");
         return true;
     }
 }

@@ -1,7 +1,9 @@
 using GameCore;
 
 /// <summary>
-/// Console command "LoadTextSkill". It parses one bool and always returns success without using it.
+/// Console command "LoadTextSkill &lt;bool&gt;". With 1 it drops the sections of every loaded skill,
+/// so each skill's script text is read again the next time the skill is loaded; with 0 it does
+/// nothing.
 /// </summary>
 public class GM_LoadTextSkill : OBBENOR.CGMFunc
 {
@@ -27,6 +29,12 @@ public class GM_LoadTextSkill : OBBENOR.CGMFunc
                                     out string strReturnMessage)
     {
         strReturnMessage = string.Empty;
+        if (m_bValue)
+        {
+            CCore pCore = pUserData as CCore;
+            pCore.SkillManager.UnloadAllSkills();
+            strReturnMessage = "LoadTextSkill OK";
+        }
         return true;
     }
 }
