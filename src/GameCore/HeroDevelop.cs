@@ -51,7 +51,7 @@ namespace GameCore
         /// The script function of FightingGradeScript.txt that grades one hero; it takes the
         /// HeroInfo and reads the hero's attributes through GetAttributeByType.
         /// </summary>
-        private const string FIGHTING_GRADE_FUNCTION = "GetHeroFightingGrade";
+        private const string FIGHTING_GRADE_FUNCTION = "GetFightingGrade";
 
         private CAccount m_pAccount;
         private CCore m_pCore;
