@@ -34,9 +34,12 @@ public class GM_GetChatList : OBBENOR.CGMFunc
     {
         strReturnMessage = string.Empty;
         CCore pCore = pUserData as CCore;
-        // The list comes back but is never copied into strReturnMessage, so the caller always gets
-        // an empty message.
         List<core.chat.ChatMessage> msgList = pCore.ChatProcessor.GetMessages(m_nChannel);
+        for (int i = 0; i < msgList.Count; i++)
+        {
+            // One line a message: the sender's account ID and name, then the text.
+            strReturnMessage += msgList[i].SourceID + " " + msgList[i].SourceName + ": " + msgList[i].Text + "\n";
+        }
 
         return true;
     }

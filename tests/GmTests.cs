@@ -222,6 +222,8 @@ public class GmTests : IDisposable
         Assert.Equal(new List<byte> { 1, 2 }, oGuild[0].Voice);
         Assert.Empty(oChat.GetMessages((int)EChatChannel.CC_WORLD));
         Assert.Empty(oChat.GetMessages((int)EChatChannel.CC_TOTAL));
+        m_oCore.SendGMCmd("GetChatList 1");
+        Assert.Equal(new List<string> { "5 other: hi\n" }, m_oCallBack.m_oPrinted);
 
         // A history list replaces what the channel held.
         ChatMessageData oData = new ChatMessageData();
