@@ -56,7 +56,8 @@ public class RpcC2GReq_DianJin : OBBENOR.CRpc
 		{
 			// Drops the oldest entries from the front until there is room, keeping at most
 			// m_dwDianJinMaxCount. For example, max 5 with 5 records removes one, then adds,
-			// leaving 5. With a max of 0 the loop empties the list and one record is still added.
+			// leaving 5. A max of 0 would remove from an empty list and throw; the processor keeps it
+			// above 0.
 			while (DianJinRecordList.Count >= ((GameCore.CCore)(pNetworkCallBack)).DianJinProcessor.m_dwDianJinMaxCount)
 			{
 				DianJinRecordList.RemoveAt(0);

@@ -234,6 +234,39 @@ public class GmTests : IDisposable
     }
 
     [Fact]
+    public void DianJinSendsItsRequestAndKeepsTheLatestResults()
+    {
+        Set(m_oCore, "MessageDispatcher", new core.message.Dispatcher());
+        CTableMgr oTables = new CTableMgr();
+        Set(oTables.SystemBuyCostTable, "m_bRealLoad", true);
+        Set(m_oCore, "m_oTableMgr", oTables);
+        DianJinProcessor oDianJin = new DianJinProcessor(m_oCore);
+        Set(m_oCore, "m_pDianJinProcessor", oDianJin);
+        List<uint> oServerPtcs = new List<uint>();
+        m_oServer.OnGameFrame += (qwSessionID, dwProtocolID, dwSeq) => { lock (oServerPtcs) { oServerPtcs.Add(dwProtocolID); } };
+        Assert.True(m_oCore.LoginAccount(1, "gmtester", "token", string.Empty, "pc", "mac", 0));
+
+        m_oCore.SendGMCmd("DianJin");
+
+        Assert.True(_Pump(() => { lock (oServerPtcs) { return oServerPtcs.Contains(RpcC2GReq_DianJin.PROTOCOL_TYPE); } }), "DianJin request not sent");
+
+        // Twelve replies, the sixth a failure: eleven results, of which the latest ten are kept.
+        RpcC2GReq_DianJin oRpc = new RpcC2GReq_DianJin();
+        List<DianJinRes> oReplies = new List<DianJinRes>();
+        for (int i = 0; i < 12; i++)
+        {
+            DianJinRes oRes = new DianJinRes();
+            oRes.m_eResult = i == 5 ? ECliRetCode.ECRC_FAIL : ECliRetCode.ECRC_SUCCESS;
+            oReplies.Add(oRes);
+            oRpc.OnReply(m_oCore, 0, new DianJinArg(), oRes);
+        }
+        Assert.Equal(10, oDianJin.DianJinrRecord.Count);
+        Assert.Same(oReplies[1], oDianJin.DianJinrRecord[0]);
+        Assert.DoesNotContain(oReplies[5], oDianJin.DianJinrRecord);
+        Assert.Same(oReplies[11], oDianJin.DianJinrRecord[9]);
+    }
+
+    [Fact]
     public void UnknownNameGoesToTheServer()
     {
         Assert.True(m_oCore.LoginAccount(1, "gmtester", "token", string.Empty, "pc", "mac", 0));

@@ -6,8 +6,8 @@ namespace GameCore
 {
 	/// <summary>
 	/// 点金手: buying gold with yuanbao. Sends the DianJin request, keeps the results of the
-	/// latest runs (RpcC2GReq_DianJin fills DianJinrRecord, at most m_dwDianJinMaxCount of them),
-	/// and keeps the account's DianJin state the server notifies.
+	/// latest requests (RpcC2GReq_DianJin fills DianJinrRecord, at most m_dwDianJinMaxCount of
+	/// them), and keeps the account's DianJin state the server notifies.
 	/// </summary>
 	public class DianJinProcessor
 	{
@@ -15,10 +15,11 @@ namespace GameCore
 		private List<DianJinRes> m_oDianJinRecord = new List<DianJinRes>();
 
 		/// <summary>
-		/// How many results DianJinrRecord keeps: the day's DianJin count of the account's VIP
-		/// level, refreshed by GetMaxDianJinCount and by each state notice.
+		/// How many results DianJinrRecord keeps, the latest ones; enough for one request of the
+		/// largest count (10). It must stay above 0: the reply handler makes room by removing
+		/// from the front while the list is this long.
 		/// </summary>
-		public int m_dwDianJinMaxCount = 0;
+		public int m_dwDianJinMaxCount = 10;
 
 		public DianJinProcessor(CCore pCore)
 		{
@@ -84,8 +85,7 @@ namespace GameCore
 				CLogProcessor.Instance().LOG_WRN("DianJinProcessor::GetMaxDianJinCount, no vip cfg:{0}", oAccount.GetVipLevel());
 				return 0;
 			}
-			m_dwDianJinMaxCount = (int)oCfg.m_dwDianJinCount;
-			return m_dwDianJinMaxCount;
+			return (int)oCfg.m_dwDianJinCount;
 		}
 
 		public void UpdateDianJinState(AccountDianJinInfo oInfo)
@@ -96,7 +96,6 @@ namespace GameCore
 				return;
 			}
 			oAccount.AccountInfo.m_oAccountMainData.m_oAccountDianJinInfo = oInfo;
-			GetMaxDianJinCount();
 		}
 
 		private AccountDianJinInfo _GetAccountDianJinInfo()
