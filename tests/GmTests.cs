@@ -267,6 +267,42 @@ public class GmTests : IDisposable
     }
 
     [Fact]
+    public void GuildSettingCommandChangesOneSettingAndKeepsTheOthers()
+    {
+        Set(m_oCore, "MessageDispatcher", new core.message.Dispatcher());
+        CTableMgr oTables = new CTableMgr();
+        Set(oTables.GuildConstructRewardTable, "m_bRealLoad", true);
+        Set(m_oCore, "m_oTableMgr", oTables);
+        core.guild.GuildProcessor oGuild = new core.guild.GuildProcessor(m_oCore);
+        Set(m_oCore, "m_pGuildProcessor", oGuild);
+        Assert.True(m_oCore.LoginAccount(1, "gmtester", "token", string.Empty, "pc", "mac", 0));
+        List<ChangeGuildSettingArg> oSent = new List<ChangeGuildSettingArg>();
+        m_oCore.AddBeforeSendProtocolHandlerDelegate((uint)FriendRpcStubDefine.MsgRpcReq_ChangeGuildSetting, (id, o) => oSent.Add((ChangeGuildSettingArg)o));
+
+        // No guild: nothing is sent.
+        m_oCore.SendGMCmd("ChangeGuildIcon 9");
+        Assert.Empty(oSent);
+
+        GuildClientData oData = new GuildClientData();
+        oData.m_dwIconID = 3;
+        oData.m_eAccessType = EGuildAccessType.EGAT_NEED_APPROVE;
+        oData.m_dwMinMemberLevel = 20;
+        oData.m_strAd = "join us";
+        oGuild.LoadMyGuild(oData);
+
+        m_oCore.SendGMCmd("ChangeGuildIcon 9");
+        m_oCore.SendGMCmd("ChangeGuildMinMemberLevel 30");
+
+        Assert.Equal(2, oSent.Count);
+        Assert.Equal(9u, oSent[0].m_dwIconID);
+        Assert.Equal(20u, oSent[0].m_dwMinMemberLevel);
+        Assert.Equal("join us", oSent[0].m_strAd);
+        Assert.Equal(3u, oSent[1].m_dwIconID);
+        Assert.Equal(30u, oSent[1].m_dwMinMemberLevel);
+        Assert.Equal(EGuildAccessType.EGAT_NEED_APPROVE, oSent[1].m_eAccessType);
+    }
+
+    [Fact]
     public void UnknownNameGoesToTheServer()
     {
         Assert.True(m_oCore.LoginAccount(1, "gmtester", "token", string.Empty, "pc", "mac", 0));
