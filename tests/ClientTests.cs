@@ -1,0 +1,241 @@
+// The client's start on the shipped data (runner/Resources), the patch check, and ZipUtility.
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using BRAVANIA;
+using Xunit;
+
+[Collection("Engine")]
+public class ClientTests : IDisposable
+{
+    private readonly StringWriter m_log = new StringWriter();
+    private readonly TextWriter m_oldOut = Console.Out;
+    private HttpListener m_patchServer;
+
+    public ClientTests()
+    {
+        EngineLoop.Reset();
+        Console.SetOut(TextWriter.Synchronized(m_log));
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(m_oldOut);
+        if (null != m_patchServer)
+        {
+            m_patchServer.Stop();
+        }
+        EngineLoop.Reset();
+    }
+
+    private static string ResourcesPath()
+    {
+        string path = Path.Combine(AppContext.BaseDirectory, "Resources");
+        return Directory.Exists(path) ? path : Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../runner/Resources"));
+    }
+
+    /// <summary>
+    /// The patch server: GET /version answers the version text.
+    /// </summary>
+    private string StartPatchServer(string version)
+    {
+        for (int port = 19080; port < 19180; port++)
+        {
+            HttpListener http = new HttpListener();
+            http.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
+            try
+            {
+                http.Start();
+            }
+            catch (HttpListenerException)
+            {
+                continue;
+            }
+            m_patchServer = http;
+            new Thread(() =>
+            {
+                while (http.IsListening)
+                {
+                    HttpListenerContext ctx;
+                    try { ctx = http.GetContext(); } catch (Exception) { return; }
+                    byte[] body = Encoding.UTF8.GetBytes(ctx.Request.Url.AbsolutePath == "/version" ? version : string.Empty);
+                    ctx.Response.StatusCode = ctx.Request.Url.AbsolutePath == "/version" ? 200 : 404;
+                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                    ctx.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return string.Format("http://127.0.0.1:{0}/", port);
+        }
+        throw new InvalidOperationException("no free port for the patch server");
+    }
+
+    private bool RunUntil(Func<bool> done, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (done())
+            {
+                return true;
+            }
+            EngineLoop.RunFrame(Program.FrameTime);
+            Thread.Sleep(5);
+        }
+        return done();
+    }
+
+    private static UIProgressBar FindLoadingBar()
+    {
+        if (null == Client.Instance || null == Client.Instance.UIRoot)
+        {
+            return null;
+        }
+        foreach (UIProgressBar bar in Client.Instance.UIRoot.GetComponentsInChildren<UIProgressBar>(true))
+        {
+            if (bar.name == "ProgressBar")
+            {
+                return bar;
+            }
+        }
+        return null;
+    }
+
+    [Fact]
+    public void StartReachesInitializeEndAndFinishesInitCoreWithFullLoadingBar()
+    {
+        AutoPatch.PatchServer = StartPatchServer(Client.ResVersion);
+        Program.StartClient(ResourcesPath());
+
+        Assert.True(RunUntil(() => m_log.ToString().Contains("Initialize end..."), 600), m_log.ToString());
+
+        UIProgressBar bar = null;
+        Assert.True(RunUntil(() => null != (bar = FindLoadingBar()), 100));
+        BRAVANIA.UI.NGUI.UIProxy proxy = (BRAVANIA.UI.NGUI.UIProxy)Client.UIProxy;
+        Assert.True(RunUntil(() => proxy.IsCoreInitialized, 2000), m_log.ToString());
+        Assert.Equal(1f, bar.value);
+        Assert.Contains("Lua: core ready", m_log.ToString());
+    }
+
+    [Fact]
+    public void MissingTableIsReportedAndTheStartGoesOn()
+    {
+        string resources = Path.Combine(Path.GetTempPath(), "client-res-" + Guid.NewGuid().ToString("N"));
+        CopyDirectory(ResourcesPath(), resources);
+        string global = Path.Combine(resources, "Tables", "global.txt");
+        if (File.Exists(global))
+        {
+            File.Delete(global);
+        }
+        try
+        {
+            AutoPatch.PatchServer = StartPatchServer(Client.ResVersion);
+            Program.StartClient(resources);
+            BRAVANIA.UI.NGUI.UIProxy proxy = null;
+            Assert.True(RunUntil(() => (proxy = Client.UIProxy as BRAVANIA.UI.NGUI.UIProxy) != null && proxy.IsCoreInitialized, 3000), m_log.ToString());
+            Assert.Contains("Read table error, no this table: Tables/global.txt", m_log.ToString());
+        }
+        finally
+        {
+            Directory.Delete(resources, true);
+        }
+    }
+
+    [Fact]
+    public void UnreachablePatchServerShowsTheRetryPopup()
+    {
+        AutoPatch.PatchServer = "http://127.0.0.1:1/";
+        Program.StartClient(ResourcesPath());
+        Assert.True(RunUntil(() => null != FindChild(Client.Instance.UIAttach.transform, "Panel/N_bnOK2"), 600), m_log.ToString());
+        Assert.DoesNotContain("Initialize end...", m_log.ToString());
+        Assert.False(AutoPatch.Instance.AllowPatch);
+    }
+
+    [Fact]
+    public void ZipUtilityUnpacksAnArchive()
+    {
+        Client.UIProxy = new GameObject("proxy").AddComponent<BRAVANIA.UI.NGUI.UIProxy>();
+        string dir = Path.Combine(Path.GetTempPath(), "client-zip-" + Guid.NewGuid().ToString("N"));
+        string src = Path.Combine(dir, "src");
+        string dst = Path.Combine(dir, "dst");
+        Directory.CreateDirectory(Path.Combine(src, "Tables"));
+        File.WriteAllText(Path.Combine(src, "Tables", "a.txt"), "hello");
+        File.WriteAllText(Path.Combine(src, "b.txt"), "world");
+        string zip = Path.Combine(dir, "patch.zip");
+        ZipFile.CreateFromDirectory(src, zip);
+        try
+        {
+            ZipUtility.Instance.DecompressAsync(new string[] { zip }, new FileInfo(zip).Length, dst, true);
+            for (int i = 0; i < 500 && !ZipUtility.Instance.IsCompleted; i++)
+            {
+                Thread.Sleep(10);
+            }
+            Assert.True(ZipUtility.Instance.IsCompleted);
+            Assert.Equal(string.Empty, ZipUtility.Instance.ErrorMsg);
+            Assert.Equal("hello", File.ReadAllText(Path.Combine(dst, "Tables", "a.txt")));
+            Assert.Equal("world", File.ReadAllText(Path.Combine(dst, "b.txt")));
+            Assert.False(File.Exists(zip));
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
+    public void ZipUtilityReportsABrokenArchive()
+    {
+        Client.UIProxy = new GameObject("proxy").AddComponent<BRAVANIA.UI.NGUI.UIProxy>();
+        string dir = Path.Combine(Path.GetTempPath(), "client-zip-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        string zip = Path.Combine(dir, "broken.zip");
+        File.WriteAllText(zip, "not a zip");
+        try
+        {
+            ZipUtility.Instance.DecompressAsync(new string[] { zip }, 9, Path.Combine(dir, "dst"), true);
+            for (int i = 0; i < 500 && !ZipUtility.Instance.IsCompleted; i++)
+            {
+                Thread.Sleep(10);
+            }
+            Assert.Contains("Could not initialize zip archive", ZipUtility.Instance.ErrorMsg);
+            Assert.True(File.Exists(zip));
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
+
+    private static Transform FindChild(Transform parent, string path)
+    {
+        Transform found = parent.Find(path);
+        if (null != found)
+        {
+            return found;
+        }
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            found = FindChild(parent.GetChild(i), path);
+            if (null != found)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    private static void CopyDirectory(string from, string to)
+    {
+        foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+        {
+            Directory.CreateDirectory(dir.Replace(from, to));
+        }
+        Directory.CreateDirectory(to);
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            File.Copy(file, file.Replace(from, to), true);
+        }
+    }
+}
