@@ -22,7 +22,7 @@ namespace BRAVANIA
         public static string FinishUIName = "UI/Battle/UI_PveFinish";
 
         public GameObject BattleUI = null;
-        public EHeroType CurrentPriorHero = EHeroType.EHT_None;
+        public EHeroType CurrentPriorHero = EHeroType.EHERO_TYPE_INVALIDE;
         public object LeaveSceneCallback = null;
 
         private readonly List<Role> m_npcList = new List<Role>();
@@ -240,7 +240,7 @@ namespace BRAVANIA
             {
                 return unit != null ? unit.ClientRole as Role : null;
             }
-            Vector2 pos = new Vector2(unit.Position.Pos.m_fX, unit.Position.Pos.m_fZ);
+            Vector2 pos = new Vector2(unit.Position.Coordinate.m_fX, unit.Position.Coordinate.m_fZ);
             Role role = RoleLoader.Instance.Load(unit.RoleItem, pos, Quaternion.Euler(0, unit.Position.FaceTo, 0));
             if (null == role)
             {
@@ -249,7 +249,7 @@ namespace BRAVANIA
             role.CoreUnit = unit;
             role.UnitID = (int)unit.UnitID;
             unit.ClientRole = role;
-            unit.SetEventHandler(role.HandleEvent);
+            unit.AddHandler(role.HandleEvent);
             m_roles.Add(role);
             if (unit.UnitType == EUnitType.EUT_NPC)
             {

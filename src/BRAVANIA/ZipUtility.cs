@@ -129,8 +129,8 @@ namespace BRAVANIA
             m_totalSize = totalSize;
 
             m_fzEvent = new FastZipEvents();
-            m_fzEvent.Progress = new ProgressHandler(OnProgress);
-            m_fzEvent.CompletedFile = new CompletedFileHandler(OnCompletedFile);
+            m_fzEvent.Progress = OnProgress;
+            m_fzEvent.CompletedFile = OnCompletedFile;
 
             new Thread(new ThreadStart(DoDecompressAsync)) { Priority = System.Threading.ThreadPriority.BelowNormal, IsBackground = true }.Start();
 		}
