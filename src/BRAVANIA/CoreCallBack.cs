@@ -184,6 +184,7 @@ namespace BRAVANIA
 
         public void OnGMCmdAck(EGMMessageType eGMMessageType, string strMessage, bool bResult, string strReason)
         {
+            Logger.Log("GM {0} {1}: {2} {3}", eGMMessageType, strMessage, bResult ? "ok" : "failed", strReason);
         }
 
         //读取文本文件
