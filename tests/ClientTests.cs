@@ -14,17 +14,24 @@ public class ClientTests : IDisposable
 {
     private readonly StringWriter m_log = new StringWriter();
     private readonly TextWriter m_oldOut = Console.Out;
+    private readonly TextWriter m_oldDebug = UnityEngine.Debug.Output;
     private HttpListener m_patchServer;
 
     public ClientTests()
     {
         EngineLoop.Reset();
-        Console.SetOut(TextWriter.Synchronized(m_log));
+        // A client destroyed by an earlier test switched the process-wide downloader off, as the
+        // app does when it quits; each test starts the app afresh.
+        HttpDownload.Instance.Enable = true;
+        TextWriter log = TextWriter.Synchronized(m_log);
+        Console.SetOut(log);
+        UnityEngine.Debug.Output = log;
     }
 
     public void Dispose()
     {
         Console.SetOut(m_oldOut);
+        UnityEngine.Debug.Output = m_oldDebug;
         if (null != m_patchServer)
         {
             m_patchServer.Stop();
@@ -116,7 +123,8 @@ public class ClientTests : IDisposable
         BRAVANIA.UI.NGUI.UIProxy proxy = (BRAVANIA.UI.NGUI.UIProxy)Client.UIProxy;
         Assert.True(RunUntil(() => proxy.IsCoreInitialized, 2000), m_log.ToString());
         Assert.Equal(1f, bar.value);
-        Assert.Contains("Lua: core ready", m_log.ToString());
+        // InitCore's callback reaches the Lua main a few frames later.
+        Assert.True(RunUntil(() => m_log.ToString().Contains("Lua: core ready"), 100), m_log.ToString());
     }
 
     [Fact]
@@ -124,10 +132,9 @@ public class ClientTests : IDisposable
     {
         string resources = Path.Combine(Path.GetTempPath(), "client-res-" + Guid.NewGuid().ToString("N"));
         CopyDirectory(ResourcesPath(), resources);
-        string global = Path.Combine(resources, "Tables", "global.txt");
-        if (File.Exists(global))
+        foreach (string task in Directory.GetFiles(Path.Combine(resources, "Tables", "task"), "task.txt*"))
         {
-            File.Delete(global);
+            File.Delete(task);
         }
         try
         {
@@ -135,7 +142,7 @@ public class ClientTests : IDisposable
             Program.StartClient(resources);
             BRAVANIA.UI.NGUI.UIProxy proxy = null;
             Assert.True(RunUntil(() => (proxy = Client.UIProxy as BRAVANIA.UI.NGUI.UIProxy) != null && proxy.IsCoreInitialized, 3000), m_log.ToString());
-            Assert.Contains("Read table error, no this table: Tables/global.txt", m_log.ToString());
+            Assert.Contains("Read table error, no this table: Tables/task/task.txt.bytes", m_log.ToString());
         }
         finally
         {
