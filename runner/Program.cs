@@ -50,7 +50,15 @@ public static class Program
             while (lines.TryDequeue(out command))
             {
                 Console.WriteLine("> {0}", command);
-                Console.WriteLine(RunCommand(command) ? "ok" : "failed");
+                try
+                {
+                    Console.WriteLine(RunCommand(command) ? "ok" : "failed");
+                }
+                catch (Exception e)
+                {
+                    // As Unity does with a script's exception: log it and go on with the next frame.
+                    Console.WriteLine("Exception: {0}", e);
+                }
             }
             EngineLoop.RunFrame(FrameTime);
             Thread.Sleep((int)(FrameTime * 1000));

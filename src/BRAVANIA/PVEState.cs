@@ -146,12 +146,16 @@ namespace BRAVANIA
 
         void IState.Update()
         {
-            UserControl.Instance.Update();
+            // UserControl needs the hero it steers.
+            if (null != UserControl.Instance.CurrentHero)
+            {
+                UserControl.Instance.Update();
+            }
             if (null != m_bossController)
             {
                 m_bossController.Update();
             }
-            if (null != m_arrow)
+            if (null != m_arrow && null != UserControl.Instance.CurrentHero)
             {
                 m_arrow.UpdateArrow();
             }
