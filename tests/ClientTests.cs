@@ -6,6 +6,7 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using LuaInterface;
 using BRAVANIA;
 using Xunit;
 
@@ -158,6 +159,52 @@ public class ClientTests : IDisposable
         Assert.True(RunUntil(() => null != FindChild(Client.Instance.UIAttach.transform, "Panel/N_bnOK2"), 600), m_log.ToString());
         Assert.DoesNotContain("Initialize end...", m_log.ToString());
         Assert.False(AutoPatch.Instance.AllowPatch);
+    }
+
+    /// <summary>
+    /// The client started beside the game-server stand-in, logged in and standing in the home
+    /// scene; the resources are a copy whose server list points at the stand-in's port.
+    /// </summary>
+    private string StartLoggedIn(GameServer.CGameServer server)
+    {
+        server.Log = s => { };
+        server.Start(0);
+        string resources = Path.Combine(Path.GetTempPath(), "client-res-" + Guid.NewGuid().ToString("N"));
+        CopyDirectory(ResourcesPath(), resources);
+        string serverList = Path.Combine(resources, "Tables", "serverlist.xml");
+        File.WriteAllText(serverList, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(serverList), "port=\"\\d+\"", "port=\"" + server.Port + "\""));
+        AutoPatch.PatchServer = StartPatchServer(Client.ResVersion);
+        Program.StartClient(resources);
+        Assert.True(RunUntil(() => m_log.ToString().Contains("AfterEnterScene: 1"), 3000), m_log.ToString());
+        return resources;
+    }
+
+    [Fact]
+    public void UnitDeathFromTheCoreReachesItsRole()
+    {
+        GameServer.CGameServer server = new GameServer.CGameServer();
+        string resources = StartLoggedIn(server);
+        try
+        {
+            LuaScriptMgr.Instance.CallLuaFunction("EnterMap", 2);
+            Assert.True(RunUntil(() => null != PVEState.Instance && m_log.ToString().Contains("AfterEnterScene: 2"), 600), m_log.ToString());
+
+            CoreProxy.SendGMCmd("CreateNpc 1001 1 1");
+            Role role = null;
+            Assert.True(RunUntil(() => (role = PVEState.Instance.Roles.Find(r => r.roleID == 1001)) != null, 100), m_log.ToString());
+            Assert.True(RunUntil(() => role.CoreUnit.UnityHasInit, 100));
+            Assert.False(role.Model.animation.IsPlaying("dead"));
+
+            // The core's unit reaches 0 HP; its death message comes to the Role, which plays its
+            // death clip.
+            CoreProxy.SendGMCmd("SetHP " + role.CoreUnit.UnitID + " 0");
+            Assert.True(RunUntil(() => role.Model.animation.IsPlaying("dead"), 100), m_log.ToString());
+        }
+        finally
+        {
+            server.Stop();
+            Directory.Delete(resources, true);
+        }
     }
 
     [Fact]
