@@ -212,7 +212,7 @@ public class SkillTests
         Assert.True(buffs.Init("Tables/"));
         FightingGradeMgr grades = new FightingGradeMgr(core);
         Assert.True(grades.Init("Tables/FightingGradeScript.txt"));
-        Assert.NotNull(grades.Parser.GetFunction("GetHeroFightingGrade", 1));
+        Assert.NotNull(grades.Parser.GetFunction("GetFightingGrade", 1));
 
         core.SkillManager.LoadSkill(1);
         core.SkillManager.LoadSkill(2);
