@@ -19,15 +19,14 @@ namespace GameCore
             poLuaTimer.m_qwLuaTimerID = qwLuaTimerID;
             poLuaTimer.m_strName = strTimerName;
             poLuaTimer.m_pCore = m_pCore;
-            // On failure the new timer is discarded and null is returned. Nothing is added to
-            // m_oMapLuaTimer here, so GetLuaTimer and KillLuaTimer only find timers that some
-            // other code puts into that map.
+            // On failure the new timer is discarded and null is returned.
             if (!m_pCore.TimerMgr.SetTimer(poLuaTimer, strTimerName, dwIntervalMsec, dwCount, dwOffsetMsec))
             {
                 return null;
             }
             else
             {
+                m_oMapLuaTimer[qwLuaTimerID] = poLuaTimer;
                 return poLuaTimer;
             }
         }
@@ -43,6 +42,7 @@ namespace GameCore
             {
                 return false;
             }
+            m_oMapLuaTimer.Remove(qwLuaTimerID);
             return m_pCore.TimerMgr.KillTimer(poLuaTimer);
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers (session gate, login, scene, GM, ping) on 127.0.0.1. A plain
 // stand-in, not a game server: it speaks the client's framing and answers the few messages the
-// client's start, login, scene-entry, GM, ping and session paths send, with replies built from
+// client's start, login, scene-entry, GM, ping, charge-serial and session paths send, with replies built from
 // what it was sent. Messages are the client's own classes (src/), so both sides share one format.
 using System;
 using System.Collections.Generic;
@@ -22,6 +22,7 @@ namespace GameServer
             public uint m_dwLastRecvSeq;        // highest client seq handled, kept across reconnects
             public ulong m_qwAccountID;
             public string m_strAccountName = string.Empty;
+            public uint m_dwChargeCount;         // order serials handed out
         }
 
         private readonly object m_oLock = new object();
@@ -41,6 +42,12 @@ namespace GameServer
 
         /// <summary>When set, frames of these ids get no answer (to test the client's timeouts).</summary>
         public readonly HashSet<uint> Withhold = new HashSet<uint>();
+
+        /// <summary>
+        /// When set, frames of these ids sent to the client carry these bytes after their own
+        /// fields: the part of a protocol that only the client's Lua reads.
+        /// </summary>
+        public readonly Dictionary<uint, byte[]> Extend = new Dictionary<uint, byte[]>();
 
         public int Port { get; private set; }
 
@@ -198,6 +205,15 @@ namespace GameServer
             {
                 COctetsStream oBody = new COctetsStream();
                 oBody.Marshal(oData);
+                byte[] pExtend;
+                lock (m_pServer.m_oLock)
+                {
+                    m_pServer.Extend.TryGetValue(dwProtocolID, out pExtend);
+                }
+                if (pExtend != null)
+                {
+                    oBody.PushBack(pExtend);
+                }
                 _Send(dwProtocolID, oBody);
             }
 
@@ -339,6 +355,9 @@ namespace GameServer
                         break;
                     case RpcC2GReq_Ping.PROTOCOL_TYPE:
                         _OnPing(oFrame);
+                        break;
+                    case RpcC2MReq_GetChargeSn.PROTOCOL_TYPE:
+                        _OnGetChargeSn(oFrame);
                         break;
                     case PtcC2RReq_Logout.PROTOCOL_TYPE:
                         _Send(PtcR2CNtf_Logout.PROTOCOL_TYPE, new PtcR2CNtf_Logout());
@@ -487,6 +506,32 @@ namespace GameServer
                 oRes.Marshal(dwTag & 0x7FFFFFFF);
                 oRes.Marshal(new PingRes());
                 _Send(RpcC2GReq_Ping.PROTOCOL_TYPE, oRes);
+            }
+
+            /// <summary>
+            /// The order serial for a charge: "account_type_subID_n", n counting the session's
+            /// orders. The client goes on to pay only when the part before the first '_' is its
+            /// account ID.
+            /// </summary>
+            private void _OnGetChargeSn(CFrame oFrame)
+            {
+                uint dwTag = 0;
+                oFrame.m_oBody.UnMarshal(ref dwTag);
+                if ((dwTag & 0x80000000) == 0)
+                {
+                    return;
+                }
+                GetChargeSnArg oArg = new GetChargeSnArg();
+                oFrame.m_oBody.UnMarshal(oArg);
+
+                GetChargeSnRes oSnRes = new GetChargeSnRes();
+                oSnRes.m_strChargeSn = string.Format("{0}_{1}_{2}_{3}", m_pSession.m_qwAccountID, (int)oArg.m_eRMBChargeType, oArg.m_dwSubID, ++m_pSession.m_dwChargeCount);
+                m_pServer.Log("GameServer: charge serial " + oSnRes.m_strChargeSn);
+
+                COctetsStream oRes = new COctetsStream();
+                oRes.Marshal(dwTag & 0x7FFFFFFF);
+                oRes.Marshal(oSnRes);
+                _Send(RpcC2MReq_GetChargeSn.PROTOCOL_TYPE, oRes);
             }
         }
     }
