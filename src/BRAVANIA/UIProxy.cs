@@ -281,7 +281,7 @@ namespace BRAVANIA
 
             public void ShowGetItemTip(uint dwItemID, uint numItem)
             {
-                ItemConf item = CSingletonCore.Instance().Core.TableMgr.ItemTable.GetItem(dwItemID);
+                ItemConf item = CSingletonCore.Instance().Core.ItemTableMgr.GetItem(dwItemID);
                 if (null == item)
                 {
                     return;
@@ -299,7 +299,7 @@ namespace BRAVANIA
                 List<string> tips = new List<string>();
                 foreach (ItemChangeInfo info in items)
                 {
-                    ItemConf item = CSingletonCore.Instance().Core.TableMgr.ItemTable.GetItem(info.m_dwItemID);
+                    ItemConf item = CSingletonCore.Instance().Core.ItemTableMgr.GetItem(info.m_dwItemID);
                     if (null != item)
                     {
                         tips.Add(GetItemString(item.m_strItemName, info.m_wItemDelta));
