@@ -5,6 +5,7 @@
 // anything else to the core's GM commands (CoreProxy.SendGMCmd).
 //
 // Usage: Runner [--resources DIR] [--patch-server URL] [--frames N]
+//        Runner --build-tables DIR   (makes the binary tables, see TableBuilder)
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -18,6 +19,10 @@ public static class Program
 
     public static int Main(string[] args)
     {
+        if (args.Length == 2 && args[0] == "--build-tables")
+        {
+            return TableBuilder.Build(args[1]);
+        }
         string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
         int frames = -1;
         for (int i = 0; i + 1 < args.Length; i += 2)
