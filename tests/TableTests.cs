@@ -107,6 +107,14 @@ public class TableTests : IDisposable
     }
 
     [Fact]
+    public void LfTableKeepsItsOneCellLines()
+    {
+        string strDir = _Tables("battle/Drop.txt", "drop\nDropID\n7\n\n8\n");
+        CTableMgr oMgr = _Load(strDir, false, true);
+        Assert.Equal(new ushort[] { 7, 8 }, oMgr.DropTable.GetAllDropConf().Keys);
+    }
+
+    [Fact]
     public void KeyRepeatedAfterAnotherKeyFailsTheTableLoad()
     {
         string strDir = _Tables("battle/Drop.txt", "drop\titem\r\nDropID\tItemID\r\n7\t1\r\n7\t2\r\n8\t3\r\n7\t4\r\n");

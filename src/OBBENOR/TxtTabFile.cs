@@ -124,8 +124,8 @@ namespace OBBENOR
         {
             m_strFileBuffer = strBuffer;
 
-            // True until the first cell of a line is seen; blank lines therefore never add an
-            // empty row.
+            // True until the first cell of a line is seen. An empty LF line adds no row; an
+            // empty CRLF line adds a row of one empty cell.
             bool bRow = true;
 
             UInt32 dwRow = 0;
@@ -177,9 +177,9 @@ namespace OBBENOR
                         }
                         else
                         {
-                            // A line break before any cell on this line only moves the next cell
-                            // start past it.
-                            if (bRow)
+                            // A line break on an empty line only moves the next cell start past
+                            // it; on a line of one cell it closes that cell below.
+                            if (bRow && i == oCellValue.m_dwOffset)
                             {
                                 oCellValue.m_dwOffset = (i + 1);
 
