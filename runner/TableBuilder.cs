@@ -39,8 +39,9 @@ public static class TableBuilder
             return 1;
         }
 
-        // CreateOctetsFile opens its file without truncating it, so old files go first.
-        foreach (string strOld in Directory.GetFiles(Path.Combine(strDir, "Tables"), "*.txt.bytes", SearchOption.AllDirectories))
+        // CreateOctetsFile opens its files without truncating them, so old ones go first (split
+        // tables write Name.txt.bytes and the parts Name.txt1.bytes, Name.txt2.bytes...).
+        foreach (string strOld in Directory.GetFiles(Path.Combine(strDir, "Tables"), "*.txt*.bytes", SearchOption.AllDirectories))
         {
             File.Delete(strOld);
         }
