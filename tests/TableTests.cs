@@ -69,6 +69,7 @@ public class TableTests : IDisposable
 
         CTableMgr oText = _Load(strDir, true, true);
         CTableMgr oBinary = _Load(strDir, false, false);
+        Assert.True(oBinary.RealLoadAll());
 
         Assert.Equal(_Bytes(oText.BaseItemTable.GetAllItemConf()), _Bytes(oBinary.BaseItemTable.GetAllItemConf()));
         Assert.Equal(_Bytes(oText.DropTable.GetAllDropConf()), _Bytes(oBinary.DropTable.GetAllDropConf()));
