@@ -5,7 +5,6 @@
 // anything else to the core's GM commands (CoreProxy.SendGMCmd).
 //
 // Usage: Runner [--resources DIR] [--patch-server URL] [--frames N]
-//        Runner --build-tables DIR   (makes the binary tables, see TableBuilder)
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -19,10 +18,6 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        if (args.Length == 2 && args[0] == "--build-tables")
-        {
-            return TableBuilder.Build(args[1]);
-        }
         string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
         int frames = -1;
         for (int i = 0; i + 1 < args.Length; i += 2)
@@ -55,7 +50,15 @@ public static class Program
             while (lines.TryDequeue(out command))
             {
                 Console.WriteLine("> {0}", command);
-                Console.WriteLine(RunCommand(command) ? "ok" : "failed");
+                try
+                {
+                    Console.WriteLine(RunCommand(command) ? "ok" : "failed");
+                }
+                catch (Exception e)
+                {
+                    // As Unity does with a script's exception: log it and go on with the next frame.
+                    Console.WriteLine("Exception: {0}", e);
+                }
             }
             EngineLoop.RunFrame(FrameTime);
             Thread.Sleep((int)(FrameTime * 1000));

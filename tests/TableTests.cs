@@ -1,6 +1,6 @@
 // The data tables through CTableMgr: the shipped text tables (runner/Resources/Tables) with a few
 // tables of tests/Data/tables laid over them, loaded from text and from the binary form that
-// CTableMgr.CreateAllOctetsFile makes (runner --build-tables).
+// CTableMgr.CreateAllOctetsFile makes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +11,25 @@ using Xunit;
 public class TableTests : IDisposable
 {
     private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "tabletests-" + Guid.NewGuid().ToString("N"));
+
+    /// <summary>Reads the tables straight from the folder, as text or as bytes.</summary>
+    private class DiskFileReader : IFileReader
+    {
+        public string ReadFile(string strPath)
+        {
+            return File.Exists(strPath) ? File.ReadAllText(strPath) : string.Empty;
+        }
+
+        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream)
+        {
+            if (!File.Exists(strFilePath))
+            {
+                return false;
+            }
+            roOctetsStream.PushBack(File.ReadAllBytes(strFilePath));
+            return true;
+        }
+    }
 
     private static string _Source([CallerFilePath] string strFile = "")
     {
@@ -42,7 +61,7 @@ public class TableTests : IDisposable
     private static CTableMgr _Load(string strDir, bool bRealLoad, bool bIsTabFile)
     {
         CTableMgr oMgr = new CTableMgr();
-        Assert.True(oMgr.Init(strDir, new TableBuilder.DiskFileReader(), bRealLoad, "and", bIsTabFile));
+        Assert.True(oMgr.Init(strDir, new DiskFileReader(), bRealLoad, "and", bIsTabFile));
         return oMgr;
     }
 
@@ -65,9 +84,8 @@ public class TableTests : IDisposable
     public void TextAndBinaryTablesLoadEqualAndFindRows()
     {
         string strDir = _Tables();
-        Assert.Equal(0, TableBuilder.Build(strDir));
-
         CTableMgr oText = _Load(strDir, true, true);
+        Assert.True(oText.CreateAllOctetsFile());
         CTableMgr oBinary = _Load(strDir, false, false);
         Assert.True(oBinary.RealLoadAll());
 
@@ -126,14 +144,14 @@ public class TableTests : IDisposable
     public void OnlineRewardOfAnUnknownItemFailsTheCheck()
     {
         string strDir = _Tables("common/OnlineRewards.txt", "day\tminute\titem\tcount\r\nDay\tMinute\tItemID\tItemCount\r\n1\t5\t1003\t2\r\n");
-        Assert.False(new CTableMgr().Init(strDir, new TableBuilder.DiskFileReader(), true, "and", true));
+        Assert.False(new CTableMgr().Init(strDir, new DiskFileReader(), true, "and", true));
     }
 
     [Fact]
     public void TruncatedBinaryTableFailsToLoad()
     {
         string strDir = _Tables();
-        Assert.Equal(0, TableBuilder.Build(strDir));
+        Assert.True(_Load(strDir, true, true).CreateAllOctetsFile());
         string strBytes = Path.Combine(strDir, "Tables", "battle", "Drop.txt.bytes");
         byte[] pData = File.ReadAllBytes(strBytes);
         File.WriteAllBytes(strBytes, pData[..(pData.Length - 1)]);

@@ -82,6 +82,32 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// The app goes to the background (true) or comes back (false): OnApplicationPause is
+        /// sent to every live behaviour, as Unity does on a device.
+        /// </summary>
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour b in Snapshot())
+                if (IsLive(b) && b.m_awoken)
+                    Messages.Call(b, "OnApplicationPause", paused);
+        }
+
+        /// <summary>
+        /// What Unity does when the player quits: OnApplicationQuit to every live behaviour, then
+        /// every object is destroyed (OnDisable, OnDestroy).
+        /// </summary>
+        public static void Shutdown()
+        {
+            foreach (MonoBehaviour b in Snapshot())
+                if (IsLive(b) && b.m_awoken)
+                    Messages.Call(b, "OnApplicationQuit");
+            foreach (GameObject go in SceneObjects())
+                if (go.transform.parent == null)
+                    DestroyNow(go);
+            s_pendingDestroy.Clear();
+        }
+
+        /// <summary>
         /// Drops every object and resets time: a new empty scene (for hosts that run several
         /// sessions in one process, such as tests).
         /// </summary>
@@ -297,7 +323,6 @@ namespace UnityEngine
             GameObject level = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
             if (level != null)
                 Object.Instantiate(level).name = name;
-            Application.SetLoadedLevel(name);
             foreach (MonoBehaviour b in Snapshot())
                 if (IsLive(b) && b.isActiveAndEnabled)
                     Messages.Call(b, "OnLevelWasLoaded", 0);
@@ -319,7 +344,7 @@ namespace UnityEngine
                         timer.DueTime += timer.RepeatRate;
                     else
                         b.m_invokes.Remove(timer);
-                    if (!b.m_gameObject.activeInHierarchy && timer.RepeatRate <= 0f)
+                    if (!b.m_gameObject.activeInHierarchy)
                         continue;
                     Messages.Call(b, timer.MethodName);
                     if (!IsLive(b))
