@@ -36,10 +36,15 @@ public class TableTests : IDisposable
         return Path.GetDirectoryName(strFile);
     }
 
+    private static string _Shipped()
+    {
+        return Path.Combine(_Source(), "..", "runner", "Resources", "Tables");
+    }
+
     /// <summary>The shipped text tables, then tests/Data/tables over them, then the given files.</summary>
     private string _Tables(params string[] oFiles)
     {
-        _Copy(Path.Combine(_Source(), "..", "runner", "Resources", "Tables"), "*.txt");
+        _Copy(_Shipped(), "*.txt");
         _Copy(Path.Combine(_Source(), "Data", "tables"), "*.txt");
         for (int i = 0; i + 1 < oFiles.Length; i += 2)
         {
@@ -77,6 +82,23 @@ public class TableTests : IDisposable
         if (Directory.Exists(m_strDir))
         {
             Directory.Delete(m_strDir, true);
+        }
+    }
+
+    [Fact]
+    public void ShippedBinaryTablesAreMadeFromTheShippedText()
+    {
+        _Copy(_Shipped(), "*.txt");
+        Assert.True(_Load(m_strDir + Path.DirectorySeparatorChar, true, true).CreateAllOctetsFile());
+
+        string[] oMade = Directory.GetFiles(Path.Combine(m_strDir, "Tables"), "*.txt*.bytes", SearchOption.AllDirectories);
+        Assert.Equal(oMade.Length, Directory.GetFiles(_Shipped(), "*.txt*.bytes", SearchOption.AllDirectories).Length);
+        foreach (string strMade in oMade)
+        {
+            string strRel = Path.GetRelativePath(Path.Combine(m_strDir, "Tables"), strMade);
+            string strShipped = Path.Combine(_Shipped(), strRel);
+            Assert.True(File.Exists(strShipped) && File.ReadAllBytes(strShipped).AsSpan().SequenceEqual(File.ReadAllBytes(strMade)),
+                strRel + " is not made from the text table beside it (run runner/TableBuild)");
         }
     }
 
