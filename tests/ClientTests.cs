@@ -1,5 +1,6 @@
 // The client's start on the shipped data (runner/Resources), the patch check, and ZipUtility.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
@@ -199,6 +200,45 @@ public class ClientTests : IDisposable
             // death clip.
             CoreProxy.SendGMCmd("SetHP " + role.CoreUnit.UnitID + " 0");
             Assert.True(RunUntil(() => role.Model.animation.IsPlaying("dead"), 100), m_log.ToString());
+        }
+        finally
+        {
+            server.Stop();
+            Directory.Delete(resources, true);
+        }
+    }
+
+    [Fact]
+    public void CampaignWinShowsTheFinishScreenWithTheReward()
+    {
+        GameServer.CGameServer server = new GameServer.CGameServer();
+        string resources = StartLoggedIn(server);
+        try
+        {
+            GameCore.CCore core = GameCore.CSingletonCore.Instance().Core;
+            // The hero teams per map type, as the login reply carries them.
+            List<HeroTeamInfo> teams = core.Account.AccountInfo.m_oAccountSummary.m_oVecHeroTeamInfo;
+            while (teams.Count <= (int)EMapType.EMT_COUNT)
+            {
+                teams.Add(new HeroTeamInfo());
+            }
+
+            LuaScriptMgr.Instance.CallLuaFunction("EnterMap", 2);
+            Assert.True(RunUntil(() => null != PVEState.Instance && m_log.ToString().Contains("AfterEnterScene: 2"), 600), m_log.ToString());
+
+            // The server's drop notice for the mission.
+            PtcG2CNtf_BattleDrops drops = new PtcG2CNtf_BattleDrops();
+            drops.m_wMapID = 2;
+            drops.m_oDrops.m_nGold = 1234;
+            drops.Process(core, 0);
+
+            CoreProxy.SendGMCmd("WinCampaign");
+            UILabel gold = null;
+            Assert.True(RunUntil(() => null != PveFinishUI.Instance
+                && null != (gold = PveFinishUI.Instance.transform.Find("Loot_Item/Loot/Grid/Gold/number_have").GetComponent<UILabel>())
+                && gold.text == "1234", 600), m_log.ToString());
+            Assert.True(PveFinishUI.Instance.transform.Find("Loot_Item/Loot/Grid/Gold").gameObject.activeSelf);
+            Assert.True(PveFinishUI.Instance.transform.Find("Map_Name/Win").gameObject.activeSelf);
         }
         finally
         {
