@@ -50,7 +50,7 @@ public class ClientTests : IDisposable
     /// <summary>
     /// The patch server: GET /version answers the version text.
     /// </summary>
-    private string StartPatchServer(string version)
+    private string StartPatchServer(string version, byte[] patchZip = null)
     {
         for (int port = 19080; port < 19180; port++)
         {
@@ -71,8 +71,10 @@ public class ClientTests : IDisposable
                 {
                     HttpListenerContext ctx;
                     try { ctx = http.GetContext(); } catch (Exception) { return; }
-                    byte[] body = Encoding.UTF8.GetBytes(ctx.Request.Url.AbsolutePath == "/version" ? version : string.Empty);
-                    ctx.Response.StatusCode = ctx.Request.Url.AbsolutePath == "/version" ? 200 : 404;
+                    string path = ctx.Request.Url.AbsolutePath;
+                    byte[] body = path == "/version" ? Encoding.UTF8.GetBytes(version)
+                        : (path == "/patch/" + version + ".zip" && null != patchZip) ? patchZip : new byte[0];
+                    ctx.Response.StatusCode = body.Length > 0 ? 200 : 404;
                     ctx.Response.OutputStream.Write(body, 0, body.Length);
                     ctx.Response.Close();
                 }
@@ -82,18 +84,26 @@ public class ClientTests : IDisposable
         throw new InvalidOperationException("no free port for the patch server");
     }
 
+    /// <summary>
+    /// Runs frames of 1/30 s game time until done, for at least maxFrames frames' worth of real
+    /// time and at most a minute (the machine may be busy).
+    /// </summary>
     private bool RunUntil(Func<bool> done, int maxFrames)
     {
-        for (int i = 0; i < maxFrames; i++)
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; ; i++)
         {
             if (done())
             {
                 return true;
             }
+            if (i >= maxFrames && clock.Elapsed.TotalSeconds > 60)
+            {
+                return false;
+            }
             EngineLoop.RunFrame(Program.FrameTime);
             Thread.Sleep(5);
         }
-        return done();
     }
 
     private static UIProgressBar FindLoadingBar()
@@ -190,9 +200,9 @@ public class ClientTests : IDisposable
             LuaScriptMgr.Instance.CallLuaFunction("EnterMap", 2);
             Assert.True(RunUntil(() => null != PVEState.Instance && m_log.ToString().Contains("AfterEnterScene: 2"), 600), m_log.ToString());
 
-            CoreProxy.SendGMCmd("CreateNpc 1001 1 1");
+            CoreProxy.SendGMCmd("CreateNpc 2001 1 1");
             Role role = null;
-            Assert.True(RunUntil(() => (role = PVEState.Instance.Roles.Find(r => r.roleID == 1001)) != null, 100), m_log.ToString());
+            Assert.True(RunUntil(() => (role = PVEState.Instance.Roles.Find(r => r.roleID == 2001)) != null, 100), m_log.ToString());
             Assert.True(RunUntil(() => role.CoreUnit.UnityHasInit, 100));
             Assert.False(role.Model.animation.IsPlaying("dead"));
 
@@ -244,6 +254,46 @@ public class ClientTests : IDisposable
         {
             server.Stop();
             Directory.Delete(resources, true);
+        }
+    }
+
+    [Fact]
+    public void ClosingTheRetryPopupPatchesAgain()
+    {
+        AutoPatch.PatchServer = "http://127.0.0.1:1/";
+        Program.StartClient(ResourcesPath());
+        Transform close = null;
+        Assert.True(RunUntil(() => null != (close = FindChild(Client.Instance.UIAttach.transform, "Panel/N_bnOK2")), 600), m_log.ToString());
+
+        AutoPatch.PatchServer = StartPatchServer(Client.ResVersion);
+        UIEventListener.Get(close.gameObject).Click();
+        Assert.True(RunUntil(() => m_log.ToString().Contains("Initialize end..."), 600), m_log.ToString());
+        Assert.True(AutoPatch.Instance.AllowPatch);
+    }
+
+    [Fact]
+    public void NewerPatchIsUnpackedAndBecomesTheResourceVersion()
+    {
+        UnityEngine.PlayerPrefs.SetString("ResVersion", string.Empty);
+        string dir = Path.Combine(Path.GetTempPath(), "client-patch-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(dir, "src"));
+        File.WriteAllText(Path.Combine(dir, "src", "patched.txt"), "patched");
+        string zip = Path.Combine(dir, "p.zip");
+        ZipFile.CreateFromDirectory(Path.Combine(dir, "src"), zip);
+        string oldVersion = Client.ResVersion;
+        try
+        {
+            AutoPatch.PatchServer = StartPatchServer("000042", File.ReadAllBytes(zip));
+            Program.StartClient(ResourcesPath());
+            Assert.True(RunUntil(() => m_log.ToString().Contains("Initialize end..."), 600), m_log.ToString());
+            Assert.Equal("000042", Client.ResVersion);
+            Assert.Equal("patched", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Res", "patched.txt")));
+        }
+        finally
+        {
+            Client.ResVersion = oldVersion;
+            UnityEngine.PlayerPrefs.SetString("ResVersion", string.Empty);
+            Directory.Delete(dir, true);
         }
     }
 

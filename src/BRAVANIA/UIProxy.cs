@@ -1186,19 +1186,32 @@ namespace BRAVANIA
                 m_speechChannels[go] = new uint[] { channelID, targetID };
             }
 
+            /// <summary>
+            /// A voice message's file: persistentDataPath/Audio/{sender}_{time}.amr.
+            /// </summary>
             public string GetAudioFilename(core.chat.ChatMessage msg)
             {
-                return Path.Combine(Application.persistentDataPath, "Audio", string.Format("{0}.amr", msg.GetHashCode()));
+                return Path.Combine(Application.persistentDataPath, "Audio", string.Format("{0}_{1}.amr", msg.SourceID, msg.Time));
             }
 
             public void SaveAudioFile(core.chat.ChatMessage msg)
             {
-                Logger.LogWarning("Voice chat is not available.");
+                if (null == msg.Voice || msg.Voice.Count == 0)
+                {
+                    return;
+                }
+                string file = GetAudioFilename(msg);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllBytes(file, msg.Voice.ToArray());
             }
 
+            /// <summary>
+            /// The voice SDK plays the saved file; its stand-in has no player, so this only saves it.
+            /// </summary>
             public void PlayAudio(core.chat.ChatMessage msg)
             {
-                Logger.LogWarning("Voice chat is not available.");
+                SaveAudioFile(msg);
+                Logger.LogWarning("No voice player for {0}", GetAudioFilename(msg));
             }
             #endregion
 
