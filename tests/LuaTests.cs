@@ -172,6 +172,22 @@ public class LuaTests
     }
 
     [Fact]
+    public void ExtendedProtocolLuaDoesNotClaimRunsBothSides()
+    {
+        using (LoggedInClient client = new LoggedInClient())
+        {
+            COctetsStream extend = new COctetsStream();
+            extend.PushBackCompactUint32(7);
+            client.Server.Extend[PtcX2CAck_GMMessage.PROTOCOL_TYPE] = extend.Data().AsSpan(0, (int)extend.Size()).ToArray();
+
+            CoreProxy.SendGMCmd("!hello");
+
+            Assert.True(client.RunUntil(() => client.Log.Contains("GM EGMMT_SERVER_DEBUG hello: ok"), 300), client.LuaSeen + "\n" + client.Log);
+            Assert.Contains(string.Format("process {0} 7", PtcX2CAck_GMMessage.PROTOCOL_TYPE), client.LuaSeen);
+        }
+    }
+
+    [Fact]
     public void LuaTimerFiresAndAKilledOneDoesNot()
     {
         using (LoggedInClient client = new LoggedInClient())
