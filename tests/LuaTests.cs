@@ -47,6 +47,8 @@ public sealed class LoggedInClient : IDisposable
 
     private void Start(string source)
     {
+        // A fresh app: no core left in the singleton by an earlier test (InitCore would close it).
+        CSingletonCore.Instance().Core = null;
         Server.Log = s => { };
         Server.Start(0);
         string shipped = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "runner", "Resources"));
