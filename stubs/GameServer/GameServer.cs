@@ -44,6 +44,11 @@ namespace GameServer
 
         public int Port { get; private set; }
 
+        /// <summary>When set, builds an RPC's result from its id and argument; null keeps the default result.</summary>
+        public Func<uint, CData, CData> RpcReply;
+
+        private static readonly System.Collections.Generic.SortedDictionary<uint, CRpc> sm_oRpcTemplates = new CProtocolCfgMgr().GetAllRpcTemplate();
+
         public void Start(int nPort)
         {
             m_oListener = new TcpListener(IPAddress.Loopback, nPort);
@@ -344,7 +349,10 @@ namespace GameServer
                         _Send(PtcR2CNtf_Logout.PROTOCOL_TYPE, new PtcR2CNtf_Logout());
                         break;
                     default:
-                        m_pServer.Log("GameServer: protocol " + oFrame.m_dwProtocolID + " not answered");
+                        if (!_OnRpc(oFrame))
+                        {
+                            m_pServer.Log("GameServer: protocol " + oFrame.m_dwProtocolID + " not answered");
+                        }
                         break;
                 }
             }
@@ -466,6 +474,35 @@ namespace GameServer
                 oAck.m_bResult = true;
                 oAck.m_strReturnInfo = oReq.m_strMessage;
                 _Send(PtcX2CAck_GMMessage.PROTOCOL_TYPE, oAck);
+            }
+
+            /// <summary>
+            /// Any other RPC the client calls gets its result type's default (error code 0, empty
+            /// lists), or the one RpcReply builds from the call's argument.
+            /// </summary>
+            private bool _OnRpc(CFrame oFrame)
+            {
+                CRpc pRpc;
+                if (!sm_oRpcTemplates.TryGetValue(oFrame.m_dwProtocolID, out pRpc))
+                {
+                    return false;
+                }
+                uint dwTag = 0;
+                oFrame.m_oBody.UnMarshal(ref dwTag);
+                if ((dwTag & 0x80000000) == 0)
+                {
+                    return true;
+                }
+                CData oArg = pRpc.GetArg().CreateData();
+                oFrame.m_oBody.UnMarshal(oArg);
+
+                Func<uint, CData, CData> oRpcReply = m_pServer.RpcReply;
+                CData oResult = oRpcReply != null ? oRpcReply(oFrame.m_dwProtocolID, oArg) : null;
+                COctetsStream oRes = new COctetsStream();
+                oRes.Marshal(dwTag & 0x7FFFFFFF);
+                oRes.Marshal(oResult ?? pRpc.GetRes().CreateData());
+                _Send(oFrame.m_dwProtocolID, oRes);
+                return true;
             }
 
             /// <summary>
