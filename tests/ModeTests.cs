@@ -87,8 +87,10 @@ public class ModeTests : IDisposable
         while (oInit.MoveNext())
         {
         }
-        // Replies go to their processors, as in the full client.
+        // Replies go to their processors and the UI messages are dispatched each frame, as in the
+        // full client.
         Set(Get(m_oCore, "m_pNetServerProcessor"), "m_bNotProcessProtocol", false);
+        Set(m_oCore, "m_bSmallClient", false);
         core.message.Dispatcher oDispatcher = new core.message.Dispatcher();
         Set(m_oCore, "MessageDispatcher", oDispatcher);
         // The shipped tables, loaded on first use.
@@ -101,6 +103,10 @@ public class ModeTests : IDisposable
         Set(m_oCore, "processManager", new core.process.ProcessManager());
         Set(m_oCore, "m_pFriendProcessor", new core.friend.FriendProcessor(m_oCore));
         Set(m_oCore, "m_pGuildProcessor", new core.guild.GuildProcessor(m_oCore));
+        Assert.True(m_oCore.RelationProcessor.Init(m_oCore, null, null));
+        CGmProcessor oGm = new CGmProcessor();
+        Assert.True(oGm.Init());
+        Set(m_oCore, "m_oGmProcessor", oGm);
         Set(m_oCore, "m_pGuardProcessor", new core.guild.GuardProcessor(m_oCore));
         Set(m_oCore, "m_pTianTiProcessor", new CTianTiProcessor(m_oCore));
         core.chat.ChatProcessor oChat = new core.chat.ChatProcessor(m_oCore);
@@ -110,6 +116,10 @@ public class ModeTests : IDisposable
         Assert.True(m_oCore.LoginAccount(1, "modetester", "token", string.Empty, "pc", "mac", 0));
         Assert.True(_Pump(() => m_oCallBack.m_oLogins.Count == 1), "no login reply");
         Assert.Equal(ECliRetCode.ECRC_SUCCESS, m_oCallBack.m_oLogins[0]);
+        lock (m_oServerPtcs)
+        {
+            m_oServerPtcs.Clear();
+        }
     }
 
     public void Dispose()
@@ -153,6 +163,128 @@ public class ModeTests : IDisposable
     private bool _Sent(uint dwProtocolID)
     {
         return _Pump(() => { lock (m_oServerPtcs) { return m_oServerPtcs.Contains(dwProtocolID); } });
+    }
+
+    private ulong _MyID()
+    {
+        return m_oCore.Account.GetAccountID();
+    }
+
+    /// <summary>Collects the UI messages of one type the core posts (the dispatcher runs each frame).</summary>
+    private List<core.message.Message> _Collect(core.message.MessageType eType)
+    {
+        List<core.message.Message> oMessages = new List<core.message.Message>();
+        m_oCore.MessageDispatcher.AddHandler(eType, m => oMessages.Add(m));
+        return oMessages;
+    }
+
+    private static TeamMemberData _Member(ulong qwRoleID, string strName)
+    {
+        TeamMemberData oMember = new TeamMemberData();
+        oMember.m_qwRoleID = qwRoleID;
+        oMember.m_strRoleName = strName;
+        oMember.m_bIsOnline = true;
+        return oMember;
+    }
+
+    [Fact]
+    public void TeamInviteIsSentAndTeamNoticesBuildTheTeam()
+    {
+        m_oCore.SendGMCmd("InviteTeam 77");
+        Assert.True(_Sent(PtcC2MReq_SendTeamInvite.PROTOCOL_TYPE), "team invite not sent");
+
+        PtcM2CNtf_TeamFullData oFull = new PtcM2CNtf_TeamFullData();
+        oFull.m_eTeamType = ETeamType.ETT_NORMAL_TEAM;
+        oFull.m_oTeamData.m_dwTeamID = 9;
+        oFull.m_oTeamData.m_qwTeamLeaderID = 77;
+        oFull.m_oTeamData.m_strTeamName = "nine";
+        oFull.m_oTeamData.m_oAllMemberInfo.Add(_Member(_MyID(), "me"));
+        oFull.m_oTeamData.m_oAllMemberInfo.Add(_Member(77, "other"));
+        m_oServer.Send(oFull);
+
+        CTeamInfoMgr oTeams = m_oCore.RelationProcessor.GetTeamInfoMgr(ETeamType.ETT_NORMAL_TEAM);
+        Assert.True(_Pump(() => oTeams.GetTeamInfoByTeamID(9) != null), "team data not applied");
+        CTeamInfo oTeam = oTeams.GetTeamInfoByRoleID(_MyID());
+        Assert.Equal(2u, oTeam.GetMemberCount());
+        Assert.Equal(77ul, oTeam.GetLeaderID());
+        Assert.Equal("nine", oTeam.GetTeamName());
+
+        // Another member leaving drops only that member; the player leaving drops the team.
+        PtcM2CNtf_TeamMemberLeave oLeave = new PtcM2CNtf_TeamMemberLeave();
+        oLeave.m_eTeamType = ETeamType.ETT_NORMAL_TEAM;
+        oLeave.m_qwLeaveMemberRoleID = 77;
+        m_oServer.Send(oLeave);
+        Assert.True(_Pump(() => oTeam.GetMemberCount() == 1), "member not removed");
+        Assert.Null(oTeams.GetTeamInfoByRoleID(77));
+
+        oLeave.m_qwLeaveMemberRoleID = _MyID();
+        m_oServer.Send(oLeave);
+        Assert.True(_Pump(() => oTeams.GetTeamCount() == 0), "team not dropped");
+    }
+
+    private static ClientFriendNode _Friend(ulong qwID, bool bOnline, uint dwGrade)
+    {
+        ClientFriendNode oNode = new ClientFriendNode();
+        oNode.m_qwAccountID = qwID;
+        oNode.m_bOnline = bOnline;
+        oNode.m_dwFightingGrade = dwGrade;
+        return oNode;
+    }
+
+    [Fact]
+    public void FriendListReplyReplacesTheListAndReachesTheUI()
+    {
+        m_oServer.RpcReply = (dwID, oArg) =>
+        {
+            if (dwID != (uint)PtcOpC2MRPC.GetFriends)
+            {
+                return null;
+            }
+            GetFriendsRes oRes = new GetFriendsRes();
+            oRes.m_oFriendList.Add(_Friend(30, false, 900));
+            oRes.m_oFriendList.Add(_Friend(31, true, 100));
+            return oRes;
+        };
+        List<core.message.Message> oUpdates = _Collect(core.message.MessageType.FriendListUpdate);
+        m_oCore.FriendProcessor.Friends.Add(5);
+
+        m_oCore.SendGMCmd("UpdateFriends");
+
+        Assert.True(_Pump(() => oUpdates.Count == 1), "no friend list update");
+        Assert.Equal(new List<ulong> { 30, 31 }, m_oCore.FriendProcessor.Friends);
+        Assert.Equal(2, ((core.friend.CFriendListUpdateMessage)oUpdates[0]).Friends.Count);
+        // Online friends first.
+        Assert.Equal(31ul, m_oCore.FriendProcessor.GetFriendDetails()[0].m_qwAccountID);
+        Assert.True(m_oCore.FriendProcessor.IsFriend(30));
+        Assert.False(m_oCore.FriendProcessor.IsFriend(5));
+    }
+
+    [Fact]
+    public void MyGuildReplyLoadsTheGuildAndAFailureReportsNone()
+    {
+        ECliRetCode eResult = ECliRetCode.ECRC_SUCCESS;
+        m_oServer.RpcReply = (dwID, oArg) =>
+        {
+            if (dwID != (uint)FriendRpcStubDefine.MsgRpcReq_GetMyGuild)
+            {
+                return null;
+            }
+            GetMyGuildRes oRes = new GetMyGuildRes();
+            oRes.m_eResult = eResult;
+            oRes.m_oData.m_strGuildName = "guild";
+            return oRes;
+        };
+        List<core.message.Message> oUpdates = _Collect(core.message.MessageType.MyGuildDataUpdated);
+
+        m_oCore.SendGMCmd("GetMyGuild");
+        Assert.True(_Pump(() => oUpdates.Count == 1), "no guild update");
+        Assert.Equal("guild", m_oCore.GuildProcessor.GetGuildData().m_strGuildName);
+
+        eResult = ECliRetCode.ECRC_FAIL;
+        m_oCore.SendGMCmd("GetMyGuild");
+        Assert.True(_Pump(() => oUpdates.Count == 2), "no guild update on failure");
+        Assert.Null(((core.guild.CMyGuildUpdatedMessage)oUpdates[1]).MyGuild);
+        Assert.Equal("guild", m_oCore.GuildProcessor.GetGuildData().m_strGuildName);
     }
 
     [Fact]

@@ -101,6 +101,20 @@ namespace GameServer
 
         public event Action<ulong, uint, uint> OnGameFrame;     // session, protocol id, seq
 
+        /// <summary>Sends a server-side message (a notice or an ack) to every bound client link.</summary>
+        public void Send(CProtocol oProtocol)
+        {
+            List<CConnection> oConnections;
+            lock (m_oLock)
+            {
+                oConnections = new List<CConnection>(m_oConnections);
+            }
+            foreach (CConnection oConnection in oConnections)
+            {
+                oConnection.SendIfBound(oProtocol);
+            }
+        }
+
         private void _AcceptLoop()
         {
             while (!m_bStopping)
@@ -196,6 +210,14 @@ namespace GameServer
                 lock (m_pServer.m_oLock)
                 {
                     m_pServer.m_oConnections.Remove(this);
+                }
+            }
+
+            public void SendIfBound(CProtocol oProtocol)
+            {
+                if (m_pSession != null)
+                {
+                    _Send(oProtocol.GetProtocolID(), oProtocol);
                 }
             }
 
@@ -495,6 +517,7 @@ namespace GameServer
                 }
                 CData oArg = pRpc.GetArg().CreateData();
                 oFrame.m_oBody.UnMarshal(oArg);
+                m_pServer.Log("GameServer: rpc " + oFrame.m_dwProtocolID + " answered");
 
                 Func<uint, CData, CData> oRpcReply = m_pServer.RpcReply;
                 CData oResult = oRpcReply != null ? oRpcReply(oFrame.m_dwProtocolID, oArg) : null;
