@@ -287,6 +287,162 @@ public class ModeTests : IDisposable
         Assert.Equal("guild", m_oCore.GuildProcessor.GetGuildData().m_strGuildName);
     }
 
+    private static ShopTypeDBData _Goods(params ushort[] oGoodsIDs)
+    {
+        ShopTypeDBData oData = new ShopTypeDBData();
+        foreach (ushort wGoodsID in oGoodsIDs)
+        {
+            ShopGoodsData oGoods = new ShopGoodsData();
+            oGoods.m_wGoodsID = wGoodsID;
+            oGoods.m_wBuyCount = 1;
+            oData.m_oShopGoods.Add(oGoods);
+        }
+        return oData;
+    }
+
+    [Fact]
+    public void ShopOpenReplyFillsTheShopAndARefusedOneKeepsIt()
+    {
+        ECliRetCode eResult = ECliRetCode.ECRC_SUCCESS;
+        ushort wGoodsID = 11;
+        m_oServer.RpcReply = (dwID, oArg) =>
+        {
+            if (dwID != RpcC2GReq_OpenShop.PROTOCOL_TYPE)
+            {
+                return null;
+            }
+            ShopOpenReqRes oRes = new ShopOpenReqRes();
+            oRes.m_eErrCode = eResult;
+            oRes.m_oGoodsToSell = _Goods(wGoodsID, 12);
+            return oRes;
+        };
+        List<core.message.Message> oOpened = _Collect(core.message.MessageType.UpdateShopGoods);
+        CShopBag oShop = m_oCore.Account.ShopBag;
+
+        oShop.SendOpenShopReq(3);
+        Assert.True(_Pump(() => oOpened.Count == 1), "no shop reply");
+        Assert.Equal(11, oShop.GetShopData(3).m_oShopGoods[0].m_wGoodsID);
+        Assert.Equal(ECliRetCode.ECRC_SUCCESS, ((ShopOpenResultMsg)oOpened[0]).ErrCode);
+
+        // A refused reply is reported but leaves the goods shown.
+        eResult = ECliRetCode.ECRC_FAIL;
+        wGoodsID = 99;
+        oShop.SendOpenShopReq(3);
+        Assert.True(_Pump(() => oOpened.Count == 2), "no reply to the refused open");
+        Assert.Equal(11, oShop.GetShopData(3).m_oShopGoods[0].m_wGoodsID);
+        Assert.Equal(ECliRetCode.ECRC_FAIL, ((ShopOpenResultMsg)oOpened[1]).ErrCode);
+    }
+
+    private static MailDataInfo _Mail(uint dwMailID)
+    {
+        MailDataInfo oMail = new MailDataInfo();
+        oMail.m_dwMailID = dwMailID;
+        return oMail;
+    }
+
+    [Fact]
+    public void MailAcksMarkReadAndDeleteOnlyWhatTheServerAllowed()
+    {
+        PtcM2CNtf_AddMail oAdd = new PtcM2CNtf_AddMail();
+        oAdd.m_dwMaxMailID = 4;
+        oAdd.m_oNewMail = _Mail(4);
+        m_oServer.Send(oAdd);
+        CMailBag oMail = m_oCore.Account.MailBag;
+        Assert.True(_Pump(() => oMail.GetMailList().Count == 1), "mail not added");
+        Assert.Equal(1, oMail.GetUnReadMailCount());
+
+        Assert.True(oMail.ReadMailReq(4));
+        Assert.True(_Sent(PtcC2GReq_ReadMail.PROTOCOL_TYPE), "read request not sent");
+        PtcG2CAck_ReadMail oRead = new PtcG2CAck_ReadMail();
+        oRead.m_dwMailID = 4;
+        m_oServer.Send(oRead);
+        Assert.True(_Pump(() => oMail.GetUnReadMailCount() == 0), "mail not marked read");
+
+        List<core.message.Message> oDeleted = _Collect(core.message.MessageType.DeleteMail);
+        PtcG2CAck_DeleteMail oDelete = new PtcG2CAck_DeleteMail();
+        oDelete.m_dwMailID = 4;
+        oDelete.m_eErrCode = ECliRetCode.ECRC_FAIL;
+        m_oServer.Send(oDelete);
+        Assert.True(_Pump(() => oDeleted.Count == 1), "no delete ack");
+        Assert.Single(oMail.GetMailList());
+        oDelete.m_eErrCode = ECliRetCode.ECRC_SUCCESS;
+        m_oServer.Send(oDelete);
+        Assert.True(_Pump(() => oDeleted.Count == 2), "no second delete ack");
+        Assert.Empty(oMail.GetMailList());
+    }
+
+    [Fact]
+    public void StarBoxOpensOnlyWhenOpenableAndTheReplyMarksItOpened()
+    {
+        CampaignProcessor oCampaign = m_oCore.GetCampaign();
+        StarBaoBoxInfo oLocked = new StarBaoBoxInfo();
+        oLocked.m_eStarBaoBoxState = EStarBaoBoxState.ESBBS_CAN_NOT_OPEN;
+        StarBaoBoxInfo oOpenable = new StarBaoBoxInfo();
+        oOpenable.m_eStarBaoBoxState = EStarBaoBoxState.ESBBS_CAN_OPEN;
+        oCampaign.OnAddStarBaoBoxInfo(2, 1, oLocked);
+        oCampaign.OnAddStarBaoBoxInfo(2, 1, oOpenable);
+        List<core.message.Message> oOpened = _Collect(core.message.MessageType.OpenBoxBoxResult);
+
+        Assert.False(oCampaign.OpenStarBaoBox(2, 1, 0));
+        Assert.False(oCampaign.OpenStarBaoBox(2, 1, 2));
+        Assert.Equal(1, oCampaign.GetCurStarBaoBoxIndex(2, 1));
+
+        m_oCore.SendGMCmd("OpenStarBaoBox 2 1");
+
+        Assert.True(_Pump(() => oOpened.Count == 1), "no star box reply");
+        Assert.Equal(EStarBaoBoxState.ESBBS_OPENED, oOpenable.m_eStarBaoBoxState);
+        Assert.Equal(1u, ((OpenStarBaoBoxMessage)oOpened[0]).m_dwIndex);
+        Assert.Equal(-1, oCampaign.GetCurStarBaoBoxIndex(2, 1));
+    }
+
+    [Fact]
+    public void TowersResetAckAppliesOnlyOnSuccess()
+    {
+        HundredsTowersProcessor oTowers = m_oCore.GetHundredsTowers();
+        HundredsTowersInfo oInfo = oTowers.GetCurrentInfo();
+        oInfo.m_dwCurrentLayer = 7;
+        oInfo.m_dwLeftCount = 0;
+
+        m_oCore.SendGMCmd("ResetTowers");
+        Assert.True(_Sent(PtcC2GReq_ResetHundredsTowers.PROTOCOL_TYPE), "reset not sent");
+
+        PtcG2CAck_ResetHundredsTowers oAck = new PtcG2CAck_ResetHundredsTowers();
+        oAck.m_eResult = ECliRetCode.ECRC_FAIL;
+        oAck.m_dwLeftCount = 1;
+        m_oServer.Send(oAck);
+        oAck.m_eResult = ECliRetCode.ECRC_SUCCESS;
+        oAck.m_dwResetCount = 1;
+        m_oServer.Send(oAck);
+
+        Assert.True(_Pump(() => oInfo.m_dwCurrentLayer == 1), "reset not applied");
+        Assert.Equal(1u, oInfo.m_dwLeftCount);
+        Assert.Equal(1u, oInfo.m_dwResetCount);
+    }
+
+    [Fact]
+    public void ChargePackageAckRecordsTheGiftOnlyOnSuccess()
+    {
+        AccountMainData oMain = m_oCore.Account.AccountInfo.m_oAccountMainData;
+
+        m_oCore.SendGMCmd("GiveChargePackage");
+        Assert.True(_Sent(PtcC2GReq_GiveChargePackage.PROTOCOL_TYPE), "charge package request not sent");
+
+        PtcG2CAck_GiveChargePackage oAck = new PtcG2CAck_GiveChargePackage();
+        oAck.m_eErrCode = ECliRetCode.ECRC_FAIL;
+        m_oServer.Send(oAck);
+        PtcG2CAck_BuyVipPackage oVip = new PtcG2CAck_BuyVipPackage();
+        oVip.m_eErrCode = ECliRetCode.ECRC_SUCCESS;
+        oVip.m_wVipLevel = 2;
+        m_oServer.Send(oVip);
+        Assert.True(_Pump(() => !m_oCore.Account.CanBuyVipPackage(2)), "vip package not recorded");
+        Assert.False(oMain.m_bHasGaveChangePackage);
+
+        oAck.m_eErrCode = ECliRetCode.ECRC_SUCCESS;
+        m_oServer.Send(oAck);
+        Assert.True(_Pump(() => oMain.m_bHasGaveChangePackage), "charge package not recorded");
+        Assert.True(m_oCore.Account.CanBuyVipPackage(3));
+    }
+
     [Fact]
     public void LoginBuildsTheModeProcessors()
     {
