@@ -444,6 +444,114 @@ public class ModeTests : IDisposable
     }
 
     [Fact]
+    public void TaskNoticesKeepTheListAndAFinishedTaskIsRecorded()
+    {
+        PtcG2CNtf_UpdateTaskList oList = new PtcG2CNtf_UpdateTaskList();
+        oList.m_oCurTask[3] = new TaskShowData();
+        oList.m_oCurTask[64] = new TaskShowData();
+        m_oServer.Send(oList);
+        CTaskBag oTasks = m_oCore.Account.TaskBag;
+        Assert.True(_Pump(() => oTasks.GetTasks().Count == 2), "task list not applied");
+
+        List<core.message.Message> oChanged = _Collect(core.message.MessageType.TaskStateChange);
+        PtcG2CNtf_TaskStateChange oState = new PtcG2CNtf_TaskStateChange();
+        oState.m_wTaskID = 3;
+        oState.m_eTaskState = ETaskState.TASK_STATE_CAN_REWARD;
+        m_oServer.Send(oState);
+        oState.m_wTaskID = 64;
+        oState.m_eTaskState = ETaskState.TASK_STATE_END;
+        m_oServer.Send(oState);
+        Assert.True(_Pump(() => oChanged.Count == 2), "task state changes not posted");
+        Assert.Equal(ETaskState.TASK_STATE_CAN_REWARD, oTasks.GetTaskByTaskID(3).m_eTaskState);
+        Assert.Null(oTasks.GetTaskByTaskID(64));
+        Assert.True(oTasks.IsTaskFinish(64));
+        Assert.False(oTasks.IsTaskFinish(63));
+        Assert.False(oTasks.IsTaskFinish(128));
+
+        // Drawing a prize goes out as its RPC and the result reaches the UI.
+        List<core.message.Message> oDrawn = _Collect(core.message.MessageType.TaskDrawPrizeResult);
+        oTasks.SendDrawTaskPrizeReq(3);
+        Assert.True(_Pump(() => oDrawn.Count == 1), "no prize result");
+    }
+
+    private static RankInfo _Rank(uint dwRank)
+    {
+        RankInfo oRank = new RankInfo();
+        oRank.m_dwRank = dwRank;
+        return oRank;
+    }
+
+    [Fact]
+    public void ArenaMatchAndTianTiRankRepliesReachTheirManagers()
+    {
+        List<core.message.Message> oMatched = _Collect(core.message.MessageType.GetArenaMatchInfo);
+        Assert.True(m_oCore.Account.ArenaMgr.GetMatchInfoReq());
+        Assert.True(_Sent(PtcC2MReq_GetMatchInfo.PROTOCOL_TYPE), "match request not sent");
+        PtcM2CNtf_GetMatchInfo oMatch = new PtcM2CNtf_GetMatchInfo();
+        oMatch.m_oMatchedPlayers.Add(_Rank(9));
+        oMatch.m_oMatchedPlayers.Add(_Rank(4));
+        m_oServer.Send(oMatch);
+        Assert.True(_Pump(() => oMatched.Count == 1), "match info not posted");
+        List<RankInfo> oRanks = m_oCore.Account.ArenaMgr.GetMatchInfo();
+        Assert.Equal(4u, oRanks[0].m_dwRank);
+        Assert.Equal(9u, oRanks[1].m_dwRank);
+
+        m_oCore.SendGMCmd("ApplySingleQueue 2");
+        Assert.True(_Sent(RpcC2GReq_QueueApply.PROTOCOL_TYPE), "queue apply not sent");
+        m_oCore.SendGMCmd("ReqFlushTianTiRank");
+        Assert.True(_Sent(PtcC2MReq_GetTianTiRank.PROTOCOL_TYPE), "rank request not sent");
+        PtcM2CAck_GetTianTiRank oRank = new PtcM2CAck_GetTianTiRank();
+        oRank.m_dwAllServerRank = 120;
+        oRank.m_dwLocalServerRank = 7;
+        m_oServer.Send(oRank);
+        Assert.True(_Pump(() => m_oCore.TianTiProcessor.LocalServerRank == 7), "rank not applied");
+        Assert.Equal(120u, m_oCore.TianTiProcessor.AllServerRank);
+    }
+
+    [Fact]
+    public void TaoHuaEntryIsReportedAndOnlyAnAcceptedOneReplacesTheData()
+    {
+        List<core.message.Message> oEntered = _Collect(core.message.MessageType.EnterTaoHua);
+        m_oCore.SendGMCmd("thenter");
+        Assert.True(_Sent(PtcC2GReq_EnterTaoHua.PROTOCOL_TYPE), "TaoHua entry not sent");
+
+        PtcG2CAck_EnterTaoHua oAck = new PtcG2CAck_EnterTaoHua();
+        oAck.m_bSuccess = false;
+        oAck.m_oTaoHuaData.m_dwPlayedCount = 5;
+        m_oServer.Send(oAck);
+        Assert.True(_Pump(() => oEntered.Count == 1), "refused entry not reported");
+        Assert.False(((core.taohua.EnterTaoHuaMessage)oEntered[0]).canEnter);
+        Assert.Equal(0u, m_oCore.GetTaoHua().GetPlayedCount());
+
+        oAck.m_bSuccess = true;
+        m_oServer.Send(oAck);
+        Assert.True(_Pump(() => oEntered.Count == 2), "entry not reported");
+        Assert.Equal(5u, m_oCore.GetTaoHua().GetPlayedCount());
+        Assert.Equal(5u, m_oCore.Account.AccountInfo.m_oAccountMainData.m_oTaoHuaData.m_dwPlayedCount);
+    }
+
+    [Fact]
+    public void YaBiaoDataNoticeReplacesTheCartsAndACartStillOnTheRoadIsNotChecked()
+    {
+        YaBiaoProcessor oYaBiao = m_oCore.GetYaBiao();
+        Assert.False(oYaBiao.CheckBiaoChe(1));
+
+        PtcG2CNtf_UpdateYaBiaoData oData = new PtcG2CNtf_UpdateYaBiaoData();
+        oData.m_oYaBiaoData.m_btRobTimes = 2;
+        BiaoChe oCart = new BiaoChe();
+        oCart.m_btBiaoCheLevel = 1;
+        oCart.m_dwStartTime = m_oCore.GetRoughCurrentServerTime();
+        oData.m_oYaBiaoData.m_oBiaoChe[1] = oCart;
+        m_oServer.Send(oData);
+        Assert.True(_Pump(() => oYaBiao.GetBiaoChe(1) != null), "YaBiao data not applied");
+        Assert.Equal(2, m_oCore.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData.m_btRobTimes);
+        Assert.Null(oYaBiao.GetBiaoChe(2));
+
+        m_oCore.SendGMCmd("CYaBiao 1");
+        Assert.Equal(oYaBiao.GetYaBiaoRemainTime(1) == 0, _Sent(PtcC2GReq_CheckBiaoChe.PROTOCOL_TYPE));
+    }
+
+    [Fact]
     public void LoginBuildsTheModeProcessors()
     {
         Assert.NotNull(m_oCore.GetCampaign());
