@@ -3,7 +3,7 @@ using core.message;
 
 
 /// <summary>
-/// Carries both the request and the reply of a sweep so that one handler sees them together.
+/// Carries both the request and the reply of a finished scene so that one handler sees them together.
 /// </summary>
 public class FinishSceneMessage : Message
 {
@@ -11,7 +11,7 @@ public class FinishSceneMessage : Message
     public FinishSceneArg m_oFinishSceneArg;
 
     public FinishSceneMessage(FinishSceneArg oFinishSceneArg, FinishSceneRes oFinishSceneRes)
-        : base(MessageType.SaoDangResult)
+        : base(MessageType.FinishScene)
     {
         m_oFinishSceneArg = oFinishSceneArg;
         m_oFinishSceneRes = oFinishSceneRes;

@@ -552,6 +552,26 @@ public class ModeTests : IDisposable
     }
 
     [Fact]
+    public void SceneFinishAndSweepRepliesArePostedUnderTheirOwnTypes()
+    {
+        List<core.message.Message> oFinished = _Collect(core.message.MessageType.FinishScene);
+        List<core.message.Message> oSwept = _Collect(core.message.MessageType.SaoDangResult);
+
+        // As the mode processors finish a scene and sweep a campaign map.
+        FinishSceneArg oFinish = new FinishSceneArg();
+        oFinish.m_oFinishSceneInfo.m_eMapType = EMapType.EMT_CAMPAIGN;
+        Assert.True(m_oCore.CallRpc(RpcC2GReq_FinishScene.PROTOCOL_TYPE, oFinish));
+        SaoDangArg oSaoDang = new SaoDangArg();
+        oSaoDang.m_wMapID = 101;
+        oSaoDang.m_dwCount = 1;
+        Assert.True(m_oCore.CallRpc(RpcC2GReq_SaoDang.PROTOCOL_TYPE, oSaoDang));
+
+        Assert.True(_Pump(() => oFinished.Count == 1 && oSwept.Count == 1), "replies not posted");
+        Assert.Equal(EMapType.EMT_CAMPAIGN, ((FinishSceneMessage)oFinished[0]).m_oFinishSceneArg.m_oFinishSceneInfo.m_eMapType);
+        Assert.IsType<SaoDangResultMessage>(oSwept[0]);
+    }
+
+    [Fact]
     public void LoginBuildsTheModeProcessors()
     {
         Assert.NotNull(m_oCore.GetCampaign());
