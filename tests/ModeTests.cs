@@ -20,6 +20,7 @@ public class ModeTests : IDisposable
     private class CallBack : ICoreCallBack
     {
         public readonly List<ECliRetCode> m_oLogins = new List<ECliRetCode>();
+        public readonly List<KeyValuePair<EAccountValuesType, ulong>> m_oValues = new List<KeyValuePair<EAccountValuesType, ulong>>();
 
         public void OnPrintDebugMessage(string strMessage) { }
         public void OnReplyAccountBriefInfoList(List<AccountBriefInfo> oVecAccountBriefInfo) { }
@@ -34,7 +35,7 @@ public class ModeTests : IDisposable
         public void OnAfterEnterScene(ulong qwSceneID, ushort wMapID) { }
         public void OnLeaveScene(ulong qwSceneID, ushort wMapID, ulong qwAccountID) { }
         public void OnGMCmdAck(EGMMessageType eGMMessageType, string strMessage, bool bResult, string strReason) { }
-        public void OnValuesChange(EAccountValuesType eValuesType, ulong qwCurValue, int nValueDelta) { }
+        public void OnValuesChange(EAccountValuesType eValuesType, ulong qwCurValue, int nValueDelta) { m_oValues.Add(new KeyValuePair<EAccountValuesType, ulong>(eValuesType, qwCurValue)); }
         public void OnReqAccountBriefInfoListTimerout() { }
         public void HandleEvent(CEvent poEvent) { }
         public void OnWaitReplyTimeout() { }
@@ -331,6 +332,27 @@ public class ModeTests : IDisposable
         Assert.True(_Pump(() => oOpened.Count == 2), "no reply to the refused open");
         Assert.Equal(11, oShop.GetShopData(3).m_oShopGoods[0].m_wGoodsID);
         Assert.Equal(ECliRetCode.ECRC_FAIL, ((ShopOpenResultMsg)oOpened[1]).ErrCode);
+    }
+
+    [Fact]
+    public void ShopBuyReplyUsesUpTheBoughtSlotAndTheGoldChangeReachesTheClient()
+    {
+        CShopBag oShop = m_oCore.Account.ShopBag;
+        oShop.UpdateShopBag(3, _Goods(11, 12));
+        List<core.message.Message> oBought = _Collect(core.message.MessageType.BuyShopGoodsResult);
+
+        oShop.SendShopBuyGoodsReq(3, 12, 1);
+        Assert.True(_Pump(() => oBought.Count == 1), "no buy reply");
+        Assert.Equal(1, oShop.GetShopData(3).m_oShopGoods[0].m_wBuyCount);
+        Assert.Equal(0, oShop.GetShopData(3).m_oShopGoods[1].m_wBuyCount);
+
+        PtcG2CNtf_GoldChange oGold = new PtcG2CNtf_GoldChange();
+        oGold.m_qwCurGold = 480;
+        oGold.m_nGoldDelta = -20;
+        m_oServer.Send(oGold);
+        Assert.True(_Pump(() => m_oCallBack.m_oValues.Count == 1), "gold change not reported");
+        Assert.Equal(new KeyValuePair<EAccountValuesType, ulong>(EAccountValuesType.VALUESTYPE_GOLD, 480), m_oCallBack.m_oValues[0]);
+        Assert.Equal(480ul, m_oCore.Account.GetGold());
     }
 
     private static MailDataInfo _Mail(uint dwMailID)
