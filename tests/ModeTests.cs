@@ -125,6 +125,8 @@ public class ModeTests : IDisposable
 
     public void Dispose()
     {
+        // The process-wide core goes with the test, so a later test's start finds none.
+        Set(CSingletonCore.Instance(), "m_pCore", null);
         m_oServer.Stop();
         Directory.Delete(m_strResDir, true);
     }
