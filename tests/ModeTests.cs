@@ -357,6 +357,35 @@ public class ModeTests : IDisposable
         Assert.Equal(480ul, m_oCore.Account.GetGold());
     }
 
+    [Fact]
+    public void ItemBagReplyReplacesTheWholeItemType()
+    {
+        EItemType eType = (EItemType)2;
+        uint dwItemID = 1001;
+        m_oServer.RpcReply = (dwID, oArg) =>
+        {
+            if (dwID != RpcC2GReq_ItemBag.PROTOCOL_TYPE || ((ItemReqArg)oArg).m_eItemType != eType)
+            {
+                return null;
+            }
+            ItemReqRes oRes = new ItemReqRes();
+            ItemDBData oItem = new ItemDBData();
+            oItem.m_dwItemID = dwItemID;
+            oItem.m_dwItemNum = 3;
+            oRes.m_oItemTypeDBData.m_oItems[dwItemID] = oItem;
+            return oRes;
+        };
+        CItemBag oBag = m_oCore.Account.ItemBag;
+
+        Assert.True(m_oCore.RequestItemBag(eType));
+        Assert.True(_Pump(() => oBag.GetItemCount(eType, 1001) == 3), "item bag not applied");
+
+        dwItemID = 1002;
+        Assert.True(m_oCore.RequestItemBag(eType));
+        Assert.True(_Pump(() => oBag.GetItemCount(eType, 1002) == 3), "second item bag not applied");
+        Assert.Equal(0u, oBag.GetItemCount(eType, 1001));
+    }
+
     private static MailDataInfo _Mail(uint dwMailID)
     {
         MailDataInfo oMail = new MailDataInfo();
