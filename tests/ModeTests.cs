@@ -263,6 +263,29 @@ public class ModeTests : IDisposable
     }
 
     [Fact]
+    public void FriendApplicationIsAnsweredOnlyForAPendingApplier()
+    {
+        List<core.message.Message> oApplied = _Collect(core.message.MessageType.AppliedForFriendMessage);
+        PtcM2CNtf_AppliedForFriend oApply = new PtcM2CNtf_AppliedForFriend();
+        oApply.m_qwAccountID = 40;
+        oApply.m_strAccountName = "applier";
+        m_oServer.Send(oApply);
+        Assert.True(_Pump(() => oApplied.Count == 1), "application not posted");
+        Assert.Equal(new List<ulong> { 40 }, m_oCore.FriendProcessor.Appliers);
+        Assert.True(m_oCore.FriendProcessor.CanFriendNotice());
+
+        m_oCore.SendGMCmd("AckFriend 41 1");
+        m_oCore.SendGMCmd("AckFriend 40 1");
+
+        Assert.True(_Sent((uint)PtcOpC2MRPC.GetAppliers), "applier list not asked for again");
+        lock (m_oServerPtcs)
+        {
+            Assert.Single(m_oServerPtcs.FindAll(id => id == PtcC2MAck_FriendApplication.PROTOCOL_TYPE));
+        }
+        Assert.Empty(m_oCore.FriendProcessor.Appliers);
+    }
+
+    [Fact]
     public void MyGuildReplyLoadsTheGuildAndAFailureReportsNone()
     {
         ECliRetCode eResult = ECliRetCode.ECRC_SUCCESS;
