@@ -584,6 +584,37 @@ public class ModeTests : IDisposable
         Assert.Equal(120u, m_oCore.TianTiProcessor.AllServerRank);
     }
 
+    private static TianTiSeasonInfo _Season(uint dwNian, uint dwSeason, uint dwScore)
+    {
+        TianTiSeasonInfo oSeason = new TianTiSeasonInfo();
+        oSeason.m_dwTianTiNian = dwNian;
+        oSeason.m_dwTianTiSeason = dwSeason;
+        oSeason.m_dwTianTiScore = dwScore;
+        return oSeason;
+    }
+
+    [Fact]
+    public void TianTiSeasonInfoIsTheOneOfTheNotifiedSeason()
+    {
+        PtcM2XNtf_TianTiInfoChange oInfo = new PtcM2XNtf_TianTiInfoChange();
+        oInfo.m_oTianTiInfo.m_oVecTianTiSeasonInfo.Add(_Season(2026, 2, 100));
+        oInfo.m_oTianTiInfo.m_oVecTianTiSeasonInfo.Add(_Season(2026, 3, 300));
+        m_oServer.Send(oInfo);
+        PtcM2CNtf_UpdateTianTiSeason oSeason = new PtcM2CNtf_UpdateTianTiSeason();
+        oSeason.m_dwTianTiNian = 2026;
+        oSeason.m_dwTianTiSeason = 3;
+        m_oServer.Send(oSeason);
+
+        CTianTiProcessor oTianTi = m_oCore.TianTiProcessor;
+        Assert.True(_Pump(() => oTianTi.GetTianTiSeasonInfo() != null), "season info not found");
+        Assert.Equal(300u, oTianTi.GetTianTiSeasonInfo().m_dwTianTiScore);
+
+        oSeason.m_dwTianTiSeason = 4;
+        m_oServer.Send(oSeason);
+        Assert.True(_Pump(() => oTianTi.TianTiSeason == 4), "season not updated");
+        Assert.Null(oTianTi.GetTianTiSeasonInfo());
+    }
+
     [Fact]
     public void TaoHuaEntryIsReportedAndOnlyAnAcceptedOneReplacesTheData()
     {
