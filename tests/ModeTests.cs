@@ -616,6 +616,53 @@ public class ModeTests : IDisposable
     }
 
     [Fact]
+    public void EnChouChangeIsReportedAndOnlyTodaysThemeCanBePlayed()
+    {
+        EnChouProcessor oEnChou = m_oCore.GetEnChou();
+        List<core.message.Message> oChanged = _Collect(core.message.MessageType.ChangeEnChou);
+
+        m_oCore.SendGMCmd("ChangeEnChou");
+        Assert.True(_Sent(PtcC2GReq_ChangeEnChouType.PROTOCOL_TYPE), "change not sent");
+        PtcG2CAck_ChangeEnChouType oAck = new PtcG2CAck_ChangeEnChouType();
+        oAck.m_bSuccess = true;
+        oAck.m_eEnChouType = EEnChouType.EECT_DN;
+        m_oServer.Send(oAck);
+        PtcG2CNtf_UpdateEnChouInfo oInfo = new PtcG2CNtf_UpdateEnChouInfo();
+        oInfo.m_oEnChouInfo.m_eTypeToday = EEnChouType.EECT_DN;
+        oInfo.m_oEnChouInfo.m_nPlayedCount = 1;
+        oInfo.m_oEnChouInfo.m_dwChangeTypeTimes = 1;
+        for (byte i = 0; i < 7; i++)
+        {
+            oInfo.m_oEnChouInfo.m_oLastLevel[i] = 0;
+        }
+        m_oServer.Send(oInfo);
+
+        Assert.True(_Pump(() => oChanged.Count == 1 && oEnChou.GetChangeTypeTimes() == 1), "change not applied");
+        Assert.Equal((int)EEnChouType.EECT_DN, ((ChangeEnChouMessage)oChanged[0]).EnChouType);
+        Assert.Equal((int)EEnChouType.EECT_DN, oEnChou.GetTypeToday());
+        Assert.Equal(0, oEnChou.GetMaxCanPlayTimes((int)EEnChouType.EECT_CM));
+        Assert.Equal(oEnChou.GetMaxCanPlayTimes2(), oEnChou.GetMaxCanPlayTimes((int)EEnChouType.EECT_DN));
+        Assert.Equal(1, oEnChou.GetTimesPlayed((int)EEnChouType.EECT_CM));
+    }
+
+    [Fact]
+    public void WuShuangInfoNoticeUpdatesEachChallengeAndASweepIsSent()
+    {
+        WuShuangProcessor oWuShuang = m_oCore.GetWuShuang();
+        PtcG2CNtf_UpdateWuShuangInfo oInfo = new PtcG2CNtf_UpdateWuShuangInfo();
+        oInfo.m_oWuShuangInfo.m_nDNWFCount = 1;
+        oInfo.m_oWuShuangInfo.m_nYCHGCount = 2;
+        oInfo.m_oWuShuangInfo.m_nZZDMCount = 3;
+        m_oServer.Send(oInfo);
+        Assert.True(_Pump(() => oWuShuang.GetTimesPlayed((int)EWuShuangType.EWST_ZZDM) == 3), "WuShuang info not applied");
+        Assert.Equal(1, oWuShuang.GetTimesPlayed((int)EWuShuangType.EWST_DNWF));
+        Assert.Equal(2, oWuShuang.GetTimesPlayed((int)EWuShuangType.EWST_YCHG));
+
+        m_oCore.SendGMCmd("wssaodang 1 0 1");
+        Assert.True(_Sent(PtcC2GReq_SaoDangWuShuang.PROTOCOL_TYPE), "sweep not sent");
+    }
+
+    [Fact]
     public void TaoHuaEntryIsReportedAndOnlyAnAcceptedOneReplacesTheData()
     {
         List<core.message.Message> oEntered = _Collect(core.message.MessageType.EnterTaoHua);
