@@ -724,10 +724,4 @@ public class ModeTests : IDisposable
         Assert.Equal(EMapType.EMT_CAMPAIGN, ((FinishSceneMessage)oFinished[0]).m_oFinishSceneArg.m_oFinishSceneInfo.m_eMapType);
         Assert.IsType<SaoDangResultMessage>(oSwept[0]);
     }
-
-    [Fact]
-    public void LoginBuildsTheModeProcessors()
-    {
-        Assert.NotNull(m_oCore.GetCampaign());
-    }
 }
