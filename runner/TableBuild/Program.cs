@@ -40,8 +40,9 @@ public static class Program
         }
         string dir = Path.GetFullPath(args[0]).TrimEnd('/') + "/";
 
-        // CreateOctetsFile opens without truncating, so old binaries go first.
-        foreach (string old in Directory.GetFiles(Path.Combine(dir, "Tables"), "*.txt.bytes", SearchOption.AllDirectories))
+        // CreateOctetsFile opens without truncating, so old binaries go first (a table split over
+        // several files writes <name>.txt.bytes and <name>.txt1.bytes, <name>.txt2.bytes, ...).
+        foreach (string old in Directory.GetFiles(Path.Combine(dir, "Tables"), "*.txt*.bytes", SearchOption.AllDirectories))
         {
             File.Delete(old);
         }
