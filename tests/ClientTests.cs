@@ -25,6 +25,9 @@ public class ClientTests : IDisposable
         // A client destroyed by an earlier test switched the process-wide downloader off, as the
         // app does when it quits; each test starts the app afresh.
         HttpDownload.Instance.Enable = true;
+        // Other test classes leave their own core in the process-wide singleton; a started app
+        // has none before its first InitCore.
+        GameCore.CSingletonCore.Instance().Core = null;
         TextWriter log = TextWriter.Synchronized(m_log);
         Console.SetOut(log);
         UnityEngine.Debug.Output = log;
