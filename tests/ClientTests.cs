@@ -209,6 +209,11 @@ public class ClientTests : IDisposable
             Assert.True(RunUntil(() => role.CoreUnit.UnityHasInit, 100));
             Assert.False(role.Model.animation.IsPlaying("dead"));
 
+            // Half its HP gone: the attribute message reaches the Role's head bar.
+            UIProgressBar hp = FindChild(Client.Instance.UIHUD.transform, "HP").GetComponent<UIProgressBar>();
+            CoreProxy.SendGMCmd("SetHP " + role.CoreUnit.UnitID + " 50");
+            Assert.True(RunUntil(() => Math.Abs(hp.value - 0.5f) < 0.001f, 30), "HP bar " + hp.value);
+
             // The core's unit reaches 0 HP; its death message comes to the Role, which plays its
             // death clip.
             CoreProxy.SendGMCmd("SetHP " + role.CoreUnit.UnitID + " 0");
