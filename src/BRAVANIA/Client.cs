@@ -666,6 +666,7 @@ namespace BRAVANIA
 
         public void ReloadLua(string luaFilename)
         {
+            m_luaMgr.DoFile(luaFilename);
         }
 
         public string GetUserName()

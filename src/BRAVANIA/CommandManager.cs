@@ -138,11 +138,10 @@ namespace BRAVANIA
                             return false;
                         }
                         StringBuilder luaString = new StringBuilder();
-                        // Tokens are joined with no separator, so the spaces between them are lost
-                        // from the Lua source.
+                        // The tokens are joined again with the spaces the split took out.
                         for (int i = 1; i < parameters.Length; i++)
                         {
-                            luaString.Append(parameters[i]);
+                            luaString.Append(parameters[i]).Append(' ');
                         }
                         LuaScriptMgr.Instance.DoString(luaString.ToString());
                         return true;
