@@ -1,6 +1,7 @@
 // The start program: what Unity does for the game and no more. It points Resources at the game's
 // data, builds the Init scene's objects that Client.Awake looks up (UIRoot with UIAttach and
-// "Panel - HUD", the UI camera, the notification manager), adds BRAVANIA.Client and runs frames.
+// "Panel - HUD", the UI camera, the notification manager), adds BRAVANIA.Client and runs frames
+// until the game quits (Application.Quit).
 // Lines typed on standard input go to the game's console: CommandManager's own commands first,
 // anything else to the core's GM commands (CoreProxy.SendGMCmd).
 //
@@ -44,7 +45,7 @@ public static class Program
         reader.IsBackground = true;
         reader.Start();
 
-        for (int frame = 0; frames < 0 || frame < frames; frame++)
+        for (int frame = 0; (frames < 0 || frame < frames) && !Application.QuitRequested; frame++)
         {
             string command;
             while (lines.TryDequeue(out command))

@@ -222,7 +222,7 @@ public class ConsoleTests : IDisposable
             m_server.Withhold.Add(PtcC2MReq_GMMessage.PROTOCOL_TYPE);
             core.SendGMCmd("!first");
             GameObject dialog = null;
-            Assert.True(Pump(core, () => null != (dialog = FindWaiting()) && dialog.activeSelf), m_log.ToString());
+            Assert.True(Pump(core, () => null != (dialog = FindUI("UI_Waiting")) && dialog.activeSelf), m_log.ToString());
             Assert.Equal("waiting", Client.UIProxy.GetLabelText(dialog.transform.Find("Text").gameObject));
 
             m_server.Withhold.Remove(PtcC2MReq_GMMessage.PROTOCOL_TYPE);
@@ -235,16 +235,18 @@ public class ConsoleTests : IDisposable
         }
     }
 
-    private static GameObject FindWaiting()
+    /// <summary>The newest dialog of that prefab under the UI root.</summary>
+    private static GameObject FindUI(string prefab)
     {
+        GameObject found = null;
         foreach (Transform child in Client.Instance.UIRoot.transform)
         {
-            if (child.name.StartsWith("UI_Waiting"))
+            if (child.name.StartsWith(prefab) && child.gameObject)
             {
-                return child.gameObject;
+                found = child.gameObject;
             }
         }
-        return null;
+        return found;
     }
 
     [Fact]
@@ -260,5 +262,21 @@ public class ConsoleTests : IDisposable
         Assert.Equal(-1, Client.Instance.GetAlertOption());
         AndroidBridge.GameActivity.UnitySendMessage(Client.Instance.gameObject.name, (string)alert.Args[2], "1");
         Assert.Equal(1, Client.Instance.GetAlertOption());
+    }
+
+    [Fact]
+    public void ExitDialogStaysOnTheSecondButtonAndQuitsOnTheFirst()
+    {
+        Client.Instance.ExitApp();
+        GameObject first = FindUI("UI_ExitGame");
+        first.transform.Find("Item/Item_info/Info/bn02").GetComponent<UIEventListener>().Click();
+        Assert.False(Application.QuitRequested);
+
+        // Staying let the dialog go: the next exit builds it again.
+        Client.Instance.ExitApp();
+        GameObject second = FindUI("UI_ExitGame");
+        Assert.NotSame(first, second);
+        second.transform.Find("Item/Item_info/Info/bn01").GetComponent<UIEventListener>().Click();
+        Assert.True(Application.QuitRequested);
     }
 }
