@@ -24,6 +24,7 @@ public class ConsoleTests : IDisposable
 
     private readonly StringWriter m_log = new StringWriter();
     private readonly TextWriter m_oldOut = Console.Out;
+    private readonly string m_root;
     private readonly string m_res;
     private GameServer.CGameServer m_server;
 
@@ -36,6 +37,7 @@ public class ConsoleTests : IDisposable
         {
             root = Path.GetDirectoryName(root.TrimEnd('/', '\\'));
         }
+        m_root = root;
         m_res = Path.Combine(Path.GetTempPath(), "console-res-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(m_res, "Tables"));
         foreach (string file in Directory.GetFiles(Path.Combine(root, "runner/Resources/UI"), "*", SearchOption.AllDirectories))
@@ -132,6 +134,30 @@ public class ConsoleTests : IDisposable
         ServerManager.Instance.LastLoginServer = ServerManager.Instance.GetAllServer()[1];
         ServerManager.Instance.Init();
         Assert.Equal("two", ServerManager.Instance.GetDefaultServer().m_strName);
+    }
+
+    [Fact]
+    public void PickerOpensOnThePromotedServersAndHandsOnTheClickedOne()
+    {
+        StartCore(string.Format(Servers, 9000));
+        PlayerPrefs.SetInt("LoginServer", 2);
+        ServerManager.Instance.Init();
+        string prefab = Path.Combine(m_res, "UI", "Login", "UI_Server.prefab");
+        Directory.CreateDirectory(Path.GetDirectoryName(prefab));
+        File.Copy(Path.Combine(m_root, "tests/Data/console/UI_Server.prefab"), prefab);
+        new LuaScriptMgr();
+        LuaScriptMgr.Instance.DoString("function OnSelectServer(cfg) picked = cfg.m_strName end");
+
+        ServerManager.Instance.ShowServer("UI/Login/UI_Server", null, LuaScriptMgr.Instance.GetLuaFunction("OnSelectServer"));
+        GameObject picker = FindUI("UI_Server", Client.Instance.UIAttach);
+        // The last server's button is named by its zone.
+        Assert.Equal(MultiLang.GetTextF("{0:D3}服 {1}", 2, "two"), Client.UIProxy.GetLabelText(picker.transform.Find("Servicer_Final/2/Text").gameObject));
+        // No characters of the player's own: the promoted list is open, one row for zone 1.
+        Transform row = picker.transform.Find("Servicer/Grid/1");
+        Assert.Equal(MultiLang.GetTextF("{0:D3}服 {1}", 1, "one"), Client.UIProxy.GetLabelText(row.Find("Text").gameObject));
+
+        row.GetComponent<UIEventListener>().Click();
+        Assert.Equal("one", LuaScriptMgr.Instance.lua["picked"]);
     }
 
     [Fact]
@@ -235,11 +261,11 @@ public class ConsoleTests : IDisposable
         }
     }
 
-    /// <summary>The newest dialog of that prefab under the UI root.</summary>
-    private static GameObject FindUI(string prefab)
+    /// <summary>The newest UI of that prefab under the UI root, or under another parent.</summary>
+    private static GameObject FindUI(string prefab, GameObject parent = null)
     {
         GameObject found = null;
-        foreach (Transform child in Client.Instance.UIRoot.transform)
+        foreach (Transform child in (parent ?? Client.Instance.UIRoot).transform)
         {
             if (child.name.StartsWith(prefab) && child.gameObject)
             {
