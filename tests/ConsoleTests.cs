@@ -98,10 +98,11 @@ public class ConsoleTests : IDisposable
         m_server.Withhold.Add(PtcC2RReq_Login.PROTOCOL_TYPE);
         m_server.Start(0);
         CCore core = StartCore(string.Format(Servers, m_server.Port));
-        bool connected = false;
-        m_server.OnGameFrame += (sid, id, seq) => connected = true;
+        new LuaScriptMgr();
+        LuaScriptMgr.Instance.DoString("function OnSessionConnect() connected = true end");
+        CoreCallBack.Instance.RegisterLoginCallback(LuaScriptMgr.Instance.GetLuaFunction("OnSessionConnect"), null, null, null, null, null);
         Assert.True(core.LoginAccount(1, "tester", "token", string.Empty, "pc", "mac", 0));
-        Assert.True(Pump(core, () => connected), m_log.ToString());
+        Assert.True(Pump(core, () => true.Equals(LuaScriptMgr.Instance.lua["connected"])), m_log.ToString());
         return core;
     }
 
@@ -225,7 +226,6 @@ public class ConsoleTests : IDisposable
     public void ReturnToLoginClosesTheSessionAndTheLoginScreenHearsIt()
     {
         CCore core = StartConnectedCore();
-        new LuaScriptMgr();
         LuaScriptMgr.Instance.DoString("function OnSessionClose() backToLogin = true end");
         CoreCallBack.Instance.RegisterLoginCallback(null, LuaScriptMgr.Instance.GetLuaFunction("OnSessionClose"), null, null, null, null);
         Time.timeScale = 0.2f;
