@@ -215,6 +215,34 @@ public class ConsoleTests : IDisposable
     }
 
     [Fact]
+    public void StoryPlaysItsLinesWithTheBattleHeldAndStopEndsIt()
+    {
+        File.WriteAllText(Path.Combine(m_res, "Tables", "story.txt"), "intro\tHero\tHello\nintro\tHero\tBye\n");
+        Client.Instance.gameObject.AddComponent<StoryPlayer>();
+
+        Assert.True(Program.RunCommand("story intro"));
+        GameObject story = FindUI("UI_Story");
+        Assert.Equal("Hello", Client.UIProxy.GetLabelText(story.transform.Find("Text").gameObject));
+        Assert.True(Client.Instance.DisableCore);
+
+        Assert.True(Program.RunCommand("story stop"));
+        Assert.False(StoryPlayer.Instance.IsPlaying);
+        Assert.False(Client.Instance.DisableCore);
+    }
+
+    [Fact]
+    public void TutorialDisableIsKeptInThePreferences()
+    {
+        Client.Instance.gameObject.AddComponent<TutorialManager>();
+
+        Assert.True(Program.RunCommand("tutorial disable"));
+
+        Assert.False(TutorialManager.Instance.IsEnabled);
+        Assert.Equal(0, PlayerPrefs.GetInt("TutorialEnable", 1));
+        Assert.True(Program.RunCommand("tutorial enable"));
+    }
+
+    [Fact]
     public void LuaDoStringKeepsTheSpacesOfTheSource()
     {
         new LuaScriptMgr();
