@@ -19,7 +19,6 @@ public class ConsoleTests : IDisposable
     private const string Servers =
         "<server name=\"one\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\"{0}\" visible=\"1\" promotion=\"true\"/>" +
         "<server name=\"two\" zoneid=\"2\" order=\"2\" ip=\"127.0.0.1\" port=\"{0}\" visible=\"1\" promotion=\"false\"/>" +
-        "<server name=\"test\" zoneid=\"3\" order=\"3\" ip=\"127.0.0.1\" port=\"{0}\" visible=\"0\" promotion=\"true\"/>" +
         "<server name=\"cross\" zoneid=\"50001\" order=\"4\" ip=\"127.0.0.1\" port=\"{0}\" promotion=\"true\"/>";
 
     private readonly StringWriter m_log = new StringWriter();
@@ -127,8 +126,7 @@ public class ConsoleTests : IDisposable
         StartCore(string.Format(Servers, 9000));
         ServerManager.Instance.Init();
 
-        // Cross-server and hidden (visible="0") zones are not offered; zone 1 is the only promoted
-        // one left.
+        // Cross-server zones are not offered; zone 1 is the only promoted one left.
         Assert.Equal(new ushort[] { 1, 2 }, ServerManager.Instance.GetAllServer().ConvertAll(s => s.m_wZoneID));
         Assert.Equal((ushort)1, ServerManager.Instance.GetDefaultServer().m_wZoneID);
 

@@ -666,7 +666,6 @@ namespace BRAVANIA
 
         public void ReloadLua(string luaFilename)
         {
-            m_luaMgr.DoFile(luaFilename);
         }
 
         public string GetUserName()

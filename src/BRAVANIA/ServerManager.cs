@@ -41,11 +41,11 @@ namespace BRAVANIA
             // ascending zone-id order. GetServerGroupCount depends on that order.
             m_allServerList.AddRange(serverCfgMgr.GetAllServerCfg().Values);
 
-            // Cross-server zones and hidden servers (visible="0") are not offered. Walk backwards
-            // so that RemoveAt does not shift an unvisited entry into the current index.
+            // Walk backwards so that RemoveAt does not shift an unvisited entry into the current
+            // index.
             for (int i = m_allServerList.Count - 1; i >= 0; i--)
             {
-                if (m_allServerList[i].m_wZoneID >= CROSS_ID || !m_allServerList[i].m_bVisible)
+                if (m_allServerList[i].m_wZoneID >= CROSS_ID)
                 {
                     m_allServerList.RemoveAt(i);
                 }
