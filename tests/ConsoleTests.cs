@@ -241,6 +241,16 @@ public class ConsoleTests : IDisposable
     }
 
     [Fact]
+    public void UiOpensTheNamedMenuThroughTheLuaUi()
+    {
+        new LuaScriptMgr();
+        LuaScriptMgr.Instance.DoString("function SetCurrentMenu(name, push) menu = name end");
+
+        Assert.True(Program.RunCommand("ui Bag"));
+        Assert.Equal("Bag", LuaScriptMgr.Instance.lua["menu"]);
+    }
+
+    [Fact]
     public void LuaDoStringKeepsTheSpacesOfTheSource()
     {
         new LuaScriptMgr();

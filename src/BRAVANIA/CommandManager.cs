@@ -156,9 +156,8 @@ namespace BRAVANIA
             {
                 return false;
             }
-            // Opens the named menu, but the command always reports false.
             LuaScriptMgr.Instance.GetLuaFunction("SetCurrentMenu").Call(parameters[0], true);
-            return false;
+            return true;
         }
 
         public bool OnRankList(string[] parameters)
