@@ -297,6 +297,29 @@ public class ConsoleTests : IDisposable
         }
     }
 
+    [Fact]
+    public void DelayedWaitDialogShowsItsTwoMessagesInTurnAndHides()
+    {
+        Client.Instance.DelayShowWaitDlg(0.1f, "first", 0.1f, "second", 0.1f);
+        GameObject dialog = FindUI("UI_Waiting");
+        Assert.False(dialog.activeSelf);
+        GameObject text = dialog.transform.Find("Text").gameObject;
+
+        Assert.True(RunFrames(() => dialog.activeSelf, 30));
+        Assert.Equal("first", Client.UIProxy.GetLabelText(text));
+        Assert.True(RunFrames(() => "second" == Client.UIProxy.GetLabelText(text), 30));
+        Assert.True(RunFrames(() => !dialog.activeSelf, 30));
+    }
+
+    private static bool RunFrames(Func<bool> until, int frames)
+    {
+        for (int i = 0; i < frames && !until(); i++)
+        {
+            EngineLoop.RunFrame(Program.FrameTime);
+        }
+        return until();
+    }
+
     /// <summary>The newest UI of that prefab under the UI root, or under another parent.</summary>
     private static GameObject FindUI(string prefab, GameObject parent = null)
     {
