@@ -1,10 +1,9 @@
 // The server list and its picker (CServerCfgMgr, ServerManager), the debug console
 // (CommandManager, reached as the runner passes typed lines) and the client's dialogs (wait
-// dialog, alert), on a client scene built by the runner and a core holding only networking and
-// the server list.
+// dialog, alert, exit dialog), on a client scene built by the runner and a core holding only
+// networking and the server list.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -67,6 +66,7 @@ public class ConsoleTests : IDisposable
         EngineLoop.Reset();
         Logger.ModifyLogLevel(14);
         Time.timeScale = 1f;
+        PlayerPrefs.SetInt("LoginServer", 0);
         Console.SetOut(m_oldOut);
         Resources.RootPath = null;
         Directory.Delete(m_res, true);
