@@ -666,6 +666,10 @@ namespace BRAVANIA
 
         public void ReloadLua(string luaFilename)
         {
+            if (m_luaMgr != null)
+            {
+                m_luaMgr.DoFile(luaFilename);
+            }
         }
 
         public string GetUserName()
