@@ -25,6 +25,9 @@ public class ClientTests : IDisposable
         // A client destroyed by an earlier test switched the process-wide downloader off, as the
         // app does when it quits; each test starts the app afresh.
         HttpDownload.Instance.Enable = true;
+        // Other test classes leave their own core in the process-wide singleton; a started app
+        // has none before its first InitCore.
+        GameCore.CSingletonCore.Instance().Core = null;
         TextWriter log = TextWriter.Synchronized(m_log);
         Console.SetOut(log);
         UnityEngine.Debug.Output = log;
@@ -205,6 +208,11 @@ public class ClientTests : IDisposable
             Assert.True(RunUntil(() => (role = PVEState.Instance.Roles.Find(r => r.roleID == 2001)) != null, 100), m_log.ToString());
             Assert.True(RunUntil(() => role.CoreUnit.UnityHasInit, 100));
             Assert.False(role.Model.animation.IsPlaying("dead"));
+
+            // Half its HP gone: the attribute message reaches the Role's head bar.
+            UIProgressBar hp = FindChild(Client.Instance.UIHUD.transform, "HP").GetComponent<UIProgressBar>();
+            CoreProxy.SendGMCmd("SetHP " + role.CoreUnit.UnitID + " 50");
+            Assert.True(RunUntil(() => Math.Abs(hp.value - 0.5f) < 0.001f, 30), "HP bar " + hp.value);
 
             // The core's unit reaches 0 HP; its death message comes to the Role, which plays its
             // death clip.
