@@ -1,7 +1,7 @@
 // Stand-in for the game's servers (session gate, login, scene, GM, ping) on 127.0.0.1. A plain
 // stand-in, not a game server: it speaks the client's framing and answers the few messages the
 // client's start, login, scene-entry, GM, ping and session paths send, with replies built from
-// what it was sent. Messages are the client's own classes (src/), so both sides share one format.
+// what it was sent; any other RPC gets its default result. Messages are the client's own classes (src/), so both sides share one format.
 using System;
 using System.Collections.Generic;
 using System.Net;
