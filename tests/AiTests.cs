@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using OBBENOR;
 using Xunit;
+using static TestSupport;
 
 /// <summary>
 /// In the "Engine" collection: the shipped-files test sets the Resources folder and the console is
@@ -260,16 +261,6 @@ machine m
         CAiRunTimeData rt = Load("import \"npc.txt\"\n", "n", new Dictionary<string, string> {
             { "ai/npc.txt", "machine n { initstate S; state S { } }" } });
         Assert.True(rt.Start());
-    }
-
-    static string ShippedDir([CallerFilePath] string source = "")
-    {
-        return Path.Combine(Path.GetDirectoryName(source), "..", "runner", "Resources");
-    }
-
-    static void Set(object target, string member, object value)
-    {
-        target.GetType().GetField(member, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     /// <summary>

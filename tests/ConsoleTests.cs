@@ -11,6 +11,7 @@ using GameCore;
 using OBBENOR;
 using BRAVANIA;
 using Xunit;
+using static TestSupport;
 
 [Collection("Engine")]
 public class ConsoleTests : IDisposable
@@ -103,21 +104,6 @@ public class ConsoleTests : IDisposable
         Assert.True(core.LoginAccount(1, "tester", "token", string.Empty, "pc", "mac", 0));
         Assert.True(Pump(core, () => true.Equals(LuaScriptMgr.Instance.lua["connected"])), m_log.ToString());
         return core;
-    }
-
-    private static bool Pump(CCore core, Func<bool> until, int msec = 5000)
-    {
-        int end = Environment.TickCount + msec;
-        while (Environment.TickCount < end)
-        {
-            core.ProcessMsg((uint)Environment.TickCount, false);
-            if (until())
-            {
-                return true;
-            }
-            Thread.Sleep(5);
-        }
-        return until();
     }
 
     [Fact]

@@ -10,6 +10,7 @@ using GameServer;
 using OBBENOR;
 using core.unit;
 using Xunit;
+using static TestSupport;
 
 // The test classes share the core singleton (CSingletonCore) and the server clock (CSecTime), so
 // they run one after another.
@@ -93,33 +94,6 @@ public class GmTests : IDisposable
         Directory.Delete(m_strResDir, true);
     }
 
-    private static void Set(object target, string member, object value)
-    {
-        Type type = target.GetType();
-        FieldInfo field = type.GetField(member, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-        if (field != null)
-        {
-            field.SetValue(target, value);
-            return;
-        }
-        type.GetProperty(member).GetSetMethod(true).Invoke(target, new object[] { value });
-    }
-
-    private bool _Pump(Func<bool> oUntil, int nMsec = 5000)
-    {
-        int nEnd = Environment.TickCount + nMsec;
-        while (Environment.TickCount < nEnd)
-        {
-            m_oCore.ProcessMsg((uint)Environment.TickCount, false);
-            if (oUntil())
-            {
-                return true;
-            }
-            Thread.Sleep(5);
-        }
-        return oUntil();
-    }
-
     /// <summary>
     /// A scene holding one unit with 1000 max HP.
     /// </summary>
@@ -194,7 +168,7 @@ public class GmTests : IDisposable
 
         m_oCore.SendGMCmd("ReqAccountBriefInfoList gmtester token");
 
-        Assert.True(_Pump(() => m_oCallBack.m_oBriefLists.Count == 1), "no account list reply");
+        Assert.True(Pump(m_oCore, () => m_oCallBack.m_oBriefLists.Count == 1), "no account list reply");
         Assert.Single(m_oCallBack.m_oBriefLists[0]);
         // The core keeps the list it handed on.
         Assert.Same(m_oCallBack.m_oBriefLists[0], typeof(CCore).GetField("m_oVecAccountBriefInfo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m_oCore));
@@ -213,7 +187,7 @@ public class GmTests : IDisposable
 
         m_oCore.SendGMCmd("Chat 1 \"hello all\" 0");
 
-        Assert.True(_Pump(() => { lock (oServerPtcs) { return oServerPtcs.Contains(PtcC2MReq_Chat.PROTOCOL_TYPE); } }), "chat line not sent");
+        Assert.True(Pump(m_oCore, () => { lock (oServerPtcs) { return oServerPtcs.Contains(PtcC2MReq_Chat.PROTOCOL_TYPE); } }), "chat line not sent");
 
         m_oCore.ProcessChat(EChatChannel.CC_GUILD, 5, "other", 3, 0, "hi", 0, new List<byte> { 1, 2 }, 2, 100, false, 0, string.Empty, 0);
         List<core.chat.ChatMessage> oGuild = oChat.GetMessages((int)EChatChannel.CC_GUILD);
@@ -248,7 +222,7 @@ public class GmTests : IDisposable
 
         m_oCore.SendGMCmd("DianJin");
 
-        Assert.True(_Pump(() => { lock (oServerPtcs) { return oServerPtcs.Contains(RpcC2GReq_DianJin.PROTOCOL_TYPE); } }), "DianJin request not sent");
+        Assert.True(Pump(m_oCore, () => { lock (oServerPtcs) { return oServerPtcs.Contains(RpcC2GReq_DianJin.PROTOCOL_TYPE); } }), "DianJin request not sent");
 
         // Twelve replies, the sixth a failure: eleven results, of which the latest ten are kept.
         RpcC2GReq_DianJin oRpc = new RpcC2GReq_DianJin();
@@ -310,7 +284,7 @@ public class GmTests : IDisposable
 
         m_oCore.SendGMCmd("additem 1001 5");
 
-        Assert.True(_Pump(() => oAcks.Count == 1), "no GM ack");
+        Assert.True(Pump(m_oCore, () => oAcks.Count == 1), "no GM ack");
         Assert.Equal("additem 1001 5", oAcks[0]);
         Assert.Empty(m_oCallBack.m_oPrinted);
     }

@@ -9,6 +9,7 @@ using GameCore;
 using GameServer;
 using OBBENOR;
 using Xunit;
+using static TestSupport;
 
 /// <summary>
 /// Game-mode requests and their replies through CCore against the game-server stand-in: a request
@@ -115,7 +116,7 @@ public class ModeTests : IDisposable
         Set(m_oCore, "m_pChatProcessor", oChat);
 
         Assert.True(m_oCore.LoginAccount(1, "modetester", "token", string.Empty, "pc", "mac", 0));
-        Assert.True(_Pump(() => m_oCallBack.m_oLogins.Count == 1), "no login reply");
+        Assert.True(Pump(m_oCore, () => m_oCallBack.m_oLogins.Count == 1), "no login reply");
         Assert.Equal(ECliRetCode.ECRC_SUCCESS, m_oCallBack.m_oLogins[0]);
         lock (m_oServerPtcs)
         {
@@ -131,41 +132,9 @@ public class ModeTests : IDisposable
         Directory.Delete(m_strResDir, true);
     }
 
-    private static object Get(object target, string member)
-    {
-        return target.GetType().GetField(member, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-    }
-
-    private static void Set(object target, string member, object value)
-    {
-        Type type = target.GetType();
-        FieldInfo field = type.GetField(member, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-        if (field != null)
-        {
-            field.SetValue(target, value);
-            return;
-        }
-        type.GetProperty(member).GetSetMethod(true).Invoke(target, new object[] { value });
-    }
-
-    private bool _Pump(Func<bool> oUntil, int nMsec = 5000)
-    {
-        int nEnd = Environment.TickCount + nMsec;
-        while (Environment.TickCount < nEnd)
-        {
-            m_oCore.ProcessMsg((uint)Environment.TickCount, false);
-            if (oUntil())
-            {
-                return true;
-            }
-            Thread.Sleep(5);
-        }
-        return oUntil();
-    }
-
     private bool _Sent(uint dwProtocolID)
     {
-        return _Pump(() => { lock (m_oServerPtcs) { return m_oServerPtcs.Contains(dwProtocolID); } });
+        return Pump(m_oCore, () => { lock (m_oServerPtcs) { return m_oServerPtcs.Contains(dwProtocolID); } });
     }
 
     private ulong _MyID()
@@ -206,7 +175,7 @@ public class ModeTests : IDisposable
         m_oServer.Send(oFull);
 
         CTeamInfoMgr oTeams = m_oCore.RelationProcessor.GetTeamInfoMgr(ETeamType.ETT_NORMAL_TEAM);
-        Assert.True(_Pump(() => oTeams.GetTeamInfoByTeamID(9) != null), "team data not applied");
+        Assert.True(Pump(m_oCore, () => oTeams.GetTeamInfoByTeamID(9) != null), "team data not applied");
         CTeamInfo oTeam = oTeams.GetTeamInfoByRoleID(_MyID());
         Assert.Equal(2u, oTeam.GetMemberCount());
         Assert.Equal(77ul, oTeam.GetLeaderID());
@@ -217,12 +186,12 @@ public class ModeTests : IDisposable
         oLeave.m_eTeamType = ETeamType.ETT_NORMAL_TEAM;
         oLeave.m_qwLeaveMemberRoleID = 77;
         m_oServer.Send(oLeave);
-        Assert.True(_Pump(() => oTeam.GetMemberCount() == 1), "member not removed");
+        Assert.True(Pump(m_oCore, () => oTeam.GetMemberCount() == 1), "member not removed");
         Assert.Null(oTeams.GetTeamInfoByRoleID(77));
 
         oLeave.m_qwLeaveMemberRoleID = _MyID();
         m_oServer.Send(oLeave);
-        Assert.True(_Pump(() => oTeams.GetTeamCount() == 0), "team not dropped");
+        Assert.True(Pump(m_oCore, () => oTeams.GetTeamCount() == 0), "team not dropped");
     }
 
     private static ClientFriendNode _Friend(ulong qwID, bool bOnline, uint dwGrade)
@@ -253,7 +222,7 @@ public class ModeTests : IDisposable
 
         m_oCore.SendGMCmd("UpdateFriends");
 
-        Assert.True(_Pump(() => oUpdates.Count == 1), "no friend list update");
+        Assert.True(Pump(m_oCore, () => oUpdates.Count == 1), "no friend list update");
         Assert.Equal(new List<ulong> { 30, 31 }, m_oCore.FriendProcessor.Friends);
         Assert.Equal(2, ((core.friend.CFriendListUpdateMessage)oUpdates[0]).Friends.Count);
         // Online friends first.
@@ -270,7 +239,7 @@ public class ModeTests : IDisposable
         oApply.m_qwAccountID = 40;
         oApply.m_strAccountName = "applier";
         m_oServer.Send(oApply);
-        Assert.True(_Pump(() => oApplied.Count == 1), "application not posted");
+        Assert.True(Pump(m_oCore, () => oApplied.Count == 1), "application not posted");
         Assert.Equal(new List<ulong> { 40 }, m_oCore.FriendProcessor.Appliers);
         Assert.True(m_oCore.FriendProcessor.CanFriendNotice());
 
@@ -303,12 +272,12 @@ public class ModeTests : IDisposable
         List<core.message.Message> oUpdates = _Collect(core.message.MessageType.MyGuildDataUpdated);
 
         m_oCore.SendGMCmd("GetMyGuild");
-        Assert.True(_Pump(() => oUpdates.Count == 1), "no guild update");
+        Assert.True(Pump(m_oCore, () => oUpdates.Count == 1), "no guild update");
         Assert.Equal("guild", m_oCore.GuildProcessor.GetGuildData().m_strGuildName);
 
         eResult = ECliRetCode.ECRC_FAIL;
         m_oCore.SendGMCmd("GetMyGuild");
-        Assert.True(_Pump(() => oUpdates.Count == 2), "no guild update on failure");
+        Assert.True(Pump(m_oCore, () => oUpdates.Count == 2), "no guild update on failure");
         Assert.Null(((core.guild.CMyGuildUpdatedMessage)oUpdates[1]).MyGuild);
         Assert.Equal("guild", m_oCore.GuildProcessor.GetGuildData().m_strGuildName);
     }
@@ -346,7 +315,7 @@ public class ModeTests : IDisposable
         CShopBag oShop = m_oCore.Account.ShopBag;
 
         oShop.SendOpenShopReq(3);
-        Assert.True(_Pump(() => oOpened.Count == 1), "no shop reply");
+        Assert.True(Pump(m_oCore, () => oOpened.Count == 1), "no shop reply");
         Assert.Equal(11, oShop.GetShopData(3).m_oShopGoods[0].m_wGoodsID);
         Assert.Equal(ECliRetCode.ECRC_SUCCESS, ((ShopOpenResultMsg)oOpened[0]).ErrCode);
 
@@ -354,7 +323,7 @@ public class ModeTests : IDisposable
         eResult = ECliRetCode.ECRC_FAIL;
         wGoodsID = 99;
         oShop.SendOpenShopReq(3);
-        Assert.True(_Pump(() => oOpened.Count == 2), "no reply to the refused open");
+        Assert.True(Pump(m_oCore, () => oOpened.Count == 2), "no reply to the refused open");
         Assert.Equal(11, oShop.GetShopData(3).m_oShopGoods[0].m_wGoodsID);
         Assert.Equal(ECliRetCode.ECRC_FAIL, ((ShopOpenResultMsg)oOpened[1]).ErrCode);
     }
@@ -367,7 +336,7 @@ public class ModeTests : IDisposable
         List<core.message.Message> oBought = _Collect(core.message.MessageType.BuyShopGoodsResult);
 
         oShop.SendShopBuyGoodsReq(3, 12, 1);
-        Assert.True(_Pump(() => oBought.Count == 1), "no buy reply");
+        Assert.True(Pump(m_oCore, () => oBought.Count == 1), "no buy reply");
         Assert.Equal(1, oShop.GetShopData(3).m_oShopGoods[0].m_wBuyCount);
         Assert.Equal(0, oShop.GetShopData(3).m_oShopGoods[1].m_wBuyCount);
 
@@ -375,7 +344,7 @@ public class ModeTests : IDisposable
         oGold.m_qwCurGold = 480;
         oGold.m_nGoldDelta = -20;
         m_oServer.Send(oGold);
-        Assert.True(_Pump(() => m_oCallBack.m_oValues.Count == 1), "gold change not reported");
+        Assert.True(Pump(m_oCore, () => m_oCallBack.m_oValues.Count == 1), "gold change not reported");
         Assert.Equal(new KeyValuePair<EAccountValuesType, ulong>(EAccountValuesType.VALUESTYPE_GOLD, 480), m_oCallBack.m_oValues[0]);
         Assert.Equal(480ul, m_oCore.Account.GetGold());
     }
@@ -401,11 +370,11 @@ public class ModeTests : IDisposable
         CItemBag oBag = m_oCore.Account.ItemBag;
 
         Assert.True(m_oCore.RequestItemBag(eType));
-        Assert.True(_Pump(() => oBag.GetItemCount(eType, 1001) == 3), "item bag not applied");
+        Assert.True(Pump(m_oCore, () => oBag.GetItemCount(eType, 1001) == 3), "item bag not applied");
 
         dwItemID = 1002;
         Assert.True(m_oCore.RequestItemBag(eType));
-        Assert.True(_Pump(() => oBag.GetItemCount(eType, 1002) == 3), "second item bag not applied");
+        Assert.True(Pump(m_oCore, () => oBag.GetItemCount(eType, 1002) == 3), "second item bag not applied");
         Assert.Equal(0u, oBag.GetItemCount(eType, 1001));
     }
 
@@ -424,7 +393,7 @@ public class ModeTests : IDisposable
         oAdd.m_oNewMail = _Mail(4);
         m_oServer.Send(oAdd);
         CMailBag oMail = m_oCore.Account.MailBag;
-        Assert.True(_Pump(() => oMail.GetMailList().Count == 1), "mail not added");
+        Assert.True(Pump(m_oCore, () => oMail.GetMailList().Count == 1), "mail not added");
         Assert.Equal(1, oMail.GetUnReadMailCount());
 
         Assert.True(oMail.ReadMailReq(4));
@@ -432,18 +401,18 @@ public class ModeTests : IDisposable
         PtcG2CAck_ReadMail oRead = new PtcG2CAck_ReadMail();
         oRead.m_dwMailID = 4;
         m_oServer.Send(oRead);
-        Assert.True(_Pump(() => oMail.GetUnReadMailCount() == 0), "mail not marked read");
+        Assert.True(Pump(m_oCore, () => oMail.GetUnReadMailCount() == 0), "mail not marked read");
 
         List<core.message.Message> oDeleted = _Collect(core.message.MessageType.DeleteMail);
         PtcG2CAck_DeleteMail oDelete = new PtcG2CAck_DeleteMail();
         oDelete.m_dwMailID = 4;
         oDelete.m_eErrCode = ECliRetCode.ECRC_FAIL;
         m_oServer.Send(oDelete);
-        Assert.True(_Pump(() => oDeleted.Count == 1), "no delete ack");
+        Assert.True(Pump(m_oCore, () => oDeleted.Count == 1), "no delete ack");
         Assert.Single(oMail.GetMailList());
         oDelete.m_eErrCode = ECliRetCode.ECRC_SUCCESS;
         m_oServer.Send(oDelete);
-        Assert.True(_Pump(() => oDeleted.Count == 2), "no second delete ack");
+        Assert.True(Pump(m_oCore, () => oDeleted.Count == 2), "no second delete ack");
         Assert.Empty(oMail.GetMailList());
     }
 
@@ -465,7 +434,7 @@ public class ModeTests : IDisposable
 
         m_oCore.SendGMCmd("OpenStarBaoBox 2 1");
 
-        Assert.True(_Pump(() => oOpened.Count == 1), "no star box reply");
+        Assert.True(Pump(m_oCore, () => oOpened.Count == 1), "no star box reply");
         Assert.Equal(EStarBaoBoxState.ESBBS_OPENED, oOpenable.m_eStarBaoBoxState);
         Assert.Equal(1u, ((OpenStarBaoBoxMessage)oOpened[0]).m_dwIndex);
         Assert.Equal(-1, oCampaign.GetCurStarBaoBoxIndex(2, 1));
@@ -490,7 +459,7 @@ public class ModeTests : IDisposable
         oAck.m_dwResetCount = 1;
         m_oServer.Send(oAck);
 
-        Assert.True(_Pump(() => oInfo.m_dwCurrentLayer == 1), "reset not applied");
+        Assert.True(Pump(m_oCore, () => oInfo.m_dwCurrentLayer == 1), "reset not applied");
         Assert.Equal(1u, oInfo.m_dwLeftCount);
         Assert.Equal(1u, oInfo.m_dwResetCount);
     }
@@ -510,12 +479,12 @@ public class ModeTests : IDisposable
         oVip.m_eErrCode = ECliRetCode.ECRC_SUCCESS;
         oVip.m_wVipLevel = 2;
         m_oServer.Send(oVip);
-        Assert.True(_Pump(() => !m_oCore.Account.CanBuyVipPackage(2)), "vip package not recorded");
+        Assert.True(Pump(m_oCore, () => !m_oCore.Account.CanBuyVipPackage(2)), "vip package not recorded");
         Assert.False(oMain.m_bHasGaveChangePackage);
 
         oAck.m_eErrCode = ECliRetCode.ECRC_SUCCESS;
         m_oServer.Send(oAck);
-        Assert.True(_Pump(() => oMain.m_bHasGaveChangePackage), "charge package not recorded");
+        Assert.True(Pump(m_oCore, () => oMain.m_bHasGaveChangePackage), "charge package not recorded");
         Assert.True(m_oCore.Account.CanBuyVipPackage(3));
     }
 
@@ -527,7 +496,7 @@ public class ModeTests : IDisposable
         oList.m_oCurTask[64] = new TaskShowData();
         m_oServer.Send(oList);
         CTaskBag oTasks = m_oCore.Account.TaskBag;
-        Assert.True(_Pump(() => oTasks.GetTasks().Count == 2), "task list not applied");
+        Assert.True(Pump(m_oCore, () => oTasks.GetTasks().Count == 2), "task list not applied");
 
         List<core.message.Message> oChanged = _Collect(core.message.MessageType.TaskStateChange);
         PtcG2CNtf_TaskStateChange oState = new PtcG2CNtf_TaskStateChange();
@@ -537,7 +506,7 @@ public class ModeTests : IDisposable
         oState.m_wTaskID = 64;
         oState.m_eTaskState = ETaskState.TASK_STATE_END;
         m_oServer.Send(oState);
-        Assert.True(_Pump(() => oChanged.Count == 2), "task state changes not posted");
+        Assert.True(Pump(m_oCore, () => oChanged.Count == 2), "task state changes not posted");
         Assert.Equal(ETaskState.TASK_STATE_CAN_REWARD, oTasks.GetTaskByTaskID(3).m_eTaskState);
         Assert.Null(oTasks.GetTaskByTaskID(64));
         Assert.True(oTasks.IsTaskFinish(64));
@@ -547,7 +516,7 @@ public class ModeTests : IDisposable
         // Drawing a prize goes out as its RPC and the result reaches the UI.
         List<core.message.Message> oDrawn = _Collect(core.message.MessageType.TaskDrawPrizeResult);
         oTasks.SendDrawTaskPrizeReq(3);
-        Assert.True(_Pump(() => oDrawn.Count == 1), "no prize result");
+        Assert.True(Pump(m_oCore, () => oDrawn.Count == 1), "no prize result");
     }
 
     private static RankInfo _Rank(uint dwRank)
@@ -567,7 +536,7 @@ public class ModeTests : IDisposable
         oMatch.m_oMatchedPlayers.Add(_Rank(9));
         oMatch.m_oMatchedPlayers.Add(_Rank(4));
         m_oServer.Send(oMatch);
-        Assert.True(_Pump(() => oMatched.Count == 1), "match info not posted");
+        Assert.True(Pump(m_oCore, () => oMatched.Count == 1), "match info not posted");
         List<RankInfo> oRanks = m_oCore.Account.ArenaMgr.GetMatchInfo();
         Assert.Equal(4u, oRanks[0].m_dwRank);
         Assert.Equal(9u, oRanks[1].m_dwRank);
@@ -580,7 +549,7 @@ public class ModeTests : IDisposable
         oRank.m_dwAllServerRank = 120;
         oRank.m_dwLocalServerRank = 7;
         m_oServer.Send(oRank);
-        Assert.True(_Pump(() => m_oCore.TianTiProcessor.LocalServerRank == 7), "rank not applied");
+        Assert.True(Pump(m_oCore, () => m_oCore.TianTiProcessor.LocalServerRank == 7), "rank not applied");
         Assert.Equal(120u, m_oCore.TianTiProcessor.AllServerRank);
     }
 
@@ -606,12 +575,12 @@ public class ModeTests : IDisposable
         m_oServer.Send(oSeason);
 
         CTianTiProcessor oTianTi = m_oCore.TianTiProcessor;
-        Assert.True(_Pump(() => oTianTi.GetTianTiSeasonInfo() != null), "season info not found");
+        Assert.True(Pump(m_oCore, () => oTianTi.GetTianTiSeasonInfo() != null), "season info not found");
         Assert.Equal(300u, oTianTi.GetTianTiSeasonInfo().m_dwTianTiScore);
 
         oSeason.m_dwTianTiSeason = 4;
         m_oServer.Send(oSeason);
-        Assert.True(_Pump(() => oTianTi.TianTiSeason == 4), "season not updated");
+        Assert.True(Pump(m_oCore, () => oTianTi.TianTiSeason == 4), "season not updated");
         Assert.Null(oTianTi.GetTianTiSeasonInfo());
     }
 
@@ -637,7 +606,7 @@ public class ModeTests : IDisposable
         }
         m_oServer.Send(oInfo);
 
-        Assert.True(_Pump(() => oChanged.Count == 1 && oEnChou.GetChangeTypeTimes() == 1), "change not applied");
+        Assert.True(Pump(m_oCore, () => oChanged.Count == 1 && oEnChou.GetChangeTypeTimes() == 1), "change not applied");
         Assert.Equal((int)EEnChouType.EECT_DN, ((ChangeEnChouMessage)oChanged[0]).EnChouType);
         Assert.Equal((int)EEnChouType.EECT_DN, oEnChou.GetTypeToday());
         Assert.Equal(0, oEnChou.GetMaxCanPlayTimes((int)EEnChouType.EECT_CM));
@@ -654,7 +623,7 @@ public class ModeTests : IDisposable
         oInfo.m_oWuShuangInfo.m_nYCHGCount = 2;
         oInfo.m_oWuShuangInfo.m_nZZDMCount = 3;
         m_oServer.Send(oInfo);
-        Assert.True(_Pump(() => oWuShuang.GetTimesPlayed((int)EWuShuangType.EWST_ZZDM) == 3), "WuShuang info not applied");
+        Assert.True(Pump(m_oCore, () => oWuShuang.GetTimesPlayed((int)EWuShuangType.EWST_ZZDM) == 3), "WuShuang info not applied");
         Assert.Equal(1, oWuShuang.GetTimesPlayed((int)EWuShuangType.EWST_DNWF));
         Assert.Equal(2, oWuShuang.GetTimesPlayed((int)EWuShuangType.EWST_YCHG));
 
@@ -673,13 +642,13 @@ public class ModeTests : IDisposable
         oAck.m_bSuccess = false;
         oAck.m_oTaoHuaData.m_dwPlayedCount = 5;
         m_oServer.Send(oAck);
-        Assert.True(_Pump(() => oEntered.Count == 1), "refused entry not reported");
+        Assert.True(Pump(m_oCore, () => oEntered.Count == 1), "refused entry not reported");
         Assert.False(((core.taohua.EnterTaoHuaMessage)oEntered[0]).canEnter);
         Assert.Equal(0u, m_oCore.GetTaoHua().GetPlayedCount());
 
         oAck.m_bSuccess = true;
         m_oServer.Send(oAck);
-        Assert.True(_Pump(() => oEntered.Count == 2), "entry not reported");
+        Assert.True(Pump(m_oCore, () => oEntered.Count == 2), "entry not reported");
         Assert.Equal(5u, m_oCore.GetTaoHua().GetPlayedCount());
         Assert.Equal(5u, m_oCore.Account.AccountInfo.m_oAccountMainData.m_oTaoHuaData.m_dwPlayedCount);
     }
@@ -697,7 +666,7 @@ public class ModeTests : IDisposable
         oCart.m_dwStartTime = m_oCore.GetRoughCurrentServerTime();
         oData.m_oYaBiaoData.m_oBiaoChe[1] = oCart;
         m_oServer.Send(oData);
-        Assert.True(_Pump(() => oYaBiao.GetBiaoChe(1) != null), "YaBiao data not applied");
+        Assert.True(Pump(m_oCore, () => oYaBiao.GetBiaoChe(1) != null), "YaBiao data not applied");
         Assert.Equal(2, m_oCore.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData.m_btRobTimes);
         Assert.Null(oYaBiao.GetBiaoChe(2));
 
@@ -720,7 +689,7 @@ public class ModeTests : IDisposable
         oSaoDang.m_dwCount = 1;
         Assert.True(m_oCore.CallRpc(RpcC2GReq_SaoDang.PROTOCOL_TYPE, oSaoDang));
 
-        Assert.True(_Pump(() => oFinished.Count == 1 && oSwept.Count == 1), "replies not posted");
+        Assert.True(Pump(m_oCore, () => oFinished.Count == 1 && oSwept.Count == 1), "replies not posted");
         Assert.Equal(EMapType.EMT_CAMPAIGN, ((FinishSceneMessage)oFinished[0]).m_oFinishSceneArg.m_oFinishSceneInfo.m_eMapType);
         Assert.IsType<SaoDangResultMessage>(oSwept[0]);
     }

@@ -8,6 +8,7 @@ using GameCore;
 using GameServer;
 using OBBENOR;
 using Xunit;
+using static TestSupport;
 
 /// <summary>
 /// The client's network path through CCore (small-client mode: networking and the server list
@@ -87,27 +88,12 @@ public class NetTests : IDisposable
         Directory.Delete(m_strResDir, true);
     }
 
-    private bool _Pump(Func<bool> oUntil, int nMsec = 5000)
-    {
-        int nEnd = Environment.TickCount + nMsec;
-        while (Environment.TickCount < nEnd)
-        {
-            m_oCore.ProcessMsg((uint)Environment.TickCount, false);
-            if (oUntil())
-            {
-                return true;
-            }
-            Thread.Sleep(5);
-        }
-        return oUntil();
-    }
-
     private PtcR2CAck_Login _Login(string strUserIdentity)
     {
         PtcR2CAck_Login oAck = null;
         m_oCore.AddProtocolHandlerDelegate(PtcR2CAck_Login.PROTOCOL_TYPE, (id, o, e) => oAck = (PtcR2CAck_Login)o);
         Assert.True(m_oCore.LoginAccount(1, strUserIdentity, "token", string.Empty, "pc", "mac", 0));
-        Assert.True(_Pump(() => oAck != null), "no login reply");
+        Assert.True(Pump(m_oCore, () => oAck != null), "no login reply");
         return oAck;
     }
 
@@ -144,10 +130,10 @@ public class NetTests : IDisposable
         List<string> oAcks = _CollectGMAcks();
 
         m_oServer.DropAllLinks();
-        Assert.True(_Pump(() => m_oCallBack.m_nCloses == 1), "drop not seen");
+        Assert.True(Pump(m_oCore, () => m_oCallBack.m_nCloses == 1), "drop not seen");
         m_oCore.SendGMCmd("!sent while down");   // no link: only queued, with seq 2
 
-        Assert.True(_Pump(() => oAcks.Count == 1), "request not resent after reconnect");
+        Assert.True(Pump(m_oCore, () => oAcks.Count == 1), "request not resent after reconnect");
         Assert.Equal("sent while down", oAcks[0]);
         Assert.Equal(new List<ulong> { qwSessionID }, m_oCallBack.m_oConnects);
         Assert.Single(m_oCallBack.m_oSessionConnects);
@@ -163,7 +149,7 @@ public class NetTests : IDisposable
         m_oServer.ForgetSessions();
         m_oServer.DropAllLinks();
 
-        Assert.True(_Pump(() => m_oCallBack.m_oSessionCloses.Count > 0), "session not closed");
+        Assert.True(Pump(m_oCore, () => m_oCallBack.m_oSessionCloses.Count > 0), "session not closed");
         Assert.Equal(new List<ulong> { qwSessionID }, m_oCallBack.m_oSessionCloses);
         Assert.Empty(m_oCallBack.m_oConnects);
     }
@@ -177,7 +163,7 @@ public class NetTests : IDisposable
 
         m_oCore.SendGMCmd("!" + strText);
 
-        Assert.True(_Pump(() => oAcks.Count == 1), "no GM ack");
+        Assert.True(Pump(m_oCore, () => oAcks.Count == 1), "no GM ack");
         Assert.Equal(strText, oAcks[0]);
     }
 
@@ -190,6 +176,6 @@ public class NetTests : IDisposable
 
         Assert.True(m_oCore.CallPingRpc(12345));
 
-        Assert.True(_Pump(() => nReplies == 1), "no ping reply");
+        Assert.True(Pump(m_oCore, () => nReplies == 1), "no ping reply");
     }
 }

@@ -10,6 +10,7 @@ using GameCore;
 using GameServer;
 using OBBENOR;
 using Xunit;
+using static TestSupport;
 
 /// <summary>
 /// The scene tests share the navigation scratch pools (CBlockResMgr) and the process-wide core, so
@@ -285,32 +286,17 @@ public class SceneFlowTests : IDisposable
         Directory.Delete(m_strResDir, true);
     }
 
-    private bool _Pump(Func<bool> oUntil, int nMsec = 5000)
-    {
-        int nEnd = Environment.TickCount + nMsec;
-        while (Environment.TickCount < nEnd)
-        {
-            m_oCore.ProcessMsg((uint)Environment.TickCount, false);
-            if (oUntil())
-            {
-                return true;
-            }
-            Thread.Sleep(5);
-        }
-        return oUntil();
-    }
-
     private void _Enter(ushort wMapID = MAP_ID, EnterSceneInfo oInfo = null)
     {
         Assert.True(m_oCore.LoginAccount(1, "scenes", "token", string.Empty, "pc", "mac", 0));
-        Assert.True(_Pump(() => m_oCore.Account != null && m_oCore.Account.GetAccountID() != 0), "no login");
+        Assert.True(Pump(m_oCore, () => m_oCore.Account != null && m_oCore.Account.GetAccountID() != 0), "no login");
         if (oInfo == null)
         {
             oInfo = new EnterSceneInfo();
         }
         oInfo.m_oVecHeroID.Add(HERO_ROLE);
         Assert.True(m_oCore.EnterScene(wMapID, oInfo));
-        Assert.True(_Pump(() => m_oCore.Scene != null && m_oCore.Account.CurHero != null && m_oCore.Scene.IsExist(m_oCore.Account.CurHero)), "not in the scene");
+        Assert.True(Pump(m_oCore, () => m_oCore.Scene != null && m_oCore.Account.CurHero != null && m_oCore.Scene.IsExist(m_oCore.Account.CurHero)), "not in the scene");
     }
 
     private List<CUnit> _LivingNpcs()
@@ -344,7 +330,7 @@ public class SceneFlowTests : IDisposable
         Assert.Equal(2.5f, pHero.Position.Coordinate.m_fX);
         Assert.IsType<CRoomSceneController>(m_oCore.Scene.SceneController);
 
-        Assert.True(_Pump(() => _LivingNpcs().Count == 2), "first wave missing");
+        Assert.True(Pump(m_oCore, () => _LivingNpcs().Count == 2), "first wave missing");
         CRoomSceneController pRoom = (CRoomSceneController)m_oCore.Scene.SceneController;
         Assert.Equal(0, pRoom.GetCurGroupIndex());
         foreach (CUnit pNpc in _LivingNpcs())
@@ -355,7 +341,7 @@ public class SceneFlowTests : IDisposable
         }
 
         // Each NPC's AI picks the hero and runs at it.
-        Assert.True(_Pump(() =>
+        Assert.True(Pump(m_oCore, () =>
         {
             int nRunning = 0;
             foreach (CUnit pNpc in _LivingNpcs())
@@ -389,20 +375,20 @@ public class SceneFlowTests : IDisposable
         m_oCore.MessageDispatcher.AddHandler(MessageType.FailCampaign, m => nFails++);
         CRoomSceneController pRoom = (CRoomSceneController)m_oCore.Scene.SceneController;
 
-        Assert.True(_Pump(() => _LivingNpcs().Count == 2), "first wave missing");
+        Assert.True(Pump(m_oCore, () => _LivingNpcs().Count == 2), "first wave missing");
         List<CUnit> oFirstWave = _LivingNpcs();
         // One NPC left alive holds the wave.
         _Kill(oFirstWave.GetRange(0, 1));
-        _Pump(() => false, 800);
+        Pump(m_oCore, () => false, 800);
         Assert.False(pRoom.RegionClear(0, 0));
         Assert.Equal(0, pRoom.GetCurGroupIndex());
         Assert.Single(_LivingNpcs());
         _Kill(oFirstWave);
-        Assert.True(_Pump(() => pRoom.RegionClear(0, 0)));
+        Assert.True(Pump(m_oCore, () => pRoom.RegionClear(0, 0)));
         Assert.False(pRoom.Win);
 
         // The second wave is a single NPC at (8.5, 7.5).
-        Assert.True(_Pump(() => _LivingNpcs().Count == 1), "second wave missing");
+        Assert.True(Pump(m_oCore, () => _LivingNpcs().Count == 1), "second wave missing");
         Assert.Equal(1, pRoom.GetCurGroupIndex());
         CUnit pLast = _LivingNpcs()[0];
         Assert.Equal(7.5f, pLast.Position.Coordinate.m_fZ);
@@ -410,7 +396,7 @@ public class SceneFlowTests : IDisposable
         Assert.Equal(0, nWins);
 
         _Kill(_LivingNpcs());
-        Assert.True(_Pump(() => nWins == 1), "no win");
+        Assert.True(Pump(m_oCore, () => nWins == 1), "no win");
         Assert.True(pRoom.Win);
         Assert.Equal(0, nFails);
         Assert.Equal(1u, pRoom.GetRewardStar());
@@ -427,16 +413,16 @@ public class SceneFlowTests : IDisposable
         m_oCore.MessageDispatcher.AddHandler(MessageType.SuccessCampaign, m => nWins++);
         m_oCore.MessageDispatcher.AddHandler(MessageType.FailCampaign, m => nFails++);
         CRoomSceneController pRoom = (CRoomSceneController)m_oCore.Scene.SceneController;
-        Assert.True(_Pump(() => _LivingNpcs().Count == 2), "first wave missing");
+        Assert.True(Pump(m_oCore, () => _LivingNpcs().Count == 2), "first wave missing");
 
         _Kill(new List<CUnit> { m_oCore.Account.CurHero });
-        Assert.True(_Pump(() => nFails == 1), "no fail");
+        Assert.True(Pump(m_oCore, () => nFails == 1), "no fail");
         Assert.False(pRoom.Win);
         Assert.Equal(0u, pRoom.GetRewardStar());
 
         // The fight is over: a late win changes nothing.
         pRoom.OnWinCampaign();
-        _Pump(() => false, 300);
+        Pump(m_oCore, () => false, 300);
         Assert.Equal(0, nWins);
         Assert.False(pRoom.Win);
     }
@@ -488,8 +474,8 @@ public class SceneFlowTests : IDisposable
         Assert.False(pArena.IsAllEnemyDead());
 
         _Kill(pArena.BattleHeros);
-        Assert.True(_Pump(() => nWins == 1), "no win");
+        Assert.True(Pump(m_oCore, () => nWins == 1), "no win");
         Assert.True(pArena.IsAllEnemyDead());
-        Assert.True(_Pump(() => { lock (m_oServerProtocols) { return m_oServerProtocols.Contains(PtcC2GReq_FinishArena.PROTOCOL_TYPE); } }), "arena result not sent");
+        Assert.True(Pump(m_oCore, () => { lock (m_oServerProtocols) { return m_oServerProtocols.Contains(PtcC2GReq_FinishArena.PROTOCOL_TYPE); } }), "arena result not sent");
     }
 }

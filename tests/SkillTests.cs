@@ -13,6 +13,7 @@ using core.process;
 using core.script;
 using core.skill;
 using core.unit;
+using static TestSupport;
 
 /// <summary>
 /// Skills and buffs through the skill script: a core holding just the parts a cast needs (timers,
@@ -60,24 +61,6 @@ public class SkillTests
     {
         return Path.Combine(Path.GetDirectoryName(source), "Data", "skills");
     }
-
-    static string ShippedDir([CallerFilePath] string source = "")
-    {
-        return Path.Combine(Path.GetDirectoryName(source), "..", "runner", "Resources");
-    }
-
-    static void Set(object target, string member, object value)
-    {
-        Type type = target.GetType();
-        FieldInfo field = type.GetField(member, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-        if (field != null)
-        {
-            field.SetValue(target, value);
-            return;
-        }
-        type.GetProperty(member).GetSetMethod(true).Invoke(target, new object[] { value });
-    }
-
     CCore core;
     FolderReader reader;
 
