@@ -138,11 +138,10 @@ namespace BRAVANIA
                             return false;
                         }
                         StringBuilder luaString = new StringBuilder();
-                        // Tokens are joined with no separator, so the spaces between them are lost
-                        // from the Lua source.
+                        // The tokens are joined again with the spaces the split took out.
                         for (int i = 1; i < parameters.Length; i++)
                         {
-                            luaString.Append(parameters[i]);
+                            luaString.Append(parameters[i]).Append(' ');
                         }
                         LuaScriptMgr.Instance.DoString(luaString.ToString());
                         return true;
@@ -157,9 +156,8 @@ namespace BRAVANIA
             {
                 return false;
             }
-            // Opens the named menu, but the command always reports false.
             LuaScriptMgr.Instance.GetLuaFunction("SetCurrentMenu").Call(parameters[0], true);
-            return false;
+            return true;
         }
 
         public bool OnRankList(string[] parameters)

@@ -1,7 +1,8 @@
 // Stand-in for the game's servers (session gate, login, scene, GM, ping) on 127.0.0.1. A plain
 // stand-in, not a game server: it speaks the client's framing and answers the few messages the
-// client's start, login, scene-entry, GM, ping, charge-serial and session paths send, with replies built from
-// what it was sent. Messages are the client's own classes (src/), so both sides share one format.
+// client's start, login, scene-entry, GM, ping, charge-serial and session paths send, with replies
+// built from what it was sent; any other RPC gets its default result. Messages are the client's own
+// classes (src/), so both sides share one format.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -50,6 +51,11 @@ namespace GameServer
         public readonly Dictionary<uint, byte[]> Extend = new Dictionary<uint, byte[]>();
 
         public int Port { get; private set; }
+
+        /// <summary>When set, builds an RPC's result from its id and argument; null keeps the default result.</summary>
+        public Func<uint, CData, CData> RpcReply;
+
+        private static readonly System.Collections.Generic.SortedDictionary<uint, CRpc> sm_oRpcTemplates = new CProtocolCfgMgr().GetAllRpcTemplate();
 
         public void Start(int nPort)
         {
@@ -102,6 +108,20 @@ namespace GameServer
         }
 
         public event Action<ulong, uint, uint> OnGameFrame;     // session, protocol id, seq
+
+        /// <summary>Sends a server-side message (a notice or an ack) to every bound client link.</summary>
+        public void Send(CProtocol oProtocol)
+        {
+            List<CConnection> oConnections;
+            lock (m_oLock)
+            {
+                oConnections = new List<CConnection>(m_oConnections);
+            }
+            foreach (CConnection oConnection in oConnections)
+            {
+                oConnection.SendIfBound(oProtocol);
+            }
+        }
 
         private void _AcceptLoop()
         {
@@ -198,6 +218,14 @@ namespace GameServer
                 lock (m_pServer.m_oLock)
                 {
                     m_pServer.m_oConnections.Remove(this);
+                }
+            }
+
+            public void SendIfBound(CProtocol oProtocol)
+            {
+                if (m_pSession != null)
+                {
+                    _Send(oProtocol.GetProtocolID(), oProtocol);
                 }
             }
 
@@ -363,7 +391,10 @@ namespace GameServer
                         _Send(PtcR2CNtf_Logout.PROTOCOL_TYPE, new PtcR2CNtf_Logout());
                         break;
                     default:
-                        m_pServer.Log("GameServer: protocol " + oFrame.m_dwProtocolID + " not answered");
+                        if (!_OnRpc(oFrame))
+                        {
+                            m_pServer.Log("GameServer: protocol " + oFrame.m_dwProtocolID + " not answered");
+                        }
                         break;
                 }
             }
@@ -485,6 +516,36 @@ namespace GameServer
                 oAck.m_bResult = true;
                 oAck.m_strReturnInfo = oReq.m_strMessage;
                 _Send(PtcX2CAck_GMMessage.PROTOCOL_TYPE, oAck);
+            }
+
+            /// <summary>
+            /// Any other RPC the client calls gets its result type's default (error code 0, empty
+            /// lists), or the one RpcReply builds from the call's argument.
+            /// </summary>
+            private bool _OnRpc(CFrame oFrame)
+            {
+                CRpc pRpc;
+                if (!sm_oRpcTemplates.TryGetValue(oFrame.m_dwProtocolID, out pRpc))
+                {
+                    return false;
+                }
+                uint dwTag = 0;
+                oFrame.m_oBody.UnMarshal(ref dwTag);
+                if ((dwTag & 0x80000000) == 0)
+                {
+                    return true;
+                }
+                CData oArg = pRpc.GetArg().CreateData();
+                oFrame.m_oBody.UnMarshal(oArg);
+                m_pServer.Log("GameServer: rpc " + oFrame.m_dwProtocolID + " answered");
+
+                Func<uint, CData, CData> oRpcReply = m_pServer.RpcReply;
+                CData oResult = oRpcReply != null ? oRpcReply(oFrame.m_dwProtocolID, oArg) : null;
+                COctetsStream oRes = new COctetsStream();
+                oRes.Marshal(dwTag & 0x7FFFFFFF);
+                oRes.Marshal(oResult ?? pRpc.GetRes().CreateData());
+                _Send(oFrame.m_dwProtocolID, oRes);
+                return true;
             }
 
             /// <summary>
