@@ -90,6 +90,8 @@ public class GmTests : IDisposable
 
     public void Dispose()
     {
+        // The process-wide core goes with the test, so a later test's start finds none.
+        CSingletonCore.Instance().Core = null;
         m_oServer.Stop();
         Directory.Delete(m_strResDir, true);
     }

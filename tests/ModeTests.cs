@@ -127,7 +127,7 @@ public class ModeTests : IDisposable
     public void Dispose()
     {
         // The process-wide core goes with the test, so a later test's start finds none.
-        Set(CSingletonCore.Instance(), "m_pCore", null);
+        CSingletonCore.Instance().Core = null;
         m_oServer.Stop();
         Directory.Delete(m_strResDir, true);
     }

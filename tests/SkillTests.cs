@@ -19,7 +19,7 @@ using static TestSupport;
 /// Skills and buffs through the skill script: a core holding just the parts a cast needs (timers,
 /// processes, messages, skill and buff managers), two units, and the data under Data/skills.
 /// </summary>
-public class SkillTests
+public class SkillTests : IDisposable
 {
     /// <summary>
     /// The game's file reader, serving a folder, plus the files Build writes.
@@ -61,8 +61,15 @@ public class SkillTests
     {
         return Path.Combine(Path.GetDirectoryName(source), "Data", "skills");
     }
+
     CCore core;
     FolderReader reader;
+
+    /// <summary>The process-wide core goes with the test, so a later test's start finds none.</summary>
+    public void Dispose()
+    {
+        CSingletonCore.Instance().Core = null;
+    }
 
     CCore MakeCore(string root)
     {
