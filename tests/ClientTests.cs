@@ -266,6 +266,34 @@ public class ClientTests : IDisposable
     }
 
     [Fact]
+    public void LadderResultFromTheServerReachesTheFinishHandlerInsideAScene()
+    {
+        GameServer.CGameServer server = new GameServer.CGameServer();
+        string resources = StartLoggedIn(server);
+        try
+        {
+            GameCore.CCore core = GameCore.CSingletonCore.Instance().Core;
+            List<HeroTeamInfo> teams = core.Account.AccountInfo.m_oAccountSummary.m_oVecHeroTeamInfo;
+            while (teams.Count <= (int)EMapType.EMT_COUNT)
+            {
+                teams.Add(new HeroTeamInfo());
+            }
+            LuaScriptMgr.Instance.CallLuaFunction("EnterMap", 2);
+            Assert.True(RunUntil(() => null != PVEState.Instance && m_log.ToString().Contains("AfterEnterScene: 2"), 600), m_log.ToString());
+
+            PtcG2CNtf_TianTiSeasonResult result = new PtcG2CNtf_TianTiSeasonResult();
+            result.m_bIsWin = true;
+            server.Send(result);
+            Assert.True(RunUntil(() => core.TianTiProcessor.TianTiBattleResult.m_bIsWin, 600), m_log.ToString());
+        }
+        finally
+        {
+            server.Stop();
+            Directory.Delete(resources, true);
+        }
+    }
+
+    [Fact]
     public void ClosingTheRetryPopupPatchesAgain()
     {
         AutoPatch.PatchServer = "http://127.0.0.1:1/";
