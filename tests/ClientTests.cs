@@ -234,13 +234,6 @@ public class ClientTests : IDisposable
         try
         {
             GameCore.CCore core = GameCore.CSingletonCore.Instance().Core;
-            // The hero teams per map type, as the login reply carries them.
-            List<HeroTeamInfo> teams = core.Account.AccountInfo.m_oAccountSummary.m_oVecHeroTeamInfo;
-            while (teams.Count <= (int)EMapType.EMT_COUNT)
-            {
-                teams.Add(new HeroTeamInfo());
-            }
-
             LuaScriptMgr.Instance.CallLuaFunction("EnterMap", 2);
             Assert.True(RunUntil(() => null != PVEState.Instance && m_log.ToString().Contains("AfterEnterScene: 2"), 600), m_log.ToString());
 
@@ -273,11 +266,6 @@ public class ClientTests : IDisposable
         try
         {
             GameCore.CCore core = GameCore.CSingletonCore.Instance().Core;
-            List<HeroTeamInfo> teams = core.Account.AccountInfo.m_oAccountSummary.m_oVecHeroTeamInfo;
-            while (teams.Count <= (int)EMapType.EMT_COUNT)
-            {
-                teams.Add(new HeroTeamInfo());
-            }
             LuaScriptMgr.Instance.CallLuaFunction("EnterMap", 2);
             Assert.True(RunUntil(() => null != PVEState.Instance && m_log.ToString().Contains("AfterEnterScene: 2"), 600), m_log.ToString());
 

@@ -440,6 +440,11 @@ namespace GameServer
                 oSummaryInfo.m_wLevel = 1;
                 oSummaryInfo.m_dwCreateTime = m_pServer.m_dwStartTime;
                 oSummaryInfo.m_dwLoginTime = dwNow;
+                // A new account's hero teams: one empty team per map type.
+                for (int i = 0; i <= (int)EMapType.EMT_COUNT; ++i)
+                {
+                    oAccountInfo.m_oAccountSummary.m_oVecHeroTeamInfo.Add(new HeroTeamInfo());
+                }
                 oAck.m_oLoginRes.m_eCliRetCode = ECliRetCode.ECRC_SUCCESS;
                 oAck.m_oLoginRes.m_dwLoginServerTime = dwNow;
                 oAck.m_oLoginRes.m_dwStartServerTime = m_pServer.m_dwStartTime;
@@ -502,6 +507,11 @@ namespace GameServer
                 oAfter.m_wMapID = oReq.m_wMapID;
                 oAfter.m_oNtfEnterSceneInfo = oInfo;
                 _Send(PtcG2CNtf_AfterEnterScene.PROTOCOL_TYPE, oAfter);
+
+                // The stage's loot: none, the stand-in keeps no drop tables.
+                PtcG2CNtf_BattleDrops oDrops = new PtcG2CNtf_BattleDrops();
+                oDrops.m_wMapID = oReq.m_wMapID;
+                _Send(PtcG2CNtf_BattleDrops.PROTOCOL_TYPE, oDrops);
             }
 
             private void _OnGMMessage(CFrame oFrame)
