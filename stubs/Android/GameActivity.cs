@@ -1,14 +1,14 @@
 // Stands in for the game's Android activity (Java, not in this source) and the login/payment SDK
 // behind it, as reached through UnityPlayer.currentActivity by BRAVANIA.PaymentPlugin and
-// BRAVANIA.Client. It answers plainly and records every call:
-//   GetPlatformArg   -> PlatformArg ("" by default: fewer than 3 parts, the game keeps its defaults)
-//   GetUserIdentity  -> UserIdentity, GetAccountToken -> AccountToken ("" by default)
-//   GetNetworkStatus -> NetworkStatus (0 by default: the game falls back to Unity's reachability)
-//   OnLogin, OnLogout, SubmitUserInfoOn*  -> recorded only
+// BRAVANIA.Client. It answers plainly:
+//   GetPlatformArg   -> "" (fewer than 3 parts: the game keeps its defaults)
+//   GetUserIdentity, GetAccountToken -> ""
+//   GetNetworkStatus -> 0 (the game falls back to Unity's reachability)
+//   OnLogin, OnLogout, SubmitUserInfoOn*  -> nothing
 //   ShowAlert(title, desc, callbackMethod) -> recorded in Alerts; nobody clicks
 //   PaymentSDKPay(...)  -> recorded in Orders; the SDK stand-in never reports a payment: orders
 //                         stay unpaid
-//   Unzip(path)         -> recorded only (the game's resources are already in place here)
+//   Unzip(path)         -> nothing (the game's resources are already in place here)
 // The SDK's answers reach the game through UnitySendMessage(objectName, method, message), as the
 // Java side does; only a caller of its own (a test) may use it to report a click or a payment.
 using System;
@@ -37,20 +37,8 @@ namespace AndroidBridge
         }
 
         private static readonly object s_lock = new object();
-        private static readonly List<Call> s_calls = new List<Call>();
         private static readonly List<Call> s_orders = new List<Call>();
         private static readonly List<Call> s_alerts = new List<Call>();
-
-        public static string PlatformArg { get; set; } = string.Empty;
-        public static string UserIdentity { get; set; } = string.Empty;
-        public static string AccountToken { get; set; } = string.Empty;
-        public static int NetworkStatus { get; set; }
-
-        /// <summary>Every call the game made, in order.</summary>
-        public static List<Call> Calls
-        {
-            get { lock (s_lock) return new List<Call>(s_calls); }
-        }
 
         /// <summary>PaymentSDKPay calls: (fen, order serial, product name, count, user, role, product id, fen, "1").</summary>
         public static List<Call> Orders
@@ -68,27 +56,22 @@ namespace AndroidBridge
         {
             lock (s_lock)
             {
-                s_calls.Clear();
                 s_orders.Clear();
                 s_alerts.Clear();
             }
-            PlatformArg = string.Empty;
-            UserIdentity = string.Empty;
-            AccountToken = string.Empty;
-            NetworkStatus = 0;
         }
 
         internal static object Invoke(string method, object[] args)
         {
             Call call = new Call(method, (object[])args.Clone());
-            lock (s_lock)
-                s_calls.Add(call);
             switch (method)
             {
-                case "GetPlatformArg": return PlatformArg;
-                case "GetUserIdentity": return UserIdentity;
-                case "GetAccountToken": return AccountToken;
-                case "GetNetworkStatus": return NetworkStatus;
+                case "GetPlatformArg":
+                case "GetUserIdentity":
+                case "GetAccountToken":
+                    return string.Empty;
+                case "GetNetworkStatus":
+                    return 0;
                 case "OnLogin":
                 case "OnLogout":
                 case "SubmitUserInfoOnLoginGame":

@@ -114,26 +114,6 @@ namespace ComponentAce.Compression.Libs.zlib
             return zlibConst.Z_OK;
         }
 
-        public int deflateEnd()
-        {
-            if (m_oDeflater != null)
-            {
-                m_oDeflater.Dispose();
-                m_oDeflater = null;
-            }
-            return zlibConst.Z_OK;
-        }
-
-        public int inflateEnd()
-        {
-            if (m_oInflater != null)
-            {
-                m_oInflater.Dispose();
-                m_oInflater = null;
-            }
-            return zlibConst.Z_OK;
-        }
-
         private void _Consumed(int n)
         {
             next_in_index += n;

@@ -11,8 +11,6 @@ namespace GameServer
     public class CFrame
     {
         public uint m_dwProtocolID;
-        public bool m_bHasSessionID;
-        public ulong m_qwSessionID;
         public uint m_dwPtcSeq;
         public COctetsStream m_oBody;
     }
@@ -30,16 +28,6 @@ namespace GameServer
                 m_pEncryptor = new ARCFourSecurity();
                 m_pEncryptor.SetParameter(oKey);
             }
-        }
-
-        public byte[] Encode(uint dwProtocolID, CData oData)
-        {
-            COctetsStream oBody = new COctetsStream();
-            if (oData != null)
-            {
-                oBody.Marshal(oData);
-            }
-            return Encode(dwProtocolID, oBody.Data(), (int)oBody.Size());
         }
 
         /// <summary>A frame with no session and no seq flag (a server reply; seq 0 is always accepted).</summary>
@@ -144,10 +132,10 @@ namespace GameServer
             CFrame oFrame = new CFrame();
             oFrame.m_oBody = new COctetsStream();
             oFrame.m_oBody.PushBack(pPlain, (uint)nPlainLen);
-            oFrame.m_bHasSessionID = (dwWord0 & 0x80000000) != 0;
-            if (oFrame.m_bHasSessionID)
+            if ((dwWord0 & 0x80000000) != 0)
             {
-                oFrame.m_oBody.UnMarshal(ref oFrame.m_qwSessionID);
+                ulong qwSessionID = 0;
+                oFrame.m_oBody.UnMarshal(ref qwSessionID);
             }
             if ((dwWord0 & 0x20000000) != 0)
             {

@@ -15,7 +15,7 @@ namespace GameServer
     public class CGameServer
     {
         /// <summary>The client's RC4 key: CCore sets sm_strEncryptKey to this (GameCore/CCore.2.cs).</summary>
-        public const string DEFAULT_ENCRYPT_KEY = "ENCRYPT_KEY_PLACEHOLDER";
+        private const string DEFAULT_ENCRYPT_KEY = "ENCRYPT_KEY_PLACEHOLDER";
 
         private class CSession
         {
@@ -38,7 +38,6 @@ namespace GameServer
         private Thread m_oAcceptThread;
         private volatile bool m_bStopping;
 
-        public string EncryptKey = DEFAULT_ENCRYPT_KEY;
         public Action<string> Log = Console.WriteLine;
 
         /// <summary>When set, frames of these ids get no answer (to test the client's timeouts).</summary>
@@ -153,7 +152,7 @@ namespace GameServer
         private COctets _Key()
         {
             COctets oKey = new COctets();
-            oKey.PushBack(System.Text.Encoding.UTF8.GetBytes(EncryptKey));
+            oKey.PushBack(System.Text.Encoding.UTF8.GetBytes(DEFAULT_ENCRYPT_KEY));
             return oKey;
         }
 
@@ -365,9 +364,12 @@ namespace GameServer
                 {
                     oOnGameFrame(m_pSession.m_qwSessionID, oFrame.m_dwProtocolID, oFrame.m_dwPtcSeq);
                 }
-                if (m_pServer.Withhold.Contains(oFrame.m_dwProtocolID))
+                lock (m_pServer.m_oLock)
                 {
-                    return;
+                    if (m_pServer.Withhold.Contains(oFrame.m_dwProtocolID))
+                    {
+                        return;
+                    }
                 }
 
                 switch (oFrame.m_dwProtocolID)
@@ -380,9 +382,6 @@ namespace GameServer
                         break;
                     case PtcC2MReq_GMMessage.PROTOCOL_TYPE:
                         _OnGMMessage(oFrame);
-                        break;
-                    case RpcC2GReq_Ping.PROTOCOL_TYPE:
-                        _OnPing(oFrame);
                         break;
                     case RpcC2MReq_GetChargeSn.PROTOCOL_TYPE:
                         _OnGetChargeSn(oFrame);
@@ -405,8 +404,11 @@ namespace GameServer
                 oFrame.m_oBody.UnMarshal(oLogin);
                 LoginArg oArg = oLogin.m_oLoginArg;
 
-                ushort wZoneID = 1;
-                ushort.TryParse(oArg.m_strServerName, out wZoneID);
+                ushort wZoneID;
+                if (!ushort.TryParse(oArg.m_strServerName, out wZoneID))
+                {
+                    wZoneID = 1;
+                }
                 ulong qwAccountID = _AccountID(oArg);
                 string strName = oArg.m_bByAccountID ? "account" + qwAccountID : oArg.m_strUserIdentity;
                 m_pServer.Log("GameServer: login " + oArg.m_strUserIdentity + " zone " + oArg.m_strServerName + (oArg.m_bIsLoginForGetAllAccount ? " (account list)" : ""));
@@ -529,8 +531,10 @@ namespace GameServer
             }
 
             /// <summary>
-            /// Any other RPC the client calls gets its result type's default (error code 0, empty
-            /// lists), or the one RpcReply builds from the call's argument.
+            /// Any other RPC the client calls (ping too) gets its result type's default (error code 0,
+            /// empty lists), or the one RpcReply builds from the call's argument. RPC call payload:
+            /// u32 (handle | 0x80000000), then the argument; the reply carries the bare handle, then
+            /// the result (OBBENOR CRpcTag/CRpcData).
             /// </summary>
             private bool _OnRpc(CFrame oFrame)
             {
@@ -556,27 +560,6 @@ namespace GameServer
                 oRes.Marshal(oResult ?? pRpc.GetRes().CreateData());
                 _Send(oFrame.m_dwProtocolID, oRes);
                 return true;
-            }
-
-            /// <summary>
-            /// RPC call payload: u32 (handle | 0x80000000), then the argument; the reply carries the
-            /// bare handle, then the result (OBBENOR CRpcTag/CRpcData).
-            /// </summary>
-            private void _OnPing(CFrame oFrame)
-            {
-                uint dwTag = 0;
-                oFrame.m_oBody.UnMarshal(ref dwTag);
-                if ((dwTag & 0x80000000) == 0)
-                {
-                    return;
-                }
-                PingArg oArg = new PingArg();
-                oFrame.m_oBody.UnMarshal(oArg);
-
-                COctetsStream oRes = new COctetsStream();
-                oRes.Marshal(dwTag & 0x7FFFFFFF);
-                oRes.Marshal(new PingRes());
-                _Send(RpcC2GReq_Ping.PROTOCOL_TYPE, oRes);
             }
 
             /// <summary>

@@ -1,5 +1,5 @@
 // Stands in for ulua's LuaScriptMgr (global namespace, as in ulua): the game's one Lua state.
-// Start runs the start script (LuaScriptMgr.StartScript, default "Main": the file Main.lua.txt
+// Start runs the start script ("Main": the file Main.lua.txt
 // or Main.lua.bytes at the top of Resources, read through LuaStatic.Load), caches the Lua globals
 // Update, LateUpdate and FixedUpdate, and calls the Lua global Main() when the script defines one.
 // Update calls Lua Update(deltaTime, unscaledDeltaTime) like ulua. ApplicationPause and
@@ -11,7 +11,7 @@ using UnityEngine;
 
 public class LuaScriptMgr
 {
-    public static string StartScript = "Main";
+    private const string StartScript = "Main";
 
     public static LuaScriptMgr Instance { get; private set; }
 
@@ -117,10 +117,5 @@ public class LuaScriptMgr
         if (func == null)
             return null;
         return func.Call(args);
-    }
-
-    public LuaTable GetLuaTable(string tableName)
-    {
-        return lua.GetTable(tableName);
     }
 }

@@ -12,12 +12,11 @@
 // Numbers that Lua returns or that C# reads from Lua come as double, as in ulua (LuaJIT has no
 // integer subtype); arguments of C# methods called from Lua are converted by NLua.
 //
-// Lua files are read through LuaStatic.Load (ulua's hook); by default from Resources: the name
+// Lua files are read through LuaStatic.Load (ulua's hook, here fixed) from Resources: the name
 // "corelua/init" (a trailing ".lua" is optional) is the TextAsset "corelua/init.lua", i.e. the file
 // corelua/init.lua.txt or corelua/init.lua.bytes under Resources.RootPath. `require` uses the same
 // loader, and Lua's print goes to UnityEngine.Debug.Log.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
@@ -43,16 +42,10 @@ namespace LuaInterface
         }
     }
 
-    /// <summary>
-    /// ulua's hook for reading Lua files; the default reads them from Resources. (ulua types it
-    /// with the delegate ReadLuaFile, which this game declares in its own LuaDefines.cs, out of
-    /// this library's reach, so it is a Func here.)
-    /// </summary>
-    public static class LuaStatic
+    /// <summary>Stands for ulua's hook for reading Lua files, fixed to read them from Resources.</summary>
+    internal static class LuaStatic
     {
-        public static Func<string, byte[]> Load = DefaultLoader;
-
-        public static byte[] DefaultLoader(string name)
+        internal static byte[] Load(string name)
         {
             string path = name.EndsWith(".lua", StringComparison.Ordinal) ? name : name + ".lua";
             UnityEngine.TextAsset ta = UnityEngine.Resources.Load(path, typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset;
@@ -186,16 +179,6 @@ return wrap
             return this[fullPath] as LuaFunction;
         }
 
-        public LuaTable GetTable(string fullPath)
-        {
-            return this[fullPath] as LuaTable;
-        }
-
-        public LuaFunction LoadString(string chunk, string name)
-        {
-            return Wrap(m_lua.LoadString(chunk, name));
-        }
-
         public void Close()
         {
             Dispose();
@@ -309,7 +292,7 @@ return wrap
                 return Wrap(f);
             NLua.LuaTable t = v as NLua.LuaTable;
             if (t != null)
-                return new LuaTable(this, t);
+                return new LuaTable(t);
             return v;
         }
 
@@ -398,62 +381,14 @@ return wrap
         }
     }
 
-    public class LuaTable : IEnumerable
+    /// <summary>A Lua table seen from C#: only handed on (the game reads no fields from C#).</summary>
+    public class LuaTable
     {
         internal readonly NLua.LuaTable m_table;
-        private readonly LuaState m_state;
 
-        internal LuaTable(LuaState state, NLua.LuaTable table)
+        internal LuaTable(NLua.LuaTable table)
         {
-            m_state = state;
             m_table = table;
-        }
-
-        public object this[string field]
-        {
-            get { return m_state.ToCS(m_table[field]); }
-            set { m_table[field] = LuaState.ToLua(value); }
-        }
-
-        public object this[object field]
-        {
-            get { return m_state.ToCS(m_table[field]); }
-            set { m_table[field] = LuaState.ToLua(value); }
-        }
-
-        public ICollection Keys
-        {
-            get { return m_table.Keys; }
-        }
-
-        public ICollection Values
-        {
-            get
-            {
-                List<object> list = new List<object>();
-                foreach (object v in m_table.Values)
-                    list.Add(m_state.ToCS(v));
-                return list;
-            }
-        }
-
-        public int Count
-        {
-            get { return m_table.Keys.Count; }
-        }
-
-        public IDictionaryEnumerator GetEnumerator()
-        {
-            Hashtable h = new Hashtable();
-            IDictionaryEnumerator e = m_table.GetEnumerator();
-            while (e.MoveNext())
-                h[e.Key] = m_state.ToCS(e.Value);
-            return h.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
 
         public override bool Equals(object o)

@@ -37,21 +37,6 @@ namespace UnityEngine
             return ConvertResult<ReturnType>(Invoke(methodName, args));
         }
 
-        public virtual void CallStatic(string methodName, params object[] args)
-        {
-            Invoke(methodName, args);
-        }
-
-        public virtual ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
-        {
-            return ConvertResult<ReturnType>(Invoke(methodName, args));
-        }
-
-        public virtual FieldType Get<FieldType>(string fieldName)
-        {
-            throw new AndroidJavaException("java.lang.NoSuchFieldError: " + fieldName);
-        }
-
         public virtual FieldType GetStatic<FieldType>(string fieldName)
         {
             throw new AndroidJavaException("java.lang.NoSuchFieldError: " + fieldName);
@@ -78,7 +63,7 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public const string UnityPlayerClass = "com.unity3d.player.UnityPlayer";
+        private const string UnityPlayerClass = "com.unity3d.player.UnityPlayer";
 
         public AndroidJavaClass(string className) : base(className)
         {
@@ -89,16 +74,6 @@ namespace UnityEngine
             if (ClassName == UnityPlayerClass && fieldName == "currentActivity")
                 return ConvertResult<FieldType>(new ActivityObject());
             return base.GetStatic<FieldType>(fieldName);
-        }
-
-        protected override object Invoke(string methodName, object[] args)
-        {
-            if (ClassName == UnityPlayerClass && methodName == "UnitySendMessage" && args.Length == 3)
-            {
-                AndroidBridge.GameActivity.UnitySendMessage((string)args[0], (string)args[1], (string)args[2]);
-                return null;
-            }
-            return base.Invoke(methodName, args);
         }
     }
 

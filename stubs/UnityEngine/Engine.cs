@@ -1,7 +1,7 @@
 // Stands in for Unity's engine services: Time, Screen, Application, Input, PlayerPrefs, Debug,
 // LayerMask, Handheld and their enums. The host (runner, tests) sets what a device would report
 // through the setters and Set* methods marked "host" (Screen.SetResolution, Application.platform,
-// Application.persistentDataPath, Input.Set*, PlayerPrefs.FilePath, Debug.Output).
+// Application.persistentDataPath, PlayerPrefs.FilePath, Debug.Output).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -145,8 +145,6 @@ namespace UnityEngine
         /// <summary>The platform reported; host: set it to act as another device.</summary>
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 
-        public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
 
         /// <summary>Host: "no network" or "on mobile data" can be set here.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -246,54 +244,24 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Input state of the frame. No device is read: the host feeds touches, the mouse and axes
-    /// with the Set* methods, and they hold until changed.
+    /// Input state of the frame. No device is read and nothing feeds it: no touches, no mouse
+    /// button held, every axis at rest.
     /// </summary>
     public static class Input
     {
-        private static Touch[] s_touches = new Touch[0];
-        private static readonly HashSet<int> s_mouseHeld = new HashSet<int>();
-        private static readonly HashSet<int> s_mouseDown = new HashSet<int>();
-        private static readonly HashSet<int> s_mouseUp = new HashSet<int>();
-        private static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
-
-        public static Vector3 mousePosition { get; set; }
-        public static int touchCount { get { return s_touches.Length; } }
+        public static Vector3 mousePosition { get; }
+        public static int touchCount { get { return 0; } }
 
         public static Touch GetTouch(int index)
         {
-            if (index < 0 || index >= s_touches.Length)
-                throw new ArgumentException("Index out of bounds.");
-            return s_touches[index];
+            throw new ArgumentException("Index out of bounds.");
         }
 
-        public static bool GetMouseButton(int button) { return s_mouseHeld.Contains(button); }
-        public static bool GetMouseButtonDown(int button) { return s_mouseDown.Contains(button); }
-        public static bool GetMouseButtonUp(int button) { return s_mouseUp.Contains(button); }
+        public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return false; }
 
-        public static float GetAxis(string axisName)
-        {
-            float v;
-            return s_axes.TryGetValue(axisName, out v) ? v : 0f;
-        }
-
-        // Host levers.
-        public static void SetTouches(params Touch[] touches) { s_touches = touches ?? new Touch[0]; }
-        public static void SetAxis(string axisName, float value) { s_axes[axisName] = value; }
-
-        public static void SetMouseButton(int button, bool held)
-        {
-            bool was = s_mouseHeld.Contains(button);
-            if (held && !was) { s_mouseHeld.Add(button); s_mouseDown.Add(button); }
-            if (!held && was) { s_mouseHeld.Remove(button); s_mouseUp.Add(button); }
-        }
-
-        /// <summary>Host: ends the frame's Down/Up edges (call after a frame ran).</summary>
-        public static void ClearFrameEdges()
-        {
-            s_mouseDown.Clear();
-            s_mouseUp.Clear();
-        }
+        public static float GetAxis(string axisName) { return 0f; }
     }
 
     // ---- saved settings ----

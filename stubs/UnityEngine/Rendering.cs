@@ -1,12 +1,9 @@
 // Stands in for Unity's rendering and sound side: Camera (with real projection maths for
 // ScreenPointToRay and WorldToScreenPoint), Renderer, Material, Shader, Texture, Texture2D (pixels
-// kept; PNG files decoded), RenderTexture, AudioClip and AudioSource. Nothing is drawn or played:
+// kept, none decoded from image files), RenderTexture, AudioClip and AudioSource. Nothing is drawn or played:
 // there is no screen and no sound device.
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -23,7 +20,6 @@ namespace UnityEngine
     {
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public int cullingMask { get; set; } = -1;
@@ -225,9 +221,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps its pixels (row by row from the bottom row, like Unity). Resources decodes .png files
-    /// into it (8-bit grey, grey+alpha, RGB, RGBA or palette, not interlaced); other image files
-    /// load with no pixels.
+    /// Keeps its pixels (row by row from the bottom row, like Unity). Image files from Resources
+    /// load with no pixels (nothing is decoded).
     /// </summary>
     public class Texture2D : Texture
     {
@@ -256,24 +251,9 @@ namespace UnityEngine
             return (Color[])m_pixels.Clone();
         }
 
-        internal bool LoadImage(byte[] data)
-        {
-            int w, h;
-            Color[] px = PngCodec.Decode(data, out w, out h);
-            if (px == null)
-                return false;
-            m_width = w;
-            m_height = h;
-            m_pixels = px;
-            return true;
-        }
-
         internal static Texture2D FromFile(string file, string name)
         {
-            Texture2D t = new Texture2D(0, 0) { name = name };
-            if (file.EndsWith(".png", StringComparison.OrdinalIgnoreCase))
-                t.LoadImage(File.ReadAllBytes(file));
-            return t;
+            return new Texture2D(0, 0) { name = name };
         }
     }
 
@@ -304,115 +284,6 @@ namespace UnityEngine
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
-
-    }
-
-    /// <summary>PNG reading for Texture2D (zlib through System.IO.Compression).</summary>
-    internal static class PngCodec
-    {
-        private static readonly byte[] s_signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
-
-        public static Color[] Decode(byte[] data, out int width, out int height)
-        {
-            width = height = 0;
-            if (data == null || data.Length < 8 || !data.Take(8).SequenceEqual(s_signature))
-                return null;
-            int pos = 8;
-            int bitDepth = 0, colorType = 0, interlace = 0;
-            byte[] palette = null, trns = null;
-            MemoryStream idat = new MemoryStream();
-            while (pos + 8 <= data.Length)
-            {
-                int len = (data[pos] << 24) | (data[pos + 1] << 16) | (data[pos + 2] << 8) | data[pos + 3];
-                string type = System.Text.Encoding.ASCII.GetString(data, pos + 4, 4);
-                int body = pos + 8;
-                if (type == "IHDR")
-                {
-                    width = (data[body] << 24) | (data[body + 1] << 16) | (data[body + 2] << 8) | data[body + 3];
-                    height = (data[body + 4] << 24) | (data[body + 5] << 16) | (data[body + 6] << 8) | data[body + 7];
-                    bitDepth = data[body + 8];
-                    colorType = data[body + 9];
-                    interlace = data[body + 12];
-                }
-                else if (type == "PLTE")
-                    palette = data.Skip(body).Take(len).ToArray();
-                else if (type == "tRNS")
-                    trns = data.Skip(body).Take(len).ToArray();
-                else if (type == "IDAT")
-                    idat.Write(data, body, len);
-                else if (type == "IEND")
-                    break;
-                pos = body + len + 4;
-            }
-            if (bitDepth != 8 || interlace != 0)
-                return null;
-            int channels = colorType == 0 ? 1 : colorType == 2 ? 3 : colorType == 3 ? 1 : colorType == 4 ? 2 : colorType == 6 ? 4 : 0;
-            if (channels == 0)
-                return null;
-            byte[] raw;
-            idat.Position = 0;
-            using (ZLibStream z = new ZLibStream(idat, CompressionMode.Decompress))
-            using (MemoryStream outp = new MemoryStream())
-            {
-                z.CopyTo(outp);
-                raw = outp.ToArray();
-            }
-            int stride = width * channels;
-            byte[] prev = new byte[stride];
-            byte[] cur = new byte[stride];
-            Color[] pixels = new Color[width * height];
-            int rp = 0;
-            for (int row = 0; row < height; row++)
-            {
-                int filter = raw[rp++];
-                Array.Copy(raw, rp, cur, 0, stride);
-                rp += stride;
-                for (int i = 0; i < stride; i++)
-                {
-                    int a = i >= channels ? cur[i - channels] : 0;
-                    int b = prev[i];
-                    int c = i >= channels ? prev[i - channels] : 0;
-                    int add;
-                    switch (filter)
-                    {
-                        case 1: add = a; break;
-                        case 2: add = b; break;
-                        case 3: add = (a + b) / 2; break;
-                        case 4:
-                            int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
-                            add = pa <= pb && pa <= pc ? a : pb <= pc ? b : c;
-                            break;
-                        default: add = 0; break;
-                    }
-                    cur[i] = (byte)(cur[i] + add);
-                }
-                // PNG rows run top-down; Unity's pixel rows run bottom-up.
-                int y = height - 1 - row;
-                for (int x = 0; x < width; x++)
-                {
-                    int o = x * channels;
-                    Color col;
-                    switch (colorType)
-                    {
-                        case 0: col = new Color(cur[o] / 255f, cur[o] / 255f, cur[o] / 255f, 1f); break;
-                        case 2: col = new Color(cur[o] / 255f, cur[o + 1] / 255f, cur[o + 2] / 255f, 1f); break;
-                        case 3:
-                            int idx = cur[o];
-                            col = palette != null && idx * 3 + 2 < palette.Length
-                                ? new Color(palette[idx * 3] / 255f, palette[idx * 3 + 1] / 255f, palette[idx * 3 + 2] / 255f, trns != null && idx < trns.Length ? trns[idx] / 255f : 1f)
-                                : Color.black;
-                            break;
-                        case 4: col = new Color(cur[o] / 255f, cur[o] / 255f, cur[o] / 255f, cur[o + 1] / 255f); break;
-                        default: col = new Color(cur[o] / 255f, cur[o + 1] / 255f, cur[o + 2] / 255f, cur[o + 3] / 255f); break;
-                    }
-                    pixels[y * width + x] = col;
-                }
-                byte[] t = prev;
-                prev = cur;
-                cur = t;
-            }
-            return pixels;
-        }
 
     }
 }

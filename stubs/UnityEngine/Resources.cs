@@ -7,7 +7,7 @@
 // Tables/global.txt.bytes (or .txt), "corelua/init.lua" is corelua/init.lua.txt (or .lua.bytes).
 // What a file loads as:
 //   *.prefab                              -> GameObject (prefab asset; Instantiate makes the copy)
-//   *.png *.jpg *.jpeg *.tga *.psd        -> Texture2D (PNG pixels decoded; other formats empty)
+//   *.png *.jpg *.jpeg *.tga *.psd        -> Texture2D (no pixels decoded)
 //   *.ogg *.wav *.mp3                     -> AudioClip (placeholder)
 //   anything else (.txt .bytes .xml ...)  -> TextAsset (text and bytes)
 //
