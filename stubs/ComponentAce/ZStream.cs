@@ -11,20 +11,13 @@ namespace ComponentAce.Compression.Libs.zlib
     public sealed class zlibConst
     {
         public const int Z_NO_FLUSH = 0;
-        public const int Z_PARTIAL_FLUSH = 1;
         public const int Z_SYNC_FLUSH = 2;
-        public const int Z_FULL_FLUSH = 3;
         public const int Z_FINISH = 4;
 
         public const int Z_OK = 0;
         public const int Z_STREAM_END = 1;
-        public const int Z_NEED_DICT = 2;
-        public const int Z_ERRNO = -1;
         public const int Z_STREAM_ERROR = -2;
         public const int Z_DATA_ERROR = -3;
-        public const int Z_MEM_ERROR = -4;
-        public const int Z_BUF_ERROR = -5;
-        public const int Z_VERSION_ERROR = -6;
     }
 
     public sealed class ZStream
@@ -32,12 +25,9 @@ namespace ComponentAce.Compression.Libs.zlib
         public byte[] next_in;
         public int next_in_index;
         public int avail_in;
-        public long total_in;
         public byte[] next_out;
         public int next_out_index;
         public int avail_out;
-        public long total_out;
-        public string msg;
 
         // Compressed bytes produced but not yet handed out (deflate), or fed but not yet read
         // by the inflater (inflate).
@@ -106,9 +96,8 @@ namespace ComponentAce.Compression.Libs.zlib
                 }
                 _Produced(nOut);
             }
-            catch (InvalidDataException e)
+            catch (InvalidDataException)
             {
-                msg = e.Message;
                 return zlibConst.Z_DATA_ERROR;
             }
             return zlibConst.Z_OK;
@@ -118,14 +107,12 @@ namespace ComponentAce.Compression.Libs.zlib
         {
             next_in_index += n;
             avail_in -= n;
-            total_in += n;
         }
 
         private void _Produced(int n)
         {
             next_out_index += n;
             avail_out -= n;
-            total_out += n;
         }
 
         /// <summary>A byte queue: written at the end, read from the front; a read of an empty queue returns 0.</summary>

@@ -1,7 +1,7 @@
 // Stands in for ulua's LuaScriptMgr (global namespace, as in ulua): the game's one Lua state.
 // Start runs the start script ("Main": the file Main.lua.txt
 // or Main.lua.bytes at the top of Resources, read through LuaStatic.Load), caches the Lua globals
-// Update, LateUpdate and FixedUpdate, and calls the Lua global Main() when the script defines one.
+// Update, and calls the Lua global Main() when the script defines one.
 // Update calls Lua Update(deltaTime, unscaledDeltaTime) like ulua. ApplicationPause and
 // ReloadGlobalLua are this game's additions to ulua: the first hands the pause flag to a Lua global
 // OnApplicationPause(paused) when there is one, the second runs the start script again.
@@ -19,8 +19,6 @@ public class LuaScriptMgr
 
     private readonly Dictionary<string, LuaFunction> m_funcCache = new Dictionary<string, LuaFunction>();
     private LuaFunction m_updateFunc;
-    private LuaFunction m_lateUpdateFunc;
-    private LuaFunction m_fixedUpdateFunc;
 
     public LuaScriptMgr()
     {
@@ -46,26 +44,12 @@ public class LuaScriptMgr
     private void CacheFrameFunctions()
     {
         m_updateFunc = GetLuaFunction("Update");
-        m_lateUpdateFunc = GetLuaFunction("LateUpdate");
-        m_fixedUpdateFunc = GetLuaFunction("FixedUpdate");
     }
 
     public void Update()
     {
         if (m_updateFunc != null)
             m_updateFunc.Call(Time.deltaTime, Time.unscaledDeltaTime);
-    }
-
-    public void LateUpdate()
-    {
-        if (m_lateUpdateFunc != null)
-            m_lateUpdateFunc.Call();
-    }
-
-    public void FixedUpdate()
-    {
-        if (m_fixedUpdateFunc != null)
-            m_fixedUpdateFunc.Call(Time.fixedDeltaTime);
     }
 
     public void ApplicationPause(bool paused)
@@ -78,7 +62,7 @@ public class LuaScriptMgr
     public void Destroy()
     {
         m_funcCache.Clear();
-        m_updateFunc = m_lateUpdateFunc = m_fixedUpdateFunc = null;
+        m_updateFunc = null;
         if (lua != null)
         {
             lua.Dispose();

@@ -93,18 +93,15 @@ public class UIPanel : MonoBehaviour
 
 public class UITweener : MonoBehaviour
 {
-    public bool isForward = true;
     public bool isPlaying = false;
 
     public void PlayForward()
     {
-        isForward = true;
         isPlaying = true;
     }
 
     public void PlayReverse()
     {
-        isForward = false;
         isPlaying = true;
     }
 }

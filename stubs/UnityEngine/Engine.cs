@@ -27,7 +27,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        public static float maximumDeltaTime { get; } = 0.3333333f;
 
         public static float realtimeSinceStartup
         {
@@ -140,7 +140,6 @@ namespace UnityEngine
     {
 
         private static string s_persistentDataPath;
-        private static string s_dataPath;
 
         /// <summary>The platform reported; host: set it to act as another device.</summary>
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
@@ -166,10 +165,9 @@ namespace UnityEngine
         }
 
         /// <summary>The game's data folder: by default the folder that holds Resources/.</summary>
-        public static string dataPath
+        private static string dataPath
         {
-            get { return s_dataPath ?? Path.GetDirectoryName(Path.GetFullPath(Resources.RootPath).TrimEnd(Path.DirectorySeparatorChar)); }
-            set { s_dataPath = value; }
+            get { return Path.GetDirectoryName(Path.GetFullPath(Resources.RootPath).TrimEnd(Path.DirectorySeparatorChar)); }
         }
 
         public static string streamingAssetsPath

@@ -93,21 +93,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// What Unity does when the player quits: OnApplicationQuit to every live behaviour, then
-        /// every object is destroyed (OnDisable, OnDestroy).
-        /// </summary>
-        public static void Shutdown()
-        {
-            foreach (MonoBehaviour b in Snapshot())
-                if (IsLive(b) && b.m_awoken)
-                    Messages.Call(b, "OnApplicationQuit");
-            foreach (GameObject go in SceneObjects())
-                if (go.transform.parent == null)
-                    DestroyNow(go);
-            s_pendingDestroy.Clear();
-        }
-
-        /// <summary>
         /// Drops every object and resets time: a new empty scene (for hosts that run several
         /// sessions in one process, such as tests).
         /// </summary>

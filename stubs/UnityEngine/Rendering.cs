@@ -18,10 +18,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
+        public float fieldOfView { get; } = 60f;
+        public float nearClipPlane { get; } = 0.3f;
         public int cullingMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
@@ -54,12 +52,6 @@ namespace UnityEngine
         internal Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            if (orthographic)
-            {
-                float h = orthographicSize;
-                float w = h * aspect;
-                return new Vector3(0.5f + local.x / (2f * w), 0.5f + local.y / (2f * h), local.z);
-            }
             float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             float z = local.z == 0f ? 1E-6f : local.z;
             float vx = local.x / (z * tan * aspect);
@@ -75,18 +67,8 @@ namespace UnityEngine
 
         internal Vector3 ViewportToWorldPoint(Vector3 position)
         {
-            Vector3 local;
-            if (orthographic)
-            {
-                float h = orthographicSize;
-                float w = h * aspect;
-                local = new Vector3((position.x - 0.5f) * 2f * w, (position.y - 0.5f) * 2f * h, position.z);
-            }
-            else
-            {
-                float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-                local = new Vector3((position.x - 0.5f) * 2f * tan * aspect * position.z, (position.y - 0.5f) * 2f * tan * position.z, position.z);
-            }
+            float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            Vector3 local = new Vector3((position.x - 0.5f) * 2f * tan * aspect * position.z, (position.y - 0.5f) * 2f * tan * position.z, position.z);
             return transform.position + transform.rotation * local;
         }
 
@@ -97,11 +79,6 @@ namespace UnityEngine
 
         internal Ray ViewportPointToRay(Vector3 position)
         {
-            if (orthographic)
-            {
-                Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-                return new Ray(origin, transform.forward);
-            }
             Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
             return new Ray(near, near - transform.position);
         }
@@ -124,12 +101,6 @@ namespace UnityEngine
         public bool isVisible
         {
             get { return enabled && gameObject != null && gameObject.activeInHierarchy; }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return m_sharedMaterial; }
-            set { m_sharedMaterial = value; m_ownMaterial = null; }
         }
 
         /// <summary>Like Unity, the first read makes this renderer its own copy of the material.</summary>
