@@ -1,13 +1,10 @@
 // Stands in for Unity's engine services: Time, Screen, Application, Input, PlayerPrefs, Debug,
-// LayerMask, Handheld and their enums. The host (runner, tests) sets what a device would report
-// through the setters and Set* methods marked "host" (Screen.SetResolution, Application.platform,
-// Application.persistentDataPath, PlayerPrefs.FilePath, Debug.Output).
+// LayerMask, Handheld and their enums. They report a fixed device (Linux player, 1280x720, on a
+// local network); the host (runner, tests) may redirect the log through Debug.Output.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -26,7 +23,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static float maximumDeltaTime { get; } = 0.3333333f;
 
         public static float realtimeSinceStartup
@@ -80,16 +77,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
+        public static int width { get; } = 1280;
+        public static int height { get; } = 720;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-
-        /// <summary>Also the host's way to give the screen size.</summary>
-        public static void SetResolution(int w, int h, bool full)
-        {
-            width = w;
-            height = h;
-        }
     }
 
     public enum RuntimePlatform
@@ -141,16 +131,14 @@ namespace UnityEngine
 
         private static string s_persistentDataPath;
 
-        /// <summary>The platform reported; host: set it to act as another device.</summary>
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform { get; } = RuntimePlatform.LinuxPlayer;
 
 
-        /// <summary>Host: "no network" or "on mobile data" can be set here.</summary>
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability { get; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         /// <summary>
-        /// A folder the game may write. Host: set it; by default "PersistentData" beside the
-        /// program, so separate builds do not share it.
+        /// A folder the game may write: "PersistentData" beside the program, so separate builds
+        /// do not share it.
         /// </summary>
         public static string persistentDataPath
         {
@@ -161,7 +149,6 @@ namespace UnityEngine
                 Directory.CreateDirectory(s_persistentDataPath);
                 return s_persistentDataPath;
             }
-            set { s_persistentDataPath = value; }
         }
 
         /// <summary>The game's data folder: by default the folder that holds Resources/.</summary>
@@ -210,8 +197,8 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
+        public Vector2 position { get; }
+        public TouchPhase phase { get; }
     }
 
     public enum KeyCode
@@ -265,39 +252,14 @@ namespace UnityEngine
     // ---- saved settings ----
 
     /// <summary>
-    /// Kept in memory; with FilePath set (host) they are also read from and written through to
-    /// that file, one "key&lt;TAB&gt;type&lt;TAB&gt;value" line each.
+    /// Kept in memory only, for the run.
     /// </summary>
     public static class PlayerPrefs
     {
         private static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
-        private static string s_filePath;
 
-        public static string FilePath
-        {
-            get { return s_filePath; }
-            set
-            {
-                s_filePath = value;
-                s_values.Clear();
-                if (value != null && File.Exists(value))
-                {
-                    foreach (string line in File.ReadAllLines(value, Encoding.UTF8))
-                    {
-                        string[] parts = line.Split(new[] { '\t' }, 3);
-                        if (parts.Length < 3)
-                            continue;
-                        string v = Unescape(parts[2]);
-                        if (parts[1] == "int") s_values[parts[0]] = int.Parse(v, CultureInfo.InvariantCulture);
-                        else if (parts[1] == "float") s_values[parts[0]] = float.Parse(v, CultureInfo.InvariantCulture);
-                        else s_values[parts[0]] = v;
-                    }
-                }
-            }
-        }
-
-        public static void SetInt(string key, int value) { s_values[key] = value; Save(); }
-        public static void SetString(string key, string value) { s_values[key] = value; Save(); }
+        public static void SetInt(string key, int value) { s_values[key] = value; }
+        public static void SetString(string key, string value) { s_values[key] = value; }
 
         public static int GetInt(string key, int defaultValue)
         {
@@ -315,40 +277,6 @@ namespace UnityEngine
         {
             object v;
             return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-        }
-
-        public static void Save()
-        {
-            if (s_filePath == null)
-                return;
-            StringBuilder sb = new StringBuilder();
-            foreach (KeyValuePair<string, object> kv in s_values)
-            {
-                string type = kv.Value is int ? "int" : kv.Value is float ? "float" : "string";
-                string v = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
-                sb.Append(kv.Key).Append('\t').Append(type).Append('\t').Append(Escape(v)).Append('\n');
-            }
-            string dir = Path.GetDirectoryName(Path.GetFullPath(s_filePath));
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(s_filePath, sb.ToString(), Encoding.UTF8);
-        }
-
-        private static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\r", "\\r").Replace("\t", "\\t"); }
-
-        private static string Unescape(string s)
-        {
-            StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < s.Length; i++)
-            {
-                if (s[i] == '\\' && i + 1 < s.Length)
-                {
-                    char c = s[++i];
-                    sb.Append(c == 'n' ? '\n' : c == 'r' ? '\r' : c == 't' ? '\t' : c);
-                }
-                else
-                    sb.Append(s[i]);
-            }
-            return sb.ToString();
         }
     }
 
