@@ -23,7 +23,6 @@ public class ConsoleTests : IDisposable
 
     private readonly StringWriter m_log = new StringWriter();
     private readonly TextWriter m_oldOut = Console.Out;
-    private readonly string m_root;
     private readonly string m_res;
     private GameServer.CGameServer m_server;
 
@@ -31,17 +30,11 @@ public class ConsoleTests : IDisposable
     {
         EngineLoop.Reset();
         Console.SetOut(TextWriter.Synchronized(m_log));
-        string root = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(root, "runner")))
-        {
-            root = Path.GetDirectoryName(root.TrimEnd('/', '\\'));
-        }
-        m_root = root;
         m_res = Path.Combine(Path.GetTempPath(), "console-res-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(m_res, "Tables"));
-        foreach (string file in Directory.GetFiles(Path.Combine(root, "runner/Resources/UI"), "*", SearchOption.AllDirectories))
+        foreach (string file in Directory.GetFiles(Path.Combine(ShippedDir(), "UI"), "*", SearchOption.AllDirectories))
         {
-            string to = Path.Combine(m_res, Path.GetRelativePath(Path.Combine(root, "runner/Resources"), file));
+            string to = Path.Combine(m_res, Path.GetRelativePath(ShippedDir(), file));
             Directory.CreateDirectory(Path.GetDirectoryName(to));
             File.Copy(file, to);
         }
@@ -129,7 +122,7 @@ public class ConsoleTests : IDisposable
         ServerManager.Instance.Init();
         string prefab = Path.Combine(m_res, "UI", "Login", "UI_Server.prefab");
         Directory.CreateDirectory(Path.GetDirectoryName(prefab));
-        File.Copy(Path.Combine(m_root, "tests/Data/console/UI_Server.prefab"), prefab);
+        File.Copy(Path.Combine(DataDir(), "console", "UI_Server.prefab"), prefab);
         new LuaScriptMgr();
         LuaScriptMgr.Instance.DoString("function OnSelectServer(cfg) picked = cfg.m_strName end");
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Threading;
 using GameCore;
 using GameServer;
@@ -22,41 +21,8 @@ using static TestSupport;
 /// </summary>
 public class GmTests : IDisposable
 {
-    private class CallBack : ICoreCallBack
-    {
-        public readonly List<string> m_oPrinted = new List<string>();
-        public readonly List<List<AccountBriefInfo>> m_oBriefLists = new List<List<AccountBriefInfo>>();
-
-        public void OnPrintDebugMessage(string strMessage) { m_oPrinted.Add(strMessage); }
-        public void OnReplyAccountBriefInfoList(List<AccountBriefInfo> oVecAccountBriefInfo) { m_oBriefLists.Add(oVecAccountBriefInfo); }
-        public void OnConnect(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnClose(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnSessionConnect(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnSessionClose(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnLogout(LogoutInfo oLogoutInfo) { }
-        public void OnLoginAccount(ECliRetCode nRetCode, AccountInfo oAccountInfo, uint dwStartServerTime) { }
-        public void OnGetChargeSn(string strChargeSn) { }
-        public void OnEnterScene(ulong qwSceneID, ushort wMapID) { }
-        public void OnAfterEnterScene(ulong qwSceneID, ushort wMapID) { }
-        public void OnLeaveScene(ulong qwSceneID, ushort wMapID, ulong qwAccountID) { }
-        public void OnGMCmdAck(EGMMessageType eGMMessageType, string strMessage, bool bResult, string strReason) { }
-        public void OnValuesChange(EAccountValuesType eValuesType, ulong qwCurValue, int nValueDelta) { }
-        public void OnReqAccountBriefInfoListTimerout() { }
-        public void HandleEvent(CEvent poEvent) { }
-        public void OnWaitReplyTimeout() { }
-        public void OnLongWaitReplyTimeout() { }
-        public void OnRecvPtc() { }
-        public string ReadFile(string strPath) { return File.Exists(strPath) ? File.ReadAllText(strPath) : null; }
-        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream) { return false; }
-        public bool SetLuaGlobalVariable(string strVariableName, object val) { return false; }
-        public object[] CallLuaFunction(string strFuncName, params object[] oArgs) { return null; }
-        public object[] CallLuaFunctionByHandle(object oFunc, params object[] oArgs) { return null; }
-        public bool DoLuaFile(string strLuaFile) { return false; }
-        public bool DoLuaString(string strLua) { return false; }
-    }
-
     private readonly CGameServer m_oServer = new CGameServer();
-    private readonly CallBack m_oCallBack = new CallBack();
+    private readonly TestCallBack m_oCallBack = new TestCallBack();
     private readonly CCore m_oCore = new CCore();
     private readonly string m_strResDir;
 
@@ -66,15 +32,8 @@ public class GmTests : IDisposable
         m_oServer.Start(0);
 
         // The shipped server list, pointed at the stand-in's port.
-        string strRoot = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(strRoot, "runner")))
-        {
-            strRoot = Path.GetDirectoryName(strRoot.TrimEnd('/', '\\'));
-        }
-        string strServerList = File.ReadAllText(Path.Combine(strRoot, "runner/Resources/Tables/serverlist.xml"));
         m_strResDir = Path.Combine(Path.GetTempPath(), "gmtests-" + Guid.NewGuid().ToString("N")) + "/";
-        Directory.CreateDirectory(m_strResDir + "Tables");
-        File.WriteAllText(m_strResDir + "Tables/serverlist.xml", Regex.Replace(strServerList, "port=\"\\d+\"", "port=\"" + m_oServer.Port + "\""));
+        WriteServerList(m_strResDir, m_oServer.Port);
 
         // Networking and the server list only; the GM processor the way the full Init makes it.
         CSecTime.Init();

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Threading;
 using GameCore;
 using GameServer;
@@ -18,50 +17,8 @@ using static TestSupport;
 /// </summary>
 public class ModeTests : IDisposable
 {
-    private class CallBack : ICoreCallBack
-    {
-        public readonly List<ECliRetCode> m_oLogins = new List<ECliRetCode>();
-        public readonly List<KeyValuePair<EAccountValuesType, ulong>> m_oValues = new List<KeyValuePair<EAccountValuesType, ulong>>();
-
-        public void OnPrintDebugMessage(string strMessage) { }
-        public void OnReplyAccountBriefInfoList(List<AccountBriefInfo> oVecAccountBriefInfo) { }
-        public void OnConnect(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnClose(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnSessionConnect(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnSessionClose(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnLogout(LogoutInfo oLogoutInfo) { }
-        public void OnLoginAccount(ECliRetCode nRetCode, AccountInfo oAccountInfo, uint dwStartServerTime) { m_oLogins.Add(nRetCode); }
-        public void OnGetChargeSn(string strChargeSn) { }
-        public void OnEnterScene(ulong qwSceneID, ushort wMapID) { }
-        public void OnAfterEnterScene(ulong qwSceneID, ushort wMapID) { }
-        public void OnLeaveScene(ulong qwSceneID, ushort wMapID, ulong qwAccountID) { }
-        public void OnGMCmdAck(EGMMessageType eGMMessageType, string strMessage, bool bResult, string strReason) { }
-        public void OnValuesChange(EAccountValuesType eValuesType, ulong qwCurValue, int nValueDelta) { m_oValues.Add(new KeyValuePair<EAccountValuesType, ulong>(eValuesType, qwCurValue)); }
-        public void OnReqAccountBriefInfoListTimerout() { }
-        public void HandleEvent(CEvent poEvent) { }
-        public void OnWaitReplyTimeout() { }
-        public void OnLongWaitReplyTimeout() { }
-        public void OnRecvPtc() { }
-        public string ReadFile(string strPath) { return File.Exists(strPath) ? File.ReadAllText(strPath) : null; }
-        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream)
-        {
-            if (!File.Exists(strFilePath))
-            {
-                return false;
-            }
-            byte[] pBytes = File.ReadAllBytes(strFilePath);
-            roOctetsStream.PushBack(pBytes, (uint)pBytes.Length);
-            return true;
-        }
-        public bool SetLuaGlobalVariable(string strVariableName, object val) { return false; }
-        public object[] CallLuaFunction(string strFuncName, params object[] oArgs) { return null; }
-        public object[] CallLuaFunctionByHandle(object oFunc, params object[] oArgs) { return null; }
-        public bool DoLuaFile(string strLuaFile) { return false; }
-        public bool DoLuaString(string strLua) { return false; }
-    }
-
     private readonly CGameServer m_oServer = new CGameServer();
-    private readonly CallBack m_oCallBack = new CallBack();
+    private readonly TestCallBack m_oCallBack = new TestCallBack();
     private readonly CCore m_oCore = new CCore();
     private readonly string m_strResDir;
     private readonly List<uint> m_oServerPtcs = new List<uint>();
@@ -73,15 +30,9 @@ public class ModeTests : IDisposable
         m_oServer.Start(0);
         m_oServer.OnGameFrame += (qwSessionID, dwProtocolID, dwSeq) => { lock (m_oServerPtcs) { m_oServerPtcs.Add(dwProtocolID); } };
 
-        string strRoot = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(strRoot, "runner")))
-        {
-            strRoot = Path.GetDirectoryName(strRoot.TrimEnd('/', '\\'));
-        }
-        string strServerList = File.ReadAllText(Path.Combine(strRoot, "runner/Resources/Tables/serverlist.xml"));
+        // The shipped server list, pointed at the stand-in's port.
         m_strResDir = Path.Combine(Path.GetTempPath(), "modetests-" + Guid.NewGuid().ToString("N")) + "/";
-        Directory.CreateDirectory(m_strResDir + "Tables");
-        File.WriteAllText(m_strResDir + "Tables/serverlist.xml", Regex.Replace(strServerList, "port=\"\\d+\"", "port=\"" + m_oServer.Port + "\""));
+        WriteServerList(m_strResDir, m_oServer.Port);
 
         CSecTime.Init();
         CSingletonCore.Instance().Core = m_oCore;
@@ -97,7 +48,7 @@ public class ModeTests : IDisposable
         Set(m_oCore, "MessageDispatcher", oDispatcher);
         // The shipped tables, loaded on first use.
         CTableMgr oTables = new CTableMgr();
-        Assert.True(oTables.Init(Path.Combine(strRoot, "runner/Resources") + "/", m_oCallBack, false, string.Empty, true));
+        Assert.True(oTables.Init(ShippedDir() + "/", m_oCallBack, false, string.Empty, true));
         Set(m_oCore, "m_oTableMgr", oTables);
         Assert.True((bool)typeof(CCore).GetMethod("Init2", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_oCore, null));
         // The processors the full Init makes that the modes use.

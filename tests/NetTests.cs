@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.RegularExpressions;
 using System.Threading;
 using GameCore;
 using GameServer;
@@ -17,43 +16,8 @@ using static TestSupport;
 /// </summary>
 public class NetTests : IDisposable
 {
-    private class CallBack : ICoreCallBack
-    {
-        public readonly List<ulong> m_oSessionConnects = new List<ulong>();
-        public readonly List<ulong> m_oConnects = new List<ulong>();
-        public int m_nCloses;
-        public readonly List<ulong> m_oSessionCloses = new List<ulong>();
-
-        public void OnConnect(uint dwTcpLinkID, ulong qwSessionID) { m_oConnects.Add(qwSessionID); }
-        public void OnClose(uint dwTcpLinkID, ulong qwSessionID) { ++m_nCloses; }
-        public void OnSessionConnect(uint dwTcpLinkID, ulong qwSessionID) { m_oSessionConnects.Add(qwSessionID); }
-        public void OnSessionClose(uint dwTcpLinkID, ulong qwSessionID) { m_oSessionCloses.Add(qwSessionID); }
-        public void OnLogout(LogoutInfo oLogoutInfo) { }
-        public void OnLoginAccount(ECliRetCode nRetCode, AccountInfo oAccountInfo, uint dwStartServerTime) { }
-        public void OnGetChargeSn(string strChargeSn) { }
-        public void OnEnterScene(ulong qwSceneID, ushort wMapID) { }
-        public void OnAfterEnterScene(ulong qwSceneID, ushort wMapID) { }
-        public void OnLeaveScene(ulong qwSceneID, ushort wMapID, ulong qwAccountID) { }
-        public void OnGMCmdAck(EGMMessageType eGMMessageType, string strMessage, bool bResult, string strReason) { }
-        public void OnPrintDebugMessage(string strMessage) { }
-        public void OnValuesChange(EAccountValuesType eValuesType, ulong qwCurValue, int nValueDelta) { }
-        public void OnReplyAccountBriefInfoList(List<AccountBriefInfo> oVecAccountBriefInfo) { }
-        public void OnReqAccountBriefInfoListTimerout() { }
-        public void HandleEvent(CEvent poEvent) { }
-        public void OnWaitReplyTimeout() { }
-        public void OnLongWaitReplyTimeout() { }
-        public void OnRecvPtc() { }
-        public string ReadFile(string strPath) { return File.Exists(strPath) ? File.ReadAllText(strPath) : null; }
-        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream) { return false; }
-        public bool SetLuaGlobalVariable(string strVariableName, object val) { return false; }
-        public object[] CallLuaFunction(string strFuncName, params object[] oArgs) { return null; }
-        public object[] CallLuaFunctionByHandle(object oFunc, params object[] oArgs) { return null; }
-        public bool DoLuaFile(string strLuaFile) { return false; }
-        public bool DoLuaString(string strLua) { return false; }
-    }
-
     private readonly CGameServer m_oServer = new CGameServer();
-    private readonly CallBack m_oCallBack = new CallBack();
+    private readonly TestCallBack m_oCallBack = new TestCallBack();
     private readonly CCore m_oCore = new CCore();
     private readonly string m_strResDir;
     private readonly List<uint> m_oServerSeqs = new List<uint>();
@@ -65,15 +29,8 @@ public class NetTests : IDisposable
         m_oServer.Start(0);
 
         // The shipped server list, pointed at the stand-in's port.
-        string strRoot = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(strRoot, "runner")))
-        {
-            strRoot = Path.GetDirectoryName(strRoot.TrimEnd('/', '\\'));
-        }
-        string strServerList = File.ReadAllText(Path.Combine(strRoot, "runner/Resources/Tables/serverlist.xml"));
         m_strResDir = Path.Combine(Path.GetTempPath(), "nettests-" + Guid.NewGuid().ToString("N")) + "/";
-        Directory.CreateDirectory(m_strResDir + "Tables");
-        File.WriteAllText(m_strResDir + "Tables/serverlist.xml", Regex.Replace(strServerList, "port=\"\\d+\"", "port=\"" + m_oServer.Port + "\""));
+        WriteServerList(m_strResDir, m_oServer.Port);
 
         CSecTime.Init();
         IEnumerator oInit = m_oCore.Init(null, m_strResDir, m_oCallBack, (uint)Environment.TickCount, true);

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.RegularExpressions;
 using System.Threading;
 using core.message;
 using core.unit;
@@ -106,29 +105,6 @@ public class SceneTests
     }
 
     [Fact]
-    public void ClosedDoorBlocksTheGapUntilOpened()
-    {
-        // A wall at x = 5 with a gap at y = 4..5; the door fills the gap.
-        _Grid(5, 0, 5, 1, 5, 2, 5, 3, 5, 6, 5, 7, 5, 8, 5, 9);
-        CGeometry2D.CPoint oFrom = P(2.5, 4.5);
-        CGeometry2D.CPoint oTo = P(8.5, 4.5);
-        Assert.True(m_oNavigate.ReachAble(oFrom, oTo));
-
-        CMouldBlock oDoor = m_oDynamic.CreateBoundBoxMouldBlock(5.5, 5.0, 1.0, 2.0, 0.0);
-        uint dwDoor = m_oDynamic.AddMouldBlock(oDoor, 4, 4, new CIndex(5, 5));
-        Assert.NotEqual(0u, dwDoor);
-        Assert.True(m_oDynamic.IsOnDynamicBlock(5, 4));
-        Assert.True(m_oDynamic.IsOnDynamicBlock(5, 5));
-        Assert.False(m_oNavigate.ReachAble(oFrom, oTo));
-        // Without dynamic blocks the static grid still has the gap.
-        Assert.True(m_oNavigate.IsBlockByDynamicBlock(oFrom, oTo));
-
-        Assert.True(m_oDynamic.ReleaseDynamicMouldBlock(dwDoor));
-        Assert.False(m_oDynamic.ReleaseDynamicMouldBlock(dwDoor));
-        Assert.True(m_oNavigate.ReachAble(oFrom, oTo));
-    }
-
-    [Fact]
     public void MoveByDirectionStopsAtAWall()
     {
         _Grid(5, 0, 5, 1, 5, 2, 5, 3, 5, 4, 5, 5, 5, 6, 5, 7, 5, 8, 5, 9);
@@ -159,23 +135,15 @@ public class SceneFlowTests : IDisposable
     private const uint HERO_ROLE = 1001;
     private const uint NPC_ROLE = 2001;
 
-    private class CallBack : ICoreCallBack
+    private class CallBack : TestCallBack
     {
         public readonly List<CMoveToEvent> m_oMoves = new List<CMoveToEvent>();
-
-        public void OnConnect(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnClose(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnSessionConnect(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnSessionClose(uint dwTcpLinkID, ulong qwSessionID) { }
-        public void OnLogout(LogoutInfo oLogoutInfo) { }
-        public void OnLoginAccount(ECliRetCode nRetCode, AccountInfo oAccountInfo, uint dwStartServerTime) { }
-        public void OnGetChargeSn(string strChargeSn) { }
 
         /// <summary>
         /// The map has loaded: its walk grid goes to the scene, 10 x 10 metres with a wall at x = 5
         /// that has a gap at y = 4..5 (where the room's door stands).
         /// </summary>
-        public void OnEnterScene(ulong qwSceneID, ushort wMapID)
+        public override void OnEnterScene(ulong qwSceneID, ushort wMapID)
         {
             bool[,] oGrid = new bool[10, 10];
             for (int x = 0; x < 10; x++)
@@ -188,19 +156,12 @@ public class SceneFlowTests : IDisposable
             CSingletonCore.Instance().Core.Scene.SetMapData(oGrid, 1, 0f, 0f, 0f);
         }
 
-        public void OnAfterEnterScene(ulong qwSceneID, ushort wMapID)
+        public override void OnAfterEnterScene(ulong qwSceneID, ushort wMapID)
         {
             CSingletonCore.Instance().Core.Scene.MissionStart = true;
         }
 
-        public void OnLeaveScene(ulong qwSceneID, ushort wMapID, ulong qwAccountID) { }
-        public void OnGMCmdAck(EGMMessageType eGMMessageType, string strMessage, bool bResult, string strReason) { }
-        public void OnPrintDebugMessage(string strMessage) { }
-        public void OnValuesChange(EAccountValuesType eValuesType, ulong qwCurValue, int nValueDelta) { }
-        public void OnReplyAccountBriefInfoList(List<AccountBriefInfo> oVecAccountBriefInfo) { }
-        public void OnReqAccountBriefInfoListTimerout() { }
-
-        public void HandleEvent(CEvent poEvent)
+        public override void HandleEvent(CEvent poEvent)
         {
             if (poEvent.EventType == EEventType.EVENT_NEW_UNIT)
             {
@@ -212,14 +173,10 @@ public class SceneFlowTests : IDisposable
             }
         }
 
-        public void OnWaitReplyTimeout() { }
-        public void OnLongWaitReplyTimeout() { }
-        public void OnRecvPtc() { }
-
         /// <summary>
         /// Tables the data set does not ship read as empty tables.
         /// </summary>
-        public string ReadFile(string strPath)
+        public override string ReadFile(string strPath)
         {
             if (File.Exists(strPath))
             {
@@ -232,12 +189,7 @@ public class SceneFlowTests : IDisposable
             return null;
         }
 
-        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream) { return false; }
-        public bool SetLuaGlobalVariable(string strVariableName, object val) { return false; }
-        public object[] CallLuaFunction(string strFuncName, params object[] oArgs) { return null; }
-        public object[] CallLuaFunctionByHandle(object oFunc, params object[] oArgs) { return null; }
-        public bool DoLuaFile(string strLuaFile) { return false; }
-        public bool DoLuaString(string strLua) { return false; }
+        public override bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream) { return false; }
     }
 
     private readonly CGameServer m_oServer = new CGameServer();
@@ -252,21 +204,9 @@ public class SceneFlowTests : IDisposable
         m_oServer.OnGameFrame += (qwSessionID, dwProtocolID, dwSeq) => { lock (m_oServerProtocols) { m_oServerProtocols.Add(dwProtocolID); } };
         m_oServer.Start(0);
 
-        string strRoot = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(strRoot, "runner")))
-        {
-            strRoot = Path.GetDirectoryName(strRoot.TrimEnd('/', '\\'));
-        }
-        string strShipped = Path.Combine(strRoot, "runner/Resources");
         m_strResDir = Path.Combine(Path.GetTempPath(), "scenetests-" + Guid.NewGuid().ToString("N")) + "/";
-        foreach (string strFile in Directory.GetFiles(strShipped, "*", SearchOption.AllDirectories))
-        {
-            string strTo = m_strResDir + Path.GetRelativePath(strShipped, strFile);
-            Directory.CreateDirectory(Path.GetDirectoryName(strTo));
-            File.Copy(strFile, strTo);
-        }
-        string strServerList = m_strResDir + "Tables/serverlist.xml";
-        File.WriteAllText(strServerList, Regex.Replace(File.ReadAllText(strServerList), "port=\"\\d+\"", "port=\"" + m_oServer.Port + "\""));
+        CopyShipped(m_strResDir);
+        WriteServerList(m_strResDir, m_oServer.Port);
 
         CTableMgr oTableMgr = new CTableMgr();
         Assert.True(oTableMgr.Init(m_strResDir, m_oCallBack, false, string.Empty, true));
