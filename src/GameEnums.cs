@@ -104,12 +104,13 @@ public enum EDamageType
 }
 
 /// <summary>
-/// Kungfu slot of a hero; KUNGFU_POS_END is the end marker.
+/// Kungfu slot of a hero: the slots are 1 to 6 (HeroDevelop counts them so); KUNGFU_POS_END is
+/// the end marker after them.
 /// </summary>
 public enum EKungfuPos
 {
     KUNGFU_POS_NONE = 0,
-    KUNGFU_POS_END,
+    KUNGFU_POS_END = 7,
 }
 
 /// <summary>

@@ -53,7 +53,8 @@ public sealed class CoreProxy
         }
 
         RegisterOnEnterScene(d);
-        // Inside a scene the ladder finish is handled; RequestLeaveScene removes the handler again.
+        // Inside a scene the ladder finish is handled, once; RequestLeaveScene removes the handler again.
+        CSingletonCore.Instance().Core.RemoveProtocolHandlerDelegate((ushort)EPTCMID.PTC_MID_M2CFINISH_TIANTI, MessageHandler.Instance.FinishTianTi);
         CSingletonCore.Instance().Core.AddProtocolHandlerDelegate((ushort)EPTCMID.PTC_MID_M2CFINISH_TIANTI, MessageHandler.Instance.FinishTianTi);
         return true;
     }

@@ -392,7 +392,7 @@ namespace BRAVANIA
         }
 
         /// <summary>
-        /// The battle is over: input stops and the heroes stand.
+        /// The battle is over: input stops.
         /// </summary>
         public void FinishCampaign(bool isSuccess)
         {

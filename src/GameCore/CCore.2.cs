@@ -1344,8 +1344,6 @@ namespace GameCore
 			}
 
 			// The server name sent is the zone number as text.
-			CServerCfg oCServerCfg = ServerCfgMgr.GetServerCfg(wZoneID);
-
 			PtcC2RReq_Login oPtcC2RReq_Login = new PtcC2RReq_Login();
 			oPtcC2RReq_Login.m_oLoginArg.m_strActivateCode = strActivateCode;
 			oPtcC2RReq_Login.m_oLoginArg.m_strServerName = wZoneID.ToString();
