@@ -10,22 +10,157 @@ using OBBENOR;
 namespace core.buff
 {
     /// <summary>
+    /// What both kinds of running buff keep: who added it, its level and time, the duration timer
+    /// and the events of its start and stop. TimeAtStart is the time the buff has when it starts
+    /// (UInt32.MaxValue: until removed); LeftTime counts down from it while it runs.
+    /// </summary>
+    public abstract class BuffWrapperBase : IBuffWrapper
+    {
+        public event Action<IBuffWrapper> OnBuffStarted;
+        public event Action<IBuffWrapper> OnBuffStarting;
+        public event Action<IBuffWrapper> OnBuffStopped;
+
+        protected uint startTime;
+        private GeneralTimer durationTimer;
+
+        public CUnit AddByUnit
+        {
+            get
+            {
+                CScene scene = this.Owner.Scene;
+                return scene == null ? null : scene.GetUnit(this.AddByUnitID);
+            }
+        }
+
+        public uint AddByUnitID { get; protected set; }
+
+        public Buff Buff { get; protected set; }
+
+        public BuffList BuffList { get; protected set; }
+
+        public uint Duration { get; protected set; }
+
+        public bool IsRunning { get; private set; }
+
+        public uint LeftTime
+        {
+            get
+            {
+                if (this.TimeAtStart == UInt32.MaxValue)
+                {
+                    return UInt32.MaxValue;
+                }
+                if (!this.IsRunning)
+                {
+                    return this.TimeAtStart;
+                }
+                uint elapsed = this.Owner.Core.FrameBeginTime - this.startTime;
+                return elapsed >= this.TimeAtStart ? 0 : this.TimeAtStart - elapsed;
+            }
+        }
+
+        public ushort Level { get; set; }
+
+        public CUnit Owner
+        {
+            get { return this.BuffList.Owner; }
+        }
+
+        public Runtime Runtime { get; protected set; }
+
+        public bool Resetting { get; protected set; }
+
+        protected abstract uint TimeAtStart { get; }
+
+        public void Start()
+        {
+            if (this.IsRunning)
+            {
+                return;
+            }
+
+            if (this.OnBuffStarting != null)
+                this.OnBuffStarting(this);
+
+            this.IsRunning = true;
+            this.startTime = this.Owner.Core.FrameBeginTime;
+
+            OnStart();
+            StartTimer();
+
+            if (this.OnBuffStarted != null)
+                this.OnBuffStarted(this);
+        }
+
+        public void Stop()
+        {
+            if (!this.IsRunning)
+            {
+                return;
+            }
+            this.IsRunning = false;
+
+            StopTimer();
+            OnStop();
+
+            if (this.OnBuffStopped != null)
+                this.OnBuffStopped(this);
+        }
+
+        public abstract void Reset(ushort oldLevel, ushort newLevel);
+
+        public abstract void InstallTrigger(Trigger trigger);
+
+        /// <summary>Runs after the buff is marked running, before its timer starts.</summary>
+        protected virtual void OnStart()
+        {
+        }
+
+        /// <summary>Runs after the timer is stopped, before OnBuffStopped.</summary>
+        protected virtual void OnStop()
+        {
+        }
+
+        /// <summary>The timer stops the buff when TimeAtStart has passed since startTime.</summary>
+        protected void StartTimer()
+        {
+            if (this.TimeAtStart == UInt32.MaxValue)
+            {
+                return;
+            }
+
+            this.durationTimer = new GeneralTimer(this.Owner.Core, OnDurationTimer, Math.Max(this.TimeAtStart, 1u), 1, 0);
+            this.durationTimer.Install();
+        }
+
+        protected void StopTimer()
+        {
+            if (this.durationTimer != null)
+            {
+                this.durationTimer.Uninstall();
+                this.durationTimer = null;
+            }
+        }
+
+        private void OnDurationTimer()
+        {
+            // The timer has run out by itself; nothing is left to kill.
+            this.durationTimer = null;
+            Stop();
+        }
+    }
+
+    /// <summary>
     /// A buff running on a unit, added by the client. Its script runs with its own Runtime: the
     /// duration function gives the length (UInt32.MaxValue: until removed), the effect function
     /// runs at Start under a trace, and Stop undoes what the effect traced and uninstalls its
     /// triggers. A Reset runs the effect again but keeps the triggers (InstallBuffTrigger installs
     /// none while resetting).
     /// </summary>
-    public class BuffWrapper : IBuffWrapper
+    public class BuffWrapper : BuffWrapperBase
     {
-        public event Action<IBuffWrapper> OnBuffStarted;
-        public event Action<IBuffWrapper> OnBuffStarting;
-        public event Action<IBuffWrapper> OnBuffStopped;
-
         private EBuffSource source;
         private uint sourceID;
-        private uint startTime;
-        private GeneralTimer durationTimer;
         private LinkedListNode<Stack<IUndoableFunction>> tracer;
         private List<Trigger> triggers = new List<Trigger>();
 
@@ -42,87 +177,20 @@ namespace core.buff
             this.Duration = CalcDuration();
         }
 
-        public CUnit AddByUnit
+        protected override uint TimeAtStart
         {
-            get
-            {
-                CScene scene = this.Owner.Scene;
-                return scene == null ? null : scene.GetUnit(this.AddByUnitID);
-            }
+            get { return this.Duration; }
         }
 
-        public uint AddByUnitID { get; private set; }
-
-        public Buff Buff { get; private set; }
-
-        public BuffList BuffList { get; private set; }
-
-        public uint Duration { get; private set; }
-
-        public bool IsRunning { get; private set; }
-
-        public uint LeftTime
+        protected override void OnStart()
         {
-            get
-            {
-                if (this.Duration == UInt32.MaxValue)
-                {
-                    return UInt32.MaxValue;
-                }
-                if (!this.IsRunning)
-                {
-                    return this.Duration;
-                }
-                uint elapsed = this.Owner.Core.FrameBeginTime - this.startTime;
-                return elapsed >= this.Duration ? 0 : this.Duration - elapsed;
-            }
-        }
-
-        public ushort Level { get; set; }
-
-        public CUnit Owner
-        {
-            get { return this.BuffList.Owner; }
-        }
-
-        public Runtime Runtime { get; private set; }
-
-        public bool Resetting { get; private set; }
-
-        public void Start()
-        {
-            if (this.IsRunning)
-            {
-                return;
-            }
-
-            if (this.OnBuffStarting != null)
-                this.OnBuffStarting(this);
-
-            this.IsRunning = true;
-            this.startTime = this.Owner.Core.FrameBeginTime;
-
             RunEffect();
-            StartTimer();
-
-            if (this.OnBuffStarted != null)
-                this.OnBuffStarted(this);
         }
 
-        public void Stop()
+        protected override void OnStop()
         {
-            if (!this.IsRunning)
-            {
-                return;
-            }
-            this.IsRunning = false;
-
-            StopTimer();
             UninstallTriggers();
             UndoEffect();
-
-            if (this.OnBuffStopped != null)
-                this.OnBuffStopped(this);
         }
 
         /// <summary>
@@ -130,7 +198,7 @@ namespace core.buff
         /// effect runs again at the buff's level and the duration starts again; installed triggers
         /// stay.
         /// </summary>
-        public void Reset(ushort oldLevel, ushort newLevel)
+        public override void Reset(ushort oldLevel, ushort newLevel)
         {
             if (!this.IsRunning)
             {
@@ -158,7 +226,7 @@ namespace core.buff
             this.Owner.Core.MessageDispatcher.PostMessage(msg);
         }
 
-        public void InstallTrigger(Trigger trigger)
+        public override void InstallTrigger(Trigger trigger)
         {
             if (trigger == null)
             {
@@ -217,48 +285,15 @@ namespace core.buff
                 this.tracer = null;
             }
         }
-
-        private void StartTimer()
-        {
-            if (this.Duration == UInt32.MaxValue)
-            {
-                return;
-            }
-
-            this.durationTimer = new GeneralTimer(this.Owner.Core, OnDurationTimer, Math.Max(this.Duration, 1u), 1, 0);
-            this.durationTimer.Install();
-        }
-
-        private void StopTimer()
-        {
-            if (this.durationTimer != null)
-            {
-                this.durationTimer.Uninstall();
-                this.durationTimer = null;
-            }
-        }
-
-        private void OnDurationTimer()
-        {
-            // The timer has run out by itself; nothing is left to kill.
-            this.durationTimer = null;
-            Stop();
-        }
     }
 
     /// <summary>
     /// A buff the server put on a unit: the server sends its effects, so no script runs here; the
     /// wrapper keeps its level and time and stops when the time is up.
     /// </summary>
-    public class ServerBuffWrapper : IBuffWrapper
+    public class ServerBuffWrapper : BuffWrapperBase
     {
-        public event Action<IBuffWrapper> OnBuffStarted;
-        public event Action<IBuffWrapper> OnBuffStarting;
-        public event Action<IBuffWrapper> OnBuffStopped;
-
         private uint leftTimeAtStart;
-        private uint startTime;
-        private GeneralTimer durationTimer;
 
         public ServerBuffWrapper(BuffInfo buffInfo, BuffList buffList)
         {
@@ -271,92 +306,15 @@ namespace core.buff
             this.Runtime = buffList.Owner.Core.BuffManager.Runtime.Clone() as Runtime;
         }
 
-        public CUnit AddByUnit
+        protected override uint TimeAtStart
         {
-            get
-            {
-                CScene scene = this.Owner.Scene;
-                return scene == null ? null : scene.GetUnit(this.AddByUnitID);
-            }
-        }
-
-        public uint AddByUnitID { get; private set; }
-
-        public Buff Buff { get; private set; }
-
-        public BuffList BuffList { get; private set; }
-
-        public uint Duration { get; private set; }
-
-        public bool IsRunning { get; private set; }
-
-        public uint LeftTime
-        {
-            get
-            {
-                if (this.leftTimeAtStart == UInt32.MaxValue)
-                {
-                    return UInt32.MaxValue;
-                }
-                if (!this.IsRunning)
-                {
-                    return this.leftTimeAtStart;
-                }
-                uint elapsed = this.Owner.Core.FrameBeginTime - this.startTime;
-                return elapsed >= this.leftTimeAtStart ? 0 : this.leftTimeAtStart - elapsed;
-            }
-        }
-
-        public ushort Level { get; set; }
-
-        public CUnit Owner
-        {
-            get { return this.BuffList.Owner; }
-        }
-
-        public Runtime Runtime { get; private set; }
-
-        public bool Resetting { get; private set; }
-
-        public void Start()
-        {
-            if (this.IsRunning)
-            {
-                return;
-            }
-
-            if (this.OnBuffStarting != null)
-                this.OnBuffStarting(this);
-
-            this.IsRunning = true;
-            StartTimer();
-
-            if (this.OnBuffStarted != null)
-                this.OnBuffStarted(this);
-        }
-
-        public void Stop()
-        {
-            if (!this.IsRunning)
-            {
-                return;
-            }
-            this.IsRunning = false;
-
-            if (this.durationTimer != null)
-            {
-                this.durationTimer.Uninstall();
-                this.durationTimer = null;
-            }
-
-            if (this.OnBuffStopped != null)
-                this.OnBuffStopped(this);
+            get { return this.leftTimeAtStart; }
         }
 
         /// <summary>
         /// The buff was added again: its time starts over.
         /// </summary>
-        public void Reset(ushort oldLevel, ushort newLevel)
+        public override void Reset(ushort oldLevel, ushort newLevel)
         {
             if (!this.IsRunning)
             {
@@ -364,12 +322,9 @@ namespace core.buff
             }
 
             this.Resetting = true;
-            if (this.durationTimer != null)
-            {
-                this.durationTimer.Uninstall();
-                this.durationTimer = null;
-            }
+            StopTimer();
             this.leftTimeAtStart = this.Duration;
+            this.startTime = this.Owner.Core.FrameBeginTime;
             StartTimer();
             this.Resetting = false;
 
@@ -380,24 +335,8 @@ namespace core.buff
         /// <summary>
         /// Triggers belong to buff scripts, which run on the server for these buffs.
         /// </summary>
-        public void InstallTrigger(Trigger trigger)
+        public override void InstallTrigger(Trigger trigger)
         {
-        }
-
-        private void StartTimer()
-        {
-            this.startTime = this.Owner.Core.FrameBeginTime;
-            if (this.leftTimeAtStart == UInt32.MaxValue)
-            {
-                return;
-            }
-
-            this.durationTimer = new GeneralTimer(this.Owner.Core, delegate()
-            {
-                this.durationTimer = null;
-                Stop();
-            }, Math.Max(this.leftTimeAtStart, 1u), 1, 0);
-            this.durationTimer.Install();
         }
     }
 }
