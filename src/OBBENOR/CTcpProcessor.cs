@@ -207,12 +207,15 @@ namespace OBBENOR
             var pTcpEvent = m_oTcpEventCacheMgr.GetObj();
             pTcpEvent.m_eTcpEventType = ETcpEventType.ETET_CLOSE_LINK;
             pTcpEvent.m_dwTcpLinkID = dwTcpLinkID;
-            // After UnInit the lock is null and a late close event is dropped.
-            if (m_pTcpEventLock != null)
+            // After UnInit the lock is null and a late close event is dropped. The socket thread
+            // reads the lock and queue once, as UnInit may clear them while it runs.
+            CThreadLock pTcpEventLock = m_pTcpEventLock;
+            Queue<CTcpEvent> oTcpEventQueue = m_oTcpEventQueue;
+            if (pTcpEventLock != null && oTcpEventQueue != null)
             {
-                m_pTcpEventLock.Lock();
-                m_oTcpEventQueue.Enqueue(pTcpEvent);
-                m_pTcpEventLock.UnLock();
+                pTcpEventLock.Lock();
+                oTcpEventQueue.Enqueue(pTcpEvent);
+                pTcpEventLock.UnLock();
             }
         }
         public void OnConnect(uint dwTcpLinkID)
