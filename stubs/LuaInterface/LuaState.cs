@@ -10,7 +10,8 @@
 // object), except where the method called takes a delegate there: NLua makes that delegate.
 // Values going the other way are unwrapped, so Lua sees its own functions and tables again.
 // Numbers that Lua returns or that C# reads from Lua come as double, as in ulua (LuaJIT has no
-// integer subtype); arguments of C# methods called from Lua are converted by NLua.
+// integer subtype); arguments of C# methods called from Lua are converted by NLua, and what such
+// a call throws comes to the Lua caller as a Lua error, as in ulua.
 //
 // Lua files are read through LuaStatic.Load (ulua's hook, here fixed) from Resources: the name
 // "corelua/init" (a trailing ".lua" is optional) is the TextAsset "corelua/init.lua", i.e. the file
@@ -109,12 +110,17 @@ return wrap
         internal readonly NLua.Lua m_lua;
         private readonly NLua.LuaFunction m_wrap;
         private static readonly Dictionary<NLua.Lua, LuaState> s_states = new Dictionary<NLua.Lua, LuaState>();
+        private static readonly KeraLua.LuaFunction s_guardedCall = GuardedCall;
 
         public LuaState()
         {
             m_lua = new NLua.Lua();
             m_lua.State.Encoding = Encoding.UTF8;
             m_lua.LoadCLRPackage();
+            m_lua.State.GetMetaTable("luaNet_function");
+            m_lua.State.PushCFunction(s_guardedCall);
+            m_lua.State.SetField(-2, "__call");
+            m_lua.State.Pop(1);
             lock (s_states)
                 s_states[m_lua] = this;
             NLua.LuaFunction hook = m_lua.LoadString(HookScript, "LuaInterface");
@@ -253,6 +259,29 @@ return wrap
                 }
             }
             return new string(mask.ToArray());
+        }
+
+        /// <summary>
+        /// NLua's call of a C# method from Lua, with what it throws (NLua lets an argument that
+        /// does not convert through) raised as a Lua error at the Lua caller, as ulua does.
+        /// </summary>
+        private static int GuardedCall(IntPtr state)
+        {
+            string error;
+            try
+            {
+                return NLua.MetaFunctions.ExecuteDelegateFunction(state);
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+            }
+            KeraLua.Lua lua = KeraLua.Lua.FromIntPtr(state);
+            // Level 1 is the hook's __call (HookScript), level 2 the Lua line that called.
+            lua.Where(2);
+            lua.PushString(error);
+            lua.Concat(2);
+            return lua.Error();
         }
 
         private static void LuaLog(string text)
