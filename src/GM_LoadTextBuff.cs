@@ -2,7 +2,7 @@ using GameCore;
 
 /// <summary>
 /// Console command "LoadTextBuff &lt;bool&gt;". With 1 it builds the buff script binary again from
-/// the text tables (BuffEffect, YokeBuffEffect), writes it under the resource folder and loads it;
+/// the text tables (BuffEffect, YokeBuffEffect), writes it under the Resources folder and loads it;
 /// with 0 it loads the binary as it is.
 /// </summary>
 public class GM_LoadTextBuff : OBBENOR.CGMFunc
@@ -32,7 +32,10 @@ public class GM_LoadTextBuff : OBBENOR.CGMFunc
         CCore pCore = pUserData as CCore;
         if (m_bValue)
         {
-            pCore.BuffManager.Build((strFile, aBytes) => System.IO.File.WriteAllBytes(System.IO.Path.Combine(pCore.ResourceDirPath, strFile), aBytes), null);
+            // The binary goes to the Resources folder the tables are read from, and the assets
+            // read before are dropped so the load below reads it anew.
+            pCore.BuffManager.Build((strFile, aBytes) => System.IO.File.WriteAllBytes(System.IO.Path.Combine(UnityEngine.Application.dataPath, "Resources", strFile), aBytes), null);
+            UnityEngine.Resources.UnloadUnusedAssets();
         }
         bool ret = pCore.BuffManager.Reload();
         strReturnMessage = string.Format("LoadTextBuff {0}", ret ? "OK" : "Fail");

@@ -44,13 +44,14 @@ public class RunningClient : IDisposable
 
     /// <summary>
     /// The client started beside the game-server stand-in, logged in and standing in the home
-    /// scene; the resources are a copy whose server list points at the stand-in's port.
+    /// scene; the resources are a copy (in a folder named Resources, as Unity's) whose server list
+    /// points at the stand-in's port.
     /// </summary>
     public void LogIn()
     {
         Server.Log = s => { };
         Server.Start(0);
-        m_resources = Path.Combine(Path.GetTempPath(), "client-res-" + Guid.NewGuid().ToString("N"));
+        m_resources = Path.Combine(Path.GetTempPath(), "client-res-" + Guid.NewGuid().ToString("N"), "Resources");
         CopyShipped(m_resources);
         WriteServerList(m_resources, Server.Port);
         StartPatchServer(Client.ResVersion);
@@ -121,7 +122,7 @@ public class RunningClient : IDisposable
         UnityEngine.EngineLoop.Reset();
         if (null != m_resources && Directory.Exists(m_resources))
         {
-            Directory.Delete(m_resources, true);
+            Directory.Delete(Path.GetDirectoryName(m_resources), true);
         }
     }
 }

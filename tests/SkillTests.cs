@@ -213,6 +213,24 @@ public class SkillTests : IDisposable
         Assert.Equal(CoolDownManager.InvalidID, core.SkillManager.Find(1).CoolDownID);
     }
 
+    [Fact]
+    public void LoadTextBuffRebuildsTheBinaryTheRunningClientReads()
+    {
+        using (LoggedInClient client = new LoggedInClient())
+        {
+            // Buff effects emptied: the rebuilt binary gives no buff its script.
+            string tables = Path.Combine(UnityEngine.Resources.RootPath, "Tables");
+            File.Copy(Path.Combine(tables, "YokeBuffEffect.txt"), Path.Combine(tables, "BuffEffect.txt"), true);
+            BuffManager buffs = CSingletonCore.Instance().Core.BuffManager;
+            Assert.NotNull(buffs.GetBuff(1).Duration);
+
+            Assert.True(Program.RunCommand("LoadTextBuff 1"));
+
+            Assert.Contains("LoadTextBuff OK", client.Log);
+            Assert.Null(buffs.GetBuff(1).Duration);
+        }
+    }
+
     void SkillManagerOf(CCore core)
     {
         global::core.common.skill.SkillManager skills = new global::core.common.skill.SkillManager(core);

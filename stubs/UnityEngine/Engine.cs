@@ -151,8 +151,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The game's data folder: by default the folder that holds Resources/.</summary>
-        private static string dataPath
+        /// <summary>The game's data folder: the folder that holds Resources/ (Resources.RootPath).</summary>
+        public static string dataPath
         {
             get { return Path.GetDirectoryName(Path.GetFullPath(Resources.RootPath).TrimEnd(Path.DirectorySeparatorChar)); }
         }
