@@ -32,9 +32,18 @@ public class GM_Script : OBBENOR.CGMFunc
     {
         strReturnMessage = string.Empty;
         CCore pCore = pUserData as CCore;
-        // The full strParam is parsed here, not m_strScript. Text that does not parse returns
-        // null, and the command then fails.
-        IStatement stat = pCore.SkillManager.Parser.Parse(strParam);
+        // The full strParam is parsed here, not m_strScript. Text that does not parse throws a
+        // ScriptError, and the command then fails with its message.
+        IStatement stat;
+        try
+        {
+            stat = pCore.SkillManager.Parser.Parse(strParam);
+        }
+        catch (ScriptError e)
+        {
+            strReturnMessage = e.Message;
+            return false;
+        }
         if (stat == null) return false;
         stat.Execute(pCore.SkillManager.Runtime);
         return true;

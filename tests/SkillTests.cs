@@ -231,6 +231,19 @@ public class SkillTests : IDisposable
         }
     }
 
+    [Fact]
+    public void ScriptCommandRefusesTextThatDoesNotParse()
+    {
+        MakeCore(ShippedDir());
+        SkillManagerOf(core);
+        CGmProcessor gm = new CGmProcessor();
+        Assert.True(gm.Init());
+
+        string message;
+        Assert.False(gm.Execute(core, "Script )))(((", out message));
+        Assert.Contains("Unexpected ')'", message);
+    }
+
     void SkillManagerOf(CCore core)
     {
         global::core.common.skill.SkillManager skills = new global::core.common.skill.SkillManager(core);
