@@ -86,6 +86,38 @@ public class ClientTests : IDisposable
         }
     }
 
+    // Zone 2 is the only promoted server: the login's default while no last server is saved.
+    private const string TwoServers =
+        "<server name=\"one\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\"{0}\" promotion=\"false\"/>" +
+        "<server name=\"two\" zoneid=\"2\" order=\"2\" ip=\"127.0.0.1\" port=\"{0}\" promotion=\"true\"/>";
+
+    private static ushort LoggedInZone
+    {
+        get { return GameCore.CSingletonCore.Instance().Core.Account.AccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wSrcZoneID; }
+    }
+
+    [Fact]
+    public void LoginGoesToThePromotedServerAndRecordsItAsTheLastOne()
+    {
+        PlayerPrefs.SetInt("LoginServer", 0);
+        m_client.LogIn(TwoServers);
+
+        Assert.Equal((ushort)2, LoggedInZone);
+        Assert.Equal(2, PlayerPrefs.GetInt("LoginServer", 0));
+    }
+
+    [Fact]
+    public void ReturnToLoginLogsInAgainOnTheLastServer()
+    {
+        PlayerPrefs.SetInt("LoginServer", 1);
+        m_client.LogIn(TwoServers);
+        Assert.Equal((ushort)1, LoggedInZone);
+
+        Assert.True(Program.RunCommand("returntologin"));
+        Assert.True(RunUntil(() => Log.IndexOf("Lua: login ECRC_SUCCESS") != Log.LastIndexOf("Lua: login ECRC_SUCCESS"), 600), Log);
+        Assert.Equal((ushort)1, LoggedInZone);
+    }
+
     [Fact]
     public void UnitDeathFromTheCoreReachesItsRole()
     {

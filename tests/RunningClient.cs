@@ -44,15 +44,20 @@ public class RunningClient : IDisposable
 
     /// <summary>
     /// The client started beside the game-server stand-in, logged in and standing in the home
-    /// scene; the resources are a copy whose server list points at the stand-in's port.
+    /// scene; the resources are a copy whose server list points at the stand-in's port, or else
+    /// holds those servers (their port given as {0}).
     /// </summary>
-    public void LogIn()
+    public void LogIn(string servers = null)
     {
         Server.Log = s => { };
         Server.Start(0);
         m_resources = Path.Combine(Path.GetTempPath(), "client-res-" + Guid.NewGuid().ToString("N"));
         CopyShipped(m_resources);
         WriteServerList(m_resources, Server.Port);
+        if (null != servers)
+        {
+            File.WriteAllText(Path.Combine(m_resources, "Tables", "serverlist.xml"), "<anyroot><serverlist>" + string.Format(servers, Server.Port) + "</serverlist></anyroot>");
+        }
         StartPatchServer(Client.ResVersion);
         Program.StartClient(m_resources);
         Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: 1"), 3000), Log);
