@@ -3,8 +3,8 @@ using GameCore;
 using OBBENOR;
 
 /// <summary>
-/// Console command "GetGuildListForApply": takes no arguments and refreshes guild data from the
-/// guild processor.
+/// Console command "GetGuildListForApply": takes no arguments and asks for the list of guilds
+/// open to apply to.
 /// </summary>
 public class GM_GetGuildListForApply : CGMFunc
 {
@@ -33,8 +33,7 @@ public class GM_GetGuildListForApply : CGMFunc
         strReturnMessage = string.Empty;
 
         CCore pCore = pUserData as CCore;
-        // This calls UpdateGuildMsgList, the same call made by GetGuildMsgList.
-        pCore.GuildProcessor.UpdateGuildMsgList();
+        pCore.GuildProcessor.UpdateGuildListForApply();
         return true;
     }
 
