@@ -1435,7 +1435,12 @@ namespace GameCore
 			m_poZhengBa = new ZhengBaProcessor(this, oAccountInfo.m_oAccountSummary.m_oZhengBaData);
 			m_oAccount.Init(oAccountInfo);
 
+			if (m_poYaBiao != null)
+			{
+				m_poYaBiao.UnInit();
+			}
 			m_poYaBiao = new YaBiaoProcessor(this, oAccountInfo.m_oAccountSummary.m_oYaBiaoData);
+			m_poYaBiao.Init();
 
 			m_poHundredsTowers = new HundredsTowersProcessor(this, oAccountInfo.m_oAccountMainData.m_oHundredsTowersInfo);
 
