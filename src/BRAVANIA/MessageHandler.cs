@@ -94,6 +94,11 @@ namespace BRAVANIA
             dispather.AddHandler(MessageType.HeroCalling, Player.OnHeroCalling);
             dispather.AddHandler(MessageType.SkillLevelup, Player.OnSkillLevelup);
             dispather.AddHandler(MessageType.BuySkillPoint, Player.OnBuySkillPoint);
+            dispather.AddHandler(MessageType.HeroEvolution, Player.OnHeroEvolution);
+            dispather.AddHandler(MessageType.AddMail, Player.OnMailChanged);
+            dispather.AddHandler(MessageType.ReadMail, Player.OnMailChanged);
+            dispather.AddHandler(MessageType.DeleteMail, Player.OnMailChanged);
+            dispather.AddHandler(MessageType.GetMailAttachment, Player.OnMailChanged);
 
             dispather.AddHandler(MessageType.SuccessCampaign, SuccessCampaign);
             dispather.AddHandler(MessageType.FailCampaign, FailCampaign);
