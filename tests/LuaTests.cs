@@ -64,6 +64,26 @@ public class LuaTests
     }
 
     [Fact]
+    public void PrizeOfAKnownTaskAndANewMailReachTheirLuaCallbacks()
+    {
+        using (LoggedInClient client = new LoggedInClient())
+        {
+            MessageHandler.Instance.RegisterLuaHandler(core.message.MessageType.TaskDrawPrizeResult, LuaScriptMgr.Instance.GetLuaFunction("NotePrize"));
+            Player.Instance.RegisterLuaHandler(core.message.MessageType.AddMail, LuaScriptMgr.Instance.GetLuaFunction("NoteMail"));
+
+            Player.Instance.RequesDrawTaskPrize(99);
+            Player.Instance.RequesDrawTaskPrize(1);
+            PtcM2CNtf_AddMail mail = new PtcM2CNtf_AddMail();
+            mail.m_dwMaxMailID = 4;
+            client.Server.Send(mail);
+
+            Assert.True(client.RunUntil(() => client.LuaSeen.Contains("prize 1 gold 100") && client.LuaSeen.Contains("mail 4"), 300), client.LuaSeen + "\n" + client.Log);
+            // The prize shown is the task table's: a task it lacks shows none.
+            Assert.DoesNotContain("prize 99", client.LuaSeen);
+        }
+    }
+
+    [Fact]
     public void RpcTimeOutReachesLua()
     {
         uint timeout = RpcC2GReq_Ping.sm_dwTimeout;

@@ -27,6 +27,8 @@ public class ModeTests : IDisposable
     public ModeTests()
     {
         m_oServer.Log = s => { };
+        // Modes starting a fight only send the entry here; no scene is built.
+        m_oServer.Withhold.Add(PtcC2GReq_EnterScene.PROTOCOL_TYPE);
         m_oServer.Start(0);
         m_oServer.OnGameFrame += (qwSessionID, dwProtocolID, dwSeq) => { lock (m_oServerPtcs) { m_oServerPtcs.Add(dwProtocolID); } };
 
@@ -91,6 +93,15 @@ public class ModeTests : IDisposable
     private ulong _MyID()
     {
         return m_oCore.Account.GetAccountID();
+    }
+
+    /// <summary>The account owns hero 1001 (Role.txt's hero) as the server's account data would say.</summary>
+    private List<uint> _OwnHero()
+    {
+        HeroInfo oHero = new HeroInfo();
+        oHero.m_dwTemplateID = 1001;
+        m_oCore.Account.AccountInfo.m_oAccountSummary.m_oHeroList[1001] = oHero;
+        return new List<uint> { 1001 };
     }
 
     /// <summary>Collects the UI messages of one type the core posts (the dispatcher runs each frame).</summary>
@@ -231,6 +242,9 @@ public class ModeTests : IDisposable
         Assert.True(Pump(m_oCore, () => oUpdates.Count == 2), "no guild update on failure");
         Assert.Null(((core.guild.CMyGuildUpdatedMessage)oUpdates[1]).MyGuild);
         Assert.Equal("guild", m_oCore.GuildProcessor.GetGuildData().m_strGuildName);
+
+        m_oCore.SendGMCmd("GetGuildListForApply");
+        Assert.True(_Sent((uint)FriendRpcStubDefine.MsgRpcReq_GetGuildListForApply), "guild list to apply to not asked for");
     }
 
     private static ShopTypeDBData _Goods(params ushort[] oGoodsIDs)
@@ -419,6 +433,10 @@ public class ModeTests : IDisposable
     public void ChargePackageAckRecordsTheGiftOnlyOnSuccess()
     {
         AccountMainData oMain = m_oCore.Account.AccountInfo.m_oAccountMainData;
+        // The package is the first charge's: an account below the threshold may not have it.
+        Assert.False(m_oCore.Account.CanGiveChargePackage());
+        m_oCore.Account.AccountInfo.m_oAccountSummary.m_oChargeInfo.m_qwChargeFen = 600;
+        Assert.True(m_oCore.Account.CanGiveChargePackage());
 
         m_oCore.SendGMCmd("GiveChargePackage");
         Assert.True(_Sent(PtcC2GReq_GiveChargePackage.PROTOCOL_TYPE), "charge package request not sent");
@@ -436,6 +454,7 @@ public class ModeTests : IDisposable
         oAck.m_eErrCode = ECliRetCode.ECRC_SUCCESS;
         m_oServer.Send(oAck);
         Assert.True(Pump(m_oCore, () => oMain.m_bHasGaveChangePackage), "charge package not recorded");
+        Assert.False(m_oCore.Account.CanGiveChargePackage());
         Assert.True(m_oCore.Account.CanBuyVipPackage(3));
     }
 
@@ -491,6 +510,11 @@ public class ModeTests : IDisposable
         List<RankInfo> oRanks = m_oCore.Account.ArenaMgr.GetMatchInfo();
         Assert.Equal(4u, oRanks[0].m_dwRank);
         Assert.Equal(9u, oRanks[1].m_dwRank);
+
+        // A fight needs a team the account owns; it goes in on the arena map.
+        Assert.False(m_oCore.GetArena().StartArena(9, new List<uint> { 1001 }));
+        Assert.True(m_oCore.GetArena().StartArena(9, _OwnHero()));
+        Assert.True(_Sent(PtcC2GReq_EnterScene.PROTOCOL_TYPE), "arena fight not entered");
 
         m_oCore.SendGMCmd("ApplySingleQueue 2");
         Assert.True(_Sent(RpcC2GReq_QueueApply.PROTOCOL_TYPE), "queue apply not sent");
@@ -555,6 +579,7 @@ public class ModeTests : IDisposable
         {
             oInfo.m_oEnChouInfo.m_oLastLevel[i] = 0;
         }
+        oInfo.m_oEnChouInfo.m_oCanSaoDang[(byte)EEnChouType.EECT_DN] = 1;
         m_oServer.Send(oInfo);
 
         Assert.True(Pump(m_oCore, () => oChanged.Count == 1 && oEnChou.GetChangeTypeTimes() == 1), "change not applied");
@@ -563,6 +588,11 @@ public class ModeTests : IDisposable
         Assert.Equal(0, oEnChou.GetMaxCanPlayTimes((int)EEnChouType.EECT_CM));
         Assert.Equal(oEnChou.GetMaxCanPlayTimes2(), oEnChou.GetMaxCanPlayTimes((int)EEnChouType.EECT_DN));
         Assert.Equal(1, oEnChou.GetTimesPlayed((int)EEnChouType.EECT_CM));
+
+        // A cleared level of today's theme sweeps while plays are left.
+        Assert.Equal(1, oEnChou.SaoDang((int)EEnChouType.EECT_DN, 0, oEnChou.GetMaxCanPlayTimes2()));
+        Assert.Equal(100, oEnChou.SaoDang((int)EEnChouType.EECT_DN, 0, 1));
+        Assert.True(_Sent(PtcC2GReq_SaoDangEnChou.PROTOCOL_TYPE), "EnChou sweep not sent");
     }
 
     [Fact]
@@ -580,6 +610,12 @@ public class ModeTests : IDisposable
 
         m_oCore.SendGMCmd("wssaodang 1 0 1");
         Assert.True(_Sent(PtcC2GReq_SaoDangWuShuang.PROTOCOL_TYPE), "sweep not sent");
+
+        // Each challenge takes heroes of its own type (hero 1001 fights physically).
+        List<uint> oHeroes = _OwnHero();
+        Assert.False(oWuShuang.StartWuShuang((int)EWuShuangType.EWST_DNWF, 0, oHeroes));
+        Assert.True(oWuShuang.StartWuShuang((int)EWuShuangType.EWST_YCHG, 0, oHeroes));
+        Assert.True(_Sent(PtcC2GReq_EnterScene.PROTOCOL_TYPE), "WuShuang not entered");
     }
 
     [Fact]
@@ -602,6 +638,12 @@ public class ModeTests : IDisposable
         Assert.True(Pump(m_oCore, () => oEntered.Count == 2), "entry not reported");
         Assert.Equal(5u, m_oCore.GetTaoHua().GetPlayedCount());
         Assert.Equal(5u, m_oCore.Account.AccountInfo.m_oAccountMainData.m_oTaoHuaData.m_dwPlayedCount);
+
+        // Opening the high level costs gold.
+        Assert.False(m_oCore.GetTaoHua().OpenHigh());
+        m_oCore.Account.AccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = 100;
+        m_oCore.SendGMCmd("thOpenHigh");
+        Assert.True(_Sent(PtcC2GReq_OpenHighTaoHua.PROTOCOL_TYPE), "open high not sent");
     }
 
     [Fact]
@@ -609,6 +651,7 @@ public class ModeTests : IDisposable
     {
         YaBiaoProcessor oYaBiao = m_oCore.GetYaBiao();
         Assert.False(oYaBiao.CheckBiaoChe(1));
+        Assert.Contains("YaBiaoProcessor, m_pUpdateRobTimesTimer", m_oCore.TimerMgr.ToString());
 
         PtcG2CNtf_UpdateYaBiaoData oData = new PtcG2CNtf_UpdateYaBiaoData();
         oData.m_oYaBiaoData.m_btRobTimes = 2;
@@ -623,6 +666,12 @@ public class ModeTests : IDisposable
 
         m_oCore.SendGMCmd("CYaBiao 1");
         Assert.Equal(oYaBiao.GetYaBiaoRemainTime(1) == 0, _Sent(PtcC2GReq_CheckBiaoChe.PROTOCOL_TYPE));
+
+        // A new rob target costs gold.
+        Assert.False(oYaBiao.RequestNewJieBiao());
+        m_oCore.Account.AccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = (ulong)oYaBiao.GetNewJieBiaoCost();
+        m_oCore.SendGMCmd("RJieBiao");
+        Assert.True(_Sent(PtcC2GReq_NewJieBiaoTarget.PROTOCOL_TYPE), "new rob target not asked for");
     }
 
     [Fact]
@@ -631,14 +680,12 @@ public class ModeTests : IDisposable
         List<core.message.Message> oFinished = _Collect(core.message.MessageType.FinishScene);
         List<core.message.Message> oSwept = _Collect(core.message.MessageType.SaoDangResult);
 
-        // As the mode processors finish a scene and sweep a campaign map.
+        // As the campaign processor finishes a scene; a sweep goes out only within today's limit.
         FinishSceneArg oFinish = new FinishSceneArg();
         oFinish.m_oFinishSceneInfo.m_eMapType = EMapType.EMT_CAMPAIGN;
         Assert.True(m_oCore.CallRpc(RpcC2GReq_FinishScene.PROTOCOL_TYPE, oFinish));
-        SaoDangArg oSaoDang = new SaoDangArg();
-        oSaoDang.m_wMapID = 101;
-        oSaoDang.m_dwCount = 1;
-        Assert.True(m_oCore.CallRpc(RpcC2GReq_SaoDang.PROTOCOL_TYPE, oSaoDang));
+        Assert.False(m_oCore.GetCampaign().SaoDang(2, m_oCore.GetCampaign().GetMaxSaoDangCount(2) + 1));
+        m_oCore.SendGMCmd("SaoDang 2");
 
         Assert.True(Pump(m_oCore, () => oFinished.Count == 1 && oSwept.Count == 1), "replies not posted");
         Assert.Equal(EMapType.EMT_CAMPAIGN, ((FinishSceneMessage)oFinished[0]).m_oFinishSceneArg.m_oFinishSceneInfo.m_eMapType);

@@ -32,6 +32,7 @@ public class PaymentTests
             client.RunFor(300);
             Assert.Single(GameActivity.Orders);
             Assert.Equal(chargeFen, core.Account.AccountInfo.m_oAccountSummary.m_oChargeInfo.m_qwChargeFen);
+            Assert.False(core.Account.CanGiveChargePackage());
         }
     }
 

@@ -40,6 +40,15 @@ function HandleOnlyInLua(id)
     end)
 end
 
+-- UI callbacks: a drawn task prize and a new mail.
+function NotePrize(taskID, item, itemCount, tili, gold, exp, yuanBao)
+    Note(string.format('prize %d gold %d', taskID, gold))
+end
+
+function NoteMail(msg)
+    Note(string.format('mail %d', msg.MailID))
+end
+
 function LuaSeenText()
     return table.concat(LuaSeen, '\n')
 end
