@@ -162,8 +162,8 @@ namespace core.script.function
 			rt.GetParam<double>(parameters[1], out radius);
 			rt.GetParam<double>(parameters[2], out angle);
 			rt.GetParam<double>(parameters[3], out dir);
-			// Direction is truncated to int, so 45.9 becomes 45.
-			area = new PieArea(center, (float)radius, (float)angle, (int)dir);
+			// Angle is truncated to int, so 45.9 becomes 45.
+			area = new PieArea(center, (float)dir, (float)radius, (int)angle);
 		}
 
 		public object Value
