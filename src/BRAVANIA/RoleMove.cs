@@ -7,10 +7,10 @@ namespace BRAVANIA
 {
     /// <summary>
     /// The movement of a Role's view. The core decides every move; HandleMove and HandleStop carry
-    /// its move events to the view, which then walks the transform toward MoveTarget at the given
-    /// speed on the ground. The player's own moves (joystick direction, click, double click) are
-    /// asked of the core here: a path is found, kept in WayPoint, and its points are requested one
-    /// by one as the hero reaches them.
+    /// its move events to the view, which then walks the role (its core position and its transform,
+    /// Role.SetPosition) toward MoveTarget at the given speed on the ground. The player's own moves
+    /// (joystick direction, click, double click) are asked of the core here: a path is found, kept
+    /// in WayPoint, and its points are requested one by one as the hero reaches them.
     /// </summary>
     public class RoleMove
     {
@@ -56,12 +56,12 @@ namespace BRAVANIA
             float step = MoveTarget.Speed * Time.deltaTime;
             if (offset.magnitude <= step || MoveTarget.Speed <= 0)
             {
-                m_role.transform.position = SceneUtility.Instance.GetGroundPosition(MoveTarget.Position.x, MoveTarget.Position.y);
+                m_role.SetPosition(MoveTarget.Position);
                 OnReachTarget();
                 return;
             }
             Vector2 next = pos + offset.normalized * step;
-            m_role.transform.position = SceneUtility.Instance.GetGroundPosition(next.x, next.y);
+            m_role.SetPosition(next);
             if (!IsMoveByDir && offset.sqrMagnitude > 0.0001f)
             {
                 m_role.transform.rotation = Quaternion.Euler(0, Mathf.Atan2(offset.x, offset.y) * Mathf.Rad2Deg, 0);
