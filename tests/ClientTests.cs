@@ -96,6 +96,9 @@ public class ClientTests : IDisposable
         CoreProxy.SendGMCmd("CreateNpc 2001 1 1");
         Role role = null;
         Assert.True(RunUntil(() => (role = PVEState.Instance.Roles.Find(r => r.roleID == 2001)) != null, 100), Log);
+        // Listed before its Start, the Role already has the attributes the arrows read.
+        Assert.False(role.CoreUnit.UnityHasInit);
+        Assert.NotNull(role.RoleAttribute);
         Assert.True(RunUntil(() => role.CoreUnit.UnityHasInit, 100));
         Assert.False(role.Model.animation.IsPlaying("dead"));
 

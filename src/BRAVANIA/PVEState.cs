@@ -251,6 +251,7 @@ namespace BRAVANIA
                 return null;
             }
             role.CoreUnit = unit;
+            role.RoleAttribute = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
             role.UnitID = (int)unit.UnitID;
             unit.ClientRole = role;
             unit.AddHandler(role.HandleEvent);
