@@ -62,6 +62,9 @@ public class ModeTests : IDisposable
         Set(m_oCore, "m_oGmProcessor", oGm);
         Set(m_oCore, "m_pGuardProcessor", new core.guild.GuardProcessor(m_oCore));
         Set(m_oCore, "m_pTianTiProcessor", new CTianTiProcessor(m_oCore));
+        NewEnchantTable oEnchant = new NewEnchantTable(m_oCore);
+        Assert.True(oEnchant.Init());
+        Set(m_oCore, "newEnchantTable", oEnchant);
         core.chat.ChatProcessor oChat = new core.chat.ChatProcessor(m_oCore);
         Assert.True(oChat.Init());
         Set(m_oCore, "m_pChatProcessor", oChat);

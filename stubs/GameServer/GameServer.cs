@@ -447,6 +447,13 @@ namespace GameServer
                 {
                     oAccountInfo.m_oAccountSummary.m_oVecHeroTeamInfo.Add(new HeroTeamInfo());
                 }
+                // A new account's starting hero: 1001, the hero row of the shipped Role.txt.
+                HeroInfo oHero = new HeroInfo();
+                oHero.m_dwTemplateID = 1001;
+                oHero.m_wLevel = 1;
+                oHero.m_wStarLevel = 1;
+                oHero.m_wKungfuLevel = 1;
+                oAccountInfo.m_oAccountSummary.m_oHeroList[oHero.m_dwTemplateID] = oHero;
                 oAck.m_oLoginRes.m_eCliRetCode = ECliRetCode.ECRC_SUCCESS;
                 oAck.m_oLoginRes.m_dwLoginServerTime = dwNow;
                 oAck.m_oLoginRes.m_dwStartServerTime = m_pServer.m_dwStartTime;
