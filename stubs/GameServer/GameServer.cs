@@ -517,9 +517,10 @@ namespace GameServer
                 oAfter.m_oNtfEnterSceneInfo = oInfo;
                 _Send(PtcG2CNtf_AfterEnterScene.PROTOCOL_TYPE, oAfter);
 
-                // The stage's loot: none, the stand-in keeps no drop tables.
+                // The stage's loot: item 1 of the shipped item.txt, which a boss leaves as a chest.
                 PtcG2CNtf_BattleDrops oDrops = new PtcG2CNtf_BattleDrops();
                 oDrops.m_wMapID = oReq.m_wMapID;
+                oDrops.m_oDrops.m_oItems.Add(new ItemChangeInfo { m_dwItemID = 1, m_wItemDelta = 1 });
                 _Send(PtcG2CNtf_BattleDrops.PROTOCOL_TYPE, oDrops);
             }
 
