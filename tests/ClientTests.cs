@@ -137,6 +137,27 @@ public class ClientTests : IDisposable
     }
 
     [Fact]
+    public void AutoPlayFightsMap101ToAWin()
+    {
+        m_client.LogIn();
+        bool finishSent = false;
+        m_client.Server.OnGameFrame += (session, protocol, seq) => finishSent |= protocol == 134;
+        Assert.True(Program.RunCommand("StartMission 101 1001"));
+        Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: 101"), 600), Log);
+        Assert.True(Program.RunCommand("StartAuto"));
+
+        // The hero walks up to each wave in turn and kills it with its skill; the boss of the
+        // last wave shows its bar and leaves a chest.
+        Assert.True(RunUntil(() => Log.Contains("Finish screen: won") && finishSent, 6000), Log);
+        Assert.Contains("Unit 1(1001) attack target 2(2001), damage 40", Log);
+        Assert.Contains("(2001) attack target 1(1001), damage 10", Log);
+        Assert.Contains("R=3, Angle=120", Log);
+        Assert.Contains("Boss bar: Bandit chief", Log);
+        Assert.Contains("Chest: item 1", Log);
+        Assert.DoesNotContain("Exception", Log);
+    }
+
+    [Fact]
     public void LadderResultFromTheServerReachesTheFinishHandlerInsideAScene()
     {
         m_client.LogIn();

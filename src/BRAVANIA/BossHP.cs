@@ -28,6 +28,7 @@ namespace BRAVANIA
             m_unit = unit;
             m_root = root.gameObject;
             m_root.SetActive(true);
+            Logger.Log("Boss bar: {0}", unit.RoleItem.Name);
             Transform name = root.Find("Name");
             Transform hp = root.Find("HP");
             Transform caster = root.Find("Caster");

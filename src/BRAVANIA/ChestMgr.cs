@@ -52,6 +52,7 @@ namespace BRAVANIA
             chest.Velocity.z = Mathf.Cos(r * 100) * r;
 
             m_chestList.Add(chest);
+            Logger.Log("Chest: item {0}", dwItemID);
         }
 
         /// <summary>

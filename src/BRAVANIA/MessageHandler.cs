@@ -651,6 +651,7 @@ namespace BRAVANIA
         /// </summary>
         IEnumerator FinishCampaign(bool isSucessed)
         {
+            Logger.Log("Battle over: {0}", isSucessed ? "won" : "lost");
             PVEState.Instance.FinishCampaign(isSucessed);
             yield return new WaitForSeconds(0.8f);
             if (UserControl.Instance.CurrentHero != null && Camera.main != null)

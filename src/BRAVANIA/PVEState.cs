@@ -421,6 +421,7 @@ namespace BRAVANIA
             {
                 return;
             }
+            Logger.Log("Finish screen: {0}", isSuccess ? "won" : "lost");
             PveFinishUI finish = m_finishUI.AddComponent<PveFinishUI>();
             finish.IsSuccessed = isSuccess;
         }
