@@ -128,6 +128,9 @@ public class ClientTests : IDisposable
         CoreProxy.SendGMCmd("CreateNpc 2001 1 1");
         Role role = null;
         Assert.True(RunUntil(() => (role = PVEState.Instance.Roles.Find(r => r.roleID == 2001)) != null, 100), Log);
+        // Listed before its Start, the Role already has the attributes the arrows read.
+        Assert.False(role.CoreUnit.UnityHasInit);
+        Assert.NotNull(role.RoleAttribute);
         Assert.True(RunUntil(() => role.CoreUnit.UnityHasInit, 100));
         Assert.False(role.Model.animation.IsPlaying("dead"));
 
@@ -163,6 +166,27 @@ public class ClientTests : IDisposable
             && gold.text == "1234", 600), Log);
         Assert.True(PveFinishUI.Instance.transform.Find("Loot_Item/Loot/Grid/Gold").gameObject.activeSelf);
         Assert.True(PveFinishUI.Instance.transform.Find("Map_Name/Win").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AutoPlayFightsMap101ToAWin()
+    {
+        m_client.LogIn();
+        bool finishSent = false;
+        m_client.Server.OnGameFrame += (session, protocol, seq) => finishSent |= protocol == 134;
+        Assert.True(Program.RunCommand("StartMission 101 1001"));
+        Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: 101"), 600), Log);
+        Assert.True(Program.RunCommand("StartAuto"));
+
+        // The hero walks up to each wave in turn and kills it with its skill; the boss of the
+        // last wave shows its bar and leaves a chest.
+        Assert.True(RunUntil(() => Log.Contains("Finish screen: won") && finishSent, 6000), Log);
+        Assert.Contains("Unit 1(1001) attack target 2(2001), damage 40", Log);
+        Assert.Contains("(2001) attack target 1(1001), damage 10", Log);
+        Assert.Contains("R=3, Angle=120", Log);
+        Assert.Contains("Boss bar: Bandit chief", Log);
+        Assert.Contains("Chest: item 1", Log);
+        Assert.DoesNotContain("Exception", Log);
     }
 
     [Fact]

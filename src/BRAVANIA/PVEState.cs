@@ -251,6 +251,7 @@ namespace BRAVANIA
                 return null;
             }
             role.CoreUnit = unit;
+            role.RoleAttribute = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
             role.UnitID = (int)unit.UnitID;
             unit.ClientRole = role;
             unit.AddHandler(role.HandleEvent);
@@ -420,6 +421,7 @@ namespace BRAVANIA
             {
                 return;
             }
+            Logger.Log("Finish screen: {0}", isSuccess ? "won" : "lost");
             PveFinishUI finish = m_finishUI.AddComponent<PveFinishUI>();
             finish.IsSuccessed = isSuccess;
         }

@@ -447,6 +447,13 @@ namespace GameServer
                 {
                     oAccountInfo.m_oAccountSummary.m_oVecHeroTeamInfo.Add(new HeroTeamInfo());
                 }
+                // A new account's starting hero: 1001, the hero row of the shipped Role.txt.
+                HeroInfo oHero = new HeroInfo();
+                oHero.m_dwTemplateID = 1001;
+                oHero.m_wLevel = 1;
+                oHero.m_wStarLevel = 1;
+                oHero.m_wKungfuLevel = 1;
+                oAccountInfo.m_oAccountSummary.m_oHeroList[oHero.m_dwTemplateID] = oHero;
                 oAck.m_oLoginRes.m_eCliRetCode = ECliRetCode.ECRC_SUCCESS;
                 oAck.m_oLoginRes.m_dwLoginServerTime = dwNow;
                 oAck.m_oLoginRes.m_dwStartServerTime = m_pServer.m_dwStartTime;
@@ -510,9 +517,10 @@ namespace GameServer
                 oAfter.m_oNtfEnterSceneInfo = oInfo;
                 _Send(PtcG2CNtf_AfterEnterScene.PROTOCOL_TYPE, oAfter);
 
-                // The stage's loot: none, the stand-in keeps no drop tables.
+                // The stage's loot: item 1 of the shipped item.txt, which a boss leaves as a chest.
                 PtcG2CNtf_BattleDrops oDrops = new PtcG2CNtf_BattleDrops();
                 oDrops.m_wMapID = oReq.m_wMapID;
+                oDrops.m_oDrops.m_oItems.Add(new ItemChangeInfo { m_dwItemID = 1, m_wItemDelta = 1 });
                 _Send(PtcG2CNtf_BattleDrops.PROTOCOL_TYPE, oDrops);
             }
 
