@@ -98,15 +98,6 @@ public class ModeTests : IDisposable
         return m_oCore.Account.GetAccountID();
     }
 
-    /// <summary>The account owns hero 1001 (Role.txt's hero) as the server's account data would say.</summary>
-    private List<uint> _OwnHero()
-    {
-        HeroInfo oHero = new HeroInfo();
-        oHero.m_dwTemplateID = 1001;
-        m_oCore.Account.AccountInfo.m_oAccountSummary.m_oHeroList[1001] = oHero;
-        return new List<uint> { 1001 };
-    }
-
     /// <summary>Collects the UI messages of one type the core posts (the dispatcher runs each frame).</summary>
     private List<core.message.Message> _Collect(core.message.MessageType eType)
     {
@@ -514,9 +505,10 @@ public class ModeTests : IDisposable
         Assert.Equal(4u, oRanks[0].m_dwRank);
         Assert.Equal(9u, oRanks[1].m_dwRank);
 
-        // A fight needs a team the account owns; it goes in on the arena map.
-        Assert.False(m_oCore.GetArena().StartArena(9, new List<uint> { 1001 }));
-        Assert.True(m_oCore.GetArena().StartArena(9, _OwnHero()));
+        // A fight needs a team the account owns (the stand-in's new account owns hero 1001); it
+        // goes in on the arena map.
+        Assert.False(m_oCore.GetArena().StartArena(9, new List<uint> { 2001 }));
+        Assert.True(m_oCore.GetArena().StartArena(9, new List<uint> { 1001 }));
         Assert.True(_Sent(PtcC2GReq_EnterScene.PROTOCOL_TYPE), "arena fight not entered");
 
         m_oCore.SendGMCmd("ApplySingleQueue 2");
@@ -615,7 +607,7 @@ public class ModeTests : IDisposable
         Assert.True(_Sent(PtcC2GReq_SaoDangWuShuang.PROTOCOL_TYPE), "sweep not sent");
 
         // Each challenge takes heroes of its own type (hero 1001 fights physically).
-        List<uint> oHeroes = _OwnHero();
+        List<uint> oHeroes = new List<uint> { 1001 };
         Assert.False(oWuShuang.StartWuShuang((int)EWuShuangType.EWST_DNWF, 0, oHeroes));
         Assert.True(oWuShuang.StartWuShuang((int)EWuShuangType.EWST_YCHG, 0, oHeroes));
         Assert.True(_Sent(PtcC2GReq_EnterScene.PROTOCOL_TYPE), "WuShuang not entered");
