@@ -53,10 +53,13 @@ public class RunningClient : IDisposable
         Server.Start(0);
         m_resources = Path.Combine(Path.GetTempPath(), "client-res-" + Guid.NewGuid().ToString("N"), "Resources");
         CopyShipped(m_resources);
-        WriteServerList(m_resources, Server.Port);
         if (null != servers)
         {
             File.WriteAllText(Path.Combine(m_resources, "Tables", "serverlist.xml"), "<anyroot><serverlist>" + string.Format(servers, Server.Port) + "</serverlist></anyroot>");
+        }
+        else
+        {
+            WriteServerList(m_resources, Server.Port);
         }
         StartPatchServer(Client.ResVersion);
         Program.StartClient(m_resources);
