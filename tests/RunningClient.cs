@@ -61,6 +61,7 @@ public class RunningClient : IDisposable
         {
             WriteServerList(m_resources, Server.Port);
         }
+        Server.LoadTables(m_resources);
         StartPatchServer(Client.ResVersion);
         Program.StartClient(m_resources);
         Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: 1"), 3000), Log);

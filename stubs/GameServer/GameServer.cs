@@ -12,7 +12,7 @@ using OBBENOR;
 
 namespace GameServer
 {
-    public class CGameServer
+    public partial class CGameServer
     {
         /// <summary>The client's RC4 key: CCore sets sm_strEncryptKey to this (GameCore/CCore.2.cs).</summary>
         private const string DEFAULT_ENCRYPT_KEY = "ENCRYPT_KEY_PLACEHOLDER";
@@ -51,6 +51,9 @@ namespace GameServer
 
         public int Port { get; private set; }
 
+        /// <summary>The shipped tables (LoadTables), which the answers are built from; null until loaded.</summary>
+        public CTableMgr Tables { get; private set; }
+
         /// <summary>When set, builds an RPC's result from its id and argument; null keeps the default result.</summary>
         public Func<uint, CData, CData> RpcReply;
 
@@ -64,6 +67,36 @@ namespace GameServer
             m_oAcceptThread = new Thread(_AcceptLoop) { IsBackground = true, Name = "GameServer accept" };
             m_oAcceptThread.Start();
             Log("GameServer: listening on 127.0.0.1:" + Port);
+        }
+
+        /// <summary>Loads the text tables of a resources folder (its Tables/ beside serverlist.xml), on first use.</summary>
+        public void LoadTables(string strResourceDir)
+        {
+            CTableMgr oTables = new CTableMgr();
+            if (!oTables.Init(strResourceDir.TrimEnd('/') + "/", new CDiskFileReader(), false, string.Empty, true))
+            {
+                throw new InvalidOperationException("GameServer: the tables under " + strResourceDir + " do not load");
+            }
+            Tables = oTables;
+        }
+
+        private class CDiskFileReader : IFileReader
+        {
+            public string ReadFile(string strPath)
+            {
+                return System.IO.File.Exists(strPath) ? System.IO.File.ReadAllText(strPath) : string.Empty;
+            }
+
+            public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream)
+            {
+                if (!System.IO.File.Exists(strFilePath))
+                {
+                    return false;
+                }
+                byte[] pData = System.IO.File.ReadAllBytes(strFilePath);
+                roOctetsStream.PushBack(pData, (uint)pData.Length);
+                return true;
+            }
         }
 
         public void Stop()
@@ -156,7 +189,7 @@ namespace GameServer
             return oKey;
         }
 
-        private class CConnection
+        private partial class CConnection
         {
             private readonly CGameServer m_pServer;
             private readonly Socket m_oSocket;
@@ -497,29 +530,35 @@ namespace GameServer
                     oInfo.m_oMapAccountName[m_pSession.m_qwAccountID] = m_pSession.m_strAccountName;
                 }
 
+                _SendEnterScene(oReq.m_wMapID, oInfo);
+            }
+
+            /// <summary>Enters the account into a new scene of the map: the enter notices and the stage's loot.</summary>
+            private void _SendEnterScene(ushort wMapID, NtfEnterSceneInfo oInfo)
+            {
                 ulong qwSceneID;
                 lock (m_pServer.m_oLock)
                 {
                     qwSceneID = m_pServer.m_qwNextSceneID++;
                 }
-                m_pServer.Log("GameServer: enter scene " + qwSceneID + " map " + oReq.m_wMapID);
+                m_pServer.Log("GameServer: enter scene " + qwSceneID + " map " + wMapID);
 
                 PtcR2CNtf_EnterScene oEnter = new PtcR2CNtf_EnterScene();
                 oEnter.m_qwSceneID = qwSceneID;
-                oEnter.m_wMapID = oReq.m_wMapID;
+                oEnter.m_wMapID = wMapID;
                 oEnter.m_dwCurServerTime = _Now();
                 oEnter.m_oNtfEnterSceneInfo = oInfo;
                 _Send(PtcR2CNtf_EnterScene.PROTOCOL_TYPE, oEnter);
 
                 PtcG2CNtf_AfterEnterScene oAfter = new PtcG2CNtf_AfterEnterScene();
                 oAfter.m_qwSceneID = qwSceneID;
-                oAfter.m_wMapID = oReq.m_wMapID;
+                oAfter.m_wMapID = wMapID;
                 oAfter.m_oNtfEnterSceneInfo = oInfo;
                 _Send(PtcG2CNtf_AfterEnterScene.PROTOCOL_TYPE, oAfter);
 
                 // The stage's loot: item 1 of the shipped item.txt, which a boss leaves as a chest.
                 PtcG2CNtf_BattleDrops oDrops = new PtcG2CNtf_BattleDrops();
-                oDrops.m_wMapID = oReq.m_wMapID;
+                oDrops.m_wMapID = wMapID;
                 oDrops.m_oDrops.m_oItems.Add(new ItemChangeInfo { m_dwItemID = 1, m_wItemDelta = 1 });
                 _Send(PtcG2CNtf_BattleDrops.PROTOCOL_TYPE, oDrops);
             }

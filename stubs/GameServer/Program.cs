@@ -49,6 +49,7 @@ namespace GameServer
             }
 
             CGameServer oServer = new CGameServer();
+            oServer.LoadTables(Path.GetDirectoryName(Path.GetDirectoryName(Path.GetFullPath(strServerList))));
             oServer.Start(nPort);
             HttpListener oHttp = StartPatchServer(nHttpPort, strResVersion, strPatchDir);
 
