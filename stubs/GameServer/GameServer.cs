@@ -419,6 +419,12 @@ namespace GameServer
                     case RpcC2MReq_GetChargeSn.PROTOCOL_TYPE:
                         _OnGetChargeSn(oFrame);
                         break;
+                    case RpcC2GReq_QueueApply.PROTOCOL_TYPE:
+                        _OnQueueApply(oFrame);
+                        break;
+                    case PtcC2MAck_QueueEnterSceneConfirm.PROTOCOL_TYPE:
+                        _OnQueueEnterSceneConfirm(oFrame);
+                        break;
                     case PtcC2RReq_Logout.PROTOCOL_TYPE:
                         _Send(PtcR2CNtf_Logout.PROTOCOL_TYPE, new PtcR2CNtf_Logout());
                         break;
