@@ -204,6 +204,24 @@ public class ClientTests : IDisposable
     }
 
     [Fact]
+    public void LadderQueuePromptsAtOnceAndItsAcceptEntersTheLadderMap()
+    {
+        m_client.LogIn();
+        Assert.True(Program.RunCommand("ApplySingleQueue 1"));
+        System.Text.RegularExpressions.Match prompt = null;
+        Assert.True(RunUntil(() => (prompt = System.Text.RegularExpressions.Regex.Match(Log, @"Lua: queue 65537 matched: enter scene (\d+), cross-server 0")).Success, 600), Log);
+
+        // The ladder map is an online scene: an arena controller, and no hero the client makes
+        // itself (the server's fight brings the units).
+        Assert.True(Program.RunCommand("AcceptEnterScene " + prompt.Groups[1].Value + " 0"));
+        Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: 130"), 600), Log);
+        GameCore.CCore core = GameCore.CSingletonCore.Instance().Core;
+        Assert.IsType<GameCore.CArenaSceneController>(core.Scene.SceneController);
+        Assert.Empty(core.Account.BattleHeros);
+        Assert.DoesNotContain("Exception", Log);
+    }
+
+    [Fact]
     public void ClosingTheRetryPopupPatchesAgain()
     {
         AutoPatch.PatchServer = "http://127.0.0.1:1/";

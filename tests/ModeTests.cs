@@ -555,6 +555,35 @@ public class ModeTests : IDisposable
     }
 
     [Fact]
+    public void OnlyAGuardQueuesEnterScenePromptRebuildsTheGuardGroup()
+    {
+        core.guild.GuardProcessor oGuard = m_oCore.GetGuard();
+        oGuard.UpdateMyGGroupInfo(77, "guard", new List<CollectionClientMember> { new CollectionClientMember() });
+        List<uint> oQueueIDs = new List<uint>();
+        m_oCore.AddProtocolHandlerDelegate(PtcM2CReq_QueueEnterSceneConfirm.PROTOCOL_TYPE, (id, p, e) => oQueueIDs.Add(((PtcM2CReq_QueueEnterSceneConfirm)p).m_dwQueueID));
+
+        // The ladder's queue (single, in the upper 16 bits) is prompted at once and leaves the
+        // guard group alone.
+        m_oCore.SendGMCmd("ApplySingleQueue 1");
+        Assert.True(Pump(m_oCore, () => oQueueIDs.Count == 1), "no enter-scene prompt");
+        Assert.Equal(((uint)EQueueType.EQT_SINGLE << 16) | 1, oQueueIDs[0]);
+        Assert.Equal(77ul, oGuard.groupInfo.groupLeaderID);
+
+        // A guard queue's prompt makes the matched roles the group, with no leader.
+        PtcM2CReq_QueueEnterSceneConfirm oPrompt = new PtcM2CReq_QueueEnterSceneConfirm();
+        oPrompt.m_dwQueueID = ((uint)EQueueType.EQT_GUILD_TEAM << 16) | 1;
+        RoleQueueData oRole = new RoleQueueData();
+        oRole.m_qwAccountID = 55;
+        oRole.m_oVecHeroQueueData.Add(new HeroQueueData { m_dwHeroID = 1001 });
+        oPrompt.m_oVecRoleQueueData.Add(oRole);
+        m_oServer.Send(oPrompt);
+        Assert.True(Pump(m_oCore, () => oQueueIDs.Count == 2), "no guard prompt");
+        Assert.Equal(0ul, oGuard.groupInfo.groupLeaderID);
+        Assert.Equal(55ul, oGuard.groupInfo.groupMembers[0].m_qwAccountID);
+        Assert.Equal(1001u, oGuard.groupInfo.groupMembers[0].m_dwDefendHeroID);
+    }
+
+    [Fact]
     public void EnChouChangeIsReportedAndOnlyTodaysThemeCanBePlayed()
     {
         EnChouProcessor oEnChou = m_oCore.GetEnChou();
