@@ -189,6 +189,30 @@ public class ClientTests : IDisposable
         Assert.DoesNotContain("Exception", Log);
     }
 
+    // WuShuang adds the chosen hero at the map's born point; EnChou builds it fully developed and
+    // brings it out by timer at the map's hero position.
+    [Theory]
+    [InlineData("StartWuShuang 0 1001", 103)]
+    [InlineData("StartEnChou 0 1001", 104)]
+    public void AutoPlayFightsARoomModeMapToItsFinish(string start, int mapID)
+    {
+        m_client.LogIn();
+        bool finishSent = false;
+        m_client.Server.OnGameFrame += (session, protocol, seq) => finishSent |= protocol == 134;
+        Assert.True(Program.RunCommand(start));
+        Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: " + mapID), 600), Log);
+        Assert.True(Program.RunCommand("StartAuto"));
+
+        // The chosen hero fights the map's two waves of bandits; the finish screen reports the
+        // run's stars to the server.
+        Assert.True(RunUntil(() => Log.Contains("Finish screen: won") && finishSent, 6000), Log);
+        Assert.Matches(@"\(1001\) attack target \d+\(2001\), damage 40", Log);
+        Assert.Matches(@"\(2001\) attack target \d+\(1001\), damage 10", Log);
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(Log, "create unitdiedmsg").Count);
+        Assert.Contains("Battle over: won", Log);
+        Assert.DoesNotContain("Exception", Log);
+    }
+
     [Fact]
     public void LadderResultFromTheServerReachesTheFinishHandlerInsideAScene()
     {
