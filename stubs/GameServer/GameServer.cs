@@ -487,6 +487,7 @@ namespace GameServer
                 oHero.m_wStarLevel = 1;
                 oHero.m_wKungfuLevel = 1;
                 oAccountInfo.m_oAccountSummary.m_oHeroList[oHero.m_dwTemplateID] = oHero;
+                _NewTowersInfo(oAccountInfo.m_oAccountMainData.m_oHundredsTowersInfo);
                 oAck.m_oLoginRes.m_eCliRetCode = ECliRetCode.ECRC_SUCCESS;
                 oAck.m_oLoginRes.m_dwLoginServerTime = dwNow;
                 oAck.m_oLoginRes.m_dwStartServerTime = m_pServer.m_dwStartTime;
@@ -601,7 +602,7 @@ namespace GameServer
                 m_pServer.Log("GameServer: rpc " + oFrame.m_dwProtocolID + " answered");
 
                 Func<uint, CData, CData> oRpcReply = m_pServer.RpcReply;
-                CData oResult = oRpcReply != null ? oRpcReply(oFrame.m_dwProtocolID, oArg) : null;
+                CData oResult = (oRpcReply != null ? oRpcReply(oFrame.m_dwProtocolID, oArg) : null) ?? _TowersResult(oFrame.m_dwProtocolID);
                 COctetsStream oRes = new COctetsStream();
                 oRes.Marshal(dwTag & 0x7FFFFFFF);
                 oRes.Marshal(oResult ?? pRpc.GetRes().CreateData());
