@@ -424,6 +424,47 @@ public class ModeTests : IDisposable
     }
 
     [Fact]
+    public void TowersStartWantsOwnedHeroesATowerMapInRangeAndOneAttemptOrALayerInProgress()
+    {
+        HundredsTowersProcessor oTowers = m_oCore.GetHundredsTowers();
+        HundredsTowersInfo oInfo = oTowers.GetCurrentInfo();
+        List<uint> oHero = new List<uint> { 1001 };
+
+        // Out of the layer range, no map at the id, no hero or one not owned.
+        Assert.False(oTowers.StartHundredsTowers(101, oHero));
+        Assert.False(oTowers.StartHundredsTowers(20001, oHero));
+        Assert.False(oTowers.StartHundredsTowers(20000, new List<uint>()));
+        Assert.False(oTowers.StartHundredsTowers(20000, new List<uint> { 2001 }));
+        // The new account's one attempt; map 20000 is layer 1's first npc (HundredsTowersBaseMap).
+        Assert.True(oTowers.StartHundredsTowers(20000, oHero));
+        Assert.Equal(1u, oTowers.GetPreChallengeLayer());
+        Assert.Equal(1u, oTowers.GetPreChallengeMod());
+        // More than one attempt; none and no layer in progress; none with a layer in progress.
+        oInfo.m_dwLeftCount = 2;
+        Assert.False(oTowers.StartHundredsTowers(20000, oHero));
+        oInfo.m_dwLeftCount = 0;
+        oInfo.m_dwCurrentLayer = 0;
+        Assert.False(oTowers.StartHundredsTowers(20000, oHero));
+        oInfo.m_dwCurrentLayer = 3;
+        Assert.True(oTowers.StartHundredsTowers(20000, oHero));
+    }
+
+    [Fact]
+    public void GuardContributionIsTheDaysUntilTakenAndItsExtraOnce()
+    {
+        core.guild.GuardProcessor oGuard = m_oCore.GetGuard();
+        oGuard.GetExtraGuildContribution();
+        Assert.Equal(15u, oGuard.GetChallengedGuildContribution());
+        Assert.Equal(10u, oGuard.GetChallengedGuildContribution());
+
+        GetDefendKaiFengInfoRes oInfo = new GetDefendKaiFengInfoRes();
+        oInfo.m_btWeekDay = 3;
+        oInfo.m_bGotNormalReward = true;
+        oGuard.UpdateDefendKaiFendInfo(oInfo);
+        Assert.Equal(0u, oGuard.GetChallengedGuildContribution());
+    }
+
+    [Fact]
     public void ChargePackageAckRecordsTheGiftOnlyOnSuccess()
     {
         AccountMainData oMain = m_oCore.Account.AccountInfo.m_oAccountMainData;
