@@ -24,6 +24,8 @@ namespace GameServer
             public ulong m_qwAccountID;
             public string m_strAccountName = string.Empty;
             public uint m_dwChargeCount;         // order serials handed out
+            public ulong m_qwSceneID;            // the scene the account is in (0: none), and its map
+            public ushort m_wMapID;
         }
 
         private readonly object m_oLock = new object();
@@ -413,6 +415,9 @@ namespace GameServer
                     case PtcC2GReq_EnterScene.PROTOCOL_TYPE:
                         _OnEnterScene(oFrame);
                         break;
+                    case PtcC2MReq_LeaveScene.PROTOCOL_TYPE:
+                        _OnLeaveScene(oFrame);
+                        break;
                     case PtcC2MReq_GMMessage.PROTOCOL_TYPE:
                         _OnGMMessage(oFrame);
                         break;
@@ -533,15 +538,18 @@ namespace GameServer
                 _SendEnterScene(oReq.m_wMapID, oInfo);
             }
 
-            /// <summary>Enters the account into a new scene of the map: the enter notices and the stage's loot.</summary>
+            /// <summary>Enters the account into a new scene of the map, leaving the one it is in first: the enter notices and the stage's loot.</summary>
             private void _SendEnterScene(ushort wMapID, NtfEnterSceneInfo oInfo)
             {
+                _SendLeaveScene();
                 ulong qwSceneID;
                 lock (m_pServer.m_oLock)
                 {
                     qwSceneID = m_pServer.m_qwNextSceneID++;
                 }
                 m_pServer.Log("GameServer: enter scene " + qwSceneID + " map " + wMapID);
+                m_pSession.m_qwSceneID = qwSceneID;
+                m_pSession.m_wMapID = wMapID;
 
                 PtcR2CNtf_EnterScene oEnter = new PtcR2CNtf_EnterScene();
                 oEnter.m_qwSceneID = qwSceneID;
