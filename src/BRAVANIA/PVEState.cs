@@ -216,9 +216,13 @@ namespace BRAVANIA
             }
         }
 
+        /// <summary>
+        /// The views go at once: the next scene may be entered in the same frame, and its
+        /// EnterBattle must not find this one.
+        /// </summary>
         private void OnLeaveScene()
         {
-            Destroy(this);
+            DestroyImmediate(this);
         }
 
         private void OnCoreEvent(CEvent poEvent)

@@ -83,6 +83,14 @@ namespace UnityEngine
             EngineLoop.ScheduleDestroy(obj, t);
         }
 
+        /// <summary>Like Unity: the object goes at once.</summary>
+        public static void DestroyImmediate(Object obj)
+        {
+            if (IsNull(obj))
+                return;
+            EngineLoop.DestroyNow(obj);
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             if (IsNull(target))
