@@ -123,7 +123,8 @@ public class ClientTests : IDisposable
     {
         m_client.LogIn();
         LuaScriptMgr.Instance.CallLuaFunction("EnterMap", 2);
-        Assert.True(RunUntil(() => null != PVEState.Instance && Log.Contains("AfterEnterScene: 2"), 600), Log);
+        // The battle views up (PVEState started), so the unit's Role comes from the unit's event.
+        Assert.True(RunUntil(() => null != PVEState.Instance && null != PVEState.Instance.BattleUI && Log.Contains("AfterEnterScene: 2"), 600), Log);
 
         CoreProxy.SendGMCmd("CreateNpc 2001 1 1");
         Role role = null;
@@ -187,6 +188,57 @@ public class ClientTests : IDisposable
         Assert.Contains("Boss bar: Bandit chief", Log);
         Assert.Contains("Chest: item 1", Log);
         Assert.DoesNotContain("Exception", Log);
+    }
+
+    [Fact]
+    public void FinishScreenExitGoesHomeAndAnEntryFromABattleLeavesItFirst()
+    {
+        m_client.LogIn();
+        GameCore.CCore core = GameCore.CSingletonCore.Instance().Core;
+        bool finishSent = false;
+        m_client.Server.OnGameFrame += (session, protocol, seq) => finishSent |= protocol == 134;
+        Assert.True(Program.RunCommand("StartMission 101 1001"));
+        Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: 101"), 600), Log);
+        Assert.True(Program.RunCommand("StartAuto"));
+        Assert.True(RunUntil(() => finishSent, 6000), Log);
+
+        // The README's tap on the exit: the stand-in's leave notice, then the home map.
+        int mark = Log.Length;
+        Assert.True(Program.RunCommand("lua dostring Tap('UI Root/UI_PveFinish(Clone)/Loot_Item/Loot/bn')"));
+        Assert.True(RunUntil(() => Log.IndexOf("Lua: entered scene 1", mark) > 0, 300), Log);
+        Assert.Contains("LeaveScene: 101", Log.Substring(mark));
+        Assert.Equal(1, core.Scene.MapID);
+        Assert.True(null == PVEState.Instance);
+        Assert.True(RunUntil(() => null == GameObject.Find("UI Root/UI_PveFinish(Clone)"), 10));
+
+        // A map entered from a battle: the battle is left first, its scene and views go.
+        Assert.True(Program.RunCommand("StartMission 101 1001"));
+        Assert.True(RunUntil(() => null != PVEState.Instance && PVEState.Instance.Roles.Count > 0, 600), Log);
+        PVEState first = PVEState.Instance;
+        ulong firstScene = core.Scene.SceneID;
+        Assert.True(Program.RunCommand("StartMission 101 1001"));
+        Assert.True(RunUntil(() => null != core.Scene && core.Scene.SceneID != firstScene && null != PVEState.Instance && PVEState.Instance.Roles.Count > 0, 600), Log);
+        Assert.True(first == null);
+        mark = Log.Length;
+        Assert.True(Program.RunCommand("TimerInfo"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Log.Substring(mark), "roomscene"));
+        Assert.DoesNotContain("Exception", Log);
+    }
+
+    [Fact]
+    public void ABattleEnteredInTheFrameTheLastIsLeftGetsItsOwnViews()
+    {
+        m_client.LogIn();
+        GameCore.CCore core = GameCore.CSingletonCore.Instance().Core;
+        LuaScriptMgr.Instance.CallLuaFunction("EnterMap", 2);
+        Assert.True(RunUntil(() => null != PVEState.Instance && Log.Contains("AfterEnterScene: 2"), 600), Log);
+        PVEState first = PVEState.Instance;
+
+        // The server's leave and enter notices, handled in one frame.
+        new PtcR2CNtf_LeaveScene { m_qwSceneID = core.Scene.SceneID, m_wMapID = 2 }.Process(core, 0);
+        new PtcR2CNtf_EnterScene { m_qwSceneID = 100, m_wMapID = 2 }.Process(core, 0);
+        Assert.True(first == null);
+        Assert.True(null != PVEState.Instance);
     }
 
     [Fact]
