@@ -617,6 +617,7 @@ public class ModeTests : IDisposable
     public void TaoHuaEntryIsReportedAndOnlyAnAcceptedOneReplacesTheData()
     {
         List<core.message.Message> oEntered = _Collect(core.message.MessageType.EnterTaoHua);
+        m_oServer.Withhold.Add(PtcC2GReq_EnterTaoHua.PROTOCOL_TYPE);
         m_oCore.SendGMCmd("thenter");
         Assert.True(_Sent(PtcC2GReq_EnterTaoHua.PROTOCOL_TYPE), "TaoHua entry not sent");
 

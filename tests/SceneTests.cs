@@ -207,6 +207,7 @@ public class SceneFlowTests : IDisposable
         m_strResDir = Path.Combine(Path.GetTempPath(), "scenetests-" + Guid.NewGuid().ToString("N")) + "/";
         CopyShipped(m_strResDir);
         WriteServerList(m_strResDir, m_oServer.Port);
+        m_oServer.LoadTables(m_strResDir);
 
         CTableMgr oTableMgr = new CTableMgr();
         Assert.True(oTableMgr.Init(m_strResDir, m_oCallBack, false, string.Empty, true));
@@ -226,10 +227,15 @@ public class SceneFlowTests : IDisposable
         Directory.Delete(m_strResDir, true);
     }
 
-    private void _Enter(ushort wMapID = MAP_ID, EnterSceneInfo oInfo = null)
+    private void _LogIn()
     {
         Assert.True(m_oCore.LoginAccount(1, "scenes", "token", string.Empty, "pc", "mac", 0));
         Assert.True(Pump(m_oCore, () => m_oCore.Account != null && m_oCore.Account.GetAccountID() != 0), "no login");
+    }
+
+    private void _Enter(ushort wMapID = MAP_ID, EnterSceneInfo oInfo = null)
+    {
+        _LogIn();
         if (oInfo == null)
         {
             oInfo = new EnterSceneInfo();
@@ -390,22 +396,18 @@ public class SceneFlowTests : IDisposable
     public void OfflineArenaBuildsTheEnemyTeamAndEndsWhenItIsDead()
     {
         int nWins = 0;
-        EnterSceneInfo oInfo = new EnterSceneInfo();
-        oInfo.m_qwEnemyAccountID = 99;
-        HeroInfo oEnemy = new HeroInfo();
-        oEnemy.m_dwTemplateID = HERO_ROLE;
-        oEnemy.m_wLevel = 1;
-        oEnemy.m_wStarLevel = 1;
-        oInfo.m_oEnemyHeros.Add(oEnemy);
-        _Enter(102, oInfo);
+        _Enter(102);
         m_oCore.MessageDispatcher.AddHandler(MessageType.SuccessCampaign, m => nWins++);
 
+        // The server's enemy: another account with the hero team.
         CArenaSceneController pArena = Assert.IsType<CArenaSceneController>(m_oCore.Scene.SceneController);
         CUnit pHero = m_oCore.Account.CurHero;
         Assert.Single(pArena.BattleHeros);
         CUnit pEnemy = pArena.BattleHeros[0];
         Assert.True(m_oCore.Scene.IsExist(pEnemy));
-        Assert.Equal(99ul, pEnemy.AccountID);
+        Assert.NotEqual(pHero.AccountID, pEnemy.AccountID);
+        Assert.Equal(HERO_ROLE, pEnemy.RoleItem.ID);
+        Assert.False(pArena.IsRevenge);
         Assert.Equal(8.5f, pEnemy.Position.Coordinate.m_fX);
         Assert.Equal(EBattleRelation.BATTLE_RELATION_OPPOSITE, pHero.GetRelation(pEnemy));
         // Both sides fight by themselves.
@@ -417,5 +419,42 @@ public class SceneFlowTests : IDisposable
         Assert.True(Pump(m_oCore, () => nWins == 1), "no win");
         Assert.True(pArena.IsAllEnemyDead());
         Assert.True(Pump(m_oCore, () => { lock (m_oServerProtocols) { return m_oServerProtocols.Contains(PtcC2GReq_FinishArena.PROTOCOL_TYPE); } }), "arena result not sent");
+    }
+
+    [Fact]
+    public void RevengeFightsTheNamedEnemyAndReportsARevengeResult()
+    {
+        // As ArenaProcessor.StartRevenge names the enemy, on its map.
+        EnterSceneInfo oInfo = new EnterSceneInfo();
+        oInfo.m_qwEnemyAccountID = 99;
+        _Enter(59, oInfo);
+        CArenaSceneController pArena = Assert.IsType<CArenaSceneController>(m_oCore.Scene.SceneController);
+        Assert.True(pArena.IsRevenge);
+        Assert.Equal(99ul, Assert.Single(pArena.BattleHeros).AccountID);
+
+        _Kill(new List<CUnit> { m_oCore.Account.CurHero });
+        Assert.True(Pump(m_oCore, () => { lock (m_oServerProtocols) { return m_oServerProtocols.Contains(PtcC2GReq_FinishRevenge.PROTOCOL_TYPE); } }), "revenge result not sent");
+        Assert.DoesNotContain(PtcC2GReq_FinishArena.PROTOCOL_TYPE, m_oServerProtocols);
+    }
+
+    [Fact]
+    public void TaoHuaFightsTheListedEnemyOfItsHalf()
+    {
+        _LogIn();
+        TaoHuaProcessor oTaoHua = m_oCore.GetTaoHua();
+        Assert.True(oTaoHua.EnterTaoHua());
+        Assert.True(Pump(m_oCore, () => oTaoHua.GetEnemyByIndex(9) != null), "no enemy list");
+
+        // The first five stages fight the first five enemies.
+        List<uint> oTeam = new List<uint> { HERO_ROLE };
+        Assert.False(oTaoHua.StartTaoHua(0, oTeam, 5));
+        Assert.True(oTaoHua.StartTaoHua(0, oTeam, 1));
+        CArenaSceneController pArena = null;
+        Assert.True(Pump(m_oCore, () => m_oCore.Scene != null && (pArena = m_oCore.Scene.SceneController as CArenaSceneController) != null && pArena.BattleHeros.Count == 1), "no enemy");
+        CUnit pEnemy = pArena.BattleHeros[0];
+        Assert.Equal(oTaoHua.GetEnemyByIndex(1).m_qwAccountID, pEnemy.AccountID);
+        // The enemy fights by itself; the player's heroes as the map's AI state says.
+        Assert.Equal(EAiType.EAT_ARENAAUTO, pEnemy.UnitAiMgr.AiType);
+        Assert.NotEqual(EAiType.EAT_ARENAAUTO, m_oCore.Account.BattleHeros[0].UnitAiMgr.AiType);
     }
 }

@@ -413,6 +413,9 @@ namespace GameServer
                     case PtcC2GReq_EnterScene.PROTOCOL_TYPE:
                         _OnEnterScene(oFrame);
                         break;
+                    case PtcC2GReq_EnterTaoHua.PROTOCOL_TYPE:
+                        _OnEnterTaoHua();
+                        break;
                     case PtcC2MReq_GMMessage.PROTOCOL_TYPE:
                         _OnGMMessage(oFrame);
                         break;
@@ -523,8 +526,7 @@ namespace GameServer
 
                 NtfEnterSceneInfo oInfo = new NtfEnterSceneInfo();
                 oInfo.m_oVecHeroID.AddRange(oReq.m_oEnterSceneInfo.m_oVecHeroID);
-                oInfo.m_qwEnemyAccountID = oReq.m_oEnterSceneInfo.m_qwEnemyAccountID;
-                oInfo.m_oEnemyHeros.AddRange(oReq.m_oEnterSceneInfo.m_oEnemyHeros);
+                _AddEnemy(oReq.m_wMapID, oReq.m_oEnterSceneInfo, oInfo);
                 if (m_pSession.m_qwAccountID != 0)
                 {
                     oInfo.m_oMapAccountName[m_pSession.m_qwAccountID] = m_pSession.m_strAccountName;
