@@ -131,9 +131,9 @@ namespace GameCore
         #region 生命周期
         /// <summary>
         /// Picks the controller for the unit and starts it: bullets get the bullet AI, other NPCs
-        /// the NPC AI; heroes fight by themselves in the offline arena and ZhengBa, the local
-        /// player's heroes elsewhere get the auto-play or the auto-attack AI as the map's AI state
-        /// says, and other players' heroes get none.
+        /// the NPC AI; heroes fight by themselves in the offline arena and ZhengBa, and so does the
+        /// enemy team in TaoHua; the local player's heroes elsewhere get the auto-play or the
+        /// auto-attack AI as the map's AI state says, and other players' heroes get none.
         /// </summary>
         public void LoadAi(EUnitType eUnitType, ENpcType eNpcType, EMapType eMapType)
         {
@@ -171,6 +171,10 @@ namespace GameCore
 
             if (Core.Account == null || m_pUnit.AccountID != Core.Account.GetAccountID())
             {
+                if (eMapType == EMapType.EMT_TAOHUA)
+                {
+                    _StartCtrl(EAiType.EAT_ARENAAUTO, false);
+                }
                 return;
             }
 
