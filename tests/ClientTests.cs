@@ -168,24 +168,44 @@ public class ClientTests : IDisposable
         Assert.True(PveFinishUI.Instance.transform.Find("Map_Name/Win").gameObject.activeSelf);
     }
 
+    /// <summary>
+    /// Logs in, starts a battle by the console line, types StartAuto once in the map, and runs
+    /// until the finish screen shows a win and the result (that protocol) has gone to the server.
+    /// </summary>
+    private void _AutoPlayToAWin(string start, ushort mapID, uint resultProtocol)
+    {
+        m_client.LogIn();
+        bool resultSent = false;
+        m_client.Server.OnGameFrame += (session, protocol, seq) => resultSent |= protocol == resultProtocol;
+        Assert.True(Program.RunCommand(start));
+        Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: " + mapID), 600), Log);
+        Assert.True(Program.RunCommand("StartAuto"));
+        Assert.True(RunUntil(() => Log.Contains("Finish screen: won") && resultSent, 6000), Log);
+    }
+
     [Fact]
     public void AutoPlayFightsMap101ToAWin()
     {
-        m_client.LogIn();
-        bool finishSent = false;
-        m_client.Server.OnGameFrame += (session, protocol, seq) => finishSent |= protocol == 134;
-        Assert.True(Program.RunCommand("StartMission 101 1001"));
-        Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: 101"), 600), Log);
-        Assert.True(Program.RunCommand("StartAuto"));
-
         // The hero walks up to each wave in turn and kills it with its skill; the boss of the
         // last wave shows its bar and leaves a chest.
-        Assert.True(RunUntil(() => Log.Contains("Finish screen: won") && finishSent, 6000), Log);
+        _AutoPlayToAWin("StartMission 101 1001", 101, 134);
         Assert.Contains("Unit 1(1001) attack target 2(2001), damage 40", Log);
         Assert.Contains("(2001) attack target 1(1001), damage 10", Log);
         Assert.Contains("R=3, Angle=120", Log);
         Assert.Contains("Boss bar: Bandit chief", Log);
         Assert.Contains("Chest: item 1", Log);
+        Assert.DoesNotContain("Exception", Log);
+    }
+
+    [Fact]
+    public void ArenaFightsTheServersEnemyToItsFinish()
+    {
+        // Unit 2 is the enemy's hero; the arena buff (attack +50) is the player's.
+        _AutoPlayToAWin("StartArena 9 1001", 102, PtcC2GReq_FinishArena.PROTOCOL_TYPE);
+        Assert.Contains("Add buff 1, level 1", Log);
+        Assert.Contains("Unit 1(1001) attack target 2(1001), damage 90", Log);
+        Assert.Contains("Unit 2(1001) attack target 1(1001), damage 40", Log);
+        Assert.DoesNotContain("Buff 0 not found", Log);
         Assert.DoesNotContain("Exception", Log);
     }
 
