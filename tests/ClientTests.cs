@@ -204,18 +204,11 @@ public class ClientTests : IDisposable
     [Theory]
     [InlineData("StartWuShuang 0 1001", 103)]
     [InlineData("StartEnChou 0 1001", 104)]
-    public void AutoPlayFightsARoomModeMapToItsFinish(string start, int mapID)
+    public void AutoPlayFightsARoomModeMapToItsFinish(string start, ushort mapID)
     {
-        m_client.LogIn();
-        bool finishSent = false;
-        m_client.Server.OnGameFrame += (session, protocol, seq) => finishSent |= protocol == 134;
-        Assert.True(Program.RunCommand(start));
-        Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: " + mapID), 600), Log);
-        Assert.True(Program.RunCommand("StartAuto"));
-
         // The chosen hero fights the map's two waves of bandits; the finish screen reports the
         // run's stars to the server.
-        Assert.True(RunUntil(() => Log.Contains("Finish screen: won") && finishSent, 6000), Log);
+        _AutoPlayToAWin(start, mapID, 134);
         Assert.Matches(@"\(1001\) attack target \d+\(2001\), damage 40", Log);
         Assert.Matches(@"\(2001\) attack target \d+\(1001\), damage 10", Log);
         Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(Log, "create unitdiedmsg").Count);
@@ -226,14 +219,8 @@ public class ClientTests : IDisposable
     [Fact]
     public void FinishScreenExitGoesHomeAndAnEntryFromABattleLeavesItFirst()
     {
-        m_client.LogIn();
+        _AutoPlayToAWin("StartMission 101 1001", 101, 134);
         GameCore.CCore core = GameCore.CSingletonCore.Instance().Core;
-        bool finishSent = false;
-        m_client.Server.OnGameFrame += (session, protocol, seq) => finishSent |= protocol == 134;
-        Assert.True(Program.RunCommand("StartMission 101 1001"));
-        Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: 101"), 600), Log);
-        Assert.True(Program.RunCommand("StartAuto"));
-        Assert.True(RunUntil(() => finishSent, 6000), Log);
 
         // The README's tap on the exit: the stand-in's leave notice, then the home map.
         int mark = Log.Length;
