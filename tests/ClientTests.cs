@@ -300,6 +300,7 @@ public class ClientTests : IDisposable
         Assert.True(Program.RunCommand("AcceptEnterScene " + prompt.Groups[1].Value + " 0"));
         Assert.True(RunUntil(() => Log.Contains("AfterEnterScene: 130"), 600), Log);
         GameCore.CCore core = GameCore.CSingletonCore.Instance().Core;
+        Assert.Equal(ulong.Parse(prompt.Groups[1].Value), core.Scene.SceneID);
         Assert.IsType<GameCore.CArenaSceneController>(core.Scene.SceneController);
         Assert.Empty(core.Account.BattleHeros);
         Assert.DoesNotContain("Exception", Log);

@@ -547,14 +547,13 @@ namespace GameServer
                 _SendEnterScene(oReq.m_wMapID, oInfo);
             }
 
-            /// <summary>Enters the account into a new scene of the map, leaving the one it is in first: the enter notices and the stage's loot.</summary>
-            private void _SendEnterScene(ushort wMapID, NtfEnterSceneInfo oInfo)
+            /// <summary>Enters the account into a scene of the map (a new one unless given), leaving the one it is in first: the enter notices and the stage's loot.</summary>
+            private void _SendEnterScene(ushort wMapID, NtfEnterSceneInfo oInfo, ulong qwSceneID = 0)
             {
                 _SendLeaveScene();
-                ulong qwSceneID;
                 lock (m_pServer.m_oLock)
                 {
-                    qwSceneID = m_pServer.m_qwNextSceneID++;
+                    qwSceneID = qwSceneID != 0 ? qwSceneID : m_pServer.m_qwNextSceneID++;
                 }
                 m_pServer.Log("GameServer: enter scene " + qwSceneID + " map " + wMapID);
                 m_pSession.m_qwSceneID = qwSceneID;

@@ -45,7 +45,7 @@ namespace GameServer
                 _Send(PtcM2CReq_QueueEnterSceneConfirm.PROTOCOL_TYPE, oPrompt);
             }
 
-            /// <summary>The answer to the prompt for its scene: accepted, the ladder map is entered; declined, the match is dropped.</summary>
+            /// <summary>The answer to the prompt for its scene: accepted, the ladder map is entered in that scene; declined, the match is dropped.</summary>
             private void _OnQueueEnterSceneConfirm(CFrame oFrame)
             {
                 PtcC2MAck_QueueEnterSceneConfirm oAck = new PtcC2MAck_QueueEnterSceneConfirm();
@@ -67,7 +67,7 @@ namespace GameServer
                     {
                         NtfEnterSceneInfo oInfo = new NtfEnterSceneInfo();
                         oInfo.m_oMapAccountName[m_pSession.m_qwAccountID] = m_pSession.m_strAccountName;
-                        _SendEnterScene(oMap.Key, oInfo);
+                        _SendEnterScene(oMap.Key, oInfo, oAck.m_qwSceneID);
                         return;
                     }
                 }
