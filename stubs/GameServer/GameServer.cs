@@ -82,6 +82,19 @@ namespace GameServer
             Tables = oTables;
         }
 
+        /// <summary>The first map of that type in the shipped Map.txt, 0 if none ships.</summary>
+        private ushort _FirstMapOfType(EMapType eMapType)
+        {
+            foreach (KeyValuePair<ushort, MapCfg> oMap in Tables.MapCfgTable.GetAllMapCfg())
+            {
+                if (oMap.Value.MapType == eMapType)
+                {
+                    return oMap.Key;
+                }
+            }
+            return 0;
+        }
+
         private class CDiskFileReader : IFileReader
         {
             public string ReadFile(string strPath)
@@ -424,11 +437,12 @@ namespace GameServer
                     case PtcC2MReq_GMMessage.PROTOCOL_TYPE:
                         _OnGMMessage(oFrame);
                         break;
-                    case RpcC2MReq_GetChargeSn.PROTOCOL_TYPE:
-                        _OnGetChargeSn(oFrame);
-                        break;
                     case RpcC2GReq_QueueApply.PROTOCOL_TYPE:
-                        _OnQueueApply(oFrame);
+                        CData oQueueApplyArg;
+                        if (_OnRpc(oFrame, out oQueueApplyArg) && oQueueApplyArg != null)
+                        {
+                            _SendQueuePrompt((QueueApplyArg)oQueueApplyArg);
+                        }
                         break;
                     case PtcC2MAck_QueueEnterSceneConfirm.PROTOCOL_TYPE:
                         _OnQueueEnterSceneConfirm(oFrame);
@@ -437,7 +451,8 @@ namespace GameServer
                         _Send(PtcR2CNtf_Logout.PROTOCOL_TYPE, new PtcR2CNtf_Logout());
                         break;
                     default:
-                        if (!_OnRpc(oFrame))
+                        CData oRpcArg;
+                        if (!_OnRpc(oFrame, out oRpcArg))
                         {
                             m_pServer.Log("GameServer: protocol " + oFrame.m_dwProtocolID + " not answered");
                         }
@@ -539,11 +554,6 @@ namespace GameServer
                 NtfEnterSceneInfo oInfo = new NtfEnterSceneInfo();
                 oInfo.m_oVecHeroID.AddRange(oReq.m_oEnterSceneInfo.m_oVecHeroID);
                 _AddEnemy(oReq.m_wMapID, oReq.m_oEnterSceneInfo, oInfo);
-                if (m_pSession.m_qwAccountID != 0)
-                {
-                    oInfo.m_oMapAccountName[m_pSession.m_qwAccountID] = m_pSession.m_strAccountName;
-                }
-
                 _SendEnterScene(oReq.m_wMapID, oInfo);
             }
 
@@ -551,6 +561,10 @@ namespace GameServer
             private void _SendEnterScene(ushort wMapID, NtfEnterSceneInfo oInfo, ulong qwSceneID = 0)
             {
                 _SendLeaveScene();
+                if (m_pSession.m_qwAccountID != 0)
+                {
+                    oInfo.m_oMapAccountName[m_pSession.m_qwAccountID] = m_pSession.m_strAccountName;
+                }
                 lock (m_pServer.m_oLock)
                 {
                     qwSceneID = qwSceneID != 0 ? qwSceneID : m_pServer.m_qwNextSceneID++;
@@ -594,13 +608,16 @@ namespace GameServer
             }
 
             /// <summary>
-            /// Any other RPC the client calls (ping too) gets its result type's default (error code 0,
-            /// empty lists), or the one RpcReply builds from the call's argument. RPC call payload:
+            /// Any other RPC the client calls (ping too) gets the result RpcReply builds from the
+            /// call's argument, else the stand-in's own (_RpcResult), else its result type's default
+            /// (error code 0, empty lists); oArg is the call's argument (null for a frame that is no
+            /// call). RPC call payload:
             /// u32 (handle | 0x80000000), then the argument; the reply carries the bare handle, then
             /// the result (OBBENOR CRpcTag/CRpcData).
             /// </summary>
-            private bool _OnRpc(CFrame oFrame)
+            private bool _OnRpc(CFrame oFrame, out CData oArg)
             {
+                oArg = null;
                 CRpc pRpc;
                 if (!sm_oRpcTemplates.TryGetValue(oFrame.m_dwProtocolID, out pRpc))
                 {
@@ -612,12 +629,12 @@ namespace GameServer
                 {
                     return true;
                 }
-                CData oArg = pRpc.GetArg().CreateData();
+                oArg = pRpc.GetArg().CreateData();
                 oFrame.m_oBody.UnMarshal(oArg);
                 m_pServer.Log("GameServer: rpc " + oFrame.m_dwProtocolID + " answered");
 
                 Func<uint, CData, CData> oRpcReply = m_pServer.RpcReply;
-                CData oResult = (oRpcReply != null ? oRpcReply(oFrame.m_dwProtocolID, oArg) : null) ?? _TowersResult(oFrame.m_dwProtocolID);
+                CData oResult = (oRpcReply != null ? oRpcReply(oFrame.m_dwProtocolID, oArg) : null) ?? _RpcResult(oFrame.m_dwProtocolID, oArg);
                 COctetsStream oRes = new COctetsStream();
                 oRes.Marshal(dwTag & 0x7FFFFFFF);
                 oRes.Marshal(oResult ?? pRpc.GetRes().CreateData());
@@ -625,30 +642,31 @@ namespace GameServer
                 return true;
             }
 
+            /// <summary>The stand-in's own result of an RPC, built from its argument; null for the default result.</summary>
+            private CData _RpcResult(uint dwRpcID, CData oArg)
+            {
+                switch (dwRpcID)
+                {
+                    case RpcC2MReq_GetChargeSn.PROTOCOL_TYPE:
+                        return _ChargeSnResult((GetChargeSnArg)oArg);
+                    case RpcC2MReq_SingleChallenge.PROTOCOL_TYPE:
+                        return _SingleChallengeResult();
+                    default:
+                        return null;
+                }
+            }
+
             /// <summary>
             /// The order serial for a charge: "account_type_subID_n", n counting the session's
             /// orders. The client goes on to pay only when the part before the first '_' is its
             /// account ID.
             /// </summary>
-            private void _OnGetChargeSn(CFrame oFrame)
+            private GetChargeSnRes _ChargeSnResult(GetChargeSnArg oArg)
             {
-                uint dwTag = 0;
-                oFrame.m_oBody.UnMarshal(ref dwTag);
-                if ((dwTag & 0x80000000) == 0)
-                {
-                    return;
-                }
-                GetChargeSnArg oArg = new GetChargeSnArg();
-                oFrame.m_oBody.UnMarshal(oArg);
-
                 GetChargeSnRes oSnRes = new GetChargeSnRes();
                 oSnRes.m_strChargeSn = string.Format("{0}_{1}_{2}_{3}", m_pSession.m_qwAccountID, (int)oArg.m_eRMBChargeType, oArg.m_dwSubID, ++m_pSession.m_dwChargeCount);
                 m_pServer.Log("GameServer: charge serial " + oSnRes.m_strChargeSn);
-
-                COctetsStream oRes = new COctetsStream();
-                oRes.Marshal(dwTag & 0x7FFFFFFF);
-                oRes.Marshal(oSnRes);
-                _Send(RpcC2MReq_GetChargeSn.PROTOCOL_TYPE, oRes);
+                return oSnRes;
             }
         }
     }

@@ -1,8 +1,6 @@
 // Stand-in for the game server's TianTi ladder queue: a queue apply is answered and matched at
 // once with the enter-scene prompt; the accepted prompt enters the ladder map (the shipped
 // EMT_REAL_ARENA map). The online fight in that scene is the server's and is not played here.
-using System.Collections.Generic;
-using OBBENOR;
 
 namespace GameServer
 {
@@ -13,22 +11,12 @@ namespace GameServer
             private ulong m_qwQueueSceneID;      // the scene of the last prompt, until answered
 
             /// <summary>
-            /// Answers the queue apply (RPC 290, default result) and prompts at once to enter the
+            /// After the queue apply (RPC 290, default result), the prompt at once to enter the
             /// matched scene: queue ID is the queue type in its upper 16 bits and the config ID
             /// below, the role data the applying account's.
             /// </summary>
-            private void _OnQueueApply(CFrame oFrame)
+            private void _SendQueuePrompt(QueueApplyArg oArg)
             {
-                uint dwTag = 0;
-                oFrame.m_oBody.UnMarshal(ref dwTag);
-                QueueApplyArg oArg = new QueueApplyArg();
-                oFrame.m_oBody.UnMarshal(oArg);
-                COctetsStream oRes = new COctetsStream();
-                oRes.Marshal(dwTag & 0x7FFFFFFF);
-                oRes.Marshal(new QueueApplyRes());
-                _Send(RpcC2GReq_QueueApply.PROTOCOL_TYPE, oRes);
-                m_pServer.Log("GameServer: rpc " + oFrame.m_dwProtocolID + " answered");
-
                 PtcM2CReq_QueueEnterSceneConfirm oPrompt = new PtcM2CReq_QueueEnterSceneConfirm();
                 oPrompt.m_dwQueueID = ((uint)oArg.m_eQueueType << 16) | oArg.m_wQueueCfgID;
                 lock (m_pServer.m_oLock)
@@ -61,15 +49,10 @@ namespace GameServer
                     m_pServer.Log("GameServer: queue scene " + oAck.m_qwSceneID + " declined");
                     return;
                 }
-                foreach (KeyValuePair<ushort, MapCfg> oMap in m_pServer.Tables.MapCfgTable.GetAllMapCfg())
+                ushort wMapID = m_pServer._FirstMapOfType(EMapType.EMT_REAL_ARENA);
+                if (wMapID != 0)
                 {
-                    if (oMap.Value.MapType == EMapType.EMT_REAL_ARENA)
-                    {
-                        NtfEnterSceneInfo oInfo = new NtfEnterSceneInfo();
-                        oInfo.m_oMapAccountName[m_pSession.m_qwAccountID] = m_pSession.m_strAccountName;
-                        _SendEnterScene(oMap.Key, oInfo, oAck.m_qwSceneID);
-                        return;
-                    }
+                    _SendEnterScene(wMapID, new NtfEnterSceneInfo(), oAck.m_qwSceneID);
                 }
             }
         }

@@ -13,9 +13,7 @@ namespace GameServer
         {
             private void _OnLeaveScene(CFrame oFrame)
             {
-                NtfEnterSceneInfo oInfo = new NtfEnterSceneInfo();
-                oInfo.m_oMapAccountName[m_pSession.m_qwAccountID] = m_pSession.m_strAccountName;
-                _SendEnterScene(HOME_MAP_ID, oInfo);
+                _SendEnterScene(HOME_MAP_ID, new NtfEnterSceneInfo());
             }
 
             /// <summary>The leave notice for the session's current scene, if it is in one.</summary>
