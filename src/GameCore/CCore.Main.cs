@@ -120,7 +120,7 @@ namespace GameCore
 			}
 			// Template 9 is used as the receive-sequence request; the cast assumes the template
 			// registered under that ID has that type.
-			CPtcReqRecvSeq oPtcReqRecvSeq = (CPtcReqRecvSeq)(object)GetSendProtocolTemplate(9);
+			CPtcReqRecvSeq oPtcReqRecvSeq = (CPtcReqRecvSeq)GetSendProtocolTemplate(9);
 			m_pNetServerProcessor.Send(m_dwTcpLinkID, oPtcReqRecvSeq, 0);
 		}
 
@@ -128,7 +128,7 @@ namespace GameCore
 		{
 			// Template 10 answers the server with the highest sequence this client has accepted,
 			// letting it drop its own resend queue.
-			CPtcAckRecvSeq oPtcAckRecvSeq = (CPtcAckRecvSeq)(object)GetSendProtocolTemplate(10);
+			CPtcAckRecvSeq oPtcAckRecvSeq = (CPtcAckRecvSeq)GetSendProtocolTemplate(10);
 			oPtcAckRecvSeq.m_dwPtcSeq = m_dwHasRecvMaxProtocolSeq;
 			m_pNetServerProcessor.Send(m_dwTcpLinkID, oPtcAckRecvSeq, 0);
 		}
@@ -1045,7 +1045,7 @@ namespace GameCore
 					if (oPtc.m_bPtc)
 					{
 						if (null != oPtc.m_pData)
-							m_pNetServerProcessor.Send(m_dwTcpLinkID, (CProtocol)(object)oPtc.m_pData, oPtc.m_dwPtcSeq);
+							m_pNetServerProcessor.Send(m_dwTcpLinkID, (CProtocol)oPtc.m_pData, oPtc.m_dwPtcSeq);
 						else
 							m_pNetServerProcessor.Send(m_dwTcpLinkID, oPtc.m_dwProtocolID, oPtc.m_oOctetsStream, oPtc.m_dwPtcSeq);
 					}
