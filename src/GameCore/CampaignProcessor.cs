@@ -234,10 +234,10 @@ namespace GameCore
 		public void Print()
 		{
 			Console.Write("######################Campaign Info####################\n");
-			ushort num = 0;
-			for (num = 1; num <= this.m_pCore.ChapterMgr.DifficultyCount; num += 1)
+			ushort wDifficult = 0;
+			for (wDifficult = 1; wDifficult <= this.m_pCore.ChapterMgr.DifficultyCount; wDifficult += 1)
 			{
-				Console.Write("Difficult={0}, CurChapterID={1}, CurrentIndexInChapter={2}\n", num, this.GetCurChapterID((ushort)num), this.GetCurrentIndexInChapter((ushort)num));
+				Console.Write("Difficult={0}, CurChapterID={1}, CurrentIndexInChapter={2}\n", wDifficult, this.GetCurChapterID(wDifficult), this.GetCurrentIndexInChapter(wDifficult));
 			}
 			foreach (KeyValuePair<ushort, CampaignMissionStatus> keyValuePair in this.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus)
 			{
@@ -589,17 +589,17 @@ namespace GameCore
 			{
 				return 0U;
 			}
-			uint num = 0U;
-			uint num2 = 0U;
+			uint dwMaxCount = 0U;
+			uint dwCountToday = 0U;
 			CampaignMissionStatus campaignMissionStatus = this.GetCampaignMissionStatus(wMapID);
 			if (campaignMissionStatus != null)
 			{
-				num2 = campaignMissionStatus.m_dwCountToday;
+				dwCountToday = campaignMissionStatus.m_dwCountToday;
 			}
 			// Unsigned subtraction: when today's count is above the limit, the result wraps to a
 			// huge value instead of going negative.
-			num = map.DailyLimitCount - num2;
-			return num;
+			dwMaxCount = map.DailyLimitCount - dwCountToday;
+			return dwMaxCount;
 		}
 
 		public uint GetSaoDangTicket()
@@ -622,38 +622,38 @@ namespace GameCore
 		{
 			List<ushort> list;
 			this.m_pCore.ChapterMgr.GetAllMission(wChapterID, out list);
-			int num = 0;
-			uint num2 = 0U;
-			for (num = 0; num < list.Count; num++)
+			int i = 0;
+			uint dwGrade = 0U;
+			for (i = 0; i < list.Count; i++)
 			{
-				MapCfg map = this.m_pCore.MapTableMgr.GetMap(list[num]);
+				MapCfg map = this.m_pCore.MapTableMgr.GetMap(list[i]);
 				if (map != null)
 				{
 					if (map.Difficulty == wDifficult)
 					{
 						if (map.CampaignMissionType != ECampaignMissionType.ECMT_MINOR)
 						{
-							CampaignMissionStatus campaignMissionStatus = this.GetCampaignMissionStatus(list[num]);
+							CampaignMissionStatus campaignMissionStatus = this.GetCampaignMissionStatus(list[i]);
 							if (campaignMissionStatus != null)
 							{
-								num2 += campaignMissionStatus.m_dwGrade;
+								dwGrade += campaignMissionStatus.m_dwGrade;
 							}
 						}
 					}
 				}
 			}
-			return num2;
+			return dwGrade;
 		}
 
 		public uint GetMaxChapterGrade(ushort wChapterID, ushort wDifficult)
 		{
 			List<ushort> list;
 			this.m_pCore.ChapterMgr.GetAllMission(wChapterID, out list);
-			int num = 0;
-			uint num2 = 0U;
-			for (num = 0; num < list.Count; num++)
+			int i = 0;
+			uint dwMaxGrade = 0U;
+			for (i = 0; i < list.Count; i++)
 			{
-				MapCfg map = this.m_pCore.MapTableMgr.GetMap(list[num]);
+				MapCfg map = this.m_pCore.MapTableMgr.GetMap(list[i]);
 				if (map != null)
 				{
 					if (map.Difficulty == wDifficult)
@@ -662,12 +662,12 @@ namespace GameCore
 						{
 							// Each non-minor mission counts as three stars, e.g. 8 non-minor
 							// missions give a maximum of 24.
-							num2 += 3U;
+							dwMaxGrade += 3U;
 						}
 					}
 				}
 			}
-			return num2;
+			return dwMaxGrade;
 		}
 
 		public uint GetBaoBoxGrade(uint dwChapterID, uint dwIdx)
@@ -677,20 +677,20 @@ namespace GameCore
 			{
 				return 0U;
 			}
-			int num = 0;
-			uint num2 = 0U;
+			int nIndex = 0;
+			uint dwGrade = 0U;
 			// Returns the star threshold at position dwIdx in key order; an index past the end
 			// returns the last key.
 			foreach (KeyValuePair<uint, ushort> keyValuePair in campaignChapter.m_oStarBaoBoxDropInfo)
 			{
-				num2 = keyValuePair.Key;
-				if (num == (int)((ulong)dwIdx))
+				dwGrade = keyValuePair.Key;
+				if (nIndex == (int)dwIdx)
 				{
 					break;
 				}
-				num++;
+				nIndex++;
 			}
-			return num2;
+			return dwGrade;
 		}
 
 		public uint GetNextBaoBoxGrade(ushort wChapterID, uint dwGrade)
@@ -700,18 +700,18 @@ namespace GameCore
 			{
 				return 0U;
 			}
-			uint num = 0U;
+			uint dwNextGrade = 0U;
 			// Returns the first threshold above dwGrade, or the highest threshold once all are
 			// reached, e.g. keys 10, 20, 30 with grade 20 give 30.
 			foreach (KeyValuePair<uint, ushort> keyValuePair in campaignChapter.m_oStarBaoBoxDropInfo)
 			{
-				num = keyValuePair.Key;
+				dwNextGrade = keyValuePair.Key;
 				if (keyValuePair.Key > dwGrade)
 				{
 					break;
 				}
 			}
-			return num;
+			return dwNextGrade;
 		}
 
 		public void OnAddStarBaoBoxInfo(ushort wChapterID, ushort wDifficult, StarBaoBoxInfo oStarBaoBoxInfo)
