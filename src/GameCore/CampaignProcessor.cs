@@ -180,12 +180,12 @@ namespace GameCore
 					}
 					else
 					{
-						CampaignMissionStatus campaignMissionStatus2 = this.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus[map.ID];
-						campaignMissionBriefInfo.Accomplished = (campaignMissionStatus2.m_btAccomplished != 0);
-						campaignMissionBriefInfo.Grade = campaignMissionStatus2.m_dwGrade;
+						CampaignMissionStatus campaignMissionStatus = this.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus[map.ID];
+						campaignMissionBriefInfo.Accomplished = (campaignMissionStatus.m_btAccomplished != 0);
+						campaignMissionBriefInfo.Grade = campaignMissionStatus.m_dwGrade;
 						// Reading the map directly skips the daily rollover in
 						// GetCampaignMissionStatus, so this count can be from an earlier day.
-						campaignMissionBriefInfo.HasEnterCount = (ushort)campaignMissionStatus2.m_dwCountToday;
+						campaignMissionBriefInfo.HasEnterCount = (ushort)campaignMissionStatus.m_dwCountToday;
 					}
 					list.Add(campaignMissionBriefInfo);
 				}
@@ -272,11 +272,11 @@ namespace GameCore
 			{
 				// Missions beyond the current unlocked position on this difficulty stay locked;
 				// with no progress entry, this check is skipped.
-				if ((int)map.ChapterID > (int)ccurChapterInfo.m_wCurChapterID)
+				if (map.ChapterID > ccurChapterInfo.m_wCurChapterID)
 				{
 					return false;
 				}
-				if ((int)map.ChapterID == (int)ccurChapterInfo.m_wCurChapterID && map.IndexInChapter > (int)ccurChapterInfo.m_wCurrentIndexInChapter)
+				if (map.ChapterID == ccurChapterInfo.m_wCurChapterID && map.IndexInChapter > ccurChapterInfo.m_wCurrentIndexInChapter)
 				{
 					return false;
 				}
@@ -286,16 +286,16 @@ namespace GameCore
 			// to 3.
 			if (map.m_wDifficulty > 1)
 			{
-				CCurChapterInfo ccurChapterInfo2;
-				if (!this.m_oMapCurChapterInfo.TryGetValue((ushort)(map.Difficulty - 1), out ccurChapterInfo2))
+				CCurChapterInfo lowerChapterInfo;
+				if (!this.m_oMapCurChapterInfo.TryGetValue((ushort)(map.Difficulty - 1), out lowerChapterInfo))
 				{
 					return false;
 				}
-				if (ccurChapterInfo2 == null)
+				if (lowerChapterInfo == null)
 				{
 					return false;
 				}
-				if ((int)(ccurChapterInfo2.m_wCurChapterID - 1) < (int)map.m_wChapterID)
+				if (lowerChapterInfo.m_wCurChapterID - 1 < map.m_wChapterID)
 				{
 					return false;
 				}
@@ -404,7 +404,7 @@ namespace GameCore
 		public bool MissionHasPermission(ushort mapID)
 		{
 			MapCfg map = this.m_pCore.MapTableMgr.GetMap(mapID);
-			return map != null && (int)this.m_pCore.Account.GetLevel() >= (int)map.m_wPrerequisiteLevel && this.ChapterHasAccomplished((int)map.m_wPrerequisiteChapterID, (int)map.m_wPrerequisiteChapterDifficulty);
+			return map != null && this.m_pCore.Account.GetLevel() >= map.m_wPrerequisiteLevel && this.ChapterHasAccomplished(map.m_wPrerequisiteChapterID, map.m_wPrerequisiteChapterDifficulty);
 		}
 
 		public bool ChapterHasPermission(int chapterID, int difficulty)
@@ -436,15 +436,15 @@ namespace GameCore
 								this.m_oMapCurChapterInfo[map.Difficulty] = new CCurChapterInfo();
 							}
 							CCurChapterInfo ccurChapterInfo = this.m_oMapCurChapterInfo[map.Difficulty];
-							if (chapterByMapID.ID > (int)ccurChapterInfo.m_wCurChapterID)
+							if (chapterByMapID.ID > ccurChapterInfo.m_wCurChapterID)
 							{
 								ccurChapterInfo.m_wCurChapterID = (ushort)chapterByMapID.ID;
 							}
-							if (chapterByMapID.ID == (int)ccurChapterInfo.m_wCurChapterID)
+							if (chapterByMapID.ID == ccurChapterInfo.m_wCurChapterID)
 							{
 								// The index points one past the highest recorded mission; reaching
 								// MissionCount moves on to the next chapter at index 0.
-								if (map.IndexInChapter >= (int)ccurChapterInfo.m_wCurrentIndexInChapter)
+								if (map.IndexInChapter >= ccurChapterInfo.m_wCurrentIndexInChapter)
 								{
 									ccurChapterInfo.m_wCurrentIndexInChapter = (ushort)(map.IndexInChapter + 1);
 								}
@@ -558,7 +558,7 @@ namespace GameCore
 			{
 				return 1;
 			}
-			return (int)ccurChapterInfo.m_wCurChapterID;
+			return ccurChapterInfo.m_wCurChapterID;
 		}
 
 		public bool SaoDang(ushort wMapID, uint dwCount = 1U)
@@ -615,7 +615,7 @@ namespace GameCore
 			{
 				return 0;
 			}
-			return (int)ccurChapterInfo.m_wCurrentIndexInChapter;
+			return ccurChapterInfo.m_wCurrentIndexInChapter;
 		}
 
 		public uint GetChapterGrade(ushort wChapterID, ushort wDifficult)
@@ -763,16 +763,16 @@ namespace GameCore
 		{
 			foreach (KeyValuePair<ushort, SortedDictionary<ushort, List<StarBaoBoxInfo>>> keyValuePair in this.m_oCampaignMissionInfo.m_oAllStarBaoBoxInfo)
 			{
-				foreach (KeyValuePair<ushort, List<StarBaoBoxInfo>> keyValuePair2 in keyValuePair.Value)
+				foreach (KeyValuePair<ushort, List<StarBaoBoxInfo>> difficultyPair in keyValuePair.Value)
 				{
 					// Elite skips difficulty 1; normal takes only difficulty 0 or 1.
-					if (!bElite || keyValuePair2.Key != 1)
+					if (!bElite || difficultyPair.Key != 1)
 					{
-						if (bElite || keyValuePair2.Key <= 1)
+						if (bElite || difficultyPair.Key <= 1)
 						{
-							for (int i = 0; i < keyValuePair2.Value.Count; i++)
+							for (int i = 0; i < difficultyPair.Value.Count; i++)
 							{
-								if (keyValuePair2.Value[i].m_eStarBaoBoxState == EStarBaoBoxState.ESBBS_CAN_OPEN)
+								if (difficultyPair.Value[i].m_eStarBaoBoxState == EStarBaoBoxState.ESBBS_CAN_OPEN)
 								{
 									return true;
 								}
