@@ -9,7 +9,7 @@ namespace OBBENOR
     {
         protected INetServerProcessor m_pNetServerProcessor;
         protected uint m_dwProtocolID;
-        public CProtocol(uint dwProtocolID = (uint)0)
+        public CProtocol(uint dwProtocolID = 0)
         {
             m_dwProtocolID = dwProtocolID;
         }

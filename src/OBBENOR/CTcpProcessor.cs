@@ -200,7 +200,7 @@ namespace OBBENOR
             {
                 return null;
             }
-            return (IPEndPoint)(pNetConnector.RemotePoint);
+            return pNetConnector.RemotePoint;
         }
         public void OnClose(uint dwTcpLinkID)
         {
