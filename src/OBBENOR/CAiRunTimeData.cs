@@ -572,8 +572,7 @@ namespace OBBENOR
                     CLogProcessor.Instance().LOG_CRI("{0},  error!", pStatement.GetStatementString());
                     if (!GetError())
                     {
-                        string strError = "LineNum:" + pStatement.GetLineNum() + " error!\n";
-                        SetError(strError);
+                        SetError("LineNum:" + pStatement.GetLineNum() + " error!\n");
                     }
 
                     return false;

@@ -39,9 +39,7 @@ namespace OBBENOR
             m_pSleepEvent.m_pAiRunTimeData.RemoveSleepSeqStatementBlock(m_pSleepEvent);
 
             // Execution resumes at the statement after the sleep, not at the sleep itself.
-            CStatement pNextStatement = pStatement.GetNextExecuteStatement(false);
-
-            pAiRunTimeData.BeginExecuteStatement(pNextStatement);
+            pAiRunTimeData.BeginExecuteStatement(pStatement.GetNextExecuteStatement(false));
 
             pAiRunTimeData.InternalResume(false);
         }
