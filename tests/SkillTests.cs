@@ -77,7 +77,7 @@ public class SkillTests : IDisposable
         CSingletonCore.Instance().Core = core;
 
         ICoreCallBack callBack = DispatchProxy.Create<ICoreCallBack, FolderReader>();
-        reader = (FolderReader)(object)callBack;
+        reader = (FolderReader)callBack;
         reader.Root = root;
         Set(core, "m_oClientCallBack", callBack);
 

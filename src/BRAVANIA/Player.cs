@@ -316,7 +316,7 @@ namespace BRAVANIA
         public ItemConf GetItem(uint itemID)
         {
             ItemTable itemMgr = GetItemMgr();
-            return (ItemConf)itemMgr.GetItem(itemID);
+            return itemMgr.GetItem(itemID);
         }
 
         public uint GetItemCount(uint itemID)
@@ -676,7 +676,7 @@ namespace BRAVANIA
             {
                 if (false == reviveCount.ContainsKey(ownedHeroIDList[i]))
                 {
-                    reviveCount.Add(ownedHeroIDList[i], (ushort)0);
+                    reviveCount.Add(ownedHeroIDList[i], 0);
                 }
             }
 
@@ -1073,7 +1073,7 @@ namespace BRAVANIA
 
        public System.DateTime NewDateTime(Date date)
        {
-           return new System.DateTime((int)date.m_wYear, (int)date.m_wMonth, (int)date.m_wDay);
+           return new System.DateTime(date.m_wYear, date.m_wMonth, date.m_wDay);
        }
     }
 }

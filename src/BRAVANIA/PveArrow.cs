@@ -61,7 +61,7 @@ namespace BRAVANIA
 		{
 			if(m_kMonsterIndicatorList.ContainsKey(monster))
 			{
-				GameObject.Destroy((GameObject)m_kMonsterIndicatorList[monster]);
+				GameObject.Destroy(m_kMonsterIndicatorList[monster]);
 				m_kMonsterIndicatorList.Remove(monster);
 			}
 		}
