@@ -8,7 +8,7 @@ public class RpcC2MReq_ChangeGuildMemberTitle : CRpc
 {
     public new const uint PROTOCOL_TYPE = 384;
 
-	public RpcC2MReq_ChangeGuildMemberTitle() :base((uint)PROTOCOL_TYPE ,new ChangeGuildMemberTitleArg() ,new ChangeGuildMemberTitleRes())
+	public RpcC2MReq_ChangeGuildMemberTitle() :base(PROTOCOL_TYPE ,new ChangeGuildMemberTitleArg() ,new ChangeGuildMemberTitleRes())
 	{	
 	}
 

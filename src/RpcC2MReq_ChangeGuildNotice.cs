@@ -7,7 +7,7 @@ public class RpcC2MReq_ChangeGuildNotice : CRpc
 {
     public new const uint PROTOCOL_TYPE = 390;
 
-	public RpcC2MReq_ChangeGuildNotice() :base((uint)PROTOCOL_TYPE ,new ChangeGuildNoticeArg() ,new ChangeGuildNoticeRes())
+	public RpcC2MReq_ChangeGuildNotice() :base(PROTOCOL_TYPE ,new ChangeGuildNoticeArg() ,new ChangeGuildNoticeRes())
 	{	
 	}
 

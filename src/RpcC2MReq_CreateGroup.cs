@@ -7,7 +7,7 @@ public class RpcC2MReq_CreateGroup : CRpc
 {
     public new const uint PROTOCOL_TYPE = 575;
 
-	public RpcC2MReq_CreateGroup() :base((uint)PROTOCOL_TYPE ,new CreateGroupArg() ,new CreateGroupRes())
+	public RpcC2MReq_CreateGroup() :base(PROTOCOL_TYPE ,new CreateGroupArg() ,new CreateGroupRes())
 	{	
 	}
 

@@ -7,7 +7,7 @@ public class RpcC2MReq_CreateGuild : CRpc
 {
     public new const uint PROTOCOL_TYPE = 315;
 
-	public RpcC2MReq_CreateGuild() :base((uint)PROTOCOL_TYPE ,new CreateGuildArg() ,new CreateGuildRes())
+	public RpcC2MReq_CreateGuild() :base(PROTOCOL_TYPE ,new CreateGuildArg() ,new CreateGuildRes())
 	{	
 	}
 

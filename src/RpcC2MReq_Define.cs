@@ -8,7 +8,7 @@ public class RpcC2MReq_Define : CRpc
 {
     public new const uint PROTOCOL_TYPE = 725;
 
-	public RpcC2MReq_Define() :base((uint)PROTOCOL_TYPE ,new DefineArg() ,new DefineRes())
+	public RpcC2MReq_Define() :base(PROTOCOL_TYPE ,new DefineArg() ,new DefineRes())
 	{	
 	}
 

@@ -7,7 +7,7 @@ public class RpcC2MReq_ForbidTalk : CRpc
 {
     public new const uint PROTOCOL_TYPE = 699;
 
-	public RpcC2MReq_ForbidTalk() :base((uint)PROTOCOL_TYPE ,new ForbidTalkArg() ,new ForbidTalkRes())
+	public RpcC2MReq_ForbidTalk() :base(PROTOCOL_TYPE ,new ForbidTalkArg() ,new ForbidTalkRes())
 	{	
 	}
 
