@@ -11,13 +11,13 @@ public class PtcG2CAck_ActivityPackage : CProtocol
 	public PtcG2CAck_ActivityPackage() : base(PROTOCOL_TYPE)
 	{
 		m_wDay = (System.UInt16)0;
-		m_eErrCode = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eErrCode = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public void Clear()
 	{
 		m_wDay = (System.UInt16)0;
-		m_eErrCode = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eErrCode = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public System.Boolean IsCanCache()

@@ -13,14 +13,14 @@ public class PtcG2CAck_ActivityReceive : CProtocol
 	{
 		m_wDay = (System.UInt16)0;
 		m_bIsCharge = (System.Boolean)false;
-		m_eResult = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eResult = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public void Clear()
 	{
 		m_wDay = (System.UInt16)0;
 		m_bIsCharge = (System.Boolean)false;
-		m_eResult = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eResult = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public System.Boolean IsCanCache()

@@ -9,12 +9,12 @@ public class PtcG2CAck_BuyExpMedicine : CProtocol
 	public ECliRetCode m_eErrCode;
 	public PtcG2CAck_BuyExpMedicine() : base(PROTOCOL_TYPE)
 	{
-		m_eErrCode = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eErrCode = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public void Clear()
 	{
-		m_eErrCode = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eErrCode = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public System.Boolean IsCanCache()
