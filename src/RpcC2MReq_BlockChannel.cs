@@ -6,7 +6,7 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_BlockChannel : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 313;
+    public const uint PROTOCOL_TYPE = 313;
 
 	public RpcC2MReq_BlockChannel() :base(PROTOCOL_TYPE ,new BlockChannelArg() ,new ChannelBlockInfo())
 	{	

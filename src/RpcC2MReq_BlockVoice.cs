@@ -6,7 +6,7 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_BlockVoice : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 314;
+    public const uint PROTOCOL_TYPE = 314;
 
 	public RpcC2MReq_BlockVoice() :base(PROTOCOL_TYPE ,new BlockVoiceArg() ,new ChannelBlockInfo())
 	{	

@@ -5,7 +5,7 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_DefendKaiFengMatch : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 682;
+    public const uint PROTOCOL_TYPE = 682;
 
 	public RpcC2MReq_DefendKaiFengMatch() :base(PROTOCOL_TYPE ,new DefendKaiFengMatchArg() ,new DefendKaiFengMatchRes())
 	{	

@@ -10,7 +10,7 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_FindGMInfo : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 224;
+    public const uint PROTOCOL_TYPE = 224;
 
 	public RpcC2MReq_FindGMInfo() :base(PROTOCOL_TYPE ,new FindGMInfoArg() ,new FindGMInfoRes())
 	{	
