@@ -18,6 +18,8 @@ public class RunningClient : IDisposable
 {
     public readonly GameServer.CGameServer Server = new GameServer.CGameServer();
     private readonly StringWriter m_log = new StringWriter();
+    // The client writes from its own threads through this writer, which locks on itself.
+    private readonly TextWriter m_logWriter;
     private readonly TextWriter m_oldOut = Console.Out;
     private readonly TextWriter m_oldDebug = UnityEngine.Debug.Output;
     private HttpListener m_patchServer;
@@ -32,14 +34,14 @@ public class RunningClient : IDisposable
         // Other test classes leave their own core in the process-wide singleton; a started app
         // has none before its first InitCore (which would close it).
         CSingletonCore.Instance().Core = null;
-        TextWriter log = TextWriter.Synchronized(m_log);
-        Console.SetOut(log);
-        UnityEngine.Debug.Output = log;
+        m_logWriter = TextWriter.Synchronized(m_log);
+        Console.SetOut(m_logWriter);
+        UnityEngine.Debug.Output = m_logWriter;
     }
 
     public string Log
     {
-        get { return m_log.ToString(); }
+        get { lock (m_logWriter) { return m_log.ToString(); } }
     }
 
     /// <summary>
