@@ -5,7 +5,7 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_PurchaseArenaFightTimes : CProtocol
 {
-    public const uint PROTOCOL_TYPE = 303;
+    public new const uint PROTOCOL_TYPE = 303;
 
     public PtcC2GReq_PurchaseArenaFightTimes()
         : base(303)

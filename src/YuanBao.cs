@@ -49,7 +49,7 @@ public class YuanBao : CData {
 	public override CData Clone()
 	{
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = CreateData();
+		CData pReturnValue = (CData)CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;

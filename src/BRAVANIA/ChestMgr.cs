@@ -37,7 +37,8 @@ namespace BRAVANIA
             PropTarget = m_root.Find("Box").localPosition + m_root.Find("Box/Icon").localPosition;
             GameObject go = new GameObject("chest" + m_chestList.Count);
             go.transform.position = pos;
-            go.transform.rotation = Quaternion.Euler(0, 180, 0);
+            Quaternion rot = Quaternion.Euler(0, 180, 0);
+            go.transform.rotation = rot;
             Chest chest = go.AddComponent<Chest>();
             chest.Mgr = this;
             chest.m_dwItemID = dwItemID;

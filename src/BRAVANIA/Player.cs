@@ -315,7 +315,8 @@ namespace BRAVANIA
 
         public ItemConf GetItem(uint itemID)
         {
-            return GetItemMgr().GetItem(itemID);
+            ItemTable itemMgr = GetItemMgr();
+            return (ItemConf)itemMgr.GetItem(itemID);
         }
 
         public uint GetItemCount(uint itemID)
@@ -417,7 +418,8 @@ namespace BRAVANIA
 
         public GuildProcessor GetGuildProcessor()
         {
-            return GameCore.CSingletonCore.Instance().Core.GuildProcessor;
+            GuildProcessor guildProcessor = GameCore.CSingletonCore.Instance().Core.GuildProcessor;
+            return guildProcessor;
         }
         /// <summary>
         /// 取得公会守护管理器
@@ -425,12 +427,14 @@ namespace BRAVANIA
         /// <returns></returns>
         public core.guild.GuardProcessor GetGuardProcessor()
         {
-            return GameCore.CSingletonCore.Instance().Core.GuardProcessor;
+            core.guild.GuardProcessor guardProcessor = GameCore.CSingletonCore.Instance().Core.GuardProcessor;
+            return guardProcessor;
         }
 
         public ChatProcessor GetChatProcessor()
         {
-            return GameCore.CSingletonCore.Instance().Core.ChatProcessor;
+            ChatProcessor chatProcessor = GameCore.CSingletonCore.Instance().Core.ChatProcessor;
+            return chatProcessor;
         }
 
         public bool EquipRefining(uint dwTemplateID, uint iEquipPart, uint e1, uint num1, uint e2, uint num2, uint e3, uint num3, uint e4, uint num4)
@@ -568,7 +572,8 @@ namespace BRAVANIA
 
         public BuffManager GetBuffManager()
         {
-            return GameCore.CSingletonCore.Instance().Core.BuffManager;
+            BuffManager buffManager = GameCore.CSingletonCore.Instance().Core.BuffManager;
+            return buffManager;
         }
 
         public SkillManager GetSkillManager()
@@ -671,7 +676,7 @@ namespace BRAVANIA
             {
                 if (false == reviveCount.ContainsKey(ownedHeroIDList[i]))
                 {
-                    reviveCount.Add(ownedHeroIDList[i], 0);
+                    reviveCount.Add(ownedHeroIDList[i], (ushort)0);
                 }
             }
 
@@ -1068,7 +1073,7 @@ namespace BRAVANIA
 
        public System.DateTime NewDateTime(Date date)
        {
-           return new System.DateTime(date.m_wYear, date.m_wMonth, date.m_wDay);
+           return new System.DateTime((int)date.m_wYear, (int)date.m_wMonth, (int)date.m_wDay);
        }
     }
 }

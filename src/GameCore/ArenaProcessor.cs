@@ -28,10 +28,10 @@ namespace GameCore
 			{
 				return false;
 			}
-			int i = 0;
-			for (i = 0; i < heroTeam.Count; i++)
+			int num = 0;
+			for (num = 0; num < heroTeam.Count; num++)
 			{
-				if (this.m_pCore.GetAccount().GetSingleHero(heroTeam[i]) == null)
+				if (this.m_pCore.GetAccount().GetSingleHero(heroTeam[num]) == null)
 				{
 					return false;
 				}

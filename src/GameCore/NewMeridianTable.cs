@@ -291,7 +291,8 @@ namespace GameCore
                 cfg.m_oNewMeridiansMap = new Dictionary<uint, SSingleMeridian>();
                 cfg.m_nTotalMeridiansAirNumber = 0;
                 MeridianCfg meridian_cfg = pair.Value;
-                if (!ParseMeridianCfg(cfg, meridian_cfg))
+                bool flag = ParseMeridianCfg(cfg, meridian_cfg);
+                if (!flag)
                 {
                     CLogProcessor.Instance().LOG_WRN("Parse Meridian (RoleID: %d) config failed!", pair.Key);
                     return false;

@@ -1256,18 +1256,18 @@ namespace GameCore
         public void UpdateLevelReward()
         {
             var dict = m_pCore.TableMgr.LevelRewardsTable.GetAllLevelRewardsCfg();
-            bool canBuyAny = false;
+            bool flag = false;
             foreach (var item in dict)
             {
                 if (m_pCore.Account.GetLevel() >= item.Value.m_wLevel
                     && m_pCore.Account.LevelRewards.CanBuy(item.Value.m_wLevel) != core.ativity.LevelRewards.ErrorCode.HasBought)
                 {
-                    canBuyAny = true;
+                    flag = true;
                     break;
                 }
             }
 
-            UpdateNotice(ENoticeType.NOTICE_TYPE_LEVEL_REWARD, canBuyAny);
+            UpdateNotice(ENoticeType.NOTICE_TYPE_LEVEL_REWARD, flag);
         }
 
         public void SetLimitLevelGoodsNotice()

@@ -74,7 +74,8 @@ namespace OBBENOR
                     return false;
                 }
 
-                pVariable.SetVariableValue(m_pAction.GetReturnResult());
+                double dReturnResult  = m_pAction.GetReturnResult();
+                pVariable.SetVariableValue(dReturnResult);
                 if (pAiRunTimeData.GetIsDebug())
                     CLogProcessor.Instance().LOG_INF("ResultTrace ---- {0} = {1};\n", pVariable.GetVariableDeclare().GetVariableName(), pVariable.GetVariableValue());
             }

@@ -5,17 +5,17 @@ namespace OBBENOR
     /// </summary>
     public class CAiEvent
     {
-        private string m_strEventName;
+        private string m_strPollName;
         private CSeqStatementBlock m_pSeqStatementBlock;
         
-        public CAiEvent(string rstrEventName)
+        public CAiEvent(string rstrPollName)
         {
-            m_strEventName = rstrEventName;
+            m_strPollName = rstrPollName;
         }
         
         public string GetEventName()
         {
-            return m_strEventName;
+            return m_strPollName;
         }
         
         public void SetSeqStatementBlock(CSeqStatementBlock pSeqStatementBlock)

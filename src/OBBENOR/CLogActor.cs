@@ -11,7 +11,8 @@ namespace OBBENOR
         // 返回日志路径名
         public virtual string GetName()
         {
-            return "defaultname";
+            string strName = "defaultname";
+            return strName;
         }
 
         // 日志输出
@@ -36,7 +37,8 @@ namespace OBBENOR
         // 返回日志路径名
         public override string GetName()
         {
-            return "ScreenActor";
+            string strName = "ScreenActor";
+            return strName;
         }
 
         // 日志输出

@@ -41,7 +41,8 @@ namespace OBBENOR
             m_oTcpEventCacheMgr.Init(true, CreateTcpEventCacheObj);
             m_oRecvTcpEventCacheMgr.Init(true, CreateTcpEventCacheObj);
             m_pTcpCallBack = pTcpCallBack;
-            m_oTcpEventQueue = new Queue<CTcpEvent>();
+            var v = new Queue<CTcpEvent>();
+            m_oTcpEventQueue = v;
             m_pTcpEventLock = new CThreadLock();
             m_oDicTcpLinker = new Dictionary<uint, CTcpLinker>();
             m_oTimerMgr = pTimerMgr;
@@ -199,7 +200,7 @@ namespace OBBENOR
             {
                 return null;
             }
-            return pNetConnector.RemotePoint;
+            return (IPEndPoint)(pNetConnector.RemotePoint);
         }
         public void OnClose(uint dwTcpLinkID)
         {

@@ -138,7 +138,9 @@ namespace OBBENOR
 		// 执行定时器函数
 		public void Update()
 		{
-			Update((ulong)(Environment.TickCount));
+			ulong qwCurrentTime = (ulong)(Environment.TickCount);
+
+			Update(qwCurrentTime);
 		}
 
         // 取得定时器调试信息

@@ -1,12 +1,13 @@
 // Stands in for the device's local notification service as Unity 4 exposes it
-// (UnityEngine.NotificationServices, LocalNotification, CalendarUnit). A plain stand-in:
+// (UnityEngine.NotificationServices, LocalNotification, CalendarInterval). A plain stand-in:
 // nothing is handed to a phone, nothing is shown.
 using System;
 
 namespace UnityEngine
 {
-    public enum CalendarUnit
+    public enum CalendarInterval
     {
+        Never = 0,
         Day = 16,
     }
 
@@ -14,7 +15,7 @@ namespace UnityEngine
     {
         public DateTime fireDate;
         public string alertBody = string.Empty;
-        public CalendarUnit repeatInterval;
+        public CalendarInterval repeatInterval = CalendarInterval.Never;
     }
 
     public static class NotificationServices

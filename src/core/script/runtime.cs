@@ -435,7 +435,8 @@ namespace core.script
         {
             // Only closes the log; the node stays in functionTracer, so a full Undo still reaches
             // it.
-            return this.tracer.Pop();
+            LinkedListNode<Stack<IUndoableFunction>> result = this.tracer.Pop();
+            return result;
         }
 
         public void Undo(LinkedListNode<Stack<IUndoableFunction>> node)

@@ -3,9 +3,9 @@ using OBBENOR;
 namespace GameCore
 {
     //涉及到ai控制的改变,所有人物都一样.(稍后考虑每帧都延时的情况)
-    class CCheckHandlerTimer : CTimer
+    class CCheckHandlerimer : CTimer
     {
-        public CCheckHandlerTimer()
+        public CCheckHandlerimer()
         {
             m_pUnitAiMgr = null;
         }

@@ -1,0 +1,5 @@
+using GameCore;
+
+namespace core.script.function
+{
+}
