@@ -184,7 +184,7 @@ public class ActivityTable
                 return false;
             }
             ushort pre_DayOfLogin = 0;
-            for (int i = 0; i < (int)tabFile.GetRowCount(); ++i)
+            for (int i = 0; i < tabFile.GetRowCount(); ++i)
             {
                 string dayOfLoginValue;
                 tabFile.GetUtf16StringWithoutEmpty(i, "DayOfLogin", string.Empty, out dayOfLoginValue);

@@ -47,12 +47,12 @@ public partial class COctetsStream : IOctetsStream
 		ot.Clear();
 		// Starts at zero so the loop below is well defined even when nothing is popped into it. A
 		// count of 0 leaves the list empty.
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
 		// The counter is uint to match the popped count, so counts above int.MaxValue still
 		// compare correctly. Each pass reads one full entry, and the stream position after the
 		// loop depends on every entry being read in full.
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			// A fresh instance for each entry is required, because the list keeps every reference
 			// it is given. Reusing one object across passes would leave every slot pointing at the
@@ -77,9 +77,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<ArenaBattleInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			ArenaBattleInfo item = new ArenaBattleInfo();
 			this.UnMarshal(item);
@@ -101,9 +101,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<AttackBoss> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			AttackBoss item = new AttackBoss();
 			this.UnMarshal(item);
@@ -125,9 +125,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<BattleDropInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			BattleDropInfo item = new BattleDropInfo();
 			this.UnMarshal(item);
@@ -149,9 +149,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<BossSummaryInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			BossSummaryInfo item = new BossSummaryInfo();
 			this.UnMarshal(item);
@@ -173,9 +173,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<ChargeLog> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			ChargeLog item = new ChargeLog();
 			this.UnMarshal(item);
@@ -197,9 +197,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<ChatMessageDBNode> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			ChatMessageDBNode item = new ChatMessageDBNode();
 			this.UnMarshal(item);
@@ -221,9 +221,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<ChatMessageData> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			ChatMessageData item = new ChatMessageData();
 			this.UnMarshal(item);
@@ -245,9 +245,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<ClientFriendNode> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			ClientFriendNode item = new ClientFriendNode();
 			this.UnMarshal(item);
@@ -269,9 +269,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<CollectionClientMember> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			CollectionClientMember item = new CollectionClientMember();
 			this.UnMarshal(item);
@@ -293,9 +293,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<CollectionInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			CollectionInfo item = new CollectionInfo();
 			this.UnMarshal(item);
@@ -317,9 +317,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<CollectionInviteInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			CollectionInviteInfo item = new CollectionInviteInfo();
 			this.UnMarshal(item);
@@ -341,9 +341,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<ConstructMsg> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			ConstructMsg item = new ConstructMsg();
 			this.UnMarshal(item);
@@ -365,9 +365,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<DianJinInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			DianJinInfo item = new DianJinInfo();
 			this.UnMarshal(item);
@@ -389,9 +389,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<DropItemConf> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			DropItemConf item = new DropItemConf();
 			this.UnMarshal(item);
@@ -417,9 +417,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<EAttribute> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			// ATTR_LEVEL is only an initial value needed to pass the variable by ref;
 			// UnMarshal(ref item) overwrites it with the decoded value.
@@ -443,9 +443,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<EEnChouType> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			// EECT_YYL is only the initial value required for the ref argument; it is replaced by
 			// the value read from the stream.
@@ -469,9 +469,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<EMapType> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			// EMT_HOME only satisfies definite assignment for the ref call; the decoded value
 			// replaces it.
@@ -495,9 +495,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<EOpenFeature> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			// FEATURE_MERIDIAN is only an initial value for the ref call; the stream value
 			// overwrites it.
@@ -521,9 +521,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<GMInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			GMInfo item = new GMInfo();
 			this.UnMarshal(item);
@@ -545,9 +545,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<GroupBriefInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			GroupBriefInfo item = new GroupBriefInfo();
 			this.UnMarshal(item);
@@ -569,9 +569,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<GroupMemberDetail> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			GroupMemberDetail item = new GroupMemberDetail();
 			this.UnMarshal(item);
@@ -593,9 +593,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<GuildApplierData> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			GuildApplierData item = new GuildApplierData();
 			this.UnMarshal(item);
@@ -617,9 +617,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<GuildBossRankItem> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			GuildBossRankItem item = new GuildBossRankItem();
 			this.UnMarshal(item);
@@ -641,9 +641,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<GuildBossTopRankItem> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			GuildBossTopRankItem item = new GuildBossTopRankItem();
 			this.UnMarshal(item);
@@ -665,9 +665,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<GuildForApplyData> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			GuildForApplyData item = new GuildForApplyData();
 			this.UnMarshal(item);
@@ -689,9 +689,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<GuildMemberClientData> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			GuildMemberClientData item = new GuildMemberClientData();
 			this.UnMarshal(item);
@@ -713,9 +713,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<GuildMsg> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			GuildMsg item = new GuildMsg();
 			this.UnMarshal(item);
@@ -737,9 +737,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<HeroInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			HeroInfo item = new HeroInfo();
 			this.UnMarshal(item);
@@ -761,9 +761,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<HeroLevelInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			HeroLevelInfo item = new HeroLevelInfo();
 			this.UnMarshal(item);
@@ -785,9 +785,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<HeroQueueData> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			HeroQueueData item = new HeroQueueData();
 			this.UnMarshal(item);
@@ -809,9 +809,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<HeroRankInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			HeroRankInfo item = new HeroRankInfo();
 			this.UnMarshal(item);
@@ -833,9 +833,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<HeroTeamInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			HeroTeamInfo item = new HeroTeamInfo();
 			this.UnMarshal(item);
@@ -857,9 +857,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<HitBack> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			HitBack item = new HitBack();
 			this.UnMarshal(item);
@@ -881,9 +881,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<HitFly> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			HitFly item = new HitFly();
 			this.UnMarshal(item);
@@ -905,9 +905,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<HuBiaoEvent> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			HuBiaoEvent item = new HuBiaoEvent();
 			this.UnMarshal(item);
@@ -938,9 +938,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<int> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			// Zero is only the initial value for the ref call; base.UnMarshal replaces it.
 			int item = 0;
@@ -963,9 +963,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<ItemChangeInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			ItemChangeInfo item = new ItemChangeInfo();
 			this.UnMarshal(item);
@@ -987,9 +987,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<ItemDBData> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			ItemDBData item = new ItemDBData();
 			this.UnMarshal(item);
@@ -1019,9 +1019,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<List<ItemDBData>> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			// A separate list per pass is needed because ot keeps the reference; one shared list
 			// would be cleared and refilled on every pass, leaving all slots holding the last
@@ -1046,9 +1046,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<MeridianStructCfgNode> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			MeridianStructCfgNode item = new MeridianStructCfgNode();
 			this.UnMarshal(item);
@@ -1070,9 +1070,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<MonthSignData> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			MonthSignData item = new MonthSignData();
 			this.UnMarshal(item);
@@ -1094,9 +1094,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<OnlineRewardsCfg> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			OnlineRewardsCfg item = new OnlineRewardsCfg();
 			this.UnMarshal(item);
@@ -1118,9 +1118,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<PurifyStructCfg> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			PurifyStructCfg item = new PurifyStructCfg();
 			this.UnMarshal(item);
@@ -1142,9 +1142,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<RandData> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			RandData item = new RandData();
 			this.UnMarshal(item);
@@ -1166,9 +1166,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<RankInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			RankInfo item = new RankInfo();
 			this.UnMarshal(item);
@@ -1190,9 +1190,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<RestrictionDetail> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			RestrictionDetail item = new RestrictionDetail();
 			this.UnMarshal(item);
@@ -1214,9 +1214,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<RobberBriefInfo> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			RobberBriefInfo item = new RobberBriefInfo();
 			this.UnMarshal(item);
@@ -1238,9 +1238,9 @@ public partial class COctetsStream : IOctetsStream
 	public COctetsStream UnMarshal(List<RoleQueueData> ot)
 	{
 		ot.Clear();
-		uint num = 0u;
-		this.PopFrontCompactUint32(ref num);
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint size = 0u;
+		this.PopFrontCompactUint32(ref size);
+		for (uint i = 0u; i < size; i += 1u)
 		{
 			RoleQueueData item = new RoleQueueData();
 			this.UnMarshal(item);

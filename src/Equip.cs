@@ -58,7 +58,7 @@ public class AllEquip : CData {
 	public override CData Clone()
 	{
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = (CData)CreateData();
+		CData pReturnValue = CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;
@@ -170,7 +170,7 @@ public class EquipCfg : CData
 	public override CData Clone()
 	{
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = (CData)CreateData();
+		CData pReturnValue = CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;

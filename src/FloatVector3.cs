@@ -41,7 +41,7 @@ public class FloatVector3 : OBBENOR.CData
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_fX);
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_fY);
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_fZ);
@@ -50,7 +50,7 @@ public class FloatVector3 : OBBENOR.CData
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_fX);
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_fY);
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_fZ);

@@ -235,7 +235,7 @@ public class ForbidTalkTable
             {
                 // Duplicate keys are only caught when they are not on consecutive rows, because a
                 // consecutive repeat is folded into the previous key above.
-                if (_GetForbidTalkCfg((byte)key) != null)
+                if (_GetForbidTalkCfg(key) != null)
                 {
                     OBBENOR.CLogProcessor.Instance().LOG_CRI(
                         "ForbidTalkTable::Load, Error in line {0}, Key '{1}' already exists!", 

@@ -1,5 +1,5 @@
 // Game enums named by the tables, the protocol records and the core. Enums are marshalled as int
-// (COctetsStream.5.cs) and table columns hold member names (Enum.Parse), so a member's name and
+// (COctetsStream.StringKeyedTablesSetsAndEnums.cs) and table columns hold member names (Enum.Parse), so a member's name and
 // value are part of the data format. Values run in declaration order except where the code fixes
 // them; each such place is named beside the member.
 
@@ -302,7 +302,7 @@ public enum EGuildMemberState
 }
 
 /// <summary>
-/// Only marshalled (COctetsStream.5.cs); no member is named by the code.
+/// Only marshalled (COctetsStream.StringKeyedTablesSetsAndEnums.cs); no member is named by the code.
 /// </summary>
 public enum ECommonDefine
 {

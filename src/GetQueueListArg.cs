@@ -27,13 +27,13 @@ public class GetQueueListArg : OBBENOR.CData
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream os2 = (COctetsStream)(object)os;
+		COctetsStream os2 = (COctetsStream)os;
 		return os;
 	}
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream os2 = (COctetsStream)(object)os;
+		COctetsStream os2 = (COctetsStream)os;
 		return os;
 	}
 }

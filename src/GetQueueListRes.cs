@@ -34,14 +34,14 @@ public class GetQueueListRes : OBBENOR.CData
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream os2 = (COctetsStream)(object)os;
+		COctetsStream os2 = (COctetsStream)os;
 		os2.Marshal(m_oRoleQueueInfoVector);
 		return os;
 	}
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream os2 = (COctetsStream)(object)os;
+		COctetsStream os2 = (COctetsStream)os;
 		os2.UnMarshal(m_oRoleQueueInfoVector);
 		return os;
 	}

@@ -39,30 +39,30 @@ public class GuildConstructTable
 			m_strRealFileName = m_strFileName;
 			return true;
 		}
-		string text = string.Empty;
-		int num = m_strFileName.LastIndexOf('.');
-		if (num >= 0)
+		string strFileName = string.Empty;
+		int nDotPos = m_strFileName.LastIndexOf('.');
+		if (nDotPos >= 0)
 		{
-			if (m_strFileName.Substring(num + 1) == "bytes")
+			if (m_strFileName.Substring(nDotPos + 1) == "bytes")
 			{
-				int num2 = m_strFileName.Substring(0, num).LastIndexOf('.');
-				if (num2 >= 0)
+				int nPrevDotPos = m_strFileName.Substring(0, nDotPos).LastIndexOf('.');
+				if (nPrevDotPos >= 0)
 				{
-					num = num2;
+					nDotPos = nPrevDotPos;
 				}
 			}
 			// This puts the table suffix before the extension, counting ".txt.bytes" as one
 			// extension. For example, "a.txt.bytes" becomes "a_S.txt.bytes", "a.txt" becomes
 			// "a_S.txt" and "a" becomes "a_S", where S is m_strTableFileNameSuffix.
-			text = m_strFileName.Substring(0, num) + "_" + m_oTableMgr.m_strTableFileNameSuffix + m_strFileName.Substring(num);
+			strFileName = m_strFileName.Substring(0, nDotPos) + "_" + m_oTableMgr.m_strTableFileNameSuffix + m_strFileName.Substring(nDotPos);
 		}
 		else
 		{
-			text = m_strFileName + "_" + m_oTableMgr.m_strTableFileNameSuffix;
+			strFileName = m_strFileName + "_" + m_oTableMgr.m_strTableFileNameSuffix;
 		}
-		if (_RealLoadTableAbstract(text))
+		if (_RealLoadTableAbstract(strFileName))
 		{
-			m_strRealFileName = text;
+			m_strRealFileName = strFileName;
 			return true;
 		}
 		return false;
@@ -75,29 +75,29 @@ public class GuildConstructTable
 			m_strRealFileName = m_strFileName;
 			return true;
 		}
-		string text = string.Empty;
-		int num = m_strFileName.LastIndexOf('.');
-		if (num >= 0)
+		string strFileName = string.Empty;
+		int nDotPos = m_strFileName.LastIndexOf('.');
+		if (nDotPos >= 0)
 		{
-			if (m_strFileName.Substring(num + 1) == "bytes")
+			if (m_strFileName.Substring(nDotPos + 1) == "bytes")
 			{
-				int num2 = m_strFileName.Substring(0, num).LastIndexOf('.');
-				if (num2 >= 0)
+				int nPrevDotPos = m_strFileName.Substring(0, nDotPos).LastIndexOf('.');
+				if (nPrevDotPos >= 0)
 				{
-					num = num2;
+					nDotPos = nPrevDotPos;
 				}
 			}
 			// This uses the same suffix fallback as _LoadTableAbstract: the plain name is tried
 			// first, then the suffixed name.
-			text = m_strFileName.Substring(0, num) + "_" + m_oTableMgr.m_strTableFileNameSuffix + m_strFileName.Substring(num);
+			strFileName = m_strFileName.Substring(0, nDotPos) + "_" + m_oTableMgr.m_strTableFileNameSuffix + m_strFileName.Substring(nDotPos);
 		}
 		else
 		{
-			text = m_strFileName + "_" + m_oTableMgr.m_strTableFileNameSuffix;
+			strFileName = m_strFileName + "_" + m_oTableMgr.m_strTableFileNameSuffix;
 		}
-		if (_RealLoad(text))
+		if (_RealLoad(strFileName))
 		{
-			m_strRealFileName = text;
+			m_strRealFileName = strFileName;
 			return true;
 		}
 		return false;
@@ -284,49 +284,49 @@ public class GuildConstructTable
 		else
 		{
 			GuildConstructTableAbstract guildConstructTableAbstract = new GuildConstructTableAbstract();
-			uint num = 0u;
+			uint dwAverageSize = 0u;
 			// This gives the rows per chunk, rounded up. For example, 7 configs with FileCount 3
 			// give 3 per file, so chunks 1 and 2 hold 3 and chunk 3 holds 1.
 			if (m_oMapCfg.Count % FileCount == 0)
 			{
-				num = (uint)m_oMapCfg.Count / FileCount;
+				dwAverageSize = (uint)m_oMapCfg.Count / FileCount;
 			}
 			else
 			{
-				num = (uint)m_oMapCfg.Count / FileCount + 1u;
+				dwAverageSize = (uint)m_oMapCfg.Count / FileCount + 1u;
 			}
 			COctetsStream cOctetsStream2 = new COctetsStream();
 			// Chunk indexes start at 1, because _ReadLoadByFileIndex rejects index 0.
-			ushort num2 = 1;
-			uint num3 = 0u;
+			ushort wFileIndex = 1;
+			uint dwFileIndexCount = 0u;
 			FileStream fileStream2 = null;
 			foreach (KeyValuePair<EGuildConstructType, GuildConstructConfig> item in m_oMapCfg)
 			{
 				TableAbstractData tableAbstractData = new TableAbstractData();
 				tableAbstractData.m_dwLine = m_oMapKey2Line[item.Key];
-				tableAbstractData.m_dwIndex = num2;
+				tableAbstractData.m_dwIndex = wFileIndex;
 				cOctetsStream2.Marshal(item.Key);
 				cOctetsStream2.Marshal(item.Value);
 				guildConstructTableAbstract.m_oMapKey2TableAbstractData[item.Key] = tableAbstractData;
-				num3++;
+				dwFileIndexCount++;
 				// This is overwritten on every row, so it ends as the row count of the chunk.
-				guildConstructTableAbstract.m_oMapFileIndex2Count[num2] = num3;
-				if (num3 == num)
+				guildConstructTableAbstract.m_oMapFileIndex2Count[wFileIndex] = dwFileIndexCount;
+				if (dwFileIndexCount == dwAverageSize)
 				{
-					fileStream2 = new FileStream(m_strRealFileName + num2.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
+					fileStream2 = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 					fileStream2.Write(cOctetsStream2.Data(), 0, (int)cOctetsStream2.Size());
 					fileStream2.Flush();
 					fileStream2.Close();
 					cOctetsStream2.Clear();
-					num3 = 0u;
-					num2 = (ushort)(num2 + 1);
+					dwFileIndexCount = 0u;
+					wFileIndex = (ushort)(wFileIndex + 1);
 				}
 			}
 			// This writes the last, partly filled chunk. A chunk that just filled exactly was
 			// already written, which leaves the stream empty.
 			if (cOctetsStream2.Size() > 0)
 			{
-				fileStream2 = new FileStream(m_strRealFileName + num2.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
+				fileStream2 = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 				fileStream2.Write(cOctetsStream2.Data(), 0, (int)cOctetsStream2.Size());
 				fileStream2.Flush();
 				fileStream2.Close();
@@ -378,14 +378,14 @@ public class GuildConstructTable
 			{
 				return null;
 			}
-			TableAbstractData value2 = null;
-			if (!m_oTableAbstract.m_oMapKey2TableAbstractData.TryGetValue(key, out value2))
+			TableAbstractData tableAbstractData = null;
+			if (!m_oTableAbstract.m_oMapKey2TableAbstractData.TryGetValue(key, out tableAbstractData))
 			{
 				return null;
 			}
 			// This loads the chunk index recorded for the key in the abstract, then repeats the
 			// lookup.
-			_ReadLoadByFileIndex(m_strRealFileName, (ushort)value2.m_dwIndex);
+			_ReadLoadByFileIndex(m_strRealFileName, (ushort)tableAbstractData.m_dwIndex);
 		}
 		value = null;
 		m_oMapCfg.TryGetValue(key, out value);
@@ -520,15 +520,15 @@ public class GuildConstructTable
 		{
 			return false;
 		}
-		bool value = false;
-		if (m_oTableAbstract.m_oMapFileIndex2Loaded.TryGetValue(wFileIndex, out value) && value)
+		bool isLoaded = false;
+		if (m_oTableAbstract.m_oMapFileIndex2Loaded.TryGetValue(wFileIndex, out isLoaded) && isLoaded)
 		{
 			return true;
 		}
-		uint value2 = 0u;
-		m_oTableAbstract.m_oMapFileIndex2Count.TryGetValue(wFileIndex, out value2);
+		uint dwCount = 0u;
+		m_oTableAbstract.m_oMapFileIndex2Count.TryGetValue(wFileIndex, out dwCount);
 		// A chunk with no recorded rows is marked loaded without reading any file.
-		if (value2 == 0)
+		if (dwCount == 0)
 		{
 			m_oTableAbstract.m_oMapFileIndex2Loaded[wFileIndex] = true;
 			return true;
@@ -546,7 +546,7 @@ public class GuildConstructTable
 		}
 		try
 		{
-			for (uint num = 0u; num < value2; num++)
+			for (uint i = 0u; i < dwCount; i++)
 			{
 				EGuildConstructType key = EGuildConstructType.ECCT_NORMAL;
 				GuildConstructConfig guildConstructConfig = new GuildConstructConfig();
@@ -598,7 +598,7 @@ public class GuildConstructTable
 		{
 			uint dwValue = default(uint);
 			cOctetsStream.PopFrontCompactUint32(ref dwValue);
-			for (uint num = 0u; num < dwValue; num++)
+			for (uint i = 0u; i < dwValue; i++)
 			{
 				EGuildConstructType key = EGuildConstructType.ECCT_NORMAL;
 				TableAbstractData tableAbstractData = new TableAbstractData();
@@ -607,7 +607,7 @@ public class GuildConstructTable
 				guildConstructTableAbstract.m_oMapKey2TableAbstractData.Add(key, tableAbstractData);
 			}
 			cOctetsStream.PopFrontCompactUint32(ref dwValue);
-			for (uint num2 = 0u; num2 < dwValue; num2++)
+			for (uint i = 0u; i < dwValue; i++)
 			{
 				ushort key2 = 0;
 				uint value = 0u;

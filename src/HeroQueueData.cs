@@ -55,7 +55,7 @@ public class HeroQueueData : OBBENOR.CData
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_dwHeroID);
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_dwStarLevel);
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_wKungfuLevel);
@@ -66,7 +66,7 @@ public class HeroQueueData : OBBENOR.CData
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_dwHeroID);
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_dwStarLevel);
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_wKungfuLevel);

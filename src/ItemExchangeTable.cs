@@ -237,8 +237,8 @@ public class ItemExchangeTable
 
                 // Stored line numbers are the row index plus 3, so data row 0 maps to line 3. The
                 // chunked index saves these same numbers, so both paths report identical lines.
-                m_oMapKey2Line[key.m_dwItemID] = (uint)(i + (int)3);
-                m_oMapLine2Key[(uint)(i + (int)3)] = key.m_dwItemID;
+                m_oMapKey2Line[key.m_dwItemID] = (uint)(i + 3);
+                m_oMapLine2Key[(uint)(i + 3)] = key.m_dwItemID;
             }
             else
             {

@@ -330,7 +330,7 @@ public class KungfuGrowExtraTable
 				// A new config starts on the first row or when RoleID is filled and differs from
 				// the last key; a repeated RoleID on a later, non-adjacent row hits the duplicate
 				// check below and fails the whole load.
-				if ((tmpw_RoleID != string.Empty && dwLastKey != (UInt32)key) || i == 0)
+				if ((tmpw_RoleID != string.Empty && dwLastKey != key) || i == 0)
 				{
 					if (_GetKungfuGrowExtraCfg(key) != null)
 					{
@@ -389,7 +389,7 @@ public class KungfuGrowExtraTable
 						// replaces the earlier row's data rather than failing.
 						oKungfuGrowExtraCfg.m_oKungfuGrowExtraMap[KungfuLevel] = oData;
 					}
-				dwLastKey = (UInt32)(oKungfuGrowExtraCfg.m_dwRoleID);
+				dwLastKey = oKungfuGrowExtraCfg.m_dwRoleID;
 			}
 		}
 		m_bRealLoad = true;

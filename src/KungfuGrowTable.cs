@@ -203,7 +203,7 @@ public class KungfuGrowTable
 				pCfg = new KungfuGrowCfg();
 				pCfg.m_dwRoleID = dwRoleID;
 				m_oMapCfg[pCfg.m_dwRoleID] = pCfg;
-				m_oMapKey2Line[(uint)(pCfg.m_dwRoleID)] = (uint)(i+3);
+				m_oMapKey2Line[pCfg.m_dwRoleID] = (uint)(i+3);
                 m_oMapLine2Key[(uint)(i + 3)] = pCfg.m_dwRoleID;
 			}
 			else

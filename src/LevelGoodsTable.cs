@@ -128,9 +128,9 @@ public class LevelGoodsTable
 
                 try
                 {
-                    ((COctetsStream)oCsBuff).UnMarshal(m_oMapKey2Line); // 记录每个Key所对应的记录所在的行数行数
-                    ((COctetsStream)oCsBuff).UnMarshal(m_oMapLine2Key); 	// 按行记录存储(用于查表)
-                    ((COctetsStream)oCsBuff).UnMarshal(m_oMapCfg); // 存储所有的记录(使用Key来快速查询记录)
+                    oCsBuff.UnMarshal(m_oMapKey2Line); // 记录每个Key所对应的记录所在的行数行数
+                    oCsBuff.UnMarshal(m_oMapLine2Key); 	// 按行记录存储(用于查表)
+                    oCsBuff.UnMarshal(m_oMapCfg); // 存储所有的记录(使用Key来快速查询记录)
                 }
                 catch (System.Exception)
                 {
@@ -168,7 +168,7 @@ public class LevelGoodsTable
         }
         // 加载文件
         TxtTabFile rticksFile = new TxtTabFile(false);
-        if ( !((TxtTabFile)rticksFile).LoadContent(txt) )
+        if ( !rticksFile.LoadContent(txt) )
         {
             CLogProcessor.Instance().LOG_CRI("Load file '{0}' fail", strFileName);
             return false;
@@ -269,9 +269,9 @@ public class LevelGoodsTable
         if (FileCount == 1)
         {
             COctetsStream oCsBuff = new COctetsStream();
-            ((COctetsStream)oCsBuff).Marshal(m_oMapKey2Line);	// 记录每个Key所对应的记录所在的行数行数
-            ((COctetsStream)oCsBuff).Marshal(m_oMapLine2Key);	// 按行记录存储(用于查表)
-            ((COctetsStream)oCsBuff).Marshal(m_oMapCfg);		// 存储所有的记录(使用Key来快速查询记录)
+            oCsBuff.Marshal(m_oMapKey2Line);	// 记录每个Key所对应的记录所在的行数行数
+            oCsBuff.Marshal(m_oMapLine2Key);	// 按行记录存储(用于查表)
+            oCsBuff.Marshal(m_oMapCfg);		// 存储所有的记录(使用Key来快速查询记录)
             // OpenOrCreate does not truncate the file. If the existing file is longer than the new
             // data, its old tail bytes remain after the written data.
             FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);

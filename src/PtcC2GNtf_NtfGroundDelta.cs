@@ -8,7 +8,7 @@ using GameCore;
 public class PtcC2GNtf_NtfGroundDelta : OBBENOR.CProtocol
 {
 
-    public PtcC2GNtf_NtfGroundDelta() : base(((uint)(PROTOCOL_TYPE)))
+    public PtcC2GNtf_NtfGroundDelta() : base(PROTOCOL_TYPE)
     {
         m_dwUnitID = 0;
         m_oGroundDelta = new FloatVector3();

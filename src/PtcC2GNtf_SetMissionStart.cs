@@ -8,7 +8,7 @@ using GameCore;
 public class PtcC2GNtf_SetMissionStart : OBBENOR.CProtocol
 {
 
-    public PtcC2GNtf_SetMissionStart() : base(((uint)(PROTOCOL_TYPE)))
+    public PtcC2GNtf_SetMissionStart() : base(PROTOCOL_TYPE)
     {
     }
     public override void Clear()

@@ -9,7 +9,7 @@ using GameCore;
 public class PtcC2GNtf_SyncUnitPosition : OBBENOR.CProtocol
 {
 
-    public PtcC2GNtf_SyncUnitPosition() : base(((uint)(PROTOCOL_TYPE)))
+    public PtcC2GNtf_SyncUnitPosition() : base(PROTOCOL_TYPE)
     {
         // An empty map is allowed and marshals as a zero-count map.
         m_oMapPositionInfo = new SortedDictionary<uint, PositionInfo>();

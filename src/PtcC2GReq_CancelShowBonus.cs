@@ -6,7 +6,7 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_CancelShowBonus : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 364;
+    public const uint PROTOCOL_TYPE = 364;
 
     public PtcC2GReq_CancelShowBonus()
         : base(364)

@@ -5,7 +5,7 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_FinishArena : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 478;
+    public const uint PROTOCOL_TYPE = 478;
 
     /// <summary>
     /// The result flag is the whole payload, so Marshal and UnMarshal touch only this field.

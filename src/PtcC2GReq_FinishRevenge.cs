@@ -6,7 +6,7 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_FinishRevenge : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 412;
+    public const uint PROTOCOL_TYPE = 412;
 
     /// <summary>
     /// The result flag is the whole payload.

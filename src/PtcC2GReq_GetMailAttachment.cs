@@ -37,14 +37,14 @@ public class PtcC2GReq_GetMailAttachment : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream os2 = (COctetsStream)(object)os;
+		COctetsStream os2 = (COctetsStream)os;
 		os2.Marshal(m_oMailIDList);
 		return os;
 	}
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream os2 = (COctetsStream)(object)os;
+		COctetsStream os2 = (COctetsStream)os;
 		// Reads into the list this instance already holds. The list reference itself is never
 		// replaced.
 		os2.UnMarshal(m_oMailIDList);

@@ -5,8 +5,8 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_GiveForeverCardPackage : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x222;
-	public PtcC2GReq_GiveForeverCardPackage() : base((uint)PROTOCOL_TYPE)
+	public const uint PROTOCOL_TYPE = 0x222;
+	public PtcC2GReq_GiveForeverCardPackage() : base(PROTOCOL_TYPE)
 	{
 	}
 

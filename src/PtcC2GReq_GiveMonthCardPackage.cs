@@ -5,8 +5,8 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_GiveMonthCardPackage : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x21f;
-	public PtcC2GReq_GiveMonthCardPackage() : base((uint)PROTOCOL_TYPE)
+	public const uint PROTOCOL_TYPE = 0x21f;
+	public PtcC2GReq_GiveMonthCardPackage() : base(PROTOCOL_TYPE)
 	{
 	}
 

@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_GiveSpendYuanBaoFestivalPackage : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x312;
+	public const uint PROTOCOL_TYPE = 0x312;
 	public System.UInt32 m_dwIndex;
-	public PtcC2GReq_GiveSpendYuanBaoFestivalPackage() : base((uint)PROTOCOL_TYPE)
+	public PtcC2GReq_GiveSpendYuanBaoFestivalPackage() : base(PROTOCOL_TYPE)
 	{
 		m_dwIndex = (System.UInt32)0;
 	}

@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_GiveSumChargePackage : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x1B3;
+	public const uint PROTOCOL_TYPE = 0x1B3;
 	public System.UInt32 m_dwIndex;
-	public PtcC2GReq_GiveSumChargePackage() : base((uint)PROTOCOL_TYPE)
+	public PtcC2GReq_GiveSumChargePackage() : base(PROTOCOL_TYPE)
 	{
 		m_dwIndex = (System.UInt32)0;
 	}

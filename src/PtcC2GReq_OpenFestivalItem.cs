@@ -5,10 +5,10 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_OpenFestivalItem : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x29D;
+	public const uint PROTOCOL_TYPE = 0x29D;
 	public System.UInt32 m_dwItemID;
 	public System.Boolean m_bSingle;
-	public PtcC2GReq_OpenFestivalItem() : base((uint)PROTOCOL_TYPE)
+	public PtcC2GReq_OpenFestivalItem() : base(PROTOCOL_TYPE)
 	{
 		m_dwItemID = (System.UInt32)0;
 		m_bSingle = (System.Boolean)false;

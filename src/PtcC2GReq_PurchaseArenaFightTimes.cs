@@ -5,7 +5,7 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_PurchaseArenaFightTimes : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 303;
+    public const uint PROTOCOL_TYPE = 303;
 
     public PtcC2GReq_PurchaseArenaFightTimes()
         : base(303)

@@ -40,14 +40,14 @@ public class PtcC2GReq_ReadMail : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_dwMailID);
 		return os;
 	}
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_dwMailID);
 		return os;
 	}

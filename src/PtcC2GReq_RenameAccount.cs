@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_RenameAccount : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0xDC;
+	public const uint PROTOCOL_TYPE = 0xDC;
 	public System.String m_strAccountName;
-	public PtcC2GReq_RenameAccount() : base((uint)PROTOCOL_TYPE)
+	public PtcC2GReq_RenameAccount() : base(PROTOCOL_TYPE)
 	{
 		m_strAccountName = ((System.String)string.Empty);
 	}

@@ -6,7 +6,7 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_ResetArenaFightCD : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 306;
+    public const uint PROTOCOL_TYPE = 306;
 
     public PtcC2GReq_ResetArenaFightCD()
         : base(306)

@@ -5,7 +5,7 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_SaveRelatedLogInfo : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x21C;
+	public const uint PROTOCOL_TYPE = 0x21C;
 	public System.Boolean m_bistutorial;
 	public System.String m_strname;
 	public System.Boolean m_bisbegin;
@@ -13,7 +13,7 @@ public class PtcC2GReq_SaveRelatedLogInfo : CProtocol
 	/// <summary>
 	/// Constructor and Clear set the same defaults, so a cleared instance matches a new one.
 	/// </summary>
-	public PtcC2GReq_SaveRelatedLogInfo() : base((uint)PROTOCOL_TYPE)
+	public PtcC2GReq_SaveRelatedLogInfo() : base(PROTOCOL_TYPE)
 	{
 		m_bistutorial = (System.Boolean)false;
 		m_strname = ((System.String)string.Empty);

@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_SaveTutorialInfo : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x1A5;
+	public const uint PROTOCOL_TYPE = 0x1A5;
 	public TutorialProgressInfo m_oProgressInfo;
-	public PtcC2GReq_SaveTutorialInfo() : base((uint)PROTOCOL_TYPE)
+	public PtcC2GReq_SaveTutorialInfo() : base(PROTOCOL_TYPE)
 	{
 		// Created here so Clear and UnMarshal can assume it is non-null.
 		m_oProgressInfo = new TutorialProgressInfo();

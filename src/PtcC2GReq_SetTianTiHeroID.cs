@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_SetTianTiHeroID : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x26A;
+	public const uint PROTOCOL_TYPE = 0x26A;
 	public System.Collections.Generic.List<System.UInt32> m_oVecTianTiHeroID;
-	public PtcC2GReq_SetTianTiHeroID() : base((uint)PROTOCOL_TYPE)
+	public PtcC2GReq_SetTianTiHeroID() : base(PROTOCOL_TYPE)
 	{
 		// Created here so Clear and UnMarshal work on an existing list.
 		m_oVecTianTiHeroID = new System.Collections.Generic.List<System.UInt32>();

@@ -5,8 +5,8 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_Sign : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x1BF;
-	public PtcC2GReq_Sign() : base((uint)PROTOCOL_TYPE)
+	public const uint PROTOCOL_TYPE = 0x1BF;
+	public PtcC2GReq_Sign() : base(PROTOCOL_TYPE)
 	{
 	}
 

@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class PtcC2GReq_TiliReceive : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x261;
+	public const uint PROTOCOL_TYPE = 0x261;
 	public System.UInt16 m_wTimeID;
-	public PtcC2GReq_TiliReceive() : base((uint)PROTOCOL_TYPE)
+	public PtcC2GReq_TiliReceive() : base(PROTOCOL_TYPE)
 	{
 		m_wTimeID = (System.UInt16)0;
 	}

@@ -50,7 +50,7 @@ public class PtcC2MAck_QueueEnterSceneConfirm : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_qwSceneID);
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_bAccepted);
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_bIsCrossServer);
@@ -59,7 +59,7 @@ public class PtcC2MAck_QueueEnterSceneConfirm : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_qwSceneID);
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_bAccepted);
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_bIsCrossServer);

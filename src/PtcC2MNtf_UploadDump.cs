@@ -5,10 +5,10 @@ using OBBENOR;
 /// </summary>
 public class PtcC2MNtf_UploadDump : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x189;
+	public const uint PROTOCOL_TYPE = 0x189;
 	public System.String m_strDumpInfo;
 	public System.String m_strBugInfo;
-	public PtcC2MNtf_UploadDump() : base((uint)PROTOCOL_TYPE)
+	public PtcC2MNtf_UploadDump() : base(PROTOCOL_TYPE)
 	{
 		// Both strings default to empty rather than null, and Clear restores the same values.
 		m_strDumpInfo = ((System.String)string.Empty);

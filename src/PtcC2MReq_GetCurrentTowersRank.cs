@@ -5,8 +5,8 @@ using OBBENOR;
 /// </summary>
 public class PtcC2MReq_GetCurrentTowersRank : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x299;
-	public PtcC2MReq_GetCurrentTowersRank() : base((uint)PROTOCOL_TYPE)
+	public const uint PROTOCOL_TYPE = 0x299;
+	public PtcC2MReq_GetCurrentTowersRank() : base(PROTOCOL_TYPE)
 	{
 	}
 

@@ -5,8 +5,8 @@ using OBBENOR;
 /// </summary>
 public class PtcC2MReq_GetFundSaleNumber : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x234;
-	public PtcC2MReq_GetFundSaleNumber() : base((uint)PROTOCOL_TYPE)
+	public const uint PROTOCOL_TYPE = 0x234;
+	public PtcC2MReq_GetFundSaleNumber() : base(PROTOCOL_TYPE)
 	{
 	}
 

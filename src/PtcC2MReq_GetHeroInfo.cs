@@ -5,10 +5,10 @@ using OBBENOR;
 /// </summary>
 public class PtcC2MReq_GetHeroInfo : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x2A5;
+	public const uint PROTOCOL_TYPE = 0x2A5;
 	public System.UInt64 m_qwAccountID;
 	public System.UInt32 m_dwHeroID;
-	public PtcC2MReq_GetHeroInfo() : base((uint)PROTOCOL_TYPE)
+	public PtcC2MReq_GetHeroInfo() : base(PROTOCOL_TYPE)
 	{
 		m_qwAccountID = (System.UInt64)0;
 		m_dwHeroID = (System.UInt32)0;

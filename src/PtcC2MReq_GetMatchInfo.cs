@@ -5,7 +5,7 @@ using OBBENOR;
 /// </summary>
 public class PtcC2MReq_GetMatchInfo : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 300;
+    public const uint PROTOCOL_TYPE = 300;
 
     public PtcC2MReq_GetMatchInfo()
         : base(300)

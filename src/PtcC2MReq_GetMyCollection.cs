@@ -11,7 +11,7 @@ using OBBENOR;
         /// This ID tells the receiver which class to decode into; it must stay unique and agree
         /// with the server.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 727;
+        public const uint PROTOCOL_TYPE = 727;
 
         public PtcC2MReq_GetMyCollection() : base(PROTOCOL_TYPE) { }
 

@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class PtcC2MReq_GetNationalWelfare : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x236;
+	public const uint PROTOCOL_TYPE = 0x236;
 	public System.UInt32 m_dwPeopleCount;
-	public PtcC2MReq_GetNationalWelfare() : base((uint)PROTOCOL_TYPE)
+	public PtcC2MReq_GetNationalWelfare() : base(PROTOCOL_TYPE)
 	{
 		m_dwPeopleCount = (System.UInt32)0;
 	}

@@ -5,8 +5,8 @@ using OBBENOR;
 /// </summary>
 public class PtcC2MReq_GetTianTiRank : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x266;
-	public PtcC2MReq_GetTianTiRank() : base((uint)PROTOCOL_TYPE)
+	public const uint PROTOCOL_TYPE = 0x266;
+	public PtcC2MReq_GetTianTiRank() : base(PROTOCOL_TYPE)
 	{
 	}
 

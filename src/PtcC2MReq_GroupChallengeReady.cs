@@ -10,7 +10,7 @@ using OBBENOR;
         /// <summary>
         /// Protocol ID that must match the server's handler for the ready toggle.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 442;
+        public const uint PROTOCOL_TYPE = 442;
         /// <summary>
         /// Sent as a single bool; false clears a readiness that was set earlier.
         /// </summary>

@@ -10,7 +10,7 @@ using OBBENOR;
         /// <summary>
         /// Protocol ID for the kick request; it must agree with the server's table.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 687;
+        public const uint PROTOCOL_TYPE = 687;
         /// <summary>
         /// The 64-bit ID of the member to kick. Zero is the default after construction and Clear.
         /// </summary>

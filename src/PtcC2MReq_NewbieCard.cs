@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class PtcC2MReq_NewbieCard : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x1FE;
+	public const uint PROTOCOL_TYPE = 0x1FE;
 	public System.String m_strCardID;
-	public PtcC2MReq_NewbieCard() : base((uint)PROTOCOL_TYPE)
+	public PtcC2MReq_NewbieCard() : base(PROTOCOL_TYPE)
 	{
 		m_strCardID = ((System.String)string.Empty);
 	}

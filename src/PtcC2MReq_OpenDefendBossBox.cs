@@ -10,7 +10,7 @@ using OBBENOR;
         /// <summary>
         /// Protocol ID for opening the box; the message carries no arguments.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 604;
+        public const uint PROTOCOL_TYPE = 604;
 
         public PtcC2MReq_OpenDefendBossBox() : base(PROTOCOL_TYPE) { }
 

@@ -41,14 +41,14 @@ public class PtcC2MReq_QueueCancel : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		cOctetsStream.Marshal(m_eQueueType);
 		return os;
 	}
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		cOctetsStream.UnMarshal(ref m_eQueueType);
 		return os;
 	}

@@ -11,7 +11,7 @@ using OBBENOR;
         /// Protocol ID for leaving the collection; no member ID is sent, so it always applies to
         /// the sender.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 679;
+        public const uint PROTOCOL_TYPE = 679;
 
         public PtcC2MReq_QuitCollection() : base(PROTOCOL_TYPE) { }
 

@@ -5,7 +5,7 @@ using OBBENOR;
 /// </summary>
 public class PtcC2MReq_ReadBattleInfo : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 471;
+    public const uint PROTOCOL_TYPE = 471;
 
     public PtcC2MReq_ReadBattleInfo()
         : base(471)

@@ -7,7 +7,7 @@ using OBBENOR;
 /// </summary>
 public class PtcC2MReq_SetArenaTeam : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 349;
+    public const uint PROTOCOL_TYPE = 349;
 
     public List<uint> m_oArenaTeam;
 

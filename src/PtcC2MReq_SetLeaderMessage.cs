@@ -10,7 +10,7 @@ using OBBENOR;
         /// <summary>
         /// Protocol ID for setting the leader message.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 439;
+        public const uint PROTOCOL_TYPE = 439;
         /// <summary>
         /// Starts as an empty string rather than null, so Marshal always gets a string to write.
         /// </summary>

@@ -10,7 +10,7 @@ using OBBENOR;
         /// <summary>
         /// Protocol ID for stopping matching; the body is empty.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 722;
+        public const uint PROTOCOL_TYPE = 722;
 
         public PtcC2MReq_StopKaiFengMatch() : base(PROTOCOL_TYPE) { }
 

@@ -10,7 +10,7 @@ using OBBENOR;
         /// <summary>
         /// Protocol ID for claiming a reward.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 526;
+        public const uint PROTOCOL_TYPE = 526;
         /// <summary>
         /// The kill count picks which reward tier is claimed; it has the same ushort width as
         /// KaiFengReward.m_wEnemyHeadCount.

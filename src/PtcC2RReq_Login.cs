@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class PtcC2RReq_Login : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0xCB;
+	public const uint PROTOCOL_TYPE = 0xCB;
 	public LoginArg m_oLoginArg;
-	public PtcC2RReq_Login() : base((uint)PROTOCOL_TYPE)
+	public PtcC2RReq_Login() : base(PROTOCOL_TYPE)
 	{
 		// Created here so Clear and UnMarshal can call into it.
 		m_oLoginArg = new LoginArg();

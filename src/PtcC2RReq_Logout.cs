@@ -5,8 +5,8 @@ using OBBENOR;
 /// </summary>
 public class PtcC2RReq_Logout : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x74;
-	public PtcC2RReq_Logout() : base((uint)PROTOCOL_TYPE)
+	public const uint PROTOCOL_TYPE = 0x74;
+	public PtcC2RReq_Logout() : base(PROTOCOL_TYPE)
 	{
 	}
 

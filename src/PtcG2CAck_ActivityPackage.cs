@@ -5,19 +5,19 @@ using OBBENOR;
 /// </summary>
 public class PtcG2CAck_ActivityPackage : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x315;
+	public const uint PROTOCOL_TYPE = 0x315;
 	public System.UInt16 m_wDay;
 	public ECliRetCode m_eErrCode;
-	public PtcG2CAck_ActivityPackage() : base((uint)PROTOCOL_TYPE)
+	public PtcG2CAck_ActivityPackage() : base(PROTOCOL_TYPE)
 	{
 		m_wDay = (System.UInt16)0;
-		m_eErrCode = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eErrCode = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public void Clear()
 	{
 		m_wDay = (System.UInt16)0;
-		m_eErrCode = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eErrCode = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public System.Boolean IsCanCache()

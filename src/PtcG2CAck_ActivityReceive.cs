@@ -5,22 +5,22 @@ using OBBENOR;
 /// </summary>
 public class PtcG2CAck_ActivityReceive : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x1C7;
+	public const uint PROTOCOL_TYPE = 0x1C7;
 	public System.UInt16 m_wDay;
 	public System.Boolean m_bIsCharge;
 	public ECliRetCode m_eResult;
-	public PtcG2CAck_ActivityReceive() : base((uint)PROTOCOL_TYPE)
+	public PtcG2CAck_ActivityReceive() : base(PROTOCOL_TYPE)
 	{
 		m_wDay = (System.UInt16)0;
 		m_bIsCharge = (System.Boolean)false;
-		m_eResult = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eResult = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public void Clear()
 	{
 		m_wDay = (System.UInt16)0;
 		m_bIsCharge = (System.Boolean)false;
-		m_eResult = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eResult = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public System.Boolean IsCanCache()

@@ -5,10 +5,10 @@ using OBBENOR;
 /// </summary>
 public class PtcG2CAck_AddChargeTiLi : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x291;
+	public const uint PROTOCOL_TYPE = 0x291;
 	public System.UInt32 m_dwAddChargeTiLi;
 	public System.UInt32 m_dwYuanBao;
-	public PtcG2CAck_AddChargeTiLi() : base((uint)PROTOCOL_TYPE)
+	public PtcG2CAck_AddChargeTiLi() : base(PROTOCOL_TYPE)
 	{
 		m_dwAddChargeTiLi = (System.UInt32)0;
 		m_dwYuanBao = (System.UInt32)0;

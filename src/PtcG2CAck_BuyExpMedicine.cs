@@ -5,16 +5,16 @@ using OBBENOR;
 /// </summary>
 public class PtcG2CAck_BuyExpMedicine : CProtocol
 {
-	public const uint PROTOCOL_TYPE = (uint)0x1D0;
+	public const uint PROTOCOL_TYPE = 0x1D0;
 	public ECliRetCode m_eErrCode;
-	public PtcG2CAck_BuyExpMedicine() : base((uint)PROTOCOL_TYPE)
+	public PtcG2CAck_BuyExpMedicine() : base(PROTOCOL_TYPE)
 	{
-		m_eErrCode = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eErrCode = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public void Clear()
 	{
-		m_eErrCode = ((ECliRetCode)ECliRetCode.ECRC_SUCCESS);
+		m_eErrCode = ECliRetCode.ECRC_SUCCESS;
 	}
 
 	override public System.Boolean IsCanCache()

@@ -7,7 +7,7 @@ using GameCore;
 /// </summary>
 public class PtcG2CAck_CancelShowBonus : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 468;
+    public const uint PROTOCOL_TYPE = 468;
 
     public PtcG2CAck_CancelShowBonus()
         : base(468)

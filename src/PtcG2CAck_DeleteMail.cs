@@ -46,7 +46,7 @@ public class PtcG2CAck_DeleteMail : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_dwMailID);
 		cOctetsStream.Marshal(m_eErrCode);
 		return os;
@@ -54,7 +54,7 @@ public class PtcG2CAck_DeleteMail : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_dwMailID);
 		cOctetsStream.UnMarshal(ref m_eErrCode);
 		return os;

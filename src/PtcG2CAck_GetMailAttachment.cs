@@ -42,7 +42,7 @@ public class PtcG2CAck_GetMailAttachment : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream os2 = (COctetsStream)(object)os;
+		COctetsStream os2 = (COctetsStream)os;
 		os2.Marshal(m_oMailIDList);
 		os2.Marshal(m_eErrCode);
 		return os;
@@ -50,7 +50,7 @@ public class PtcG2CAck_GetMailAttachment : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		cOctetsStream.UnMarshal(m_oMailIDList);
 		cOctetsStream.UnMarshal(ref m_eErrCode);
 		return os;

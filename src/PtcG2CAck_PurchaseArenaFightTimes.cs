@@ -7,7 +7,7 @@ using GameCore;
 /// </summary>
 public class PtcG2CAck_PurchaseArenaFightTimes : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 304;
+    public const uint PROTOCOL_TYPE = 304;
 
     public ECliRetCode m_eErrCode;             // 错误码：0，成功，非0，失败
 

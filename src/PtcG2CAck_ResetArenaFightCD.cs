@@ -6,7 +6,7 @@ using GameCore;
 /// </summary>
 public class PtcG2CAck_ResetArenaFightCD : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 307;
+    public const uint PROTOCOL_TYPE = 307;
 
     public ECliRetCode m_eErrCode;             // 错误码：0,成功， 非0 ，失败
 

@@ -11,7 +11,7 @@ using GameCore;
         /// <summary>
         /// Server notice carrying the current and the lifetime-spent guild contribution.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 414;
+        public const uint PROTOCOL_TYPE = 414;
         public uint m_dwContributionValue; // ?会??
         /// <summary>
         /// A running total of contribution spent, kept separately from the current balance.

@@ -7,7 +7,7 @@ using GameCore;
 public class PtcG2CNtf_BattleDrops : OBBENOR.CProtocol
 {
 
-    public PtcG2CNtf_BattleDrops() : base(((uint)(PROTOCOL_TYPE)))
+    public PtcG2CNtf_BattleDrops() : base(PROTOCOL_TYPE)
     {
         m_wMapID = 0;
         m_oDrops = new BattleDropInfo();

@@ -8,7 +8,7 @@ using GameCore;
 public class PtcG2CNtf_DebugPosition : OBBENOR.CProtocol
 {
 
-    public PtcG2CNtf_DebugPosition() : base(((uint)(PROTOCOL_TYPE)))
+    public PtcG2CNtf_DebugPosition() : base(PROTOCOL_TYPE)
     {
         m_oPositionInfo = new PositionInfo();
     }

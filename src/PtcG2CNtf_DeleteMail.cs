@@ -37,14 +37,14 @@ public class PtcG2CNtf_DeleteMail : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream os2 = (COctetsStream)(object)os;
+		COctetsStream os2 = (COctetsStream)os;
 		os2.Marshal(m_oMailIDList);
 		return os;
 	}
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		cOctetsStream.UnMarshal(m_oMailIDList);
 		return os;
 	}

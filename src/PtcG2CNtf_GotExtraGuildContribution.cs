@@ -11,7 +11,7 @@ using GameCore;
         /// <summary>
         /// Notice with no payload; its arrival alone signals the extra contribution.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 819;
+        public const uint PROTOCOL_TYPE = 819;
 
         public PtcG2CNtf_GotExtraGuildContribution() : base(PROTOCOL_TYPE) { }
 

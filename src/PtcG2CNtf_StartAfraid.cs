@@ -7,7 +7,7 @@ using GameCore;
 public class PtcG2CNtf_StartAfraid : OBBENOR.CProtocol
 {
 
-    public PtcG2CNtf_StartAfraid() : base(((uint)(PROTOCOL_TYPE)))
+    public PtcG2CNtf_StartAfraid() : base(PROTOCOL_TYPE)
     {
         m_dwUnitID = 0;
         m_oCurPos = new PositionInfo();

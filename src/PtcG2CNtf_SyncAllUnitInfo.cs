@@ -82,11 +82,11 @@ public class PtcG2CNtf_SyncAllUnitInfo : CProtocol {
 			CUnit pUnit = oUnitFactory.GetUnit(pUnitInfo.m_dwUnitID);
 			if(pUnit != null) 
 			{			
-				LearnedSkill pLearnedSkill = pUnit.GetComponent((EUnitComponentType)EUnitComponentType.LearnedSkill) as LearnedSkill;
+				LearnedSkill pLearnedSkill = pUnit.GetComponent(EUnitComponentType.LearnedSkill) as LearnedSkill;
 				// The initial SP from the map config is applied once per unit, guarded by
 				// canInitSP, and never on the home map or when the value is 0. This dereferences
 				// oScene without the null check used above.
-				if (pUnit.canInitSP && pLearnedSkill != null && (EMapType)oScene.MapCfg.MapType != EMapType.EMT_HOME && oScene.MapCfg.m_dwInitSP > 0)//将ini表中的initsp大于0的地图设置为玩家的初始内力
+				if (pUnit.canInitSP && pLearnedSkill != null && oScene.MapCfg.MapType != EMapType.EMT_HOME && oScene.MapCfg.m_dwInitSP > 0)//将ini表中的initsp大于0的地图设置为玩家的初始内力
 				{
 					pUnit.canInitSP = false;
 					pLearnedSkill.ResetSkillSP(oScene.MapCfg.m_dwInitSP);
@@ -101,8 +101,8 @@ public class PtcG2CNtf_SyncAllUnitInfo : CProtocol {
 				}
 			} else {
 				pUnit = oUnitFactory.CreateUnit(pUnitInfo);
-				LearnedSkill pLearnedSkill = pUnit.GetComponent((EUnitComponentType)EUnitComponentType.LearnedSkill) as LearnedSkill;
-				if (pUnit.canInitSP && pLearnedSkill != null && (EMapType)oScene.MapCfg.MapType != EMapType.EMT_HOME && oScene.MapCfg.m_dwInitSP > 0)
+				LearnedSkill pLearnedSkill = pUnit.GetComponent(EUnitComponentType.LearnedSkill) as LearnedSkill;
+				if (pUnit.canInitSP && pLearnedSkill != null && oScene.MapCfg.MapType != EMapType.EMT_HOME && oScene.MapCfg.m_dwInitSP > 0)
 				{
 					pUnit.canInitSP = false;
 					pLearnedSkill.ResetSkillSP(oScene.MapCfg.m_dwInitSP);

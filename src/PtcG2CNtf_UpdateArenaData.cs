@@ -7,7 +7,7 @@ using GameCore;
 /// </summary>
 public class PtcG2CNtf_UpdateArenaData : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 305;
+    public const uint PROTOCOL_TYPE = 305;
 
     public uint m_dwArenaFightTimes;           // 竞技挑战剩余次数
 	public uint m_dwLastFightTime;             // 最近一次竞技时间

@@ -6,7 +6,7 @@ using GameCore;
 /// </summary>
 public class PtcG2CNtf_UpdateBonusYuanbao : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 365;
+    public const uint PROTOCOL_TYPE = 365;
 
     public ulong m_qwBonusYuanbao;         // 当前奖励元宝
 

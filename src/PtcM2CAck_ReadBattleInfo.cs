@@ -6,7 +6,7 @@ using GameCore;
 /// </summary>
 public class PtcM2CAck_ReadBattleInfo : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 472;
+    public const uint PROTOCOL_TYPE = 472;
 
     public PtcM2CAck_ReadBattleInfo()
         : base(472)

@@ -7,7 +7,7 @@ using GameCore;
 /// </summary>
 public class PtcM2CAck_SetArenaTeam : CProtocol
 {
-    public new const uint PROTOCOL_TYPE = 350;
+    public const uint PROTOCOL_TYPE = 350;
 
     public List<uint> m_oArenaTeam;
 

@@ -41,7 +41,7 @@ public class PtcM2CNtf_AddMail : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		// The mail body comes before m_dwMaxMailID, and UnMarshal must read them in the same
 		// order.
 		cOctetsStream.Marshal((OBBENOR.CData)m_oNewMail);
@@ -51,7 +51,7 @@ public class PtcM2CNtf_AddMail : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		cOctetsStream.UnMarshal((OBBENOR.CData)m_oNewMail);
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_dwMaxMailID);
 		return os;

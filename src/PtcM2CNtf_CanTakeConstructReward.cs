@@ -11,7 +11,7 @@ using GameCore;
         /// <summary>
         /// Protocol ID for the construct-reward notice; it carries no fields.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 627;
+        public const uint PROTOCOL_TYPE = 627;
 
         public PtcM2CNtf_CanTakeConstructReward() : base(PROTOCOL_TYPE) { }
 

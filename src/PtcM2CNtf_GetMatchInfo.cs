@@ -9,7 +9,7 @@ using GameCore;
 public class PtcM2CNtf_GetMatchInfo : OBBENOR.CProtocol
 {
 
-    public PtcM2CNtf_GetMatchInfo() : base(((uint)(PROTOCOL_TYPE)))
+    public PtcM2CNtf_GetMatchInfo() : base(PROTOCOL_TYPE)
     {
         m_oMatchedPlayers = new List<RankInfo>();
     }

@@ -11,7 +11,7 @@ using GameCore;
         /// <summary>
         /// Notice carrying one guild applicant.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 643;
+        public const uint PROTOCOL_TYPE = 643;
         public GuildApplierData m_oApplier; // 工会申???据
         
         public PtcM2CNtf_GuildApplierData() : base(PROTOCOL_TYPE)

@@ -45,7 +45,7 @@ public class PtcM2CNtf_GuildRequeue : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_dwQueueID);
 		// The uint uses the interface overload and the enum uses the COctetsStream one. UnMarshal
 		// mirrors both in the same order.
@@ -55,7 +55,7 @@ public class PtcM2CNtf_GuildRequeue : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_dwQueueID);
 		cOctetsStream.UnMarshal(ref m_eResult);
 		return os;

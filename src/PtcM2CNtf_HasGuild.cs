@@ -11,7 +11,7 @@ using GameCore;
         /// <summary>
         /// Protocol ID for the notice that says whether the player has a guild.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 403;
+        public const uint PROTOCOL_TYPE = 403;
         public bool m_bHasGuild; // 是否有工会
         
         public PtcM2CNtf_HasGuild() : base(PROTOCOL_TYPE)

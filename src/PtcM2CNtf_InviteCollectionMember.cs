@@ -11,7 +11,7 @@ using GameCore;
         /// <summary>
         /// Protocol ID for an invitation to a collection.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 685;
+        public const uint PROTOCOL_TYPE = 685;
         /// <summary>
         /// The ID of the collection the invitation refers to.
         /// </summary>

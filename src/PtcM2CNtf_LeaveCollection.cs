@@ -11,7 +11,7 @@ using GameCore;
         /// <summary>
         /// Protocol ID for leaving a collection; there is no body.
         /// </summary>
-        public new const uint PROTOCOL_TYPE = 683;
+        public const uint PROTOCOL_TYPE = 683;
 
         public PtcM2CNtf_LeaveCollection() : base(PROTOCOL_TYPE) { }
 

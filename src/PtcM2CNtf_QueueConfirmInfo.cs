@@ -56,7 +56,7 @@ public class PtcM2CNtf_QueueConfirmInfo : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_dwQueueID);
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_qwSceneID);
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_dwConfirmRoleCount);
@@ -66,7 +66,7 @@ public class PtcM2CNtf_QueueConfirmInfo : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_dwQueueID);
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_qwSceneID);
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_dwConfirmRoleCount);

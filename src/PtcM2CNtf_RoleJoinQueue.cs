@@ -58,7 +58,7 @@ public class PtcM2CNtf_RoleJoinQueue : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_qwApplyRoleID);
 		((OBBENOR.IOctetsStream)cOctetsStream).Marshal(m_dwQueueID);
 		// The three enums use COctetsStream's own overloads. This order is the wire order, and
@@ -71,7 +71,7 @@ public class PtcM2CNtf_RoleJoinQueue : OBBENOR.CProtocol
 
 	public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
 	{
-		COctetsStream cOctetsStream = (COctetsStream)(object)os;
+		COctetsStream cOctetsStream = (COctetsStream)os;
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_qwApplyRoleID);
 		((OBBENOR.IOctetsStream)cOctetsStream).UnMarshal(ref m_dwQueueID);
 		cOctetsStream.UnMarshal(ref m_eQueueItemType);

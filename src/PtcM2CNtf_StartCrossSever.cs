@@ -38,7 +38,7 @@ public class PtcM2CNtf_StartCrossSever : CProtocol
 	public override CData Clone()
 	{
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = (CData)CreateData();
+		CData pReturnValue = CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;

@@ -7,7 +7,7 @@ using GameCore;
 public class PtcM2CNtf_UpdateArenaRankInfo : OBBENOR.CProtocol
 {
 
-    public PtcM2CNtf_UpdateArenaRankInfo() : base(((uint)(PROTOCOL_TYPE)))
+    public PtcM2CNtf_UpdateArenaRankInfo() : base(PROTOCOL_TYPE)
     {
         m_oArenaData = new ArenaDBData();
     }

@@ -10,7 +10,7 @@ public class RpcC2GReq_GetDefendKaiFengInfo : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 693;
 
-    public RpcC2GReq_GetDefendKaiFengInfo() : base((UInt32)RpcC2GReq_GetDefendKaiFengInfo.PROTOCOL_TYPE, new GetDefendKaiFengInfoArg(), new GetDefendKaiFengInfoRes()) { }
+    public RpcC2GReq_GetDefendKaiFengInfo() : base(RpcC2GReq_GetDefendKaiFengInfo.PROTOCOL_TYPE, new GetDefendKaiFengInfoArg(), new GetDefendKaiFengInfoRes()) { }
 
     /// <summary>
     /// Milliseconds, shared by every instance because it is static.

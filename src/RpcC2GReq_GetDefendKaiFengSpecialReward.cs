@@ -9,7 +9,7 @@ public class RpcC2GReq_GetDefendKaiFengSpecialReward : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 692;
 
-    public RpcC2GReq_GetDefendKaiFengSpecialReward() : base((UInt32)RpcC2GReq_GetDefendKaiFengSpecialReward.PROTOCOL_TYPE, new GetDefendKaiFengSpecialRewardArg(), new GetDefendKaiFengSpecialRewardRes()) { }
+    public RpcC2GReq_GetDefendKaiFengSpecialReward() : base(RpcC2GReq_GetDefendKaiFengSpecialReward.PROTOCOL_TYPE, new GetDefendKaiFengSpecialRewardArg(), new GetDefendKaiFengSpecialRewardRes()) { }
 
     /// <summary>
     /// Static, so changing it affects every pending and future call of this type.

@@ -9,7 +9,7 @@ public class RpcC2GReq_GetGuildBossHeroList : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 748;
 
-    public RpcC2GReq_GetGuildBossHeroList() : base((UInt32)RpcC2GReq_GetGuildBossHeroList.PROTOCOL_TYPE, new GetGuildBossHeroListArg(), new GetGuildBossHeroListRes()) { }
+    public RpcC2GReq_GetGuildBossHeroList() : base(RpcC2GReq_GetGuildBossHeroList.PROTOCOL_TYPE, new GetGuildBossHeroListArg(), new GetGuildBossHeroListRes()) { }
 
     /// <summary>
     /// Milliseconds; 30000 is thirty seconds.

@@ -9,7 +9,7 @@ public class RpcC2GReq_GetOnlineRewards : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 704;
 
-    public RpcC2GReq_GetOnlineRewards() : base((UInt32)RpcC2GReq_GetOnlineRewards.PROTOCOL_TYPE, new GetOnlineRewardsArg(), new GetOnlineRewardsRes()) { }
+    public RpcC2GReq_GetOnlineRewards() : base(RpcC2GReq_GetOnlineRewards.PROTOCOL_TYPE, new GetOnlineRewardsArg(), new GetOnlineRewardsRes()) { }
 
     static public UInt32 sm_dwTimeout = 10000;
 

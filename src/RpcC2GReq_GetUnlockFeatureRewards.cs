@@ -9,7 +9,7 @@ public class RpcC2GReq_GetUnlockFeatureRewards : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 820;
 
-    public RpcC2GReq_GetUnlockFeatureRewards() : base((UInt32)RpcC2GReq_GetUnlockFeatureRewards.PROTOCOL_TYPE, new GetUnlockFeatureRewardsArg(), new GetUnlockFeatureRewardsRes()) { }
+    public RpcC2GReq_GetUnlockFeatureRewards() : base(RpcC2GReq_GetUnlockFeatureRewards.PROTOCOL_TYPE, new GetUnlockFeatureRewardsArg(), new GetUnlockFeatureRewardsRes()) { }
 
     static public UInt32 sm_dwTimeout = 10000;
 

@@ -9,7 +9,7 @@ public class RpcC2GReq_HeroEvolution : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 214;
 
-    public RpcC2GReq_HeroEvolution() : base((UInt32)RpcC2GReq_HeroEvolution.PROTOCOL_TYPE, new HeroEvolutionReqArg(), new HeroEvolutionReqRes()) { }
+    public RpcC2GReq_HeroEvolution() : base(RpcC2GReq_HeroEvolution.PROTOCOL_TYPE, new HeroEvolutionReqArg(), new HeroEvolutionReqRes()) { }
 
     static public UInt32 sm_dwTimeout = 5000;
 

@@ -9,7 +9,7 @@ public class RpcC2GReq_HeroLevelup : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 211;
 
-    public RpcC2GReq_HeroLevelup() : base((UInt32)RpcC2GReq_HeroLevelup.PROTOCOL_TYPE, new HeroLevelupReqArg(), new HeroLevelupReqRes()) { }
+    public RpcC2GReq_HeroLevelup() : base(RpcC2GReq_HeroLevelup.PROTOCOL_TYPE, new HeroLevelupReqArg(), new HeroLevelupReqRes()) { }
 
     static public UInt32 sm_dwTimeout = 5000;
 

@@ -10,7 +10,7 @@ public class RpcC2GReq_ItemBag : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 204;
 
-    public RpcC2GReq_ItemBag() : base((UInt32)RpcC2GReq_ItemBag.PROTOCOL_TYPE, new ItemReqArg(), new ItemReqRes()) { }
+    public RpcC2GReq_ItemBag() : base(RpcC2GReq_ItemBag.PROTOCOL_TYPE, new ItemReqArg(), new ItemReqRes()) { }
 
     static public UInt32 sm_dwTimeout = 5000;
 

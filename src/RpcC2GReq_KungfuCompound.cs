@@ -9,7 +9,7 @@ public class RpcC2GReq_KungfuCompound : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 210;
 
-    public RpcC2GReq_KungfuCompound() : base((UInt32)RpcC2GReq_KungfuCompound.PROTOCOL_TYPE, new KungfuCompoundReqArg(), new KungfuCompoundReqRes()) { }
+    public RpcC2GReq_KungfuCompound() : base(RpcC2GReq_KungfuCompound.PROTOCOL_TYPE, new KungfuCompoundReqArg(), new KungfuCompoundReqRes()) { }
 
     static public UInt32 sm_dwTimeout = 5000;
 

@@ -9,7 +9,7 @@ public class RpcC2GReq_KungfuLevelup : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 209;
 
-    public RpcC2GReq_KungfuLevelup() : base((UInt32)RpcC2GReq_KungfuLevelup.PROTOCOL_TYPE, new KungfuLevelupReqArg(), new KungfuLevelupReqRes()) { }
+    public RpcC2GReq_KungfuLevelup() : base(RpcC2GReq_KungfuLevelup.PROTOCOL_TYPE, new KungfuLevelupReqArg(), new KungfuLevelupReqRes()) { }
 
     static public UInt32 sm_dwTimeout = 5000;
 

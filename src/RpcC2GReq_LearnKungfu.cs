@@ -9,7 +9,7 @@ public class RpcC2GReq_LearnKungfu : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 208;
 
-    public RpcC2GReq_LearnKungfu() : base((UInt32)RpcC2GReq_LearnKungfu.PROTOCOL_TYPE, new LearnKungfuReqArg(), new LearnKungfuReqRes()) { }
+    public RpcC2GReq_LearnKungfu() : base(RpcC2GReq_LearnKungfu.PROTOCOL_TYPE, new LearnKungfuReqArg(), new LearnKungfuReqRes()) { }
 
     static public UInt32 sm_dwTimeout = 5000;
 

@@ -9,7 +9,7 @@ public class RpcC2GReq_MeridianUp : CRpc
 {
     public const UInt32 PROTOCOL_TYPE = 420;
 
-    public RpcC2GReq_MeridianUp() : base((UInt32)RpcC2GReq_MeridianUp.PROTOCOL_TYPE, new MeridianUpReqArg(), new MeridianUpReqRes()) { }
+    public RpcC2GReq_MeridianUp() : base(RpcC2GReq_MeridianUp.PROTOCOL_TYPE, new MeridianUpReqArg(), new MeridianUpReqRes()) { }
 
     static public UInt32 sm_dwTimeout = 5000;
 

@@ -6,9 +6,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_BlockChannel : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 313;
+    public const uint PROTOCOL_TYPE = 313;
 
-	public RpcC2MReq_BlockChannel() :base((uint)PROTOCOL_TYPE ,new BlockChannelArg() ,new ChannelBlockInfo())
+	public RpcC2MReq_BlockChannel() :base(PROTOCOL_TYPE ,new BlockChannelArg() ,new ChannelBlockInfo())
 	{	
 	}
 

@@ -6,9 +6,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_BlockVoice : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 314;
+    public const uint PROTOCOL_TYPE = 314;
 
-	public RpcC2MReq_BlockVoice() :base((uint)PROTOCOL_TYPE ,new BlockVoiceArg() ,new ChannelBlockInfo())
+	public RpcC2MReq_BlockVoice() :base(PROTOCOL_TYPE ,new BlockVoiceArg() ,new ChannelBlockInfo())
 	{	
 	}
 

@@ -6,9 +6,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_ChangeGuildMemberTitle : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 384;
+    public const uint PROTOCOL_TYPE = 384;
 
-	public RpcC2MReq_ChangeGuildMemberTitle() :base((uint)PROTOCOL_TYPE ,new ChangeGuildMemberTitleArg() ,new ChangeGuildMemberTitleRes())
+	public RpcC2MReq_ChangeGuildMemberTitle() :base(PROTOCOL_TYPE ,new ChangeGuildMemberTitleArg() ,new ChangeGuildMemberTitleRes())
 	{	
 	}
 

@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_ChangeGuildNotice : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 390;
+    public const uint PROTOCOL_TYPE = 390;
 
-	public RpcC2MReq_ChangeGuildNotice() :base((uint)PROTOCOL_TYPE ,new ChangeGuildNoticeArg() ,new ChangeGuildNoticeRes())
+	public RpcC2MReq_ChangeGuildNotice() :base(PROTOCOL_TYPE ,new ChangeGuildNoticeArg() ,new ChangeGuildNoticeRes())
 	{	
 	}
 

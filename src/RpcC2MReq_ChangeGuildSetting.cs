@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_ChangeGuildSetting : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 387;
+    public const uint PROTOCOL_TYPE = 387;
 
-	public RpcC2MReq_ChangeGuildSetting() :base((uint)PROTOCOL_TYPE ,new ChangeGuildSettingArg() ,new ChangeGuildSettingRes())
+	public RpcC2MReq_ChangeGuildSetting() :base(PROTOCOL_TYPE ,new ChangeGuildSettingArg() ,new ChangeGuildSettingRes())
 	{	
 	}
 

@@ -6,9 +6,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_CreateCollection : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 688;
+    public const uint PROTOCOL_TYPE = 688;
 
-	public RpcC2MReq_CreateCollection() :base((uint)PROTOCOL_TYPE ,new CreateCollectionArg() ,new CreateCollectionRes())
+	public RpcC2MReq_CreateCollection() :base(PROTOCOL_TYPE ,new CreateCollectionArg() ,new CreateCollectionRes())
 	{	
 	}
 

@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_CreateGroup : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 575;
+    public const uint PROTOCOL_TYPE = 575;
 
-	public RpcC2MReq_CreateGroup() :base((uint)PROTOCOL_TYPE ,new CreateGroupArg() ,new CreateGroupRes())
+	public RpcC2MReq_CreateGroup() :base(PROTOCOL_TYPE ,new CreateGroupArg() ,new CreateGroupRes())
 	{	
 	}
 

@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_CreateGuild : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 315;
+    public const uint PROTOCOL_TYPE = 315;
 
-	public RpcC2MReq_CreateGuild() :base((uint)PROTOCOL_TYPE ,new CreateGuildArg() ,new CreateGuildRes())
+	public RpcC2MReq_CreateGuild() :base(PROTOCOL_TYPE ,new CreateGuildArg() ,new CreateGuildRes())
 	{	
 	}
 

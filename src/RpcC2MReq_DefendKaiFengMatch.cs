@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_DefendKaiFengMatch : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 682;
+    public const uint PROTOCOL_TYPE = 682;
 
-	public RpcC2MReq_DefendKaiFengMatch() :base((uint)PROTOCOL_TYPE ,new DefendKaiFengMatchArg() ,new DefendKaiFengMatchRes())
+	public RpcC2MReq_DefendKaiFengMatch() :base(PROTOCOL_TYPE ,new DefendKaiFengMatchArg() ,new DefendKaiFengMatchRes())
 	{	
 	}
 

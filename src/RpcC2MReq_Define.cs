@@ -6,9 +6,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_Define : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 725;
+    public const uint PROTOCOL_TYPE = 725;
 
-	public RpcC2MReq_Define() :base((uint)PROTOCOL_TYPE ,new DefineArg() ,new DefineRes())
+	public RpcC2MReq_Define() :base(PROTOCOL_TYPE ,new DefineArg() ,new DefineRes())
 	{	
 	}
 

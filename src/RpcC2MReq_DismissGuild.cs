@@ -6,9 +6,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_DismissGuild : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 386;
+    public const uint PROTOCOL_TYPE = 386;
 
-	public RpcC2MReq_DismissGuild() :base((uint)PROTOCOL_TYPE ,new DismissGuildArg() ,new DismissGuildRes())
+	public RpcC2MReq_DismissGuild() :base(PROTOCOL_TYPE ,new DismissGuildArg() ,new DismissGuildRes())
 	{	
 	}
 

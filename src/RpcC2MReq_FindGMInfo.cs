@@ -10,9 +10,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_FindGMInfo : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 224;
+    public const uint PROTOCOL_TYPE = 224;
 
-	public RpcC2MReq_FindGMInfo() :base((uint)PROTOCOL_TYPE ,new FindGMInfoArg() ,new FindGMInfoRes())
+	public RpcC2MReq_FindGMInfo() :base(PROTOCOL_TYPE ,new FindGMInfoArg() ,new FindGMInfoRes())
 	{	
 	}
 

@@ -5,9 +5,9 @@ using OBBENOR;
 /// </summary>
 public class RpcC2MReq_ForbidTalk : CRpc
 {
-    public new const uint PROTOCOL_TYPE = 699;
+    public const uint PROTOCOL_TYPE = 699;
 
-	public RpcC2MReq_ForbidTalk() :base((uint)PROTOCOL_TYPE ,new ForbidTalkArg() ,new ForbidTalkRes())
+	public RpcC2MReq_ForbidTalk() :base(PROTOCOL_TYPE ,new ForbidTalkArg() ,new ForbidTalkRes())
 	{	
 	}
 

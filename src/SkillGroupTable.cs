@@ -202,7 +202,7 @@ public class SkillGroupTable
             // marked loaded, so later lookups do not retry the read.
             if (stringTempValue == string.Empty && j == 0)
             {
-            	CLogProcessor.Instance().LOG_INF("SkillGroupTable::Load, Column name 'GroupID' is empty in Row {0}!", (int)(j+3));
+            	CLogProcessor.Instance().LOG_INF("SkillGroupTable::Load, Column name 'GroupID' is empty in Row {0}!", j+3);
                 m_bRealLoad = true;
                 return true;
             }
@@ -217,7 +217,7 @@ public class SkillGroupTable
                 // group fails the whole load.
                 if (_GetSkillGroupConf(keyValue) != null)
                 {
-                    CLogProcessor.Instance().LOG_CRI("SkillGroupTable::Load, Error in line {0}, Key '{1}' already exists!", (int)(j+3), keyValue);
+                    CLogProcessor.Instance().LOG_CRI("SkillGroupTable::Load, Error in line {0}, Key '{1}' already exists!", j+3, keyValue);
                     return false;
                 }
 
@@ -231,7 +231,7 @@ public class SkillGroupTable
                 
                 if (StringUtility.ToArray(stringTempValue, '|', pOneConfig.m_oSkillIDs) == false)
                 {
-                    CLogProcessor.Instance().LOG_CRI("SkillGroupTable::Load, Column name 'SkillIDs' is error in Row {0}!", (int)(j+3));
+                    CLogProcessor.Instance().LOG_CRI("SkillGroupTable::Load, Column name 'SkillIDs' is error in Row {0}!", j+3);
                     return false;
                 }
             
@@ -240,7 +240,7 @@ public class SkillGroupTable
                 
                 if (StringUtility.ToArray(stringTempValue, '|', pOneConfig.m_oBuffIDs) == false)
                 {
-                    CLogProcessor.Instance().LOG_CRI("SkillGroupTable::Load, Column name 'BuffIDs' is error in Row {0}!", (int)(j+3));
+                    CLogProcessor.Instance().LOG_CRI("SkillGroupTable::Load, Column name 'BuffIDs' is error in Row {0}!", j+3);
                     return false;
                 }
             
@@ -255,7 +255,7 @@ public class SkillGroupTable
                 
                 if (StringUtility.ToArray(stringTempValue, '|', pOneConfig.m_oStrengthenID) == false)
                 {
-                    CLogProcessor.Instance().LOG_CRI("SkillGroupTable::Load, Column name 'StrengthenID' is error in Row {0}!", (int)(j+3));
+                    CLogProcessor.Instance().LOG_CRI("SkillGroupTable::Load, Column name 'StrengthenID' is error in Row {0}!", j+3);
                     return false;
                 }
             

@@ -336,7 +336,7 @@ public class SystemBuyCostTable
             }
             else
             {
-                nFacilityCountPerFileAvg = (UInt32)m_oMapCfg.Count / (UInt32)FileCount + 1;
+                nFacilityCountPerFileAvg = (UInt32)m_oMapCfg.Count / FileCount + 1;
             }
 
             COctetsStream FileData = new COctetsStream();

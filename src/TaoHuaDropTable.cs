@@ -543,7 +543,7 @@ public class TaoHuaDropTable
 				TableAbstractData pTableAbstractData = new TableAbstractData();
 				os.UnMarshal(ref key);
 				os.UnMarshal(pTableAbstractData);
-				pTableAbstract.m_oMapKey2TableAbstractData.Add((int)key, pTableAbstractData);
+				pTableAbstract.m_oMapKey2TableAbstractData.Add(key, pTableAbstractData);
 			}
 			os.PopFrontCompactUint32(ref nCount);
 			for (uint i = 0; i < nCount; ++i) {

@@ -136,9 +136,9 @@ public class TaoHuaFightingGradeTable
                 }
                 try
                 {
-                    ((COctetsStream)stm).UnMarshal(m_oMapKey2Line);
-                    ((COctetsStream)stm).UnMarshal(m_oMapLine2Key);
-                    ((COctetsStream)stm).UnMarshal(m_oMapCfg);
+                    stm.UnMarshal(m_oMapKey2Line);
+                    stm.UnMarshal(m_oMapLine2Key);
+                    stm.UnMarshal(m_oMapCfg);
                 }
                 catch (Exception e)
                 {
@@ -286,9 +286,9 @@ public class TaoHuaFightingGradeTable
         if (FileCount == 1)
         {
             COctetsStream stm = new COctetsStream();
-            ((COctetsStream)stm).Marshal(this.m_oMapKey2Line);
-            ((COctetsStream)stm).Marshal(this.m_oMapLine2Key);
-            ((COctetsStream)stm).Marshal(this.m_oMapCfg);
+            stm.Marshal(this.m_oMapKey2Line);
+            stm.Marshal(this.m_oMapLine2Key);
+            stm.Marshal(this.m_oMapCfg);
             
             // Output names append ".bytes" to the real file name, so a text table "x.txt" becomes
             // "x.txt.bytes" and split files "x.txt1.bytes", "x.txt2.bytes" and so on.
@@ -306,11 +306,11 @@ public class TaoHuaFightingGradeTable
             // 4, 4 and 2.
             if (this.m_oMapCfg.Count % (Int64)FileCount == 0)
             {
-                basePara = (UInt32)this.m_oMapCfg.Count / (UInt32)FileCount;
+                basePara = (UInt32)this.m_oMapCfg.Count / FileCount;
             }
             else
             {
-                basePara = (UInt32)this.m_oMapCfg.Count / (UInt32)FileCount + 1;
+                basePara = (UInt32)this.m_oMapCfg.Count / FileCount + 1;
             }
             COctetsStream stm = new COctetsStream();
             // Split file indexes start at 1, because _ReadLoadByFileIndex treats index 0 as

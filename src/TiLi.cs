@@ -39,7 +39,7 @@ public class TiLi : CData {
 	public override CData Clone()
 	{
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = (CData)CreateData();
+		CData pReturnValue = CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;
@@ -107,7 +107,7 @@ public class TiLiTableCfg : CData {
 	public override CData Clone()
 	{
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = (CData)CreateData();
+		CData pReturnValue = CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;

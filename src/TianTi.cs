@@ -60,7 +60,7 @@ public class TianTiSeasonInfo : CData
 	public override CData Clone()
 	{
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = (CData)CreateData();
+		CData pReturnValue = CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;
@@ -132,7 +132,7 @@ public class TianTiTopAccountArg : CData
 	public override CData Clone()
 	{
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = (CData)CreateData();
+		CData pReturnValue = CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;
@@ -181,7 +181,7 @@ public class TianTiTopAccountRes : CData
 	public override CData Clone()
 	{
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = (CData)CreateData();
+		CData pReturnValue = CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;

@@ -45,7 +45,7 @@ public class TimeReceiveCfg : CData
 	public override CData Clone()
 	{
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = (CData)CreateData();
+		CData pReturnValue = CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;

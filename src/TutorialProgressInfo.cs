@@ -23,7 +23,7 @@ public class TutorialProgressInfo : CData {
 
 	public override CData Clone() {
 		COctetsStream temp = new COctetsStream();
-		CData pReturnValue = (CData)this.CreateData();
+		CData pReturnValue = this.CreateData();
 		temp.Marshal((CData)this);
 		temp.UnMarshal(pReturnValue);
 		return pReturnValue;

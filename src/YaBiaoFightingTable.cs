@@ -331,11 +331,11 @@ public class YaBiaoFightingTable
             // for example 10 records with FileCount 3 gives 4, 4 and 2.
             if (m_oMapCfg.Count % FileCount == 0)
             {
-                uiMaxLine = (uint)m_oMapCfg.Count / (uint)FileCount;
+                uiMaxLine = (uint)m_oMapCfg.Count / FileCount;
             }
             else
             {
-                uiMaxLine = (uint)m_oMapCfg.Count / (uint)FileCount + 1;
+                uiMaxLine = (uint)m_oMapCfg.Count / FileCount + 1;
             }
 
             // 分文件保存
@@ -346,7 +346,7 @@ public class YaBiaoFightingTable
             {
                 // 真实的数据结构
                 TableAbstractData pTableAbstractData = new TableAbstractData();
-                pTableAbstractData.m_dwLine = (uint)m_oMapKey2Line[pair.Key];
+                pTableAbstractData.m_dwLine = m_oMapKey2Line[pair.Key];
                 pTableAbstractData.m_dwIndex = wFileIndex;
 
                 // 序列化

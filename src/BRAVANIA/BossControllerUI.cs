@@ -82,7 +82,7 @@ namespace BRAVANIA {
 
             // Handlers registered here must be removed in Destroy, or they keep firing after this
             // UI is gone.
-            core.AddProtocolHandlerDelegate(775u, OnUnitRevive);
+            core.AddProtocolHandlerDelegate(PtcG2CNtf_ReviveUnit.PROTOCOL_TYPE, OnUnitRevive);
 
             // 伤害排行
             m_timeRfreshTopRankSec = REFRESH_TOPRANK_SEC;
@@ -95,7 +95,7 @@ namespace BRAVANIA {
 
             m_rankGrid = m_topRankUI.transform.FindChild("Hurt_Ranking/Grid").gameObject;
             Client.UIProxy.SetAllChildrenVisible(m_rankGrid, false);
-            core.AddRpcHandlerDelegate(740u, OnTopRankReceive);
+            core.AddRpcHandlerDelegate(RpcC2MReq_GetGuildBossTopRank.PROTOCOL_TYPE, OnTopRankReceive);
         }
 
 
@@ -145,8 +145,8 @@ namespace BRAVANIA {
 
         public void Destroy() {
             CCore core = CoreProxy.GetGameCore();
-            core.RemoveProtocolHandlerDelegate(775u, OnUnitRevive);
-            core.RemoveRpcHandlerDelegate(740u, OnTopRankReceive);
+            core.RemoveProtocolHandlerDelegate(PtcG2CNtf_ReviveUnit.PROTOCOL_TYPE, OnUnitRevive);
+            core.RemoveRpcHandlerDelegate(RpcC2MReq_GetGuildBossTopRank.PROTOCOL_TYPE, OnTopRankReceive);
         }
 
 

@@ -37,8 +37,7 @@ namespace BRAVANIA
             PropTarget = m_root.Find("Box").localPosition + m_root.Find("Box/Icon").localPosition;
             GameObject go = new GameObject("chest" + m_chestList.Count);
             go.transform.position = pos;
-            Quaternion rot = Quaternion.Euler(0, 180, 0);
-            go.transform.rotation = rot;
+            go.transform.rotation = Quaternion.Euler(0, 180, 0);
             Chest chest = go.AddComponent<Chest>();
             chest.Mgr = this;
             chest.m_dwItemID = dwItemID;

@@ -176,13 +176,13 @@ public sealed class CoreProxy
     {
         // Throws NullReferenceException when the map ID has no config, because the result is not
         // checked.
-        MapCfg oConfig = CSingletonCore.Instance().Core.GetMapItem(mapID) as MapCfg;
+        MapCfg oConfig = CSingletonCore.Instance().Core.GetMapItem(mapID);
         return oConfig.MapResource;
     }
 
     public static Vector2 GetMapBornPosition(ushort mapID)
     {
-        MapCfg oConfig = CSingletonCore.Instance().Core.GetMapItem(mapID) as MapCfg;
+        MapCfg oConfig = CSingletonCore.Instance().Core.GetMapItem(mapID);
         // The born position's X and Z become the returned Vector2's x and y.
         return new Vector2(oConfig.BornPosition.m_fX, oConfig.BornPosition.m_fZ);
     }
@@ -204,7 +204,7 @@ public sealed class CoreProxy
             // RoleItem.RollSpeed is treated as a base value scaled by 10000. The length only ever
             // shrinks, never grows: a current roll speed of 3000 against a base of 6000 gives rr =
             // 0.5, so the default 5 becomes 2.5.
-            float rr = pUnit.GetRollSpeed() * (int)10000.0f / pUnit.RoleItem.RollSpeed;
+            float rr = pUnit.GetRollSpeed() * 10000 / pUnit.RoleItem.RollSpeed;
             if (rr < 1)
             {
                 fLength = fLength * rr;

@@ -315,8 +315,7 @@ namespace BRAVANIA
 
         public ItemConf GetItem(uint itemID)
         {
-            ItemTable itemMgr = GetItemMgr();
-            return (ItemConf)itemMgr.GetItem(itemID);
+            return GetItemMgr().GetItem(itemID);
         }
 
         public uint GetItemCount(uint itemID)
@@ -418,8 +417,7 @@ namespace BRAVANIA
 
         public GuildProcessor GetGuildProcessor()
         {
-            GuildProcessor guildProcessor = GameCore.CSingletonCore.Instance().Core.GuildProcessor;
-            return guildProcessor;
+            return GameCore.CSingletonCore.Instance().Core.GuildProcessor;
         }
         /// <summary>
         /// 取得公会守护管理器
@@ -427,14 +425,12 @@ namespace BRAVANIA
         /// <returns></returns>
         public core.guild.GuardProcessor GetGuardProcessor()
         {
-            core.guild.GuardProcessor guardProcessor = GameCore.CSingletonCore.Instance().Core.GuardProcessor;
-            return guardProcessor;
+            return GameCore.CSingletonCore.Instance().Core.GuardProcessor;
         }
 
         public ChatProcessor GetChatProcessor()
         {
-            ChatProcessor chatProcessor = GameCore.CSingletonCore.Instance().Core.ChatProcessor;
-            return chatProcessor;
+            return GameCore.CSingletonCore.Instance().Core.ChatProcessor;
         }
 
         public bool EquipRefining(uint dwTemplateID, uint iEquipPart, uint e1, uint num1, uint e2, uint num2, uint e3, uint num3, uint e4, uint num4)
@@ -572,8 +568,7 @@ namespace BRAVANIA
 
         public BuffManager GetBuffManager()
         {
-            BuffManager buffManager = GameCore.CSingletonCore.Instance().Core.BuffManager;
-            return buffManager;
+            return GameCore.CSingletonCore.Instance().Core.BuffManager;
         }
 
         public SkillManager GetSkillManager()
@@ -676,7 +671,7 @@ namespace BRAVANIA
             {
                 if (false == reviveCount.ContainsKey(ownedHeroIDList[i]))
                 {
-                    reviveCount.Add(ownedHeroIDList[i], (ushort)0);
+                    reviveCount.Add(ownedHeroIDList[i], 0);
                 }
             }
 
@@ -1073,7 +1068,7 @@ namespace BRAVANIA
 
        public System.DateTime NewDateTime(Date date)
        {
-           return new System.DateTime((int)date.m_wYear, (int)date.m_wMonth, (int)date.m_wDay);
+           return new System.DateTime(date.m_wYear, date.m_wMonth, date.m_wDay);
        }
     }
 }

@@ -61,7 +61,7 @@ namespace BRAVANIA
 		{
 			if(m_kMonsterIndicatorList.ContainsKey(monster))
 			{
-				GameObject.Destroy((GameObject)m_kMonsterIndicatorList[monster]);
+				GameObject.Destroy(m_kMonsterIndicatorList[monster]);
 				m_kMonsterIndicatorList.Remove(monster);
 			}
 		}
@@ -144,8 +144,7 @@ namespace BRAVANIA
 				// z=0) gives rad = -π/2, so the arrow rotates -90°. A monster straight left gives
 				// +90°.
 				rad = arc + Mathf.Atan(z/x);
-				Quaternion rot = Quaternion.Euler(0, 0, rad*Mathf.Rad2Deg);
-				monsterArrow.transform.rotation = rot;
+				monsterArrow.transform.rotation = Quaternion.Euler(0, 0, rad*Mathf.Rad2Deg);
 				
 				// Shifting by a quarter turn turns the arrow's facing into its spot on the circle.
 				// The right-hand case moves from -π/2 to 0 and lands at (radius, 0). The left-hand

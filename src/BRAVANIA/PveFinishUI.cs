@@ -67,7 +67,7 @@ namespace BRAVANIA
         void OnDestroy()
         {
             Instance = null;
-            CSingletonCore.Instance().Core.RemoveRpcHandlerDelegate(134, UpdateExp);
+            CSingletonCore.Instance().Core.RemoveRpcHandlerDelegate(RpcC2GReq_FinishScene.PROTOCOL_TYPE, UpdateExp);
         }
    
         // Use this for initialization
@@ -164,7 +164,7 @@ namespace BRAVANIA
                 // The handler is removed in OnDestroy, Exit, RestartMission and StartNextMission.
                 // Each of those except OnDestroy removes it only when IsSuccessed is true,
                 // matching this registration.
-                core.AddRpcHandlerDelegate(134, UpdateExp);
+                core.AddRpcHandlerDelegate(RpcC2GReq_FinishScene.PROTOCOL_TYPE, UpdateExp);
                 m_isUpdateExpByRPC = true;
 
                 if (mapCfg.MapType == EMapType.EMT_CAMPAIGN)
@@ -761,7 +761,7 @@ namespace BRAVANIA
             // there. OnDestroy removes it again in every case.
             if (IsSuccessed)
             {
-                CSingletonCore.Instance().Core.RemoveRpcHandlerDelegate(134, UpdateExp);
+                CSingletonCore.Instance().Core.RemoveRpcHandlerDelegate(RpcC2GReq_FinishScene.PROTOCOL_TYPE, UpdateExp);
             }
 
             CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback);
@@ -1040,7 +1040,7 @@ namespace BRAVANIA
         {
             if (IsSuccessed)
             {
-                CSingletonCore.Instance().Core.RemoveRpcHandlerDelegate(134, UpdateExp);
+                CSingletonCore.Instance().Core.RemoveRpcHandlerDelegate(RpcC2GReq_FinishScene.PROTOCOL_TYPE, UpdateExp);
             }
 
             CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback);
@@ -1058,7 +1058,7 @@ namespace BRAVANIA
         {
             if (IsSuccessed)
             {
-                CSingletonCore.Instance().Core.RemoveRpcHandlerDelegate(134, UpdateExp);
+                CSingletonCore.Instance().Core.RemoveRpcHandlerDelegate(RpcC2GReq_FinishScene.PROTOCOL_TYPE, UpdateExp);
             }
 
             CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback);

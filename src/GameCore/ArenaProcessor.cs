@@ -28,10 +28,10 @@ namespace GameCore
 			{
 				return false;
 			}
-			int num = 0;
-			for (num = 0; num < heroTeam.Count; num++)
+			int i = 0;
+			for (i = 0; i < heroTeam.Count; i++)
 			{
-				if (this.m_pCore.GetAccount().GetSingleHero(heroTeam[num]) == null)
+				if (this.m_pCore.GetAccount().GetSingleHero(heroTeam[i]) == null)
 				{
 					return false;
 				}

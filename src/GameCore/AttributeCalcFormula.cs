@@ -24,7 +24,7 @@ namespace GameCore
             }
 
             int iResult = 0;
-            EAttribute type2 = type;
+            EAttribute growType = type;
             switch (type)
             {
                 // The additional stats are scaled by star level only for heroes; the growth row is
@@ -32,24 +32,24 @@ namespace GameCore
                 // plain slots.
                 case EAttribute.ATTR_ADDITIONAL_MAX_HP:
                     iResult = roleItem.HP * (bIsHero ? wStarLevel : 1);
-                    type2 = EAttribute.ATTR_HP;
+                    growType = EAttribute.ATTR_HP;
                     break;
                 case EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK:
                     iResult = roleItem.PhysicsAttack * (bIsHero ? wStarLevel : 1);
-                    type2 = EAttribute.ATTR_PHYSICS_ATTACK;
+                    growType = EAttribute.ATTR_PHYSICS_ATTACK;
                     break;
                 case EAttribute.ATTR_ADDITIONAL_MAGICAL_ATTACK:
                     iResult = roleItem.MagicalAttack * (bIsHero ? wStarLevel : 1);
-                    type2 = EAttribute.ATTR_MAGICAL_ATTACK;
+                    growType = EAttribute.ATTR_MAGICAL_ATTACK;
                     break;
 
                 case EAttribute.ATTR_ADDITIONAL_PHYSICS_DEFENCE:
                     iResult = roleItem.PhysicsDefence * (bIsHero ? wStarLevel : 1);
-                    type2 = EAttribute.ATTR_PHYSICS_DEFENCE;
+                    growType = EAttribute.ATTR_PHYSICS_DEFENCE;
                     break;
                 case EAttribute.ATTR_ADDITIONAL_MAGICAL_DEFENCE:
                     iResult = roleItem.MagicalDefence * (bIsHero ? wStarLevel : 1);
-                    type2 = EAttribute.ATTR_MAGICAL_DEFENCE;
+                    growType = EAttribute.ATTR_MAGICAL_DEFENCE;
                     break;
 
                 case EAttribute.ATTR_MORTAL_RATE:
@@ -105,7 +105,7 @@ namespace GameCore
             // Growth is (level - 1) * grow value * (1 + growByStarLevel / 10000). Example: base
             // 100, level 11, grow 20, growByStarLevel 5000 gives 100 + 10 * 20 * 1.5 = 400. Level
             // 1 adds nothing.
-            return iResult + (int)((level - 1) * (attrGrowItem == null ? 0 : attrGrowItem.AttributeGrowValue[(int)type2]) * (1 + growByStarLevel / 10000.0));
+            return iResult + (int)((level - 1) * (attrGrowItem == null ? 0 : attrGrowItem.AttributeGrowValue[(int)growType]) * (1 + growByStarLevel / 10000.0));
         }
         
         /// 万分比属性计算后获取最后属性值计算

@@ -3042,9 +3042,9 @@ namespace GameCore
         /// </summary>
         public bool CanHeroListNotice()
         {
-            var array = m_pCore.TableMgr.HeroItemTable.GetAllHeroItemTableCfg();
+            var heroItemCfgs = m_pCore.TableMgr.HeroItemTable.GetAllHeroItemTableCfg();
             ushort count = 0;
-            foreach (var pair in array)
+            foreach (var pair in heroItemCfgs)
             {
                 NoticeNode node = m_pCore.NoticeProcessor.GetNoticeNode3(ENoticeType.NOTICE_TYPE_HERO_CALLING, pair.Value.m_dwHeroID);
                 if (node != null)
@@ -3196,8 +3196,8 @@ namespace GameCore
         public DoubleDropConf GetCurrentDoubleDropConfig()
         {
             DateTime dtCurTime = m_pCore.GetRoughCurrentServerDateTime();
-            var array = m_pCore.TableMgr.DoubleDropTable.GetAllDoubleDropConf();
-            foreach (var pair in array)
+            var doubleDropConfs = m_pCore.TableMgr.DoubleDropTable.GetAllDoubleDropConf();
+            foreach (var pair in doubleDropConfs)
             {
                 DateTime dtBeginData = new DateTime((int)pair.Value.m_oBeginDate.m_wYear, (int)pair.Value.m_oBeginDate.m_wMonth, (int)pair.Value.m_oBeginDate.m_wDay);
                 DateTime dtEndDate = new DateTime((int)pair.Value.m_oEndDate.m_wYear, (int)pair.Value.m_oEndDate.m_wMonth, (int)pair.Value.m_oEndDate.m_wDay);
@@ -3215,8 +3215,8 @@ namespace GameCore
         public DoubleDropConf GetShowDoubleDropConfig()
         {
             DateTime dtCurTime = m_pCore.GetRoughCurrentServerDateTime();
-            var array = m_pCore.TableMgr.DoubleDropTable.GetAllDoubleDropConf();
-            foreach (var pair in array)
+            var doubleDropConfs = m_pCore.TableMgr.DoubleDropTable.GetAllDoubleDropConf();
+            foreach (var pair in doubleDropConfs)
             {
                 DateTime dtBeginData = new DateTime((int)pair.Value.m_oBeginDate.m_wYear, (int)pair.Value.m_oBeginDate.m_wMonth, (int)pair.Value.m_oBeginDate.m_wDay);
                 // An entry with a zero part in its show date has no preview period and is skipped.

@@ -79,8 +79,8 @@ namespace GameCore
                 // Distance to the segment from the previous check position to the current one, so
                 // an enemy the bullet passed between two checks is still found even if it is
                 // already behind.
-                float num = (float) line.DisPoint2Seg(pointb);
-                if (num < this.m_fAttackRange)
+                float distance = (float) line.DisPoint2Seg(pointb);
+                if (distance < this.m_fAttackRange)
                 {
                     this.m_oAttackList.Add(unit.UnitID);
                 }
@@ -150,10 +150,10 @@ namespace GameCore
             this.CastFirstSkill();
             if (this.m_nActionType == EBulletActionType.EBAT_BACK)
             {
-                float num = (float) CGeometry2D.Distance(this.m_oCastPos, base.m_pUnit.Position.Coordinate);
+                float distance = (float) CGeometry2D.Distance(this.m_oCastPos, base.m_pUnit.Position.Coordinate);
                 // Reaching the range limit turns a returning bullet around once; m_bStartBack
                 // keeps this from repeating, and range and lifetime are not checked afterwards.
-                if ((num >= this.m_fRangeLimit) && !this.m_bStartBack)
+                if ((distance >= this.m_fRangeLimit) && !this.m_bStartBack)
                 {
                     this.m_bStartBack = true;
                     this.TargetUnitID = this.m_nCasterID;
@@ -184,8 +184,8 @@ namespace GameCore
             }
             else
             {
-                float num2 = (float) CGeometry2D.Distance(this.m_oCastPos, base.m_pUnit.Position.Coordinate);
-                if (num2 >= this.m_fRangeLimit)
+                float distance = (float) CGeometry2D.Distance(this.m_oCastPos, base.m_pUnit.Position.Coordinate);
+                if (distance >= this.m_fRangeLimit)
                 {
                     this.KillBullet();
                     return false;
@@ -379,7 +379,7 @@ namespace GameCore
                 this.m_nTargetUnitID = 0;
                 return this.m_nTargetUnitID;
             }
-            bool flag = false;
+            bool hasUnhitEnemy = false;
             foreach (CUnit unit in (IEnumerable<CUnit>) Core.Scene.GetAllUnits())
             {
                 if (base.m_pUnit.GetRelation(unit) != EBattleRelation.BATTLE_RELATION_OPPOSITE)
@@ -396,12 +396,12 @@ namespace GameCore
                 }
                 if (!this.m_oNoAttack.ContainsKey(unit.UnitID))
                 {
-                    flag = true;
+                    hasUnhitEnemy = true;
                 }
             }
             // When every enemy in range has already been hit, the set is cleared so the bounce can
             // start over.
-            if (!flag)
+            if (!hasUnhitEnemy)
             {
                 this.m_oNoAttack.Clear();
             }
@@ -441,17 +441,17 @@ namespace GameCore
                     continue;
                 }
                 CGeometry2D.CPoint pointb = CGeometry2D.FloatV3ToPoint2(unit.Position.Coordinate);
-                float num2 = (float) CGeometry2D.Distance(point, pointb);
+                float distance = (float) CGeometry2D.Distance(point, pointb);
                 // The current target is skipped so the bullet does not bounce back to the unit it
                 // just hit.
                 if (unit.UnitID == this.TargetUnitID)
                 {
                     continue;
                 }
-                if (num2 < closestDistance)
+                if (distance < closestDistance)
                 {
                     unitID = unit.UnitID;
-                    closestDistance = num2;
+                    closestDistance = distance;
                 }
             }
             if (closestDistance > 9.9999E+07f)

@@ -118,9 +118,9 @@ namespace GameCore
             }
             CGeometry3D.CPoint3 point = CGeometry3D.FloatV3ToPoint3(this.m_pUnit.Position.Coordinate);
             CGeometry3D.CPoint3 point2 = CGeometry3D.FloatV3ToPoint3(unit.Position.Coordinate);
-            float num2 = CGeometry3D.Distance(point, point2);
+            float distance = CGeometry3D.Distance(point, point2);
             // skillID is not used here; only the distance to targetUnitID is checked.
-            return ((num2 <= (a + 0.1)));
+            return ((distance <= (a + 0.1)));
         }
 
         public bool CanCastSkill(ushort skillID)
@@ -144,8 +144,7 @@ namespace GameCore
                 }
             }
             ILearnedSkill component = this.m_pUnit.GetComponent(EUnitComponentType.LearnedSkill) as ILearnedSkill;
-            bool flag = component.CanCast(skillID);
-            if (!flag)
+            if (!component.CanCast(skillID))
             {
                 return false;
             }
@@ -167,11 +166,11 @@ namespace GameCore
             }
             CGeometry3D.CPoint3 point = CGeometry3D.FloatV3ToPoint3(this.m_pUnit.Position.Coordinate);
             CGeometry3D.CPoint3 point2 = CGeometry3D.FloatV3ToPoint3(unit.Position.Coordinate);
-            float num = CGeometry3D.Distance(point, point2);
+            float distance = CGeometry3D.Distance(point, point2);
             // Gives the speed as a multiple of run speed. Example: distance 5, remainTime 1000 and
             // run speed 50000 give 5 * 1e7 / 1000 / 50000 = 1.0. remainTime of 0 or a run speed of
             // 0 gives an infinite or NaN result.
-            return ((((num * 10000000f) / remainTime) / this.m_pUnit.GetRunSpeed()));
+            return ((((distance * 10000000f) / remainTime) / this.m_pUnit.GetRunSpeed()));
         }
 
         public void Start(uint targetID, ushort skillID, bool closeBound, float parameter, ESkillChargeType type, float timeLimit)
@@ -312,14 +311,14 @@ namespace GameCore
             if (this.m_Type == ESkillChargeType.ESCT_TIME)
             {
                 int tickCount = Environment.TickCount;
-                int num2 = this.m_nEndTime - tickCount;
+                int remainTime = this.m_nEndTime - tickCount;
                 // Once time has run out the remaining time is treated as 100 ms, so
                 // CalcRemainSpeed never divides by zero or a negative value.
-                if (num2 < 0)
+                if (remainTime < 0)
                 {
-                    num2 = 100;
+                    remainTime = 100;
                 }
-                this.m_fSpeed = this.CalcRemainSpeed((float)num2);
+                this.m_fSpeed = this.CalcRemainSpeed(remainTime);
                 // After the end time the speed is forced to zero anyway, so the 100 ms value above
                 // only matters when the end time is exactly now.
                 if (tickCount > this.m_nEndTime)

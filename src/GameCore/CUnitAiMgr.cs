@@ -35,7 +35,7 @@ namespace GameCore
 
         private CFollowUnitTimer m_oFollowUnitTimer = new CFollowUnitTimer();
         private COnUnitCanMoveTimer m_oCanMoveTimer = new COnUnitCanMoveTimer();
-        private CCheckHandlerimer m_oCheckHandlerTimer = null;
+        private CCheckHandlerTimer m_oCheckHandlerTimer = null;
 
         private CBeAttackPointPoll m_oBeAttackPointPoll = null;
         private CUnit m_pLastAttackPointOwner = null;
@@ -1550,9 +1550,9 @@ namespace GameCore
                 {
                     Core.TimerMgr.KillTimer(m_oCheckHandlerTimer);
                 }
-                m_oCheckHandlerTimer = new CCheckHandlerimer();
+                m_oCheckHandlerTimer = new CCheckHandlerTimer();
                 m_oCheckHandlerTimer.Bind(this, fX, fZ);
-                Core.TimerMgr.SetTimer(m_oCheckHandlerTimer, "CUnitAiMgr::CCheckHandlerimer MoveTo", 100, 100, 0);
+                Core.TimerMgr.SetTimer(m_oCheckHandlerTimer, "CUnitAiMgr::CCheckHandlerTimer MoveTo", 100, 100, 0);
                 return;
             }
             Core.PathMgr.RequestMove(m_pUnit, m_pUnit.Position.Coordinate, _Dest(fX, fZ), EMoveState.MOVE_STATE_RUN, false);

@@ -180,12 +180,12 @@ namespace GameCore
 					}
 					else
 					{
-						CampaignMissionStatus campaignMissionStatus2 = this.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus[map.ID];
-						campaignMissionBriefInfo.Accomplished = (campaignMissionStatus2.m_btAccomplished != 0);
-						campaignMissionBriefInfo.Grade = campaignMissionStatus2.m_dwGrade;
+						CampaignMissionStatus campaignMissionStatus = this.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus[map.ID];
+						campaignMissionBriefInfo.Accomplished = (campaignMissionStatus.m_btAccomplished != 0);
+						campaignMissionBriefInfo.Grade = campaignMissionStatus.m_dwGrade;
 						// Reading the map directly skips the daily rollover in
 						// GetCampaignMissionStatus, so this count can be from an earlier day.
-						campaignMissionBriefInfo.HasEnterCount = (ushort)campaignMissionStatus2.m_dwCountToday;
+						campaignMissionBriefInfo.HasEnterCount = (ushort)campaignMissionStatus.m_dwCountToday;
 					}
 					list.Add(campaignMissionBriefInfo);
 				}
@@ -234,10 +234,10 @@ namespace GameCore
 		public void Print()
 		{
 			Console.Write("######################Campaign Info####################\n");
-			ushort num = 0;
-			for (num = 1; num <= this.m_pCore.ChapterMgr.DifficultyCount; num += 1)
+			ushort wDifficult = 0;
+			for (wDifficult = 1; wDifficult <= this.m_pCore.ChapterMgr.DifficultyCount; wDifficult += 1)
 			{
-				Console.Write("Difficult={0}, CurChapterID={1}, CurrentIndexInChapter={2}\n", num, this.GetCurChapterID((ushort)num), this.GetCurrentIndexInChapter((ushort)num));
+				Console.Write("Difficult={0}, CurChapterID={1}, CurrentIndexInChapter={2}\n", wDifficult, this.GetCurChapterID(wDifficult), this.GetCurrentIndexInChapter(wDifficult));
 			}
 			foreach (KeyValuePair<ushort, CampaignMissionStatus> keyValuePair in this.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus)
 			{
@@ -272,11 +272,11 @@ namespace GameCore
 			{
 				// Missions beyond the current unlocked position on this difficulty stay locked;
 				// with no progress entry, this check is skipped.
-				if ((int)map.ChapterID > (int)ccurChapterInfo.m_wCurChapterID)
+				if (map.ChapterID > ccurChapterInfo.m_wCurChapterID)
 				{
 					return false;
 				}
-				if ((int)map.ChapterID == (int)ccurChapterInfo.m_wCurChapterID && map.IndexInChapter > (int)ccurChapterInfo.m_wCurrentIndexInChapter)
+				if (map.ChapterID == ccurChapterInfo.m_wCurChapterID && map.IndexInChapter > ccurChapterInfo.m_wCurrentIndexInChapter)
 				{
 					return false;
 				}
@@ -286,16 +286,16 @@ namespace GameCore
 			// to 3.
 			if (map.m_wDifficulty > 1)
 			{
-				CCurChapterInfo ccurChapterInfo2;
-				if (!this.m_oMapCurChapterInfo.TryGetValue((ushort)(map.Difficulty - 1), out ccurChapterInfo2))
+				CCurChapterInfo lowerChapterInfo;
+				if (!this.m_oMapCurChapterInfo.TryGetValue((ushort)(map.Difficulty - 1), out lowerChapterInfo))
 				{
 					return false;
 				}
-				if (ccurChapterInfo2 == null)
+				if (lowerChapterInfo == null)
 				{
 					return false;
 				}
-				if ((int)(ccurChapterInfo2.m_wCurChapterID - 1) < (int)map.m_wChapterID)
+				if (lowerChapterInfo.m_wCurChapterID - 1 < map.m_wChapterID)
 				{
 					return false;
 				}
@@ -404,7 +404,7 @@ namespace GameCore
 		public bool MissionHasPermission(ushort mapID)
 		{
 			MapCfg map = this.m_pCore.MapTableMgr.GetMap(mapID);
-			return map != null && (int)this.m_pCore.Account.GetLevel() >= (int)map.m_wPrerequisiteLevel && this.ChapterHasAccomplished((int)map.m_wPrerequisiteChapterID, (int)map.m_wPrerequisiteChapterDifficulty);
+			return map != null && this.m_pCore.Account.GetLevel() >= map.m_wPrerequisiteLevel && this.ChapterHasAccomplished(map.m_wPrerequisiteChapterID, map.m_wPrerequisiteChapterDifficulty);
 		}
 
 		public bool ChapterHasPermission(int chapterID, int difficulty)
@@ -436,15 +436,15 @@ namespace GameCore
 								this.m_oMapCurChapterInfo[map.Difficulty] = new CCurChapterInfo();
 							}
 							CCurChapterInfo ccurChapterInfo = this.m_oMapCurChapterInfo[map.Difficulty];
-							if (chapterByMapID.ID > (int)ccurChapterInfo.m_wCurChapterID)
+							if (chapterByMapID.ID > ccurChapterInfo.m_wCurChapterID)
 							{
 								ccurChapterInfo.m_wCurChapterID = (ushort)chapterByMapID.ID;
 							}
-							if (chapterByMapID.ID == (int)ccurChapterInfo.m_wCurChapterID)
+							if (chapterByMapID.ID == ccurChapterInfo.m_wCurChapterID)
 							{
 								// The index points one past the highest recorded mission; reaching
 								// MissionCount moves on to the next chapter at index 0.
-								if (map.IndexInChapter >= (int)ccurChapterInfo.m_wCurrentIndexInChapter)
+								if (map.IndexInChapter >= ccurChapterInfo.m_wCurrentIndexInChapter)
 								{
 									ccurChapterInfo.m_wCurrentIndexInChapter = (ushort)(map.IndexInChapter + 1);
 								}
@@ -558,7 +558,7 @@ namespace GameCore
 			{
 				return 1;
 			}
-			return (int)ccurChapterInfo.m_wCurChapterID;
+			return ccurChapterInfo.m_wCurChapterID;
 		}
 
 		public bool SaoDang(ushort wMapID, uint dwCount = 1U)
@@ -589,17 +589,17 @@ namespace GameCore
 			{
 				return 0U;
 			}
-			uint num = 0U;
-			uint num2 = 0U;
+			uint dwMaxCount = 0U;
+			uint dwCountToday = 0U;
 			CampaignMissionStatus campaignMissionStatus = this.GetCampaignMissionStatus(wMapID);
 			if (campaignMissionStatus != null)
 			{
-				num2 = campaignMissionStatus.m_dwCountToday;
+				dwCountToday = campaignMissionStatus.m_dwCountToday;
 			}
 			// Unsigned subtraction: when today's count is above the limit, the result wraps to a
 			// huge value instead of going negative.
-			num = map.DailyLimitCount - num2;
-			return num;
+			dwMaxCount = map.DailyLimitCount - dwCountToday;
+			return dwMaxCount;
 		}
 
 		public uint GetSaoDangTicket()
@@ -615,45 +615,45 @@ namespace GameCore
 			{
 				return 0;
 			}
-			return (int)ccurChapterInfo.m_wCurrentIndexInChapter;
+			return ccurChapterInfo.m_wCurrentIndexInChapter;
 		}
 
 		public uint GetChapterGrade(ushort wChapterID, ushort wDifficult)
 		{
 			List<ushort> list;
 			this.m_pCore.ChapterMgr.GetAllMission(wChapterID, out list);
-			int num = 0;
-			uint num2 = 0U;
-			for (num = 0; num < list.Count; num++)
+			int i = 0;
+			uint dwGrade = 0U;
+			for (i = 0; i < list.Count; i++)
 			{
-				MapCfg map = this.m_pCore.MapTableMgr.GetMap(list[num]);
+				MapCfg map = this.m_pCore.MapTableMgr.GetMap(list[i]);
 				if (map != null)
 				{
 					if (map.Difficulty == wDifficult)
 					{
 						if (map.CampaignMissionType != ECampaignMissionType.ECMT_MINOR)
 						{
-							CampaignMissionStatus campaignMissionStatus = this.GetCampaignMissionStatus(list[num]);
+							CampaignMissionStatus campaignMissionStatus = this.GetCampaignMissionStatus(list[i]);
 							if (campaignMissionStatus != null)
 							{
-								num2 += campaignMissionStatus.m_dwGrade;
+								dwGrade += campaignMissionStatus.m_dwGrade;
 							}
 						}
 					}
 				}
 			}
-			return num2;
+			return dwGrade;
 		}
 
 		public uint GetMaxChapterGrade(ushort wChapterID, ushort wDifficult)
 		{
 			List<ushort> list;
 			this.m_pCore.ChapterMgr.GetAllMission(wChapterID, out list);
-			int num = 0;
-			uint num2 = 0U;
-			for (num = 0; num < list.Count; num++)
+			int i = 0;
+			uint dwMaxGrade = 0U;
+			for (i = 0; i < list.Count; i++)
 			{
-				MapCfg map = this.m_pCore.MapTableMgr.GetMap(list[num]);
+				MapCfg map = this.m_pCore.MapTableMgr.GetMap(list[i]);
 				if (map != null)
 				{
 					if (map.Difficulty == wDifficult)
@@ -662,12 +662,12 @@ namespace GameCore
 						{
 							// Each non-minor mission counts as three stars, e.g. 8 non-minor
 							// missions give a maximum of 24.
-							num2 += 3U;
+							dwMaxGrade += 3U;
 						}
 					}
 				}
 			}
-			return num2;
+			return dwMaxGrade;
 		}
 
 		public uint GetBaoBoxGrade(uint dwChapterID, uint dwIdx)
@@ -677,20 +677,20 @@ namespace GameCore
 			{
 				return 0U;
 			}
-			int num = 0;
-			uint num2 = 0U;
+			int nIndex = 0;
+			uint dwGrade = 0U;
 			// Returns the star threshold at position dwIdx in key order; an index past the end
 			// returns the last key.
 			foreach (KeyValuePair<uint, ushort> keyValuePair in campaignChapter.m_oStarBaoBoxDropInfo)
 			{
-				num2 = keyValuePair.Key;
-				if (num == (int)((ulong)dwIdx))
+				dwGrade = keyValuePair.Key;
+				if (nIndex == (int)dwIdx)
 				{
 					break;
 				}
-				num++;
+				nIndex++;
 			}
-			return num2;
+			return dwGrade;
 		}
 
 		public uint GetNextBaoBoxGrade(ushort wChapterID, uint dwGrade)
@@ -700,18 +700,18 @@ namespace GameCore
 			{
 				return 0U;
 			}
-			uint num = 0U;
+			uint dwNextGrade = 0U;
 			// Returns the first threshold above dwGrade, or the highest threshold once all are
 			// reached, e.g. keys 10, 20, 30 with grade 20 give 30.
 			foreach (KeyValuePair<uint, ushort> keyValuePair in campaignChapter.m_oStarBaoBoxDropInfo)
 			{
-				num = keyValuePair.Key;
+				dwNextGrade = keyValuePair.Key;
 				if (keyValuePair.Key > dwGrade)
 				{
 					break;
 				}
 			}
-			return num;
+			return dwNextGrade;
 		}
 
 		public void OnAddStarBaoBoxInfo(ushort wChapterID, ushort wDifficult, StarBaoBoxInfo oStarBaoBoxInfo)
@@ -763,16 +763,16 @@ namespace GameCore
 		{
 			foreach (KeyValuePair<ushort, SortedDictionary<ushort, List<StarBaoBoxInfo>>> keyValuePair in this.m_oCampaignMissionInfo.m_oAllStarBaoBoxInfo)
 			{
-				foreach (KeyValuePair<ushort, List<StarBaoBoxInfo>> keyValuePair2 in keyValuePair.Value)
+				foreach (KeyValuePair<ushort, List<StarBaoBoxInfo>> difficultyPair in keyValuePair.Value)
 				{
 					// Elite skips difficulty 1; normal takes only difficulty 0 or 1.
-					if (!bElite || keyValuePair2.Key != 1)
+					if (!bElite || difficultyPair.Key != 1)
 					{
-						if (bElite || keyValuePair2.Key <= 1)
+						if (bElite || difficultyPair.Key <= 1)
 						{
-							for (int i = 0; i < keyValuePair2.Value.Count; i++)
+							for (int i = 0; i < difficultyPair.Value.Count; i++)
 							{
-								if (keyValuePair2.Value[i].m_eStarBaoBoxState == EStarBaoBoxState.ESBBS_CAN_OPEN)
+								if (difficultyPair.Value[i].m_eStarBaoBoxState == EStarBaoBoxState.ESBBS_CAN_OPEN)
 								{
 									return true;
 								}

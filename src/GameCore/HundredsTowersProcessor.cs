@@ -171,7 +171,7 @@ namespace GameCore
 
         public bool RequestAttributeForBuy()
         {
-            PtcC2GReq_GetRandomBuffList req = (PtcC2GReq_GetRandomBuffList)core.GetSendProtocolTemplate(591);
+            PtcC2GReq_GetRandomBuffList req = (PtcC2GReq_GetRandomBuffList)core.GetSendProtocolTemplate(PtcC2GReq_GetRandomBuffList.PROTOCOL_TYPE);
             return core.SendProtocol(req);
         }
 
@@ -310,7 +310,7 @@ namespace GameCore
 
         public bool ResetHundredsTowers()
         {
-            PtcC2GReq_ResetHundredsTowers req = (PtcC2GReq_ResetHundredsTowers)core.GetSendProtocolTemplate(580);
+            PtcC2GReq_ResetHundredsTowers req = (PtcC2GReq_ResetHundredsTowers)core.GetSendProtocolTemplate(PtcC2GReq_ResetHundredsTowers.PROTOCOL_TYPE);
             return core.SendProtocol(req);
         }
 
@@ -335,7 +335,7 @@ namespace GameCore
 
         public bool ToTheTopTower()
         {
-            PtcC2GReq_ToTheTopTower req = (PtcC2GReq_ToTheTopTower)core.GetSendProtocolTemplate(582);
+            PtcC2GReq_ToTheTopTower req = (PtcC2GReq_ToTheTopTower)core.GetSendProtocolTemplate(PtcC2GReq_ToTheTopTower.PROTOCOL_TYPE);
             return core.SendProtocol(req);
         }
 
@@ -561,7 +561,7 @@ namespace GameCore
             }
 
             // 向scene请求
-            PtcC2GReq_BuyAttrForTowers protocol = (PtcC2GReq_BuyAttrForTowers)core.GetSendProtocolTemplate(585);
+            PtcC2GReq_BuyAttrForTowers protocol = (PtcC2GReq_BuyAttrForTowers)core.GetSendProtocolTemplate(PtcC2GReq_BuyAttrForTowers.PROTOCOL_TYPE);
             protocol.m_wIndex = wIndex;
             if (core.SendProtocol(protocol) == false)
             {
@@ -643,7 +643,7 @@ namespace GameCore
                 return false;
             }
 
-            PtcC2GReq_OpenTowersStarBox req = (PtcC2GReq_OpenTowersStarBox)core.GetSendProtocolTemplate(589);
+            PtcC2GReq_OpenTowersStarBox req = (PtcC2GReq_OpenTowersStarBox)core.GetSendProtocolTemplate(PtcC2GReq_OpenTowersStarBox.PROTOCOL_TYPE);
             req.m_wBoxLevel = wBoxLevel;
             return core.SendProtocol(req);
         }
@@ -753,7 +753,7 @@ namespace GameCore
 
         public bool GetCurrentTowersRank()
         {
-            PtcC2MReq_GetCurrentTowersRank req = (PtcC2MReq_GetCurrentTowersRank)core.GetSendProtocolTemplate(665);
+            PtcC2MReq_GetCurrentTowersRank req = (PtcC2MReq_GetCurrentTowersRank)core.GetSendProtocolTemplate(PtcC2MReq_GetCurrentTowersRank.PROTOCOL_TYPE);
             return core.SendProtocol(req);
         }
 
@@ -782,7 +782,7 @@ namespace GameCore
 
         public bool JumpTower()
         {
-            PtcC2GReq_JumpTower req = (PtcC2GReq_JumpTower)core.GetSendProtocolTemplate(667);
+            PtcC2GReq_JumpTower req = (PtcC2GReq_JumpTower)core.GetSendProtocolTemplate(PtcC2GReq_JumpTower.PROTOCOL_TYPE);
             return core.SendProtocol(req);
         }
 
@@ -859,13 +859,13 @@ namespace GameCore
 
         public bool WinOneTowerLayer()
         {
-            PtcC2GReq_WinOneTowerLayer req = (PtcC2GReq_WinOneTowerLayer)core.GetSendProtocolTemplate(696);
+            PtcC2GReq_WinOneTowerLayer req = (PtcC2GReq_WinOneTowerLayer)core.GetSendProtocolTemplate(PtcC2GReq_WinOneTowerLayer.PROTOCOL_TYPE);
             return core.SendProtocol(req);
         }
 
         public bool SaoDangTower()
         {
-            PtcC2GReq_SaoDangTower req = (PtcC2GReq_SaoDangTower)core.GetSendProtocolTemplate(700);
+            PtcC2GReq_SaoDangTower req = (PtcC2GReq_SaoDangTower)core.GetSendProtocolTemplate(PtcC2GReq_SaoDangTower.PROTOCOL_TYPE);
             return core.SendProtocol(req);
         }
 

@@ -291,8 +291,7 @@ namespace GameCore
                 cfg.m_oNewMeridiansMap = new Dictionary<uint, SSingleMeridian>();
                 cfg.m_nTotalMeridiansAirNumber = 0;
                 MeridianCfg meridian_cfg = pair.Value;
-                bool flag = ParseMeridianCfg(cfg, meridian_cfg);
-                if (!flag)
+                if (!ParseMeridianCfg(cfg, meridian_cfg))
                 {
                     CLogProcessor.Instance().LOG_WRN("Parse Meridian (RoleID: %d) config failed!", pair.Key);
                     return false;

@@ -1256,18 +1256,18 @@ namespace GameCore
         public void UpdateLevelReward()
         {
             var dict = m_pCore.TableMgr.LevelRewardsTable.GetAllLevelRewardsCfg();
-            bool flag = false;
+            bool canBuyAny = false;
             foreach (var item in dict)
             {
                 if (m_pCore.Account.GetLevel() >= item.Value.m_wLevel
                     && m_pCore.Account.LevelRewards.CanBuy(item.Value.m_wLevel) != core.ativity.LevelRewards.ErrorCode.HasBought)
                 {
-                    flag = true;
+                    canBuyAny = true;
                     break;
                 }
             }
 
-            UpdateNotice(ENoticeType.NOTICE_TYPE_LEVEL_REWARD, flag);
+            UpdateNotice(ENoticeType.NOTICE_TYPE_LEVEL_REWARD, canBuyAny);
         }
 
         public void SetLimitLevelGoodsNotice()

@@ -53,7 +53,7 @@ namespace OBBENOR
             }
 
             // 交换置初
-            index2 = index1 = (byte)(0);
+            index2 = index1 = 0;
         }
 
         public override void Update(byte[] pData, uint dwBeginIndex, uint dwLen)
@@ -81,7 +81,7 @@ namespace OBBENOR
                 perm[index2] = a;
                 perm[index1] = b;
 
-                pData[dwBeginIndex + newindex] ^= (byte)(perm[(byte)(a + b)]);//经加密后生成同样长的密文
+                pData[dwBeginIndex + newindex] ^= perm[(byte)(a + b)];//经加密后生成同样长的密文
                 ++newindex;
             }
         }

@@ -74,8 +74,7 @@ namespace OBBENOR
                     return false;
                 }
 
-                double dReturnResult  = m_pAction.GetReturnResult();
-                pVariable.SetVariableValue(dReturnResult);
+                pVariable.SetVariableValue(m_pAction.GetReturnResult());
                 if (pAiRunTimeData.GetIsDebug())
                     CLogProcessor.Instance().LOG_INF("ResultTrace ---- {0} = {1};\n", pVariable.GetVariableDeclare().GetVariableName(), pVariable.GetVariableValue());
             }

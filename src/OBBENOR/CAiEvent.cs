@@ -5,17 +5,17 @@ namespace OBBENOR
     /// </summary>
     public class CAiEvent
     {
-        private string m_strPollName;
+        private string m_strEventName;
         private CSeqStatementBlock m_pSeqStatementBlock;
         
-        public CAiEvent(string rstrPollName)
+        public CAiEvent(string rstrEventName)
         {
-            m_strPollName = rstrPollName;
+            m_strEventName = rstrEventName;
         }
         
         public string GetEventName()
         {
-            return m_strPollName;
+            return m_strEventName;
         }
         
         public void SetSeqStatementBlock(CSeqStatementBlock pSeqStatementBlock)

@@ -192,8 +192,8 @@ namespace OBBENOR
                 return false;
             }
 
-            m_pTimerMgr.KillTimer(pWaitEvent.m_pWaitTime);
-            pWaitEvent.m_pWaitTime = null;
+            m_pTimerMgr.KillTimer(pWaitEvent.m_pWaitTimer);
+            pWaitEvent.m_pWaitTimer = null;
             m_oMapWaitEvent.Remove(pSeqStatementBlock.GetSeqStatementBlockID());
             return true;
         }
@@ -241,8 +241,8 @@ namespace OBBENOR
                 return false;
             }
 
-            m_pTimerMgr.KillTimer(pSleepEvent.m_pSleepTime);
-            pSleepEvent.m_pSleepTime = null;
+            m_pTimerMgr.KillTimer(pSleepEvent.m_pSleepTimer);
+            pSleepEvent.m_pSleepTimer = null;
             m_oMapSleepEvent.Remove(pSeqStatementBlock.GetSeqStatementBlockID());
             return true;
         }
@@ -572,8 +572,7 @@ namespace OBBENOR
                     CLogProcessor.Instance().LOG_CRI("{0},  error!", pStatement.GetStatementString());
                     if (!GetError())
                     {
-                        string strError = "LineNum:" + pStatement.GetLineNum() + " error!\n";
-                        SetError(strError);
+                        SetError("LineNum:" + pStatement.GetLineNum() + " error!\n");
                     }
 
                     return false;

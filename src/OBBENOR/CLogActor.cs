@@ -11,8 +11,7 @@ namespace OBBENOR
         // 返回日志路径名
         public virtual string GetName()
         {
-            string strName = "defaultname";
-            return strName;
+            return "defaultname";
         }
 
         // 日志输出
@@ -37,8 +36,7 @@ namespace OBBENOR
         // 返回日志路径名
         public override string GetName()
         {
-            string strName = "ScreenActor";
-            return strName;
+            return "ScreenActor";
         }
 
         // 日志输出

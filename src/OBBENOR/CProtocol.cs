@@ -9,7 +9,7 @@ namespace OBBENOR
     {
         protected INetServerProcessor m_pNetServerProcessor;
         protected uint m_dwProtocolID;
-        public CProtocol(uint dwProtocolID = (uint)0)
+        public CProtocol(uint dwProtocolID = 0)
         {
             m_dwProtocolID = dwProtocolID;
         }
@@ -69,7 +69,7 @@ namespace OBBENOR
 
         public bool CanRecv()
         {
-            return (m_eProtocolFlag & EProtocolFlag.EPF_CAN_RECV) != (EProtocolFlag)0;
+            return (m_eProtocolFlag & EProtocolFlag.EPF_CAN_RECV) != 0;
         }
 
         public void SetRpcFlag(ERpcFlag eRpcFlag)
@@ -79,12 +79,12 @@ namespace OBBENOR
 
         public bool IsRpcClient()
         {
-            return (m_eRpcFlag & ERpcFlag.ERF_CLIENT) != (ERpcFlag)0;
+            return (m_eRpcFlag & ERpcFlag.ERF_CLIENT) != 0;
         }
 
         public bool IsRpcServer()
         {
-            return (m_eRpcFlag & ERpcFlag.ERF_SERVER) != (ERpcFlag)0;
+            return (m_eRpcFlag & ERpcFlag.ERF_SERVER) != 0;
         }
     }
 

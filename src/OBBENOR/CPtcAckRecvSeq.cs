@@ -16,7 +16,7 @@ namespace OBBENOR
         {
             m_dwPtcSeq = dwPtcSeq;
             // Protocol ID 10 pairs this acknowledgement with request ID 9.
-            m_dwProtocolID = 10;
+            m_dwProtocolID = (uint)ESystemProtocolID.PTC_ACK_RECV_PTC_SEQ;
         }
 
         public override void Clear()

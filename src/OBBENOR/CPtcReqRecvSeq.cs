@@ -10,7 +10,7 @@ namespace OBBENOR
         {
             // Protocol ID 9 must match the ID the server uses for this request, or the message
             // will be dispatched to the wrong handler.
-            m_dwProtocolID = 9;
+            m_dwProtocolID = (uint)ESystemProtocolID.PTC_REQ_RECV_PTC_SEQ;
         }
 
         public override void Clear()

@@ -37,8 +37,7 @@ namespace OBBENOR
             // Random.Next excludes the upper bound. For example, min 3 and max 7 gives 3 to 6, and
             // equal bounds always give min. Values above int.MaxValue become negative when cast to
             // int.
-            uint iReturn = (uint)m_oRandom.Next((int)m_dwMinValue, (int)m_dwMaxValue);
-            m_dReturn = iReturn;
+            m_dReturn = (uint)m_oRandom.Next((int)m_dwMinValue, (int)m_dwMaxValue);
 
             return true;
         }

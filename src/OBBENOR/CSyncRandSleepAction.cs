@@ -50,9 +50,9 @@ namespace OBBENOR
             // The event is queued before its timer is armed, so the event already exists when the
             // timer fires.
             bool bRet = roAiRunTimeData.PushSleepSeqStatementBlock(pSleepEvent);
-            // The timer uses the event's own m_pSleepTime handle. The string is only a label and
+            // The timer uses the event's own m_pSleepTimer handle. The string is only a label and
             // names the sync action for both sync and async.
-            roAiRunTimeData.TimerMgr.SetTimer(pSleepEvent.m_pSleepTime, "CSyncRandSleepAction::Do, SleepEvent timer", dwSleepTime, 0xFFFFFFFF, 0);
+            roAiRunTimeData.TimerMgr.SetTimer(pSleepEvent.m_pSleepTimer, "CSyncRandSleepAction::Do, SleepEvent timer", dwSleepTime, uint.MaxValue, 0);
             return true;
         }
 
@@ -122,7 +122,7 @@ namespace OBBENOR
                 roAiRunTimeData.GetID(), dwSleepTime);
             bool bRet = roAiRunTimeData.PushSleepSeqStatementBlock(pSleepEvent);
             // The label names the sync action; it is only a label.
-            roAiRunTimeData.TimerMgr.SetTimer(pSleepEvent.m_pSleepTime, "CSyncRandSleepAction::Do, SleepEvent timer", dwSleepTime, 0xFFFFFFFF, 0);
+            roAiRunTimeData.TimerMgr.SetTimer(pSleepEvent.m_pSleepTimer, "CSyncRandSleepAction::Do, SleepEvent timer", dwSleepTime, uint.MaxValue, 0);
             return true;
         }
 
@@ -203,7 +203,7 @@ namespace OBBENOR
             bool bRet = roAiRunTimeData.PushWaitSeqStatementBlock(pWaitEvent);
             // The timer uses the poll interval, not the timeout. m_dwTimeOut is handed to the wait
             // event.
-            roAiRunTimeData.TimerMgr.SetTimer(pWaitEvent.m_pWaitTime, "CSyncWaitAction::Do, WaitEvent timer", m_dwPollTime, 0xFFFFFFFF, 0);
+            roAiRunTimeData.TimerMgr.SetTimer(pWaitEvent.m_pWaitTimer, "CSyncWaitAction::Do, WaitEvent timer", m_dwPollTime, uint.MaxValue, 0);
 
             return true;
         }
@@ -275,7 +275,7 @@ namespace OBBENOR
                                                     m_pWaitConditionExpression
                                                     );
             bool bRet = roAiRunTimeData.PushWaitSeqStatementBlock(pWaitEvent);
-            roAiRunTimeData.TimerMgr.SetTimer(pWaitEvent.m_pWaitTime, "CSyncWaitAction::Do, WaitEvent timer", m_dwPollTime, 0xFFFFFFFF, 0);
+            roAiRunTimeData.TimerMgr.SetTimer(pWaitEvent.m_pWaitTimer, "CSyncWaitAction::Do, WaitEvent timer", m_dwPollTime, uint.MaxValue, 0);
             return true;
         }
 

@@ -41,8 +41,7 @@ namespace OBBENOR
             m_oTcpEventCacheMgr.Init(true, CreateTcpEventCacheObj);
             m_oRecvTcpEventCacheMgr.Init(true, CreateTcpEventCacheObj);
             m_pTcpCallBack = pTcpCallBack;
-            var v = new Queue<CTcpEvent>();
-            m_oTcpEventQueue = v;
+            m_oTcpEventQueue = new Queue<CTcpEvent>();
             m_pTcpEventLock = new CThreadLock();
             m_oDicTcpLinker = new Dictionary<uint, CTcpLinker>();
             m_oTimerMgr = pTimerMgr;
@@ -200,7 +199,7 @@ namespace OBBENOR
             {
                 return null;
             }
-            return (IPEndPoint)(pNetConnector.RemotePoint);
+            return pNetConnector.RemotePoint;
         }
         public void OnClose(uint dwTcpLinkID)
         {

@@ -138,9 +138,7 @@ namespace OBBENOR
 		// 执行定时器函数
 		public void Update()
 		{
-			ulong qwCurrentTime = (ulong)(Environment.TickCount);
-
-			Update(qwCurrentTime);
+			Update((ulong)(Environment.TickCount));
 		}
 
         // 取得定时器调试信息

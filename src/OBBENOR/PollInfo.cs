@@ -4,11 +4,11 @@ namespace OBBENOR
     /// Timer that checks a started poll's condition on each tick and starts its block when the
     /// condition holds.
     /// </summary>
-    class CPollimer : CTimer
+    class CPollTimer : CTimer
     {
         private CStartedPollInfo m_pStartedPollInfo;
         
-        public CPollimer()
+        public CPollTimer()
         {
             m_pStartedPollInfo = null;
         }
@@ -40,7 +40,7 @@ namespace OBBENOR
     {
         public CPoll         m_pPoll;
         public CAiRunTimeData m_pAiRunTimeData;
-        public CPollimer      m_oPollTimer = new CPollimer();
+        public CPollTimer     m_oPollTimer = new CPollTimer();
         
         public CStartedPollInfo(CPoll pPoll, CAiRunTimeData pAiRunTimeData)
         {

@@ -39,9 +39,7 @@ namespace OBBENOR
             m_pSleepEvent.m_pAiRunTimeData.RemoveSleepSeqStatementBlock(m_pSleepEvent);
 
             // Execution resumes at the statement after the sleep, not at the sleep itself.
-            CStatement pNextStatement = pStatement.GetNextExecuteStatement(false);
-
-            pAiRunTimeData.BeginExecuteStatement(pNextStatement);
+            pAiRunTimeData.BeginExecuteStatement(pStatement.GetNextExecuteStatement(false));
 
             pAiRunTimeData.InternalResume(false);
         }
@@ -62,7 +60,7 @@ namespace OBBENOR
         public CActionBase m_pAction = null;
 
         // 睡眠计时器
-        public CSleepTimer m_pSleepTime = null;
+        public CSleepTimer m_pSleepTimer = null;
 
         // 睡眠是否处理等待状态，从而导致AI停止执行代码流程
         public bool m_bIsWait = false;
@@ -94,7 +92,7 @@ namespace OBBENOR
 
             // The timer keeps a reference back to this event, so that OnTimer can reach the
             // runtime data and the sleep statement.
-            m_pSleepTime = new CSleepTimer(this);
+            m_pSleepTimer = new CSleepTimer(this);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace OBBENOR
         public CActionBase m_pAction = null;
 
         // 等待计时器
-        public CWaitTimer m_pWaitTime = null;
+        public CWaitTimer m_pWaitTimer = null;
 
         // 等待是否让AI停止执行代码流程
         public bool m_bIsWait = false;
@@ -84,7 +84,7 @@ namespace OBBENOR
             m_dwPollTime = dwPollTime;
             m_dwTimeOut = dwTimeOut;
             m_pConditionExpression = pConditionExpression;
-            m_pWaitTime = new CWaitTimer(this);
+            m_pWaitTimer = new CWaitTimer(this);
         }
     }
 }

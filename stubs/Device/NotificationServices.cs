@@ -1,13 +1,12 @@
 // Stands in for the device's local notification service as Unity 4 exposes it
-// (UnityEngine.NotificationServices, LocalNotification, CalendarInterval). A plain stand-in:
+// (UnityEngine.NotificationServices, LocalNotification, CalendarUnit). A plain stand-in:
 // nothing is handed to a phone, nothing is shown.
 using System;
 
 namespace UnityEngine
 {
-    public enum CalendarInterval
+    public enum CalendarUnit
     {
-        Never = 0,
         Day = 16,
     }
 
@@ -15,7 +14,7 @@ namespace UnityEngine
     {
         public DateTime fireDate;
         public string alertBody = string.Empty;
-        public CalendarInterval repeatInterval = CalendarInterval.Never;
+        public CalendarUnit repeatInterval;
     }
 
     public static class NotificationServices

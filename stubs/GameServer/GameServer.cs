@@ -14,7 +14,7 @@ namespace GameServer
 {
     public partial class CGameServer
     {
-        /// <summary>The client's RC4 key: CCore sets sm_strEncryptKey to this (GameCore/CCore.2.cs).</summary>
+        /// <summary>The client's RC4 key: CCore sets sm_strEncryptKey to this (GameCore/CCore.cs).</summary>
         private const string DEFAULT_ENCRYPT_KEY = "ENCRYPT_KEY_PLACEHOLDER";
 
         private class CSession

@@ -46,7 +46,7 @@ namespace BRAVANIA.Manager
             LocalNotification notification = new LocalNotification();
             notification.fireDate = newDate;
             notification.alertBody = message;
-            notification.repeatInterval = isRepeatDay ? CalendarInterval.Day : CalendarInterval.Never;
+            notification.repeatInterval = isRepeatDay ? CalendarUnit.Day : 0;
             NotificationServices.ScheduleLocalNotification(notification);
         }
 

@@ -186,7 +186,7 @@ namespace core.buff
                 ushort id = 0;
                 // Duplicate IDs count as errors, and the later row still overwrites the earlier
                 // one in buffMap.
-                if (!table.GetValue<ushort>(i, "ID", id, out id) || id == 0 || this.buffMap.ContainsKey(id))
+                if (!table.GetValue<ushort>(i, "ID", id, out id) || id == Buff.InvalidID || this.buffMap.ContainsKey(id))
                 {
                     OBBENOR.CLogProcessor.Instance().LOG_CRI("Invalid buff id {0} at line {1}", id, i + 3);
                     errorCount++;
@@ -433,13 +433,13 @@ namespace core.buff
         private void BuildEffect(TxtTabFile table, ref int errorCount, ref ushort lastID, ref string duration, ref Buff buff, StringBuilder buffBuilder, StringBuilder buffScript, int i)
         {
             ushort id = 0;
-            if (!table.GetValue<ushort>(i, "ID", id, out id) || id == 0)
+            if (!table.GetValue<ushort>(i, "ID", id, out id) || id == Buff.InvalidID)
             {
                 OBBENOR.CLogProcessor.Instance().LOG_CRI("Invalid buff id {0} at line {1}", id, i + 3);
                 errorCount++;
             }
 
-            if (id != 0 && id != lastID)
+            if (id != Buff.InvalidID && id != lastID)
             {
                 // 新的buff编号，完结上一个buff的脚本函数
                 if (lastID != 0)

@@ -65,7 +65,7 @@ namespace core.guild
             uint contribution = 0;
             // The config is looked up by the weekday stored in the last event info. A null config
             // for that day would throw on the lines below.
-            DefendKaiFengConfig defendCfg = core.TableMgr.DefendKaiFengTable.GetDefendKaiFengConfig((byte)kaifengInfo.m_btWeekDay);
+            DefendKaiFengConfig defendCfg = core.TableMgr.DefendKaiFengTable.GetDefendKaiFengConfig(kaifengInfo.m_btWeekDay);
             if (kaifengInfo.m_bGotNormalReward == true)
                 contribution = 0;
             else

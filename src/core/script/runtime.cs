@@ -435,8 +435,7 @@ namespace core.script
         {
             // Only closes the log; the node stays in functionTracer, so a full Undo still reaches
             // it.
-            LinkedListNode<Stack<IUndoableFunction>> result = this.tracer.Pop();
-            return result;
+            return this.tracer.Pop();
         }
 
         public void Undo(LinkedListNode<Stack<IUndoableFunction>> node)

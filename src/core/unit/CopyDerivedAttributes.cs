@@ -41,16 +41,16 @@ namespace core.unit
         /// </summary>
         public int InitValue(EAttribute type, int value)
         {
-            int num = value;
-            if (num > AttributeProperty.Limits[type].Max)
+            int clamped = value;
+            if (clamped > AttributeProperty.Limits[type].Max)
             {
-                num = AttributeProperty.Limits[type].Max;
+                clamped = AttributeProperty.Limits[type].Max;
             }
-            else if (num < AttributeProperty.Limits[type].Min)
+            else if (clamped < AttributeProperty.Limits[type].Min)
             {
-                num = AttributeProperty.Limits[type].Min;
+                clamped = AttributeProperty.Limits[type].Min;
             }
-            this.attributes[(int)type] = num;
+            this.attributes[(int)type] = clamped;
             return value;
         }
 
@@ -77,13 +77,13 @@ namespace core.unit
                 // Writes out of range are ignored silently; reads log an error and return 0.
                 if (type < ((EAttribute)this.attributes.Length))
                 {
-                    int num = value;
+                    int newValue = value;
                     // Writing a value equal to the current one raises no events.
-                    if (this.attributes[(int)type] != num)
+                    if (this.attributes[(int)type] != newValue)
                     {
                         if (this.OnAttributeChanging != null)
                         {
-                            AttributeChangingArg args = new AttributeChangingArg(type, this.attributes[(int)type], num);
+                            AttributeChangingArg args = new AttributeChangingArg(type, this.attributes[(int)type], newValue);
                             this.OnAttributeChanging(this, args);
                             // A handler may cancel the change or replace the new value; the
                             // replacement is stored without checking the attribute's limits.
@@ -91,13 +91,13 @@ namespace core.unit
                             {
                                 return;
                             }
-                            num = args.NewValue;
+                            newValue = args.NewValue;
                         }
-                        int num2 = this.attributes[(int)type];
-                        this.attributes[(int)type] = num;
+                        int oldValue = this.attributes[(int)type];
+                        this.attributes[(int)type] = newValue;
                         if (this.OnAttributeChanged != null)
                         {
-                            AttributeChangedArg arg = new AttributeChangedArg(type, num2, num);
+                            AttributeChangedArg arg = new AttributeChangedArg(type, oldValue, newValue);
                             this.OnAttributeChanged(this, arg);
                         }
                     }
@@ -237,7 +237,7 @@ namespace core.unit
         public void PostInit()
         {
             // Requires Owner, set by Init, and its RoleItem; PostInit must run after Init.
-            RoleItem result = this.Owner.RoleItem;
+            RoleItem roleItem = this.Owner.RoleItem;
             InitValue(EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK, baseAttributes[EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK]);
             InitValue(EAttribute.ATTR_PHYSICS_ATTACK_PERCENT, baseAttributes[EAttribute.ATTR_PHYSICS_ATTACK_PERCENT]);
             InitValue(EAttribute.ATTR_ADDITIONAL_MAGICAL_ATTACK, baseAttributes[EAttribute.ATTR_ADDITIONAL_MAGICAL_ATTACK]);
@@ -282,39 +282,39 @@ namespace core.unit
             segments.Add(0);
             // Fences are running sums. For example, Tolerance1 10, Tolerance2 20 and Tolerance3 30
             // give 0, 10, 30, 60. A zero tier is skipped, but later sums still include Tolerance1.
-            if (result.Tolerance1 > 0)
+            if (roleItem.Tolerance1 > 0)
             {
-                segments.Add(result.Tolerance1);
+                segments.Add(roleItem.Tolerance1);
             }
-            if (result.Tolerance2 > 0)
+            if (roleItem.Tolerance2 > 0)
             {
-                segments.Add(result.Tolerance1 + result.Tolerance2);
+                segments.Add(roleItem.Tolerance1 + roleItem.Tolerance2);
             }
-            if (result.Tolerance3 > 0)
+            if (roleItem.Tolerance3 > 0)
             {
-                segments.Add(result.Tolerance1 + (result.Tolerance2 + result.Tolerance3));
+                segments.Add(roleItem.Tolerance1 + (roleItem.Tolerance2 + roleItem.Tolerance3));
             }
             this.SetSegments(EAttribute.ATTR_TOLERANCE, segments); 
 
             // Tolerance regenerates only in offline scenes: 3000 is passed as the start interval
             // and 100 as the recovery interval. It is kept between 0 and the max from the last
             // fence.
-            if ((this.Owner.Core.Scene.IsOfflineScene) && (result.ToleranceRecoverySpeed > 0))
+            if ((this.Owner.Core.Scene.IsOfflineScene) && (roleItem.ToleranceRecoverySpeed > 0))
             {
-                this.AddRecovery(EAttribute.ATTR_TOLERANCE, 3000, 100, result.ToleranceRecoverySpeed, () => 0, () => { return this[EAttribute.ATTR_MAX_TOLERANCE]; });
+                this.AddRecovery(EAttribute.ATTR_TOLERANCE, 3000, 100, roleItem.ToleranceRecoverySpeed, () => 0, () => { return this[EAttribute.ATTR_MAX_TOLERANCE]; });
             }
             
             // 在 this 中设置，人物最大 HP
-            InitValue(EAttribute.ATTR_ADDITIONAL_MAX_HP, result.HP);
+            InitValue(EAttribute.ATTR_ADDITIONAL_MAX_HP, roleItem.HP);
             // Max HP is derived from the role's HP and the max HP percent, which is not copied
             // from the base set. Current HP then starts full.
             this[EAttribute.ATTR_MAX_HP] = AttributeCalcFormula.CalcFinalAttributeValue(this[EAttribute.ATTR_ADDITIONAL_MAX_HP], this[EAttribute.ATTR_MAX_HP_PERCENT]);
             // 人物当前血=人物最大血
             this[EAttribute.ATTR_HP] = this[EAttribute.ATTR_MAX_HP];
 
-            InitValue(EAttribute.ATTR_WALK_SPEED, ((int)result.WalkSpeed));
-            InitValue(EAttribute.ATTR_RUN_SPEED, ((int)result.RunSpeed));
-            InitValue(EAttribute.ATTR_ROLL_SPEED, ((int)result.RollSpeed));
+            InitValue(EAttribute.ATTR_WALK_SPEED, ((int)roleItem.WalkSpeed));
+            InitValue(EAttribute.ATTR_RUN_SPEED, ((int)roleItem.RunSpeed));
+            InitValue(EAttribute.ATTR_ROLL_SPEED, ((int)roleItem.RollSpeed));
 
             InitValue(EAttribute.ATTR_SKILL_FORWARD_COEF, 10000);
             this.rule.PostInit();

@@ -71,18 +71,18 @@ namespace core.unit
 
         public bool RemoveShield(EShieldType type, Shield shield)
         {
-            bool flag = false;
+            bool removed = false;
             // A shield that is already empty is not removed here, since the absorb pass removes
             // it.
             if (((shield != null) && (this.shields != null)) && ((this.shields[(int)type] != null) && !shield.Empty))
             {
-                flag = this.shields[(int)type].Remove(shield);
-                if (flag && (this.OnRemovedShield != null))
+                removed = this.shields[(int)type].Remove(shield);
+                if (removed && (this.OnRemovedShield != null))
                 {
                     this.OnRemovedShield(shield);
                 }
             }
-            return flag;
+            return removed;
         }
 
         // 摧毁盾
@@ -96,21 +96,21 @@ namespace core.unit
 
         public bool AbsorbDamage(EDamageType type, int damage, out int left)
         {
-            bool flag = false;
+            bool absorbed = false;
             left = damage;
             if (type != EDamageType.Mixture)
             {
-                flag = this.RealAbsorbDamage(type, damage, out left, false);
+                absorbed = this.RealAbsorbDamage(type, damage, out left, false);
             }
             else
             {
-                int num = 0;
+                int physicalLeft = 0;
                 // Mixed damage is split into halves, with the odd unit going to magical. For
                 // example, 7 gives 3 physical and 4 magical. Each half is absorbed on its own.
-                flag = this.RealAbsorbDamage(EDamageType.Physical, damage / 2, out num, true);
-                int num2 = 0;
-                flag |= this.RealAbsorbDamage(EDamageType.Magical, damage - damage / 2, out num2, true);
-                left = num + num2;
+                absorbed = this.RealAbsorbDamage(EDamageType.Physical, damage / 2, out physicalLeft, true);
+                int magicalLeft = 0;
+                absorbed |= this.RealAbsorbDamage(EDamageType.Magical, damage - damage / 2, out magicalLeft, true);
+                left = physicalLeft + magicalLeft;
                 // Per-shield messages are turned off for mixed damage, and one absorb message is
                 // sent only when nothing gets through.
                 if (left == 0)
@@ -119,7 +119,7 @@ namespace core.unit
                     this.Owner.Core.MessageDispatcher.PostMessage(message);
                 }
             }
-            return flag;
+            return absorbed;
         }
 
         private bool RealAbsorbDamage(EDamageType type, int damage, out int left, bool bMixture = false)
@@ -150,8 +150,8 @@ namespace core.unit
                         }
                         else
                         {
-                            SkillInvincibleMessage message2 = new SkillInvincibleMessage(this.Owner);
-                            this.Owner.Core.MessageDispatcher.PostMessage(message2);
+                            SkillInvincibleMessage message = new SkillInvincibleMessage(this.Owner);
+                            this.Owner.Core.MessageDispatcher.PostMessage(message);
                         }
                         absorbed = true;
                     }
@@ -162,28 +162,28 @@ namespace core.unit
             }
             index = 0;
             // Shields at index 2 take whatever damage gets past the type's own shields.
-            if (this.shields[2] != null)
+            if (this.shields[(int)EShieldType.Both] != null)
             {
-                while ((left > 0) && (index < this.shields[2].Count))
+                while ((left > 0) && (index < this.shields[(int)EShieldType.Both].Count))
                 {
-                    Shield shield2 = this.shields[2][index++];
-                    left = shield2.Absorb(left);
-                    if (((left == 0) && !bMixture) && (shield2.ShowMessage == EShowMessage.Yes))
+                    Shield shield = this.shields[(int)EShieldType.Both][index++];
+                    left = shield.Absorb(left);
+                    if (((left == 0) && !bMixture) && (shield.ShowMessage == EShowMessage.Yes))
                     {
-                        if (shield2.LeftAbsorb >= 0)
+                        if (shield.LeftAbsorb >= 0)
                         {
-                            SkillAbsorbMessage message3 = new SkillAbsorbMessage(this.Owner);
-                            this.Owner.Core.MessageDispatcher.PostMessage(message3);
+                            SkillAbsorbMessage message = new SkillAbsorbMessage(this.Owner);
+                            this.Owner.Core.MessageDispatcher.PostMessage(message);
                         }
                         else
                         {
-                            SkillInvincibleMessage message4 = new SkillInvincibleMessage(this.Owner);
-                            this.Owner.Core.MessageDispatcher.PostMessage(message4);
+                            SkillInvincibleMessage message = new SkillInvincibleMessage(this.Owner);
+                            this.Owner.Core.MessageDispatcher.PostMessage(message);
                         }
                         absorbed = true;
                     }
                 }
-                this.shields[2].RemoveAll(s => s.Empty);
+                this.shields[(int)EShieldType.Both].RemoveAll(s => s.Empty);
             }
             return absorbed;
         }
@@ -245,17 +245,17 @@ namespace core.unit
                 }
                 // Truncates toward zero; for example, 7 damage at 0.5 absorbs 3 and lets 4
                 // through.
-                int num = (int)(damage * this.AbsorbPercent);
+                int absorbed = (int)(damage * this.AbsorbPercent);
                 // With negative LeftAbsorb the full percentage is absorbed without limit.
                 if (this.LeftAbsorb > 0)
                 {
-                    if (this.LeftAbsorb > num)
+                    if (this.LeftAbsorb > absorbed)
                     {
-                        this.LeftAbsorb -= num;
+                        this.LeftAbsorb -= absorbed;
                     }
                     else
                     {
-                        num = this.LeftAbsorb;
+                        absorbed = this.LeftAbsorb;
                         this.LeftAbsorb = 0;
                     }
                 }
@@ -264,13 +264,13 @@ namespace core.unit
                     // Each hit uses one count, even when almost nothing is absorbed.
                     this.LeftCount--;
                 }
-                int num2 = damage - num;
-                CLogProcessor.Instance().LOG_DBG("DamageShield, MaxAbsort {0}, MaxCount {1}, AbsortPercent {2}, Damage {3}, LeftAbsort {4}, LeftCount {5}, Absort {6}, Left {7}", new object[] { this.MaxAbsorb, this.MaxCount, this.AbsorbPercent, damage, this.LeftAbsorb, this.LeftCount, num, num2 });
+                int left = damage - absorbed;
+                CLogProcessor.Instance().LOG_DBG("DamageShield, MaxAbsort {0}, MaxCount {1}, AbsortPercent {2}, Damage {3}, LeftAbsort {4}, LeftCount {5}, Absort {6}, Left {7}", new object[] { this.MaxAbsorb, this.MaxCount, this.AbsorbPercent, damage, this.LeftAbsorb, this.LeftCount, absorbed, left });
                 if (this.Empty && (this.OnEmpty != null))
                 {
                     this.OnEmpty(this);
                 }
-                return num2;
+                return left;
             }
         }
     }

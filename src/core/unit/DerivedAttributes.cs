@@ -112,7 +112,7 @@ namespace core.unit
                                                 // 取消
                                                 if (arg.Cancel) return;
                                                 // 再改变
-                                                newValue = (int)arg.NewValue;
+                                                newValue = arg.NewValue;
                                         }
 
                                         // Read after the changing event, so the changed event
@@ -132,7 +132,7 @@ namespace core.unit
                                 {
                                         // Base events for this attribute reach our subscribers
                                         // through the handlers hooked in PostInit.
-                                        BaseAttributes[type] = (int)value;
+                                        BaseAttributes[type] = value;
                                 }
                         }
                 }

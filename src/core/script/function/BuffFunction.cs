@@ -204,10 +204,10 @@ namespace core.script.function
                 return;
             }
 
-            GameCore.CUnit obj = null;
-            rt.GetParam<GameCore.CUnit>(parameters[0], out obj);
+            GameCore.CUnit unit = null;
+            rt.GetParam<GameCore.CUnit>(parameters[0], out unit);
 
-            if (obj == null)
+            if (unit == null)
             {
                 // A null target is ignored instead of throwing.
                 return;
@@ -227,7 +227,7 @@ namespace core.script.function
             uint sid;
             rt.GetParam<uint>(parameters[5], out sid);
 
-            core.buff.BuffList bl = obj.GetComponent(core.unit.EUnitComponentType.BuffList) as core.buff.BuffList;
+            core.buff.BuffList bl = unit.GetComponent(core.unit.EUnitComponentType.BuffList) as core.buff.BuffList;
             
             if (bl != null)
             {

@@ -80,7 +80,7 @@ namespace core.script.function
 			timer.Setup(CSingletonCore.Instance().Core, delegate()
 			{
 				CSingletonCore.Instance().Core.BuffManager.ExecFunction(buff, timerFunc);
-			}, (uint)interval, count, 0);
+			}, interval, count, 0);
 			// The timer only starts ticking once installed; Undo uninstalls it.
 			timer.Install();
 		}

@@ -74,7 +74,7 @@ namespace core.script.function
 				if (null != target || type == ESkillChargeType.ESCT_FREE)
 				{
 					SkillChargeMessage message
-					= new SkillChargeMessage(caster, target, (ushort)skillID, checkBBox, timeOrSpeed, type, maxTime);
+					= new SkillChargeMessage(caster, target, skillID, checkBBox, timeOrSpeed, type, maxTime);
 					caster.Core.MessageDispatcher.PostMessage(message);
 					// A missing target is logged as ID 0.
 					OBBENOR.CLogProcessor.Instance().LOG_DBG(

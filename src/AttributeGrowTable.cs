@@ -237,19 +237,19 @@ public class AttributeGrowTable
 					tableCfg.m_dwRoleID = dwKey;
 
 					// A missing column reads as 0.
-					txtTabFile.GetInt32( i,(string)"HP",(int)0u,out tableCfg.m_nHP);
-					txtTabFile.GetInt32( i,(string)"PhysicsAttack",(int)0u,out tableCfg.m_nPhysicsAttack);
-					txtTabFile.GetInt32( i,(string)"MagicalAttack",(int)0u,out tableCfg.m_nMagicalAttack);
-					txtTabFile.GetInt32( i,(string)"PhysicsDefence",(int)0u,out tableCfg.m_nPhysicsDefence);
-					txtTabFile.GetInt32( i,(string)"MagicalDefence",(int)0u,out tableCfg.m_nMagicalDefence);
-					txtTabFile.GetInt32( i,(string)"MortalRate",(int)0u,out tableCfg.m_nMortalRate);
-					txtTabFile.GetInt32( i,(string)"MortalResistRate",(int)0u,out tableCfg.m_nMortalResistRate);
-					txtTabFile.GetInt32( i,(string)"MortalAmplify",(int)0u,out tableCfg.m_nMortalAmplify);
-					txtTabFile.GetInt32( i,(string)"MortalReduction",(int)0u,out tableCfg.m_nMortalReduction);
-					txtTabFile.GetInt32( i,(string)"DashRate",(int)0u,out tableCfg.m_nDashRate);
-					txtTabFile.GetInt32( i,(string)"DashReduction",(int)0u,out tableCfg.m_nDashReduction);
-					txtTabFile.GetInt32( i,(string)"DamageResist",(int)0u,out tableCfg.m_nDamageResist);
-					txtTabFile.GetInt32( i,(string)"DamageStrike",(int)0u,out tableCfg.m_nDamageStrike);
+					txtTabFile.GetInt32( i,"HP",0,out tableCfg.m_nHP);
+					txtTabFile.GetInt32( i,"PhysicsAttack",0,out tableCfg.m_nPhysicsAttack);
+					txtTabFile.GetInt32( i,"MagicalAttack",0,out tableCfg.m_nMagicalAttack);
+					txtTabFile.GetInt32( i,"PhysicsDefence",0,out tableCfg.m_nPhysicsDefence);
+					txtTabFile.GetInt32( i,"MagicalDefence",0,out tableCfg.m_nMagicalDefence);
+					txtTabFile.GetInt32( i,"MortalRate",0,out tableCfg.m_nMortalRate);
+					txtTabFile.GetInt32( i,"MortalResistRate",0,out tableCfg.m_nMortalResistRate);
+					txtTabFile.GetInt32( i,"MortalAmplify",0,out tableCfg.m_nMortalAmplify);
+					txtTabFile.GetInt32( i,"MortalReduction",0,out tableCfg.m_nMortalReduction);
+					txtTabFile.GetInt32( i,"DashRate",0,out tableCfg.m_nDashRate);
+					txtTabFile.GetInt32( i,"DashReduction",0,out tableCfg.m_nDashReduction);
+					txtTabFile.GetInt32( i,"DamageResist",0,out tableCfg.m_nDamageResist);
+					txtTabFile.GetInt32( i,"DamageStrike",0,out tableCfg.m_nDamageStrike);
 
 				} 
 

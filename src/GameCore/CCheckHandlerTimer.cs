@@ -3,9 +3,9 @@ using OBBENOR;
 namespace GameCore
 {
     //涉及到ai控制的改变,所有人物都一样.(稍后考虑每帧都延时的情况)
-    class CCheckHandlerimer : CTimer
+    class CCheckHandlerTimer : CTimer
     {
-        public CCheckHandlerimer()
+        public CCheckHandlerTimer()
         {
             m_pUnitAiMgr = null;
         }

@@ -28,7 +28,7 @@ public class FinishSceneRes : CData {
         CData t = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(t);
-        return (CData)t;
+        return t;
     }
     /// <summary>
     /// Only the result code is written, so UnMarshal reads a single value in return.
@@ -313,7 +313,7 @@ public class MapCfg : CData {
         CData t = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(t);
-        return (CData)t;
+        return t;
     }
     /// <summary>
     /// The field order here is the wire format. UnMarshal must read the same fields, in the same
@@ -592,7 +592,7 @@ public class NtfEnterSceneInfo : CData {
         CData t = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(t);
-        return (CData)t;
+        return t;
     }
     /// <summary>
     /// The write order must match UnMarshal exactly: hero IDs, enemy account, revenge flag, enemy
@@ -658,7 +658,7 @@ public class PtcC2GReq_ChangeEnChouType : CProtocol {
         CData t = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(t);
-        return (CData)t;
+        return t;
     }
     public override IOctetsStream Marshal(IOctetsStream os)
     {
@@ -701,7 +701,7 @@ public class PtcC2GReq_ChangeHero : CProtocol {
         CData t = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(t);
-        return (CData)t;
+        return t;
     }
     /// <summary>
     /// The flag is written before the template ID, and UnMarshal reads them in that same order.
@@ -753,7 +753,7 @@ public class PtcC2GReq_EnterScene : CProtocol {
         CData t = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(t);
-        return (CData)t;
+        return t;
     }
     /// <summary>
     /// The map ID precedes the nested entry info. The nested object's own Marshal defines the rest

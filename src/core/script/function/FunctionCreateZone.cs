@@ -1,5 +1,0 @@
-using GameCore;
-
-namespace core.script.function
-{
-}
