@@ -24,6 +24,10 @@ public class ActivityTable
     private bool _LoadTableAbstract()
     {
         //strFileName may be a temp file, not the true file; so need try more many times.
+        if (this.m_oTableAbstract != null && this.m_strRealFileName != null)
+        {
+            return true;
+        }
         if(this._RealLoadTableAbstract(this.m_strFileName))
         {
             this.m_strRealFileName = this.m_strFileName;
@@ -116,6 +120,13 @@ public class ActivityTable
             return false;
         }
         m_oMapCfg.Clear();// Load时，首先清除上次载入的数据
+        if (this.m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new List<ushort>(this.m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                this.m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
 
         CLogProcessor.Instance().LOG_INF("ActivityTable::Load, Begin Load file '{0}'", strFileName);
         
