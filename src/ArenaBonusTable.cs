@@ -42,6 +42,11 @@ public class ArenaBonusTable
     /// <returns></returns>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         // The plain file name is tried first, then the suffixed one. Whichever name succeeds is
         // kept in m_strRealFileName.
         if (_RealLoadTableAbstract(m_strFileName))
@@ -133,9 +138,13 @@ public class ArenaBonusTable
             return false;
         }
 
-        // Only the record map is cleared. The key/line maps may keep entries already filled from
-        // the table abstract.
+        // Only the record map and the part-loaded flags are cleared. The key/line maps may keep
+        // entries already filled from the table abstract.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         CLogProcessor.Instance().LOG_INF("ArenaBonusTable::Load, Begin Load file \'{0}\'", strFileName);
 
