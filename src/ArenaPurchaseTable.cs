@@ -46,6 +46,11 @@ public class ArenaPurchaseTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -141,6 +146,13 @@ public class ArenaPurchaseTable
         // Clears earlier records so a retry with the suffixed name does not fail on keys left over
         // from the first attempt.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (var wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
 
         OBBENOR.CLogProcessor.Instance()
             .LOG_INF("ArenaPurchaseTable::Load, Begin Load file '{0}'", strFileName);
