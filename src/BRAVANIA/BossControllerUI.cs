@@ -206,6 +206,7 @@ namespace BRAVANIA {
         public void ChangeToNextHero(GameObject reviveSafelyBtn) {
             // The index advances first, so pressing after the last hero fails the boss fight.
             ++m_currentHeroIndex;
+            m_currentDeadUnit = null;
             if (m_currentHeroIndex >= m_unitTeam.Count) {
                 // 平安医院也没有，死着吧
 				CoreProxy.FailGuildBoss();
