@@ -25,6 +25,7 @@ namespace BRAVANIA
         private bool m_isShake = false;
         private bool m_isSpiral = false;
         private bool m_isDarkScene = false;
+        private bool m_isHideMonster = false;
 
         private float m_delayShake = 0.0f;
         private ShakeParam m_delayShakeParam = new ShakeParam();
@@ -53,6 +54,16 @@ namespace BRAVANIA
             m_positionOffset = Vector3.zero;
             m_isShake = false;
             m_isSpiral = false;
+
+            if (m_isHideMonster)
+            {
+                m_isHideMonster = false;
+                if (Camera.main != null)
+                {
+                    SetCullingMask("Monster", true);
+                }
+                Client.Instance.UIHUD.SetActive(true);
+            }
 
             // The camera is only written back when one was cached; with none cached there is
             // nothing to restore.
@@ -355,12 +366,13 @@ namespace BRAVANIA
 
             m_distanceOffset = 0.0f;
             m_rotationOffset = Vector2.zero;
+            SetCameraTransform(m_distanceOffset, m_rotationOffset, m_positionOffset);
             m_isSpiral = false;
         }
 
         /// <summary>
-        /// Hides the Monster layer and the HUD for the duration. Reset stops this coroutine, and
-        /// stopping it early leaves both hidden.
+        /// Hides the Monster layer and the HUD for the duration. Reset stops this coroutine and
+        /// shows both again.
         /// </summary>
         IEnumerator DoHideMonster(float duration)
         {
@@ -370,9 +382,11 @@ namespace BRAVANIA
             }
             this.SetCullingMask("Monster", false);
             Client.Instance.UIHUD.SetActive(false);
+            m_isHideMonster = true;
             yield return new WaitForSeconds(duration);
             this.SetCullingMask("Monster", true);
             Client.Instance.UIHUD.SetActive(true);
+            m_isHideMonster = false;
         }
 
         void SetCullingMask(string layerName, bool enable)
