@@ -210,8 +210,7 @@ public sealed class CoreProxy
                 fLength = fLength * rr;
             }
         }
-        // Unlike FindPath, this method neither null-checks the scene or navigator nor calls
-        // ClearTop after using points from CBlockResMgr.
+        // Unlike FindPath, this method does not null-check the scene or navigator.
         pt.FindDirectPath(CBlockResMgr.Instance.NewCPoint(st.x, st.y), CBlockResMgr.Instance.NewCPoint(ed.x, ed.y), out lp, fLength);
         if (lp.Count > 0)
         {
@@ -221,6 +220,7 @@ public sealed class CoreProxy
                 lv2.Add(new Vector2((float)cp.x, (float)cp.y));
             }
         }        
+        CBlockResMgr.Instance.ClearTop();
         return lv2;        
     }
 
@@ -369,11 +369,11 @@ public sealed class CoreProxy
         colorLocationX = _tempResult.GetLength(0);
         List<CBlockRect> mapRectBlockList = new List<CBlockRect>();
         // Groups pixels into 4x4 cells. Trailing pixels beyond a multiple of 4 on either axis are
-        // skipped later, because their cell indices are out of range for this array.
+        // skipped, as they fill no whole cell of this array.
         ushort[,] blockNum = new ushort[colorLocationX / nBlockRate, colorLocationY / nBlockRate];
-        for(int i = 0; i < colorLocationX; i++)
+        for(int i = 0; i < colorLocationX / nBlockRate * nBlockRate; i++)
        	{
-            for (int j = 0; j < colorLocationY; j++)
+            for (int j = 0; j < colorLocationY / nBlockRate * nBlockRate; j++)
 	        {
                 if (_tempResult[i, j] == false)
                 {
