@@ -826,7 +826,7 @@ namespace BRAVANIA
             }
 
             Dictionary<string, object> dic = m_luaProtocolBinder[dwProtocolID];
-            foreach (var kvp in dic)
+            foreach (var kvp in new List<KeyValuePair<string, object>>(dic))
             {
                 object callback = kvp.Value;
                 if (callback != null)
@@ -855,7 +855,7 @@ namespace BRAVANIA
             }
 
             Dictionary<string, object> dic = m_luaRpcBinder[rpcID];
-            foreach (var kvp in dic)
+            foreach (var kvp in new List<KeyValuePair<string, object>>(dic))
             {
                 object callback = kvp.Value;
                 if (callback != null)
