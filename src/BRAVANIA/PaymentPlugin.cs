@@ -308,9 +308,9 @@ namespace BRAVANIA
             //角色注册时间  玩家角色创建的时间
             string dwCreateTime = string.Empty + Core.Account.AccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_dwCreateTime;
 
-            // A first-login flag of 1 sends only the login report; any other value also reports
+            // A first-login flag other than 1 sends only the login report; a flag of 1 also reports
             // the role as newly created first.
-            if (Core.Account.AccountInfo.m_oAccountMainData.m_btFirstLogin == 1)
+            if (Core.Account.AccountInfo.m_oAccountMainData.m_btFirstLogin != 1)
             {
                 CallAndroidFunction("SubmitUserInfoOnLoginGame", roleID, roleName, roleLv, roleServerID, roleServerName, dwCreateTime, roleCharge, roleVIP);
             }
