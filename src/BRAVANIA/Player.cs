@@ -938,7 +938,8 @@ namespace BRAVANIA
            foreach (KeyValuePair<uint, HeroItemTableCfg> kv in heroIDList)
            {
                RoleItem item = GameCore.CSingletonCore.Instance().Core.RoleTableMgr.GetRole(kv.Value.m_dwHeroID);
-               nameList.Add(item.Name);
+               if (heroType == EHeroType.EHERO_TYPE_INVALIDE || heroType == item.nHeroType)
+                   nameList.Add(item.Name);
            }
            return nameList;
        }
