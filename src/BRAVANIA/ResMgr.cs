@@ -207,14 +207,21 @@ namespace BRAVANIA
         {
             if (ASSETBUNDLE_ENABLE)
             {
-                foreach (ResObjRef resObjRef in m_ResObjList.Values)
+                List<string> listUnloaded = new List<string>();
+                foreach (KeyValuePair<string, ResObjRef> kvp in m_ResObjList)
                 {
                     // Dropping the strong references lets UnloadUnusedAssets free them. In-flight
-                    // entries are removed too; their later CacheResObj finds no key and stores
-                    // nothing.
-                    resObjRef.ResObj = null;
+                    // entries are kept, so their later CacheResObj still finds the key and releases
+                    // the waiters.
+                    if (kvp.Value.IsLoading)
+                        continue;
+                    kvp.Value.ResObj = null;
+                    listUnloaded.Add(kvp.Key);
                 }
-                m_ResObjList.Clear();
+                foreach (string unloaded in listUnloaded)
+                {
+                    m_ResObjList.Remove(unloaded);
+                }
             }
 
             //NOTE: 资源卸载有时间开销
@@ -291,17 +298,18 @@ namespace BRAVANIA
             if (resObj == null)
             {
                 resObj = ResourcesLoadWrap(resName, ResType.ResType_GameObject);
-                if (resObj == null)
-                {
-                    Logger.LogWarning(string.Format("Load resources failed. {0}", resName));
-                }
-                else
-                {
-                    GameObject go = DoInstantiate(ResType.ResType_GameObject, resObj) as GameObject;
-                    go.transform.parent = m_cachePool.transform;
-                    go.SetActive(false);
-                    m_cacheInsts.Add(cacheKey, go);
-                }
+            }
+
+            if (resObj == null)
+            {
+                Logger.LogWarning(string.Format("Load resources failed. {0}", resName));
+            }
+            else
+            {
+                GameObject go = DoInstantiate(ResType.ResType_GameObject, resObj) as GameObject;
+                go.transform.parent = m_cachePool.transform;
+                go.SetActive(false);
+                m_cacheInsts.Add(cacheKey, go);
             }
         }
 
@@ -362,7 +370,7 @@ namespace BRAVANIA
         public byte[] LoadLua(string resName)
         {
             TextAsset ta = Load(ResType.ResType_Lua, resName) as TextAsset;
-            return ta.bytes;
+            return ta != null ? ta.bytes : null;
         }
 
         public void PreLoad(string bundleName, object luaFunction = null)
@@ -785,6 +793,12 @@ namespace BRAVANIA
                         if (bundle == null)
                         {
                             Logger.LogError(string.Format("Load bundle failed. {0}", resName));
+                            CacheResObj(key, null);
+                            if (onLoadFinished != null)
+                            {
+                                onLoadFinished(null);
+                            }
+                            yield break;
                         }
 
                         int index = resName.LastIndexOf("/");
