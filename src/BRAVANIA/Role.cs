@@ -36,6 +36,7 @@
   #region enemy data
       private string m_defaultAni = string.Empty;
       private int m_curBuffAni = 0;
+      private int m_toleranceSegment = 0;
       private string m_buffAniName = string.Empty;
       private float m_buffAniBlend = 0.3f;
   #endregion
@@ -527,12 +528,12 @@
                       || CoreUnit.UnitType == EUnitType.EUT_HERO)
                   {
                       // Armor break: the effect pops only when the tolerance segment drops to 1
-                      // from a higher stored segment. m_curBuffAni then records the segment for
-                      // the next comparison.
+                      // from a higher stored segment. m_toleranceSegment then records the segment
+                      // for the next comparison.
                       int curState = attributes.GetCurrentSegment(EAttribute.ATTR_TOLERANCE);
                       // boss 霸体值 爆
                       if (curState == 1
-                          && m_curBuffAni > curState)
+                          && m_toleranceSegment > curState)
                       {
                           {
                               if (null != HUD)
@@ -541,7 +542,7 @@
                               }
                           }
                       }
-                      m_curBuffAni = curState;
+                      m_toleranceSegment = curState;
                   }
               }
           }
