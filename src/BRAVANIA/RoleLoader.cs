@@ -273,6 +273,7 @@ namespace BRAVANIA
         IEnumerator DoFadeIn(GameObject model, float duration)
         {
             List<KeyValuePair<Material, Shader>> materials = new List<KeyValuePair<Material, Shader>>();
+            Dictionary<Material, Color> originalColors = new Dictionary<Material, Color>();
 
             for (int i = 0; i < model.transform.childCount; i++)
             {
@@ -281,6 +282,10 @@ namespace BRAVANIA
                 {
                     Material mat = t.gameObject.renderer.material;
                     materials.Add(new KeyValuePair<Material, Shader>(mat, mat.shader));
+                    if (mat.HasProperty("_Color"))
+                    {
+                        originalColors[mat] = mat.GetColor("_Color");
+                    }
                 }
             }
 
@@ -309,7 +314,15 @@ namespace BRAVANIA
                     {
                         if (mat.Key.HasProperty("_Color"))
                         {
-                            mat.Key.SetVector("_Color", color);
+                            Color original;
+                            if (originalColors.TryGetValue(mat.Key, out original))
+                            {
+                                mat.Key.SetVector("_Color", new Vector4(original.r, original.g, original.b, color.w));
+                            }
+                            else
+                            {
+                                mat.Key.SetVector("_Color", color);
+                            }
                         }
                     }
 
@@ -319,6 +332,11 @@ namespace BRAVANIA
                 foreach (var mat in materials)
                 {
                     mat.Key.shader = mat.Value;
+                    Color original;
+                    if (originalColors.TryGetValue(mat.Key, out original))
+                    {
+                        mat.Key.SetColor("_Color", original);
+                    }
                 }
             }
         }

@@ -182,6 +182,15 @@ namespace UnityEngine
 
         public void SetFloat(string propertyName, float value) { m_values[propertyName] = value; }
         public void SetVector(string propertyName, Vector4 vector) { m_values[propertyName] = vector; }
+        public void SetColor(string propertyName, Color color) { m_values[propertyName] = (Vector4)color; }
+
+        /// <summary>A colour never set reads as white, the default of a material's colours.</summary>
+        public Color GetColor(string propertyName)
+        {
+            object value;
+            Vector4 v = m_values.TryGetValue(propertyName, out value) ? (Vector4)value : new Vector4(1f, 1f, 1f, 1f);
+            return new Color(v.x, v.y, v.z, v.w);
+        }
 
     }
 
