@@ -14,7 +14,7 @@ namespace BRAVANIA
                 return;
             }
             // Plays on the child's Animation found above.
-            Play(id, isLoop, 1f, 1, PlayMode.StopSameLayer);
+            Play(id, isLoop, speed, 1, PlayMode.StopSameLayer);
         }
 
         public float GetAnimationLength(int id)
