@@ -42,6 +42,11 @@ public class BaseItemTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             this.m_strRealFileName = m_strFileName;
@@ -133,6 +138,13 @@ public class BaseItemTable
 
         // Cleared before parsing, so a failed earlier attempt leaves no partial records behind.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
         OBBENOR.CLogProcessor.Instance().LOG_INF("BaseItemTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
         {
@@ -339,7 +351,7 @@ public class BaseItemTable
             oOs.Marshal(m_oMapLine2Key);
             oOs.Marshal(m_oMapCfg);
 
-            System.IO.FileStream oFs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream oFs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             oFs.Write(oOs.Data(), 0, (int)oOs.Size());
             oFs.Flush();
             oFs.Close();
@@ -384,7 +396,7 @@ public class BaseItemTable
                     // With a real name of "ItemTable.txt" this writes "ItemTable.txt1.bytes". That
                     // is the name _ReadLoadByFileIndex derives from "ItemTable.txt.bytes" by
                     // inserting the index after ".txt".
-                    oFs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    oFs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     oFs.Write(oOs.Data(), 0, (int)oOs.Size());
                     oFs.Flush();
                     oFs.Close();
@@ -398,7 +410,7 @@ public class BaseItemTable
             // Writes the last, partly filled data file.
             if (oOs.Size() > 0)
             {
-                oFs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                oFs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 oFs.Write(oOs.Data(), 0, (int)oOs.Size());
                 oFs.Flush();
                 oFs.Close();
@@ -421,7 +433,7 @@ public class BaseItemTable
                 oOs.Marshal(kvp.Value);
             }
 
-            oFs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            oFs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             oFs.Write(oOs.Data(), 0, (int)oOs.Size());
             oFs.Flush();
             oFs.Close();
