@@ -35,6 +35,11 @@ public class BiaoCheTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -125,9 +130,10 @@ public class BiaoCheTable
             return false;
         }
 
-        // Clearing only m_oMapCfg leaves earlier entries in the line maps, so a reload may keep
-        // stale line/key pairs.
+        // Clearing m_oMapCfg and dropping the abstract still leaves earlier entries in the line
+        // maps, so a reload may keep stale line/key pairs.
         m_oMapCfg.Clear();
+        m_oTableAbstract = null;
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("BiaoCheTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -625,8 +631,8 @@ public class BiaoCheTable
 
     private bool _RealLoadTableAbstract(string strFilePath)
     {
-        // The abstract is read at most once; later calls succeed at once, whatever path they are
-        // given.
+        // The abstract is read once and kept until a full load drops it; until then later calls
+        // succeed at once, whatever path they are given.
         if(m_oTableAbstract != null)
         {
             return true;
