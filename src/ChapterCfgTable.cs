@@ -31,6 +31,11 @@ public class ChapterCfgTable
 
   private bool _LoadTableAbstract()
   {
+    if (m_oTableAbstract != null && m_strRealFileName != null)
+    {
+        return true;
+    }
+
     // The plain file name is tried first and the suffixed name only after it fails; whichever
     // succeeds becomes m_strRealFileName, which later split-file reads and file writes build on.
     if (_RealLoadTableAbstract(m_strFileName))
@@ -123,9 +128,13 @@ public class ChapterCfgTable
       return false;
     }
 
-    // Only m_oMapCfg is cleared here; the key/line maps keep what an earlier index load or failed
-    // attempt put in them.
+    // Only m_oMapCfg and the per-file loaded flags are cleared here; the key/line maps keep what an
+    // earlier index load or failed attempt put in them.
     m_oMapCfg.Clear();
+    if (m_oTableAbstract != null)
+    {
+      m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+    }
     //读地图配置表
     CLogProcessor.Instance().LOG_INF("ChapterCfgTable::Load, Begin Load file '{0}'", strFileName);
     if (!m_bIsTabFile)
