@@ -26,6 +26,10 @@ public class ChatCDTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (null != m_oTableAbstract && m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -114,6 +118,13 @@ public class ChatCDTable
         }
         // Start from empty configs so a retry after a failed load does not keep partial data.
         m_oMapCfg.Clear();
+        if (null != m_oTableAbstract)
+        {
+            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
         CLogProcessor.Instance().LOG_INF("ChatCDTable::Load, Begin Load file '{0}'", strFileName);
         // 如果为二进制文件，只需要读取一次文件
         if (!m_bIsTabFile)
