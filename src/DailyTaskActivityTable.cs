@@ -36,6 +36,11 @@ public class DailyTaskActivityTable
 
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if ( _RealLoadTableAbstract(m_strFileName) )
 		{
 			m_strRealFileName = m_strFileName;
@@ -124,9 +129,13 @@ public class DailyTaskActivityTable
 			return false;
 		}
 
-		// Only the row map is cleared. The key and line maps keep whatever entries they already
+		// Only the row map is cleared, and only when no split summary is loaded, so rows already
+		// read from parts are kept. The key and line maps keep whatever entries they already
 		// hold.
-		m_oMapCfg.Clear();
+		if (m_oTableAbstract == null)
+		{
+			m_oMapCfg.Clear();
+		}
 
 		CLogProcessor.Instance().LOG_INF("DailyTaskActivityTable::Load, Begin Load file '{0}'", strFileName);
 
