@@ -50,6 +50,10 @@ public class DayReceiveTable
     {
         // The plain file name is tried first. The suffixed name is only a fallback, and
         // m_strRealFileName records whichever one loaded.
+        if (null != m_oTableAbstract && m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -140,8 +144,12 @@ public class DayReceiveTable
             return false;
         }
 
-        // Only the config map is cleared here. The key/line maps keep whatever they already hold.
+        // Only the config map and the part-loaded flags are cleared here. The key/line maps keep whatever they already hold.
         m_oMapCfg.Clear();
+        if (null != m_oTableAbstract)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         CLogProcessor.Instance().LOG_INF("DayReceiveTable::Load, Begin Load file '{0}'", strFileName);
 
