@@ -55,6 +55,9 @@ public class DefendKaiFengTable {
     /// extension; the first name that loads becomes m_strRealFileName.
     /// </summary>
     private bool _LoadTableAbstract() {
+        if (m_oTableAbstract != null && m_strRealFileName != null) {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName)) {
             m_strRealFileName = m_strFileName;
             return true;
@@ -134,6 +137,9 @@ public class DefendKaiFengTable {
         // Clearing here removes configs that GetDefendKaiFengConfig may have loaded one file at a
         // time, but the key/line maps are left as they were.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null) {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("DefendKaiFengTable::Load, Begin Load file '{0}'", strFileName);
 
