@@ -43,6 +43,11 @@ public class DianJinCfgTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -138,6 +143,10 @@ public class DianJinCfgTable
         // Only reached before a successful load, since the early return above skips any later
         // call; entities left from earlier lazy part reads are dropped here.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
         
         OBBENOR.CLogProcessor.Instance().LOG_INF("DianJinCfgTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
