@@ -25,6 +25,11 @@ public class DianJinLevelTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -95,9 +100,11 @@ public class DianJinLevelTable
         if (strFileName == string.Empty)
             return false;
 
-        // Only the config map is cleared; the key/line maps keep any entries from an earlier
-        // attempt and are overwritten per key.
+        // Only the config map and the part loaded flags are cleared; the key/line maps keep any
+        // entries from an earlier attempt and are overwritten per key.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         CLogProcessor.Instance().LOG_INF("DianJinLevelTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -253,9 +260,8 @@ public class DianJinLevelTable
             oStream.Marshal(m_oMapLine2Key);
             oStream.Marshal(m_oMapCfg);
 
-            // OpenOrCreate does not truncate, so a longer existing file keeps its trailing bytes
-            // past the new data.
-            FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            // Create truncates any existing file, so no old bytes remain past the new data.
+            FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fs.Write(oStream.Data(), 0, (int)oStream.Size());
             fs.Flush();
             fs.Close();
@@ -296,7 +302,7 @@ public class DianJinLevelTable
                 {
                     // Part files are named by appending the part index and ".bytes" to the real
                     // file name.
-                    fs = new FileStream(m_strRealFileName + wFileCount.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    fs = new FileStream(m_strRealFileName + wFileCount.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     fs.Write(oStream.Data(), 0, (int)oStream.Size());
                     fs.Flush();
                     fs.Close();
@@ -310,7 +316,7 @@ public class DianJinLevelTable
             // empty and no extra part is written.
             if (oStream.Size() > 0)
             {
-                fs = new FileStream(m_strRealFileName + wFileCount.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                fs = new FileStream(m_strRealFileName + wFileCount.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 fs.Write(oStream.Data(), 0, (int)oStream.Size());
                 fs.Flush();
                 fs.Close();
@@ -335,7 +341,7 @@ public class DianJinLevelTable
                 oStream.Marshal(oPair.Value);
             }
 
-            fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fs.Write(oStream.Data(), 0, (int)oStream.Size());
             fs.Flush();
             fs.Close();
