@@ -29,6 +29,11 @@ public class DoubleDropTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -118,6 +123,7 @@ public class DoubleDropTable
 		{
 			// 清空加载数据
 			m_oMapCfg.Clear();
+			if (m_oTableAbstract != null) m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
 			// 打开指定tab文件
 			CLogProcessor.Instance().LOG_INF("DoubleDropTable::Load, Begin Load file '{0}'", strFileName);
@@ -306,9 +312,8 @@ public class DoubleDropTable
             oct.Marshal(m_oMapLine2Key);
             oct.Marshal(m_oMapCfg);
 
-            // OpenOrCreate does not truncate, so an existing longer file keeps its trailing bytes
-            // past the new data.
-            FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            // Create truncates any existing file, so no old bytes remain past the new data.
+            FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fileStream.Write(oct.Data(), 0, (int)oct.Size());
             fileStream.Flush();
             fileStream.Close();
@@ -348,7 +353,7 @@ public class DoubleDropTable
                 obj.m_oMapFileIndex2Count[wFileIndex] = dwCount;
                 if (dwCount == CountPreFile)
                 {
-                    fileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    fileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     fileStream.Write(oct.Data(), 0, (int)oct.Size());
                     fileStream.Flush();
                     fileStream.Close();
@@ -362,7 +367,7 @@ public class DoubleDropTable
             // is already empty and nothing more is written.
             if (oct.Size() > 0)
             {
-                fileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                fileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 fileStream.Write(oct.Data(), 0, (int)oct.Size());
                 fileStream.Flush();
                 fileStream.Close();
@@ -387,7 +392,7 @@ public class DoubleDropTable
 
             // The abstract goes under the base name, while parts use the name plus the index, so
             // "x.txt" gets "x.txt.bytes" and "x.txt1.bytes", "x.txt2.bytes".
-            fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fileStream.Write(oct.Data(), 0, (int)oct.Size());
             fileStream.Flush();
             fileStream.Close();
