@@ -31,6 +31,7 @@ public class DropTable
     /// </summary>
     private bool _LoadTableAbstract()  //加载文件摘要信息
     {
+        if (m_oTableAbstract != null && !string.IsNullOrEmpty(m_strRealFileName)) return true;
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -107,9 +108,10 @@ public class DropTable
         if (m_bRealLoad) return true;
         if (strFileName == string.Empty) return false;
 
-        // This clears entries left by earlier on-demand chunk loads before a full load. The
-        // key/line maps are not cleared.
+        // This clears entries left by earlier on-demand chunk loads, and their loaded flags,
+        // before a full load. The key/line maps are not cleared.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null) m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("DropTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -144,8 +146,8 @@ public class DropTable
                     return false;
                 }
 
-                // A full load of a split table reads every chunk listed in the summary. Chunks
-                // already loaded are skipped by the loaded flags.
+                // A full load of a split table reads every chunk listed in the summary. The loaded
+                // flags were cleared above, so chunks read earlier on demand are read again.
                 foreach (KeyValuePair<ushort, uint> kKeyValue in m_oTableAbstract.m_oMapFileIndex2Count)
                 {
                     if (!_ReadLoadByFileIndex(strFileName, kKeyValue.Key))
@@ -289,9 +291,8 @@ public class DropTable
             kStream.Marshal(m_oMapLine2Key);
             kStream.Marshal(m_oMapCfg);
 
-            // OpenOrCreate does not truncate, so an older, longer file keeps its trailing bytes
-            // past the new data.
-            FileStream fout = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            // Create truncates any existing file, so no old bytes remain past the new data.
+            FileStream fout = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fout.Write(kStream.Data(), 0, (int)kStream.Size());
             fout.Flush();
             fout.Close();
@@ -334,7 +335,7 @@ public class DropTable
                 {
                     // Chunk files are named real file name + index + ".bytes". Indexes start at 1
                     // because 0 is rejected when loading.
-                    fout = new FileStream(m_strRealFileName + wFileIndex + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    fout = new FileStream(m_strRealFileName + wFileIndex + ".bytes", FileMode.Create, FileAccess.Write);
                     fout.Write(kStream.Data(), 0, (int)kStream.Size());
                     fout.Flush();
                     fout.Close();
@@ -349,7 +350,7 @@ public class DropTable
             // stream is already empty here.
             if (kStream.Size() > 0)
             {
-                fout = new FileStream(m_strRealFileName + wFileIndex + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                fout = new FileStream(m_strRealFileName + wFileIndex + ".bytes", FileMode.Create, FileAccess.Write);
                 fout.Write(kStream.Data(), 0, (int)kStream.Size());
                 fout.Flush();
                 fout.Close();
@@ -376,7 +377,7 @@ public class DropTable
             }
 
             //存储抽象
-            fout = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            fout = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fout.Write(kStream.Data(), 0, (int)kStream.Size());
             fout.Flush();
             fout.Close();
