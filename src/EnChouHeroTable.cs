@@ -64,9 +64,8 @@ public class EnChouHeroTable
 			outOs.Marshal(m_oMapLine2Key);
 			outOs.Marshal(m_oMapCfg);
 
-			// OpenOrCreate does not truncate, so a shorter output leaves the old file's trailing
-			// bytes in place.
-			System.IO.FileStream oWriter = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+			// Create truncates any existing file, so no old bytes remain past the new data.
+			System.IO.FileStream oWriter = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 			oWriter.Write(outOs.Data(), 0, (int)outOs.Size());
 			oWriter.Flush();
 			oWriter.Close();
@@ -110,7 +109,7 @@ public class EnChouHeroTable
 				// overwritten on every record.
 				if(dwFileCount == dwReadCount)
 				{
-					oWriter = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+					oWriter = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 					oWriter.Write(outOs.Data(), 0, (int)outOs.Size());
 					oWriter.Flush();
 					oWriter.Close();
@@ -123,7 +122,7 @@ public class EnChouHeroTable
 			//写管余出的记录
 			if(outOs.Size() > 0)
 			{
-				oWriter = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+				oWriter = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 				oWriter.Write(outOs.Data(), 0, (int)outOs.Size());
 				oWriter.Flush();
 				oWriter.Close();
@@ -146,7 +145,7 @@ public class EnChouHeroTable
 					((IOctetsStream)outOs).Marshal(one.Value);
 				}
 
-				oWriter = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+				oWriter = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 				oWriter.Write(outOs.Data(), 0, (int)outOs.Size());
 				oWriter.Flush();
 				oWriter.Close();
@@ -422,6 +421,11 @@ public class EnChouHeroTable
 	// 读取抽象表，先尝试原文件名，再尝试带后缀的文件名
 	private bool _LoadTableAbstract()
 	{
+		if(m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if(_RealLoadTableAbstract(m_strFileName))
 		{
 			m_strRealFileName = m_strFileName;
@@ -597,6 +601,10 @@ public class EnChouHeroTable
 		// Clears earlier partial results so a retry with the suffixed name starts from an empty
 		// map; the key and line maps are not cleared here.
 		m_oMapCfg.Clear();
+		if(m_oTableAbstract != null)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 		
 		CLogProcessor.Instance().LOG_INF("EnChouHeroTable::Load, Begin Load file '{0}'", strFileName);
 		if(!m_bIsTabFile) 
