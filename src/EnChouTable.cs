@@ -45,6 +45,11 @@ public class EnChouTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         // Tries the given name first, then the same name with the manager's suffix inserted before
         // the extension.
         if (_RealLoadTableAbstract(m_strFileName))
@@ -121,6 +126,8 @@ public class EnChouTable
 
         // 先清空
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         CLogProcessor.Instance().LOG_INF("EnChouTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -382,9 +389,8 @@ public class EnChouTable
             contents.Marshal(m_oMapLine2Key);
             contents.Marshal(m_oMapCfg);
 
-            // OpenOrCreate does not truncate, so a shorter output leaves old bytes at the end of
-            // an existing file.
-            FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            // Create truncates any existing file, so no old bytes remain past the new data.
+            FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 
             fileStream.Write(contents.Data(), 0, (int)contents.Size());
 
@@ -430,7 +436,7 @@ public class EnChouTable
 
                 if (itemCount == itemCount1File)
                 {
-                    fileStream = new FileStream(m_strRealFileName + fileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    fileStream = new FileStream(m_strRealFileName + fileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     fileStream.Write(contents.Data(), 0, (int)contents.Size());
                     fileStream.Flush();
                     fileStream.Close();
@@ -444,7 +450,7 @@ public class EnChouTable
             // loop already advanced to.
             if (contents.Size() > 0)
             {
-                fileStream = new FileStream(m_strRealFileName + fileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                fileStream = new FileStream(m_strRealFileName + fileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 fileStream.Write(contents.Data(), 0, (int)contents.Size());
                 fileStream.Flush();
                 fileStream.Close();
@@ -467,7 +473,7 @@ public class EnChouTable
             }
             // In split mode the main .bytes file holds only the summary, and the records go into
             // the numbered part files.
-            fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fileStream.Write(contents.Data(), 0, (int)contents.Size());
             fileStream.Flush();
             fileStream.Close();
