@@ -56,6 +56,11 @@ public class EnemyHeadTable
     // 读取表文件的内容
     bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         // Try the plain name first, then the name with the table manager suffix. The name that
         // succeeds becomes m_strRealFileName, which later data file names are built from.
         if (_RealLoadTableAbstract(m_strFileName))
@@ -183,6 +188,7 @@ public class EnemyHeadTable
                 // afterwards.
                 foreach (KeyValuePair<ushort, uint> pair in m_oTableAbstract.m_oMapFileIndex2Count)
                 {
+                    m_oTableAbstract.m_oMapFileIndex2Loaded[pair.Key] = false;
                     if (!_ReadLoadByFileIndex(strFileName, pair.Key))
                     {
                         OBBENOR.CLogProcessor.Instance().LOG_CRI("MapCfgTable::Load, Load file '{0}' fail, _ReadLoadByFileIndex({1}) Error", strFileName, pair.Key);
@@ -299,7 +305,7 @@ public class EnemyHeadTable
             oInfoOS.Marshal(m_oMapKey2Line);
             oInfoOS.Marshal(m_oMapLine2Key);
             oInfoOS.Marshal(m_oMapCfg);
-            System.IO.FileStream stream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream stream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             stream.Write(oInfoOS.Data(), 0, (int)oInfoOS.Size());
             stream.Flush();
             stream.Close();
@@ -351,7 +357,7 @@ public class EnemyHeadTable
                     // Data files are named real name + index + ".bytes", with indexes starting at
                     // 1. The reader finds them by replacing ".txt." with ".txt<index>.", so real
                     // names are expected to contain ".txt".
-                    stream = new System.IO.FileStream(m_strRealFileName + wCurrFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    stream = new System.IO.FileStream(m_strRealFileName + wCurrFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     stream.Write(oInfoOS.Data(), 0, (int)oInfoOS.Size());
                     stream.Flush();
                     stream.Close();
@@ -364,7 +370,7 @@ public class EnemyHeadTable
             // 写最后一个文件
             if (oInfoOS.Size() > 0)
             {
-                stream = new System.IO.FileStream(m_strRealFileName + wCurrFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                stream = new System.IO.FileStream(m_strRealFileName + wCurrFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 stream.Write(oInfoOS.Data(), 0, (int)oInfoOS.Size());
                 stream.Flush();
                 stream.Close();
@@ -385,7 +391,7 @@ public class EnemyHeadTable
             }
 
             // 保存索引的文件名
-            stream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            stream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             stream.Write(oInfoOS.Data(), 0, (int)oInfoOS.Size());
             stream.Flush();
             stream.Close();
