@@ -41,6 +41,11 @@ public class EquipGrowTable
 	//索引文件的概念
 	private System.Boolean _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         //根据名字直接查找
         if (_RealLoadTableAbstract(m_strFileName))
         {
@@ -134,6 +139,13 @@ public class EquipGrowTable
 		}
 
 		m_oMapCfg.Clear();
+		if( m_oTableAbstract != null )
+		{
+			foreach (ushort wIndex in m_oTableAbstract.m_oMapFileIndex2Count.Keys)
+			{
+				m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+			}
+		}
 
 		// 读取原始数据
 		OBBENOR.CLogProcessor.Instance().LOG_INF("EquipGrowTable::Load, Begin Load file '{0}'", strFileName);
