@@ -32,6 +32,10 @@ public static uint FileCount = 1;
     
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -123,9 +127,13 @@ public static uint FileCount = 1;
             return false;
         }
 
-        // Only the entries are cleared here. The key/line maps may already hold data from the
-        // summary file.
+        // Only the entries and the part-loaded flags are cleared here. The key/line maps may
+        // already hold data from the summary file.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("EquipLevelTable::Load, Begin Load file '{0}'", strFileName);
         if ( m_bIsTabFile == false )
@@ -282,7 +290,7 @@ public static uint FileCount = 1;
             oStream.Marshal(m_oMapLine2Key);
             oStream.Marshal(m_oMapCfg);
 
-            FileStream FStr = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            FileStream FStr = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             FStr.Write(oStream.Data(), 0, (int)oStream.Size());
             FStr.Flush();
             FStr.Close();
@@ -324,7 +332,7 @@ public static uint FileCount = 1;
                 
                 if (dwCurrentCount == dwCountPerFile)
                 {
-                    FStr1 = new FileStream(m_strRealFileName + wCurrentFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    FStr1 = new FileStream(m_strRealFileName + wCurrentFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     FStr1.Write(oStream1.Data(), 0, (int)oStream1.Size());
                     FStr1.Flush();
                     FStr1.Close();
@@ -339,7 +347,7 @@ public static uint FileCount = 1;
             // does not divide evenly.
             if (oStream1.Size() > 0)
             {
-                FStr1 = new FileStream(m_strRealFileName + wCurrentFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                FStr1 = new FileStream(m_strRealFileName + wCurrentFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 FStr1.Write(oStream1.Data(), 0, (int)oStream1.Size());
                 FStr1.Flush();
                 FStr1.Close();
@@ -363,7 +371,7 @@ public static uint FileCount = 1;
                 oStream1.Marshal(i.Value);
             }
 
-            FStr1 = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            FStr1 = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             FStr1.Write(oStream1.Data(), 0, (int)oStream1.Size());
             FStr1.Flush();
             FStr1.Close();
