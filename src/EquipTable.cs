@@ -48,6 +48,11 @@ public class EquipTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if (_RealLoadTableAbstract(m_strFileName) == true)
 		{
 			m_strRealFileName = m_strFileName;
@@ -180,6 +185,7 @@ public class EquipTable
 
 				foreach (KeyValuePair <ushort, uint> pair in m_oTableAbstract.m_oMapFileIndex2Count)
 				{
+					m_oTableAbstract.m_oMapFileIndex2Loaded[pair.Key] = false;
 					if (_ReadLoadByFileIndex(strFileName, pair.Key) == false)
 					{
 						CLogProcessor.Instance().LOG_CRI("MapCfgTable::Load, Load file '{0}' fail, _ReadLoadByFileIndex({1}) Error", strFileName, pair.Key);
