@@ -39,6 +39,11 @@ public class FactionTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -135,6 +140,13 @@ public class FactionTable
         }
         
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
         
         CLogProcessor.Instance().LOG_INF("FactionTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
@@ -325,7 +337,7 @@ public class FactionTable
 
 
             // 输出二进制文件
-            System.IO.FileStream fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             fs.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
             fs.Flush();
             fs.Close();
@@ -369,7 +381,7 @@ public class FactionTable
                 if (dwCountFriendsTableCfgPerFile == dwCountPerFile)
                 {
                     // 输出二进制文件
-                    fs = new System.IO.FileStream(m_strRealFileName + wFriendsTableCfgFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    fs = new System.IO.FileStream(m_strRealFileName + wFriendsTableCfgFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     fs.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
                     fs.Flush();
                     fs.Close();
@@ -384,7 +396,7 @@ public class FactionTable
             if (oOctetsStream.Size() > 0)
             {
                 // 输出二进制文件
-                fs = new System.IO.FileStream(m_strRealFileName + wFriendsTableCfgFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                fs = new System.IO.FileStream(m_strRealFileName + wFriendsTableCfgFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 fs.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
                 fs.Flush();
                 fs.Close();
@@ -408,7 +420,7 @@ public class FactionTable
             }
 
             // 输出二进制文件
-            fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             fs.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
             fs.Flush();
             fs.Close();
