@@ -30,6 +30,11 @@ public class FestivalDropTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         // First try the name as given. If that fails, retry with the manager's suffix added before
         // the extension.
         if (_RealLoadTableAbstract(m_strFileName))
@@ -113,6 +118,8 @@ public class FestivalDropTable
         // Clearing only the config map does not clear the key/line maps. Those are overwritten
         // entry by entry as rows are read.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         CLogProcessor.Instance().LOG_INF("FestivalDropTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
