@@ -32,6 +32,11 @@ public class FestivalItemTable
      */
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         // Tries the given name first, then the same name with the table manager's suffix added.
         if (_RealLoadTableAbstract(m_strFileName))
         {
@@ -168,6 +173,7 @@ public class FestivalItemTable
                 // A full load in split mode reads every part listed in the index.
                 foreach (var oPair in m_oTableAbstract.m_oMapFileIndex2Count)
                 {
+                    m_oTableAbstract.m_oMapFileIndex2Loaded[oPair.Key] = false;
                     if (!_ReadLoadByFileIndex(strFileName, oPair.Key))
                     {
                         CLogProcessor.Instance().LOG_CRI("MapCfgTable::Load, Load file '{0}' fail, _ReadLoadByFileIndex({1}) Error", strFileName, oPair.Key);
