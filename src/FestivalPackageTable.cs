@@ -15,6 +15,9 @@ public class FestivalPackageTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+            return true;
+
         // 先读整包文件
         if (_RealLoadTableAbstract(m_strFileName))
         {
@@ -100,6 +103,11 @@ public class FestivalPackageTable
 
         // Only the config map is cleared; the key and line maps keep earlier entries.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+        }
 
         CLogProcessor.Instance().LOG_INF("FestivalPackageTable::Load, Begin Load file '{0}'", strFileName);
 
