@@ -41,6 +41,11 @@ public class FirstChargeRewardTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
 			m_strRealFileName = m_strFileName;
@@ -134,6 +139,8 @@ public class FirstChargeRewardTable
 			return false;
 
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 			
 		CLogProcessor.Instance().LOG_INF("FirstChargeRewardTable::Load, Begin Load file '{0}'", strFileName);
 
