@@ -48,6 +48,11 @@ public class ForbidTalkTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && !string.IsNullOrEmpty(m_strRealFileName))
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -142,6 +147,13 @@ public class ForbidTalkTable
         }
 
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("ForbidTalkTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -288,7 +300,7 @@ public class ForbidTalkTable
 
     /// <summary>
     /// Writes the binary form from the text table, so it refuses when the source is already binary.
-    /// Files are opened with OpenOrCreate, which overwrites from the start without truncating.
+    /// Files are opened with Create, which truncates an existing file.
     /// </summary>
     public bool CreateOctetsFile()
     {
@@ -309,7 +321,7 @@ public class ForbidTalkTable
             oOS.Marshal(m_oMapLine2Key);
             oOS.Marshal(m_oMapCfg);
 
-            FileStream pFile = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            FileStream pFile = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             pFile.Write(oOS.Data(), 0, (int)oOS.Size());
             pFile.Flush();
             pFile.Close();
@@ -353,7 +365,7 @@ public class ForbidTalkTable
 
                 if (dwCount == dwPerCount)
                 {
-                    file = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    file = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     file.Write(oOS.Data(), 0, (int)oOS.Size());
                     file.Flush();
                     file.Close();
@@ -366,7 +378,7 @@ public class ForbidTalkTable
             // remain write
             if (oOS.Size() > 0)
             {
-                file = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                file = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 file.Write(oOS.Data(), 0, (int)oOS.Size());
                 file.Flush();
                 file.Close();
@@ -389,7 +401,7 @@ public class ForbidTalkTable
                     oOS.Marshal(item.Value);
                 }
 
-                file = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                file = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
                 file.Write(oOS.Data(), 0, (int)oOS.Size());
                 file.Flush();
                 file.Close();
