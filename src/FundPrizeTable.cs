@@ -20,6 +20,10 @@ public class FundPrizeTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && !string.IsNullOrEmpty(m_strRealFileName))
+        {
+            return true;
+        }
         // The unsuffixed name is tried first; the name with the table manager's suffix is the
         // fallback, and whichever loads becomes the real file name.
         if(_RealLoadTableAbstract(m_strFileName))
@@ -98,9 +102,16 @@ public class FundPrizeTable
         {
             return false;
         }
-        // Only the record map is cleared; the key/line maps keep entries from an earlier partial
-        // load.
+        // Only the record map and the parts' loaded flags are cleared; the key/line maps keep
+        // entries from an earlier partial load.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new System.Collections.Generic.List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("FundPrizeTable::Load, Begin Load file '{0}'", strFileName);
 
