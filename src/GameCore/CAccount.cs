@@ -234,6 +234,7 @@ namespace GameCore
         {
             m_oBattleHeros.Clear();
             m_poCurrentHero = null;
+            m_bIsAfterEnterScene = false;
         }
 
         public void UpdateBattelHeros()
@@ -1043,7 +1044,7 @@ namespace GameCore
 
         public DateTime GetNextTiliDateTime()
         {
-            DateTime dtNext = new DateTime((long)GetNextTiliTime());
+            DateTime dtNext = m_pCore.GetDateTime(GetNextTiliTime());
             return dtNext;
         }
 
@@ -1063,7 +1064,7 @@ namespace GameCore
 
         public DateTime GetAllTiliDateTime()
         {
-            return new DateTime((long)GetAllTiliTime());
+            return m_pCore.GetDateTime(GetAllTiliTime());
         }
 
         public ushort GetTodayBuyTiLiCount()
