@@ -28,7 +28,7 @@ namespace GameCore
 
         public override bool Execute(CUnit pUnit)
         {
-			OBBENOR.CLogProcessor.Instance().LOG_INF("strStr");
+			OBBENOR.CLogProcessor.Instance().LOG_INF(strStr);
             return true;
         }	
     }
