@@ -295,7 +295,10 @@ namespace GameCore
         {
             OBBENOR.CLogProcessor.Instance().LOG_DBG("kill bullet {0}", new object[] { base.m_pUnit.UnitID });
             base.m_pUnit.UnitAiMgr.FireEvent("OnDead");
-            Core.Scene.RemoveUnit(base.m_pUnit.UnitID, -500);
+            if (Core.Scene != null)
+            {
+                Core.Scene.RemoveUnit(base.m_pUnit.UnitID, -500);
+            }
         }
 
         public void OnSkillEnd()
