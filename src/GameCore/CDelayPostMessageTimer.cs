@@ -43,8 +43,10 @@ namespace GameCore
                 CSingletonCore.Instance().Core.Account.CurHero.UnitAiMgr.StopSkillImmediately();
             }
             
-            // This call and the next line run without the null guards used above.
-            CSingletonCore.Instance().Core.PathMgr.StopMove(CSingletonCore.Instance().Core.Account.CurHero, true);
+            // The message post below runs without the null guards used above.
+            if (CSingletonCore.Instance().Core.Account != null &&
+                CSingletonCore.Instance().Core.Account.CurHero != null)
+                CSingletonCore.Instance().Core.PathMgr.StopMove(CSingletonCore.Instance().Core.Account.CurHero, true);
             
             CSingletonCore.Instance().Core.MessageDispatcher.PostMessage(msg);
 
