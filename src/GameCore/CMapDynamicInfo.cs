@@ -342,6 +342,8 @@ namespace GameCore
                 return false;
             }
 
+            ReleaseGridDynamicBlock(qwDynamicBlockID);
+
             // remove chunk if no emlement
 
             if (pChunkDynamicInfo.GetTotal() == 0)
