@@ -802,7 +802,8 @@ namespace GameCore
         public override void OnTimer()
         {
             // The count is checked at 10 in every early exit, so while the scene, account or skill
-            // is missing the timer ends only on that tick; other ticks run on.
+            // is missing the timer ends only on that tick; while the account, hero or skill is
+            // missing other ticks return early.
             m_dwCount++;
 
             if (m_pCore.Scene == null && m_dwCount == 10)
@@ -821,14 +822,16 @@ namespace GameCore
                     }
                 }
             }
-            if (m_pCore.Account == null && m_dwCount == 10)
+            if (m_pCore.Account == null)
             {
-                LastTimer();
+                if (m_dwCount == 10)
+                    LastTimer();
                 return;
             }
-            if (m_pCore.Account.CurHero == null && m_dwCount == 10)
+            if (m_pCore.Account.CurHero == null)
             {
-                LastTimer();
+                if (m_dwCount == 10)
+                    LastTimer();
                 return;
             }
             if (m_pCore.Account.CurHero.UnitAiMgr == null && m_dwCount == 10)
@@ -839,9 +842,10 @@ namespace GameCore
 
 
             Skill pSkill = m_pCore.SkillManager.Find((ushort)m_dwSkillID);
-            if (pSkill == null && m_dwCount == 10)
+            if (pSkill == null)
             {
-                LastTimer();
+                if (m_dwCount == 10)
+                    LastTimer();
                 return;
             }
 
