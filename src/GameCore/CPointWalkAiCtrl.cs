@@ -105,6 +105,7 @@ namespace GameCore
         /// <returns></returns>
         public void UnInit()
         {
+            Core.TimerMgr.KillTimer(m_pCheckTimer);
             m_pUnit.UnitAiMgr.RemoveAi();
         }
 
@@ -122,7 +123,7 @@ namespace GameCore
         public void Start()
         {
             m_pCheckTimer.Bind(this);
-            // Checks arrival every 100 ms; only the arrival or lost-hero paths end it.
+            // Checks arrival every 100 ms; the arrival or lost-hero paths, or UnInit, end it.
             Core.TimerMgr.SetTimer(m_pCheckTimer, "CPointWalkAiCtrl::CCheckReachPointTimer Start", 100, 268435455, 0);
 
             m_pUnit.UnitAiMgr.FireEvent("OnActivate");
