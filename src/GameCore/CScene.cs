@@ -272,10 +272,12 @@ namespace GameCore
         /// </summary>
         public int GetRemainTime()
         {
-            // Without a keep timer this returns 0, not -1, so a scene with no time limit reads as
-            // time already up.
-            if(m_oSceneKeepTimer == null || IsSceneTimeOut)
+            // Once timed out this returns 0; without a keep timer it returns -1, meaning no time
+            // limit.
+            if(IsSceneTimeOut)
                 return 0;
+            if(m_oSceneKeepTimer == null)
+                return -1;
             if (m_nStopSceneTime >= 0)
                 return m_nStopSceneTime;
             uint nextTime = Core.TimerMgr.GetNextTriggerTime(m_oSceneKeepTimer);
@@ -361,8 +363,8 @@ namespace GameCore
 
             m_oBattleStatisticalData.Init();
             
-            // The keep timer is created only when the map has a keep time; GetRemainTime then
-            // returns 0.
+            // The keep timer is created only when the map has a keep time; otherwise GetRemainTime
+            // returns -1.
             if (m_pMapCfg.m_dwKeepTime > 0)
             {
                 m_oSceneKeepTimer = new CSceneKeepTimer();
