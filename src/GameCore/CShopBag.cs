@@ -414,7 +414,8 @@ namespace GameCore
 
             // Returns 0 when the config or the shop data is missing, which is the same value as an
             // expired shop.
-            return conf.m_wLivingTime * 60u - (m_roCore.GetRoughCurrentServerTime() - data.m_dwLastAutoUpdateTime);
+            Int64 lRemain = (Int64)conf.m_wLivingTime * 60 - ((Int64)m_roCore.GetRoughCurrentServerTime() - (Int64)data.m_dwLastAutoUpdateTime);
+            return lRemain > 0 ? (UInt32)lRemain : 0u;
         }
 
         //更新前端玩家最近一次打开神秘商品的时间
