@@ -63,9 +63,8 @@ namespace GameCore
             heroGrowItem.nKungfuType = pKungfucCfg.m_wKungfuType;
             heroGrowItem.nCost = pKungfucCfg.m_nCost;
             heroGrowItem.wNeedLevel = pKungfucCfg.m_wNeedLevel;
-            // The source list is assigned by reference, not copied, so changes to it reach the
-            // config row.
-            heroGrowItem.oSourceList = pKungfucCfg.m_oSource;
+            // The source list is copied, so changes to it do not reach the config row.
+            heroGrowItem.oSourceList = new List<UInt32>(pKungfucCfg.m_oSource);
             heroGrowItem.dwNeedExchangeValue = pKungfucCfg.m_dwNeedExchangeValue;
             heroGrowItem.dwExchangeValue = pKungfucCfg.m_dwExchangeValue;
 
