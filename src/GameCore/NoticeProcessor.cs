@@ -226,6 +226,7 @@ namespace GameCore
                 case ENoticeType.NOTICE_TYPE_LOTTERY_YUANBAO_FREE:
                     return this.m_pCore.Account.IsFeatureOpened(EOpenFeature.FEATURE_RECRUITMENT).isOpened;
                 case ENoticeType.NOTICE_TYPE_SWORDTOMB_LOTTERY:
+                case ENoticeType.NOTICE_TYPE_SWORDTOMB_FREE:
                     return this.m_pCore.Account.IsFeatureOpened(EOpenFeature.FEATURE_WEAPON).isOpened;
                 case ENoticeType.NOTICE_TYPE_GATE_BOX:
                     return this.m_pCore.Account.IsFeatureOpened(EOpenFeature.FEATURE_CHAPTER_BOX).isOpened;
