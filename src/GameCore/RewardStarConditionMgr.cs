@@ -4,6 +4,7 @@ using GameCore;
 using OBBENOR;
 using core;
 using core.unit;
+using System.Globalization;
 
 namespace GameCore
 {
@@ -130,7 +131,7 @@ namespace GameCore
 			double dPercent = 0.0d;
 			try
 			{
-				dPercent = double.Parse(Args[0]);
+				dPercent = double.Parse(Args[0], CultureInfo.InvariantCulture);
 				dPercent /= 100;
 			}
 			catch (System.Exception e)
@@ -233,7 +234,7 @@ namespace GameCore
 		}
 
 		/// <summary>
-		/// The kill check result is ignored; this condition always passes once given one argument.
+		/// Returns the kill check result for the NPC given as the one argument.
 		/// </summary>
 		public override bool Check(CRoomSceneController pRoomSceneController, string[] Args)
 		{
@@ -244,8 +245,7 @@ namespace GameCore
 
 			uint dwNpcID = uint.Parse(Args[0]);
 
-			pRoomSceneController.Scene.CheckNpcKilledByPlayer(dwNpcID);
-			return true;
+			return pRoomSceneController.Scene.CheckNpcKilledByPlayer(dwNpcID);
 		}
 	}
 
