@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Security;
 using OBBENOR;
 
@@ -256,12 +257,12 @@ namespace GameCore
 					RoomMapDoorInfo doorItem = new RoomMapDoorInfo();
 
 					doorItem.ID	= uint.Parse(itemChilds.Attribute("id"));
-					doorItem.X = float.Parse(itemChilds.Attribute("x"));
+					doorItem.X = float.Parse(itemChilds.Attribute("x"), CultureInfo.InvariantCulture);
 					// The XML "z" coordinate is stored as Y, here and for regions and NPCs below.
-					doorItem.Y = float.Parse(itemChilds.Attribute("z"));
-					doorItem.Direction = float.Parse(itemChilds.Attribute("direction"));
-					doorItem.LandScape = float.Parse(itemChilds.Attribute("landscape"));
-					doorItem.Portrait = float.Parse(itemChilds.Attribute("portrait"));
+					doorItem.Y = float.Parse(itemChilds.Attribute("z"), CultureInfo.InvariantCulture);
+					doorItem.Direction = float.Parse(itemChilds.Attribute("direction"), CultureInfo.InvariantCulture);
+					doorItem.LandScape = float.Parse(itemChilds.Attribute("landscape"), CultureInfo.InvariantCulture);
+					doorItem.Portrait = float.Parse(itemChilds.Attribute("portrait"), CultureInfo.InvariantCulture);
 
 					pRoomMapNpcWaves.AllDoors[doorItem.ID] = doorItem;
 				}
@@ -286,15 +287,15 @@ namespace GameCore
 				id++;
 
 				//set pos
-				sectionInfo.X = float.Parse(sectionItem.Attribute("x"));
-				sectionInfo.Y = float.Parse(sectionItem.Attribute("z"));
+				sectionInfo.X = float.Parse(sectionItem.Attribute("x"), CultureInfo.InvariantCulture);
+				sectionInfo.Y = float.Parse(sectionItem.Attribute("z"), CultureInfo.InvariantCulture);
 
 				//set logic direction
-				sectionInfo.Direction			= float.Parse(sectionItem.Attribute("direction"));
+				sectionInfo.Direction			= float.Parse(sectionItem.Attribute("direction"), CultureInfo.InvariantCulture);
 
 				//set view direction
-				sectionInfo.LandScape	= float.Parse(sectionItem.Attribute("landscape"));
-				sectionInfo.Portrait	= float.Parse(sectionItem.Attribute("portrait"));
+				sectionInfo.LandScape	= float.Parse(sectionItem.Attribute("landscape"), CultureInfo.InvariantCulture);
+				sectionInfo.Portrait	= float.Parse(sectionItem.Attribute("portrait"), CultureInfo.InvariantCulture);
 
 
 				// The stored direction is the XML value plus 90 degrees, so "direction" 0 is read
@@ -349,9 +350,9 @@ namespace GameCore
 					RoomMapNpcInfo info = new RoomMapNpcInfo();
 
 					info.NpcTID		= uint.Parse(npcItem.Attribute("id"));
-					info.X			= float.Parse(npcItem.Attribute("x"));
-					info.Y			= float.Parse(npcItem.Attribute("z"));
-					info.Direction	= float.Parse(npcItem.Attribute("direction"));
+					info.X			= float.Parse(npcItem.Attribute("x"), CultureInfo.InvariantCulture);
+					info.Y			= float.Parse(npcItem.Attribute("z"), CultureInfo.InvariantCulture);
+					info.Direction	= float.Parse(npcItem.Attribute("direction"), CultureInfo.InvariantCulture);
 
 					try
 					{
@@ -433,9 +434,9 @@ namespace GameCore
 						RoomMapNpcInfo npcInfo = new RoomMapNpcInfo();
 						
 						npcInfo.NpcTID		= uint.Parse(npcItem.Attribute("id"));
-						npcInfo.X			= float.Parse(npcItem.Attribute("x"));
-						npcInfo.Y			= float.Parse(npcItem.Attribute("z"));
-						npcInfo.Direction	= float.Parse(npcItem.Attribute("direction"));
+						npcInfo.X			= float.Parse(npcItem.Attribute("x"), CultureInfo.InvariantCulture);
+						npcInfo.Y			= float.Parse(npcItem.Attribute("z"), CultureInfo.InvariantCulture);
+						npcInfo.Direction	= float.Parse(npcItem.Attribute("direction"), CultureInfo.InvariantCulture);
 						
 						item.Npcs.Add(npcInfo);
 
@@ -511,9 +512,9 @@ namespace GameCore
 						RoomMapNpcInfo ginInfo = new RoomMapNpcInfo();
 						
 						ginInfo.NpcTID		= uint.Parse(groupNpcItem.Attribute("id"));
-						ginInfo.X			= float.Parse(groupNpcItem.Attribute("x"));
-						ginInfo.Y			= float.Parse(groupNpcItem.Attribute("z"));
-						ginInfo.Direction	= float.Parse(groupNpcItem.Attribute("direction"));
+						ginInfo.X			= float.Parse(groupNpcItem.Attribute("x"), CultureInfo.InvariantCulture);
+						ginInfo.Y			= float.Parse(groupNpcItem.Attribute("z"), CultureInfo.InvariantCulture);
+						ginInfo.Direction	= float.Parse(groupNpcItem.Attribute("direction"), CultureInfo.InvariantCulture);
 
 						gin.Npcs.Add(ginInfo);
 
