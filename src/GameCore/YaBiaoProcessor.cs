@@ -1119,11 +1119,17 @@ namespace GameCore
 
             uint sec = nowTime - m_pData.m_dwStartAddSecond;
             // Recovers one rob for each full hour passed and decrements the local count; the start
-            // time is left unchanged.
-            while (sec > 3600)
+            // time moves forward by each recovered hour.
+            while (sec > 3600 && m_pData.m_btRobTimes > 0)
             {
                 sec -= 3600;
+                m_pData.m_dwStartAddSecond += 3600;
                 m_pData.m_btRobTimes--;
+            }
+
+            if (m_pData.m_btRobTimes == 0)
+            {
+                return 0;
             }
 
             // Example: 4000 s elapsed leaves sec 400 after one recovery, returning 3200.
