@@ -34,6 +34,11 @@ public class GlobalTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if ( _RealLoadTableAbstract(m_strFileName) )
 		{
 			m_strRealFileName = m_strFileName;
@@ -129,9 +134,17 @@ public class GlobalTable
 			return false;
 		}
 
-		// Only the record map is cleared here. The key/line maps keep whatever they already hold,
-		// and the text and single-binary paths then overwrite entries in them.
+		// Only the record map and any split-file loaded marks are cleared here. The key/line maps
+		// keep whatever they already hold, and the text and single-binary paths then overwrite
+		// entries in them.
 		m_oMapCfg.Clear();
+		if ( null != m_oTableAbstract )
+		{
+			foreach ( ushort wIndex in new List<ushort>( m_oTableAbstract.m_oMapFileIndex2Loaded.Keys ) )
+			{
+				m_oTableAbstract.m_oMapFileIndex2Loaded[ wIndex ] = false;
+			}
+		}
 
 		CLogProcessor.Instance().LOG_INF("GlobalTable::Load, Begin Load file '{0}'" , strFileName );
 
