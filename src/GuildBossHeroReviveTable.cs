@@ -36,6 +36,10 @@ public class GuildBossHeroReviveTable {
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -120,6 +124,13 @@ public class GuildBossHeroReviveTable {
         // Entries from an earlier failed attempt are dropped so that the retry starts from an
         // empty map.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (UInt16 wIndex in new List<UInt16>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
         CLogProcessor.Instance().LOG_INF("GuildBossHeroReviveTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
         {
@@ -520,7 +531,7 @@ public class GuildBossHeroReviveTable {
             return false;
 	    }
         // Each part is read at most once. The loaded flags live in the abstract, so they reset
-        // only if the abstract is replaced.
+        // when the abstract is replaced or when a full load clears the cache.
         bool HasLoad = false;
         if (m_oTableAbstract.m_oMapFileIndex2Loaded.TryGetValue(wFileIndex, out HasLoad))
         {
