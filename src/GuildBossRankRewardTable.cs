@@ -25,6 +25,11 @@ public class GuildBossRankRewardTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
 			m_strRealFileName = m_strFileName;
@@ -152,6 +157,7 @@ public class GuildBossRankRewardTable
 				// that fails aborts the load, and any rows already added stay in the map.
 				foreach (KeyValuePair<ushort, uint> kvp in m_oTableAbstract.m_oMapFileIndex2Count)
 				{
+					m_oTableAbstract.m_oMapFileIndex2Loaded[kvp.Key] = false;
 					if (_ReadLoadByFileIndex(strFileName, kvp.Key) == false)
 					{
 						CLogProcessor.Instance().LOG_CRI("MapCfgTable::Load, Load file '{0}' fail, _ReadLoadByFileIndex({1}) Error", strFileName, kvp.Key);
