@@ -38,6 +38,11 @@ public class GuildBossTable
     /// </summary>
     private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
 			m_strRealFileName = m_strFileName;
@@ -133,6 +138,13 @@ public class GuildBossTable
         if (strFileName == string.Empty) return false;
 
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIdx in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIdx] = false;
+            }
+        }
 
         CLogProcessor.Instance().LOG_INF("GuildBossTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -325,9 +337,8 @@ public class GuildBossTable
             stream.Marshal(m_oMapLine2Key);
             stream.Marshal(m_oMapCfg);
 
-			// OpenOrCreate does not truncate, so an existing longer file keeps trailing bytes past
-			// the newly written data.
-			FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			// Create truncates any existing file, so no old bytes remain past the new data.
+			FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
         	byte[] bytes = stream.Data();
         	fs.Write(bytes, 0, (int)stream.Size());
         	fs.Flush();
@@ -373,7 +384,7 @@ public class GuildBossTable
 
 				if (dwHasWiriteCount == eachObjCount)
 				{
-					fs = new FileStream(m_strRealFileName + (wFileIndex).ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+					fs = new FileStream(m_strRealFileName + (wFileIndex).ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 		        	byte[] bytes = stream.Data();
 		        	fs.Write(bytes, 0, (int)stream.Size());
 		        	fs.Flush();
@@ -389,7 +400,7 @@ public class GuildBossTable
 			// part size.
 			if (stream.Size() > 0)
 			{
-				fs = new FileStream(m_strRealFileName + (wFileIndex).ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+				fs = new FileStream(m_strRealFileName + (wFileIndex).ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 		       	byte[] bytes = stream.Data();
 		       	fs.Write(bytes, 0, (int)stream.Size());
 		       	fs.Flush();
@@ -414,7 +425,7 @@ public class GuildBossTable
 						    stream.Marshal(kv.Value);
 						}
 	
-			fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
         	byte[] bytes2 = stream.Data();
         	fs.Write(bytes2, 0, (int)stream.Size());
         	fs.Flush();
