@@ -34,6 +34,11 @@ public class GuildConstructTable
 
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
 			m_strRealFileName = m_strFileName;
@@ -114,9 +119,13 @@ public class GuildConstructTable
 		{
 			return false;
 		}
-		// Only configs are cleared. In split mode the line maps come from the abstract and must
-		// stay.
+		// Only configs and chunk load marks are cleared. In split mode the line maps come from the
+		// abstract and must stay.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 		CLogProcessor.Instance().LOG_INF("GuildConstructTable::Load, Begin Load file '{0}'", strFileName);
 		if (!m_bIsTabFile)
 		{
