@@ -117,6 +117,10 @@ public class GuildLevelTable
 
 		// Any records already loaded piecemeal are dropped before the full load.
 		m_oMapCfg.Clear();
+		if( m_oTableAbstract != null )
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 
 		OBBENOR.CLogProcessor.Instance().LOG_INF( "GuildLevelTable::Load, Begin Load file '{0}'" , strFileName );
 
@@ -154,9 +158,8 @@ public class GuildLevelTable
 					return false;
 				}
 				
-				// In split mode a full load reads every part listed in the index file. A part that
-				// has already been loaded or has zero count is skipped inside
-				// _ReadLoadByFileIndex.
+				// In split mode a full load reads every part listed in the index file. A part with
+				// zero count is skipped inside _ReadLoadByFileIndex.
 				foreach( KeyValuePair< ushort, uint > it in m_oTableAbstract.m_oMapFileIndex2Count )
 				{
 					if(_ReadLoadByFileIndex (strFileName , it.Key) == false)
