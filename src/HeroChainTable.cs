@@ -44,6 +44,11 @@ public class HeroChainTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -135,6 +140,13 @@ public class HeroChainTable
         // The config map is cleared so that a retried load does not mix in rows from a failed
         // attempt.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (UInt16 wIndex in new List<UInt16>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
 
         CLogProcessor.Instance().LOG_INF("HeroChainTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
