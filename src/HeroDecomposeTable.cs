@@ -20,6 +20,8 @@ public class HeroDecomposeTable
     /// </summary>
     private Boolean _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null) return true;
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -108,6 +110,7 @@ public class HeroDecomposeTable
         if (strFileName == string.Empty) return false;
 
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null) m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("HeroDecomposeTable::Load, Begin Load file '{0}'", strFileName);
 
