@@ -46,6 +46,10 @@ public class HeroEquipTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
 		// 加载文件
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
@@ -131,6 +135,10 @@ public class HeroEquipTable
 			return false;
 		}
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 
 		// 加载文件
 		CLogProcessor.Instance().LOG_INF("HeroEquipTable::Load, Begin Load file '{0}'", strFileName);
