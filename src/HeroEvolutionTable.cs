@@ -35,6 +35,11 @@ public class HeroEvolutionTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -163,6 +168,7 @@ public class HeroEvolutionTable
                 }
                 foreach (var item in m_oTableAbstract.m_oMapFileIndex2Count)
                 {
+                    m_oTableAbstract.m_oMapFileIndex2Loaded[item.Key] = false;
                     if (!_ReadLoadByFileIndex(strFileName, item.Key))
                     {
                         OBBENOR.CLogProcessor.Instance().LOG_CRI("MapCfgTable::Load, Load file '{0}' fail, _ReadLoadByFileIndex({1}) Error", strFileName, item.Key);
@@ -297,9 +303,8 @@ public class HeroEvolutionTable
             pOctets.Marshal(m_oMapLine2Key);
             pOctets.Marshal(m_oMapCfg);
 
-            // FileMode.OpenOrCreate does not truncate, so writing fewer bytes than an existing
-            // file holds leaves its old trailing bytes in place.
-            System.IO.FileStream pOctetsFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            // FileMode.Create truncates an existing file, so no old trailing bytes remain.
+            System.IO.FileStream pOctetsFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             pOctetsFileStream.Write(pOctets.Data(), 0, (int)pOctets.Size());
 
             pOctetsFileStream.Flush();
@@ -344,7 +349,7 @@ public class HeroEvolutionTable
                 pTableAbstract.m_oMapFileIndex2Count[wFileIndex] = dwFileCount;
                 if (dwFileCount == dwCount)
                 {
-                    pOctetsFileStream = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    pOctetsFileStream = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     pOctetsFileStream.Write(pOctetsStream.Data(), 0, (int)pOctetsStream.Size());
 
                     pOctetsFileStream.Flush();
@@ -361,7 +366,7 @@ public class HeroEvolutionTable
             // appended.
             if (pOctetsStream.Size() > 0)
             {
-                pOctetsFileStream = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                pOctetsFileStream = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 pOctetsFileStream.Write(pOctetsStream.Data(), 0, (int)pOctetsStream.Size());
 
                 pOctetsFileStream.Flush();
@@ -387,7 +392,7 @@ public class HeroEvolutionTable
                 pOctetsStream.Marshal(item.Value);
             }
 
-            pOctetsFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            pOctetsFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             pOctetsFileStream.Write(pOctetsStream.Data(), 0, (int)pOctetsStream.Size());
 
             pOctetsFileStream.Flush();
