@@ -55,6 +55,10 @@ public class HeroGrowTable
 	/// </summary>
 	bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
 		// LoadFilePath
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
@@ -148,6 +152,13 @@ public class HeroGrowTable
 		
 		// Clears configs from any earlier partial attempt. The line maps are not cleared here.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			foreach (var wIndex in m_oTableAbstract.m_oMapFileIndex2Loaded.Keys.ToList())
+			{
+				m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+			}
+		}
 
 		CLogProcessor.Instance().LOG_INF("HeroGrowTable::Load, Begin Load file '{0}'", strFileName);
 		
