@@ -35,6 +35,10 @@ public class HeroItemTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
 			m_strRealFileName = m_strFileName;
@@ -119,6 +123,10 @@ public class HeroItemTable
 			return false;
 
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 
 		CLogProcessor.Instance().LOG_INF("HeroItemTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -282,7 +290,7 @@ public class HeroItemTable
 			oFile.Marshal(m_oMapCfg);
 
 			FileStream pFile = null;
-			pFile = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			pFile = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 			pFile.Write(oFile.Data(), 0, (int)oFile.Size());
 			pFile.Flush();
 			pFile.Close();
@@ -321,7 +329,7 @@ public class HeroItemTable
 				{
 					// Page files are named by appending the 1-based page index to the real file
 					// name, e.g. "name1.bytes", "name2.bytes".
-					pFile = new FileStream(m_strRealFileName + wIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+					pFile = new FileStream(m_strRealFileName + wIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 					pFile.Write(oFile.Data(), 0, (int)oFile.Size());
 					pFile.Flush();
 					pFile.Close();
@@ -334,7 +342,7 @@ public class HeroItemTable
 			// Writes the final partial page, if any records remain after the last full page.
 			if (oFile.Size() > 0)
 			{
-				pFile = new FileStream(m_strRealFileName + wIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+				pFile = new FileStream(m_strRealFileName + wIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 				pFile.Write(oFile.Data(), 0, (int)oFile.Size());
 				pFile.Flush();
 				pFile.Close();
@@ -358,7 +366,7 @@ public class HeroItemTable
 			}
 			
 
-			pFile = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			pFile = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 			pFile.Write(oFile.Data(), 0, (int)oFile.Size());
 			pFile.Flush();
 			pFile.Close();
