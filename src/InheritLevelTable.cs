@@ -32,6 +32,10 @@ public class InheritLevelTable
 
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
 		// Tries the plain name first, then the name with the table manager's suffix. Whichever
 		// succeeds becomes m_strRealFileName.
 		if (_RealLoadTableAbstract(m_strFileName))
@@ -112,6 +116,13 @@ public class InheritLevelTable
 		if (strFileName == string.Empty) return false;
 
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+			{
+				m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+			}
+		}
 		OBBENOR.CLogProcessor.Instance().LOG_INF("InheritLevelTable::Load, Begin Load file '{0}'", strFileName);
 		if (!m_bIsTabFile)
 		{
@@ -264,7 +275,7 @@ public class InheritLevelTable
 			cStream.Marshal(m_oMapLine2Key);
 			cStream.Marshal(m_oMapCfg);
 			
-			FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 			fs.Write(cStream.Data(), 0, (Int32)cStream.Size());
 			fs.Flush();
 			fs.Close();
@@ -308,7 +319,7 @@ public class InheritLevelTable
 				pAbstract.m_oMapFileIndex2Count[wFileIndex] = dwWarningCount;
 				if (dwWarningCount == dwInterval)
 				{
-					fs = new FileStream(m_strRealFileName + (wFileIndex).ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+					fs = new FileStream(m_strRealFileName + (wFileIndex).ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 					fs.Write(cStream.Data(), 0, (Int32)cStream.Size());
 					fs.Flush();
 					fs.Close();
@@ -321,7 +332,7 @@ public class InheritLevelTable
 			// Writes the leftover entries when the level count is not a multiple of the interval.
 			if (cStream.Size() > 0)
 			{
-				fs = new FileStream(m_strRealFileName + (wFileIndex).ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+				fs = new FileStream(m_strRealFileName + (wFileIndex).ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 				fs.Write(cStream.Data(), 0, (Int32)cStream.Size());
 				fs.Flush();
 				fs.Close();
@@ -344,7 +355,7 @@ public class InheritLevelTable
 				cStream.Marshal(pair.Value);
 			}
 
-			fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 			fs.Write(cStream.Data(), 0, (Int32)cStream.Size());
 			fs.Flush();
 			fs.Close();
