@@ -31,6 +31,10 @@ public class InheritQualityTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -121,6 +125,13 @@ public class InheritQualityTable
         if (strFileName == string.Empty) return false;
 
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (KeyValuePair<ushort, uint> item in m_oTableAbstract.m_oMapFileIndex2Count)
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[item.Key] = false;
+            }
+        }
 
         CLogProcessor.Instance().LOG_INF("InheritQualityTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -292,9 +303,8 @@ public class InheritQualityTable
             oOctetsStream.Marshal(m_oMapLine2Key);
             oOctetsStream.Marshal(m_oMapCfg);
 
-            // OpenOrCreate does not shorten an existing file. Output shorter than an old file of
-            // the same name leaves old bytes at the end.
-            System.IO.FileStream oFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            // Create truncates an existing file, so no old bytes remain past the new output.
+            System.IO.FileStream oFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             oFileStream.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
             oFileStream.Flush();
             oFileStream.Close();
@@ -345,7 +355,7 @@ public class InheritQualityTable
 
                 if (nCurIndex == nCountPerFile)
                 {
-                    oFileStream = new System.IO.FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    oFileStream = new System.IO.FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     oFileStream.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
                     oFileStream.Flush();
                     oFileStream.Close();
@@ -360,7 +370,7 @@ public class InheritQualityTable
             // the stream is already empty and nothing is written here.
             if (oOctetsStream.Size() > 0)
             {
-                oFileStream = new System.IO.FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                oFileStream = new System.IO.FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 oFileStream.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
                 oFileStream.Flush();
                 oFileStream.Close();
@@ -386,7 +396,7 @@ public class InheritQualityTable
                 oOctetsStream.Marshal(item.Value);
             }
 
-            oFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            oFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             oFileStream.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
             oFileStream.Flush();
             oFileStream.Close();
