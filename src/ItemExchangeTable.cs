@@ -33,6 +33,8 @@ public class ItemExchangeTable
 
     bool _LoadTableAbstract()
     {
+        if (null != m_oTableAbstract && null != m_strRealFileName)
+            return true;
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -121,8 +123,10 @@ public class ItemExchangeTable
         if (strFileName == string.Empty)
             return false;
 
-        // Clears only the config map. The line maps are overwritten key by key.
+        // Clears the config map and the chunk loaded flags. The line maps are overwritten key by key.
         m_oMapCfg.Clear();
+        if (null != m_oTableAbstract)
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         CLogProcessor.Instance().LOG_INF("ItemExchangeTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -287,7 +291,7 @@ public class ItemExchangeTable
             oMarshal.Marshal(m_oMapLine2Key);
             oMarshal.Marshal(m_oMapCfg);
 
-            System.IO.FileStream oFileStreamBackup = new FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream oFileStreamBackup = new FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             oFileStreamBackup.Write(oMarshal.Data(), 0, (int)oMarshal.Size());
             oFileStreamBackup.Flush();
             oFileStreamBackup.Close();
@@ -326,7 +330,7 @@ public class ItemExchangeTable
                 // remainder is written after the loop.
                 if (dwFileContentCount == dwFileCount)
                 {
-                    oFileStreamBackup = new FileStream(m_strRealFileName + ((uint)wFileIndex).ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    oFileStreamBackup = new FileStream(m_strRealFileName + ((uint)wFileIndex).ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     oFileStreamBackup.Write(oMarshal.Data(), 0, (int)oMarshal.Size());
                     oFileStreamBackup.Flush();
                     oFileStreamBackup.Close();
@@ -338,7 +342,7 @@ public class ItemExchangeTable
             // Writes the last, partly filled chunk. It is skipped when the entries divide evenly.
             if (oMarshal.Size() > 0)
             {
-                oFileStreamBackup = new FileStream(m_strRealFileName + ((uint)wFileIndex).ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                oFileStreamBackup = new FileStream(m_strRealFileName + ((uint)wFileIndex).ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 oFileStreamBackup.Write(oMarshal.Data(), 0, (int)oMarshal.Size());
                 oFileStreamBackup.Flush();
                 oFileStreamBackup.Close();
@@ -361,7 +365,7 @@ public class ItemExchangeTable
                 oMarshal.Marshal(kvp.Value);
             }
 
-            oFileStreamBackup = new FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            oFileStreamBackup = new FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             oFileStreamBackup.Write(oMarshal.Data(), 0, (int)oMarshal.Size());
             oFileStreamBackup.Flush();
             oFileStreamBackup.Close();
