@@ -44,6 +44,8 @@ public class ItemUseTable
 	// 装载表摘要
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+			return true;
 		// Tries the plain name first, then the name with the table manager suffix inserted before
 		// the extension.
 		if (_RealLoadTableAbstract(m_strFileName))
@@ -128,8 +130,10 @@ public class ItemUseTable
 			return true;
 		if (strFileName == string.Empty)
 			return false;
-		// Only the config map is cleared; the key/line maps keep earlier entries.
-		m_oMapCfg.Clear();
+		// Only the config map is cleared, and not once split parts are tracked as loaded into it;
+		// the key/line maps keep earlier entries.
+		if (m_oTableAbstract == null)
+			m_oMapCfg.Clear();
 		
 		// 装载二进制文件
 		CLogProcessor.Instance().LOG_INF("ItemUseTable::Load, Begin Load file '{0}'", strFileName);
@@ -293,9 +297,8 @@ public class ItemUseTable
 			oOctets.Marshal(m_oMapKey2Line);
 			oOctets.Marshal(m_oMapLine2Key);
 			oOctets.Marshal(m_oMapCfg);
-			// OpenOrCreate does not truncate, so a shorter output over an existing longer file
-			// leaves old trailing bytes.
-			FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			// Create truncates an existing file, so no old trailing bytes remain.
+			FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 			fs.Write(oOctets.Data(), 0, (Int32)oOctets.Size());
 			fs.Flush();
 			fs.Close();
@@ -342,7 +345,7 @@ public class ItemUseTable
 				// 达到每份文件最大记录后，写文本并清空oOctets
 				if (countInFile == maxCountPerFile)
 				{
-					fs = new FileStream(m_strRealFileName + fileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+					fs = new FileStream(m_strRealFileName + fileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 					fs.Write(oOctets.Data(), 0, (Int32)oOctets.Size());
 					fs.Flush();
 					fs.Close();
@@ -354,7 +357,7 @@ public class ItemUseTable
 			// 如果ooctets中数据量不为空则写文件
 			if (oOctets.Size() > 0)
 			{
-				fs = new FileStream(m_strRealFileName + fileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+				fs = new FileStream(m_strRealFileName + fileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 				fs.Write(oOctets.Data(), 0, (Int32)oOctets.Size());
 				fs.Flush();
 				fs.Close();
@@ -374,7 +377,7 @@ public class ItemUseTable
 				oOctets.Marshal(kvp.Key);
 				oOctets.Marshal(kvp.Value);
 			}
-			fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 			fs.Write(oOctets.Data(), 0, (Int32)oOctets.Size());
 			fs.Flush();
 			fs.Close();
