@@ -30,6 +30,8 @@ public class JieBiaoBonusTable
 	/// </summary>
 	bool _LoadTableAbstract()
 	{
+		if( m_oTableAbstract != null && m_strRealFileName != null )
+			return true;
 		if( _RealLoadTableAbstract(m_strFileName) )
 		{
 			m_strRealFileName = m_strFileName;
@@ -113,9 +115,11 @@ public class JieBiaoBonusTable
 			return true;
 		if(strFileName == string.Empty)
 			return false;
-		// Clears the records but not the line maps, so a retry with the suffixed name starts with
-		// an empty record map.
+		// Clears the records and the split-file loaded flags but not the line maps, so a retry
+		// with the suffixed name starts with an empty record map.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
 		CLogProcessor.Instance().LOG_INF("JieBiaoBonusTable::Load, Begin Load file '{0}'", strFileName);
 		if (!m_bIsTabFile)
