@@ -35,6 +35,10 @@ public class KaiFengAttrTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -121,9 +125,13 @@ public class KaiFengAttrTable
             return false;
         }
 
-        // Only m_oMapCfg is cleared. Entries in the key and line maps left from an earlier index
-        // load stay in place.
+        // m_oMapCfg is cleared and every part is marked unloaded. Entries in the key and line maps
+        // left from an earlier index load stay in place.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         CLogProcessor.Instance().LOG_INF("KaiFengAttrTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
@@ -297,9 +305,9 @@ public class KaiFengAttrTable
             octetsStream.Marshal(m_oMapLine2Key);
             octetsStream.Marshal(m_oMapCfg);
 
-            // FileMode.OpenOrCreate does not truncate. An existing longer file keeps its old
-            // trailing bytes past the written length.
-            FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            // FileMode.Create truncates an existing file, so no old bytes remain past the written
+            // length.
+            FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fs.Write(octetsStream.Data(), 0, (int)octetsStream.Size());
             fs.Flush();
             fs.Close();
@@ -342,7 +350,7 @@ public class KaiFengAttrTable
                 // Part indices start at 1 because index 0 is rejected when loading.
                 if (dwRecord == dwFileMaxCount)
                 {
-                    fs = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    fs = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     fs.Write(octetsStream.Data(), 0, (int)octetsStream.Size());
                     fs.Flush();
                     fs.Close();
@@ -356,7 +364,7 @@ public class KaiFengAttrTable
             // divides evenly by dwFileMaxCount.
             if (octetsStream.Size() > 0)
             {
-                fs = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                fs = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 fs.Write(octetsStream.Data(), 0, (int)octetsStream.Size());
                 fs.Flush();
                 fs.Close();
@@ -381,7 +389,7 @@ public class KaiFengAttrTable
                 octetsStream.Marshal(FileIndex2Abstract.Value);
             }
 
-            fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fs.Write(octetsStream.Data(), 0, (int)octetsStream.Size());
             fs.Flush();
             fs.Close();
