@@ -16,6 +16,7 @@ public class KaiFengAttrTypeTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null) return true;
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -103,9 +104,14 @@ public class KaiFengAttrTypeTable
         if (m_bRealLoad) return true;
         if (strFileName == string.Empty) return false;
 
-        // Only the config map is cleared. The line maps keep whatever is already in them, such as
-        // entries from the abstract.
+        // Only the config map is cleared, and any part flags are reset to match. The line maps keep
+        // whatever is already in them, such as entries from the abstract.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+        }
 
         CLogProcessor.Instance().LOG_INF("KaiFengAttrTypeTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
