@@ -40,6 +40,10 @@ public class KaiFengRewardTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         // The plain name is tried first. The name that succeeds is kept in m_strRealFileName and
         // reused later for loading part files.
         if (_RealLoadTableAbstract(m_strFileName))
@@ -129,6 +133,10 @@ public class KaiFengRewardTable
         // The configs are cleared, but the key/line maps are not. In split mode those maps may
         // already have been filled from the summary.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
         CLogProcessor.Instance().LOG_INF("KaiFengRewardTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
         {
@@ -163,8 +171,8 @@ public class KaiFengRewardTable
                     CLogProcessor.Instance().LOG_CRI("MapCfgTable::Load, Load file '{0}' fail, _LoadTableAbstract Error", strFileName);
                     return false;
                 }
-                // In split mode every part listed in the summary is loaded. Parts already marked
-                // as loaded are skipped inside _ReadLoadByFileIndex.
+                // In split mode every part listed in the summary is loaded, including parts read
+                // earlier by a lookup, whose flags were cleared above.
                 foreach (KeyValuePair<UInt16, UInt32> kvp in m_oTableAbstract.m_oMapFileIndex2Count)
                 {
                     if (!_ReadLoadByFileIndex(strFileName, kvp.Key))
