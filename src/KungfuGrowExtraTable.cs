@@ -168,6 +168,10 @@ public class KungfuGrowExtraTable
 	// 加载摘要头
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         // The plain name is tried first; only if that fails is the manager's suffix inserted, e.g.
         // "a.txt.bytes" with suffix "en" becomes "a_en.txt.bytes", and "a.txt" becomes "a_en.txt".
         if (_RealLoadTableAbstract(m_strFileName))
@@ -251,6 +255,7 @@ public class KungfuGrowExtraTable
 		}
 		// 防止重载时的原表数据污染
 		m_oMapCfg.Clear();
+		m_oTableAbstract = null;
 		CLogProcessor.Instance().LOG_INF("KungfuGrowExtraTable::Load, Begin Load file '{0}'", strFileName);
 		if (!m_bIsTabFile)
 		{
