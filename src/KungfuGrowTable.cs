@@ -30,6 +30,10 @@ public class KungfuGrowTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (null != m_oTableAbstract && null != m_strRealFileName)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -106,6 +110,7 @@ public class KungfuGrowTable
 		if( m_bRealLoad ) return true;
 		if( strFileName==string.Empty ) return false;
 		m_oMapCfg.Clear();
+		if (null != m_oTableAbstract) m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 		CLogProcessor.Instance().LOG_INF( "KungfuGrowTable::Load, Begin Load file '{0}'", strFileName );
         if (!m_bIsTabFile)
         {
