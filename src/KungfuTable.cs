@@ -51,7 +51,7 @@ public class KungfuTable
             oS.Marshal(m_oMapLine2Key);
             oS.Marshal(m_oMapCfg);
 
-            FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 
             fs.Write(oS.Data(), 0, (int) oS.Size());
             fs.Flush();
@@ -98,7 +98,7 @@ public class KungfuTable
                     // Slice files are named real name plus slice number plus ".bytes". The reader
                     // builds the name by turning ".txt." into ".txt<n>.", so the two match when
                     // the real name ends in ".txt".
-                    fs = new FileStream(m_strRealFileName + wFileNo.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    fs = new FileStream(m_strRealFileName + wFileNo.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     fs.Write(oS.Data(), 0, (int) oS.Size());
                     fs.Flush();
                     fs.Close();
@@ -111,7 +111,7 @@ public class KungfuTable
             //如果不能整除，剩余的元素再生成一个新文件
             if (oS.Size() > 0)
             {
-                fs = new FileStream(m_strRealFileName + wFileNo.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                fs = new FileStream(m_strRealFileName + wFileNo.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 fs.Write(oS.Data(), 0, (int) oS.Size());
                 fs.Flush();
                 fs.Close();
@@ -134,7 +134,7 @@ public class KungfuTable
                 oS.Marshal(pI.Value);
             }
 
-            fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 
             fs.Write(oS.Data(), 0, (int) oS.Size());
             fs.Flush();
@@ -278,6 +278,10 @@ public class KungfuTable
     // (获取key需要先加载类似的抽象表，才能获取到主键对应文件号和列号的关系，再去加载真正的数据)
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         //表名不变 说明本身就是总的抽象表/抽象表别重复加载
         if (_RealLoadTableAbstract(m_strFileName))
         {
@@ -385,8 +389,13 @@ public class KungfuTable
         }
 
         // This clears items left by on-demand slice loads, so a full load does not trip over
-        // duplicate keys.
+        // duplicate keys. Slice flags are reset too, so every slice is read again.
         m_oMapCfg.Clear();
+
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
         CLogProcessor.Instance().LOG_INF("KungfuTable::Load, Begin Load file '{0}'", strFileName);
 
         if (!m_bIsTabFile)
@@ -626,8 +635,7 @@ public class KungfuTable
 
     private bool _RealLoadTableAbstract(string strFilePath)
     {
-        // Once any abstract has loaded, it is reused whatever path is passed in. This is how the
-        // second attempt in _LoadTableAbstract avoids reloading.
+        // Once any abstract has loaded, it is reused whatever path is passed in.
         if (m_oTableAbstract != null)
         {
             return true;
