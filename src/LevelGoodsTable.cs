@@ -16,6 +16,10 @@ public class LevelGoodsTable
     /// <returns></returns>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && !string.IsNullOrEmpty(m_strRealFileName))
+        {
+            return true;
+        }
         // The index file is tried under the configured name first, then under the suffixed name.
         // The name that succeeds becomes m_strRealFileName, which chunk lookups use later.
         if (_RealLoadTableAbstract(m_strFileName))
@@ -109,9 +113,17 @@ public class LevelGoodsTable
             return false;
         }
 
-        // Only m_oMapCfg is cleared here. The key and line maps are filled by assignment or by
+        // Only m_oMapCfg is cleared here, and any chunk flags are reset to unloaded. The key and
+        // line maps are filled by assignment or by
         // UnMarshal, so any earlier entries in them are not removed by this step.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (UInt16 wIndex in new List<UInt16>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
         CLogProcessor.Instance().LOG_INF("LevelGoodsTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
         {
@@ -272,9 +284,8 @@ public class LevelGoodsTable
             oCsBuff.Marshal(m_oMapKey2Line);	// 记录每个Key所对应的记录所在的行数行数
             oCsBuff.Marshal(m_oMapLine2Key);	// 按行记录存储(用于查表)
             oCsBuff.Marshal(m_oMapCfg);		// 存储所有的记录(使用Key来快速查询记录)
-            // OpenOrCreate does not truncate the file. If the existing file is longer than the new
-            // data, its old tail bytes remain after the written data.
-            FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            // Create truncates an existing file, so no old tail bytes remain after the written data.
+            FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fileStream.Write(oCsBuff.Data(), 0, (int)oCsBuff.Size());
             fileStream.Flush();
             fileStream.Close();
@@ -314,7 +325,7 @@ public class LevelGoodsTable
                 // rejects index 0.
                 if (dwPreCount == uCountPerFile)
                 {
-                    fileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    fileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     fileStream.Write(oCsBuff.Data(), 0, (int)oCsBuff.Size());
                     fileStream.Flush();
                     fileStream.Close();
@@ -325,7 +336,7 @@ public class LevelGoodsTable
             }
             if (oCsBuff.Size() > 0)
             {
-                fileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                fileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 fileStream.Write(oCsBuff.Data(), 0, (int)oCsBuff.Size());
                 fileStream.Flush();
                 fileStream.Close();
@@ -346,7 +357,7 @@ public class LevelGoodsTable
                 ((IOctetsStream)oCsBuff).Marshal(kv.Key);
                 ((IOctetsStream)oCsBuff).Marshal(kv.Value);
             }
-            fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fileStream.Write(oCsBuff.Data(), 0, (int)oCsBuff.Size());
             fileStream.Flush();
             fileStream.Close();
