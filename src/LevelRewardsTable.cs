@@ -39,6 +39,8 @@ public class LevelRewardsTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+			return true;
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
 			m_strRealFileName = m_strFileName;
@@ -120,6 +122,8 @@ public class LevelRewardsTable
 
 		// Cleared first so a retry after a failed load does not keep partial entries.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 		CLogProcessor.Instance().LOG_INF("LevelRewardsTable::Load, Begin Load file '{0}'", strFileName);
 		if (!m_bIsTabFile)
 		{
