@@ -26,6 +26,9 @@ public class LotteryTable {
 	/// </summary>
 	/// <returns></returns>
 	private bool _LoadTableAbstract() {
+		if (null != m_oTableAbstract && null != m_strRealFileName) {
+			return true;
+		}
 		if (_RealLoadTableAbstract(m_strFileName)) {
 			m_strRealFileName = m_strFileName;
 			return true;
@@ -105,6 +108,9 @@ public class LotteryTable {
 		}
 
 		m_oMapCfg.Clear();
+		if (null != m_oTableAbstract) {
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 
 		CLogProcessor.Instance().LOG_INF("LotteryTable::Load, Begin Load file '{0}'", strFileName);
 
