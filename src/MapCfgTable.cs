@@ -43,6 +43,10 @@ public class MapCfgTable
 	    /// </summary>
 	    bool _LoadTableAbstract()
 	    {
+	        if (m_oTableAbstract != null && m_strRealFileName != null)
+	        {
+	            return true;
+	        }
 	        
 	        if (_RealLoadTableAbstract(m_strFileName) == true)
 	        {
@@ -140,9 +144,16 @@ public class MapCfgTable
 	            return false;
 	        }
 	        
-	        // Clears only the cache. The key/line maps keep whatever they already hold, including
-	        // lines filled from the split index.
+	        // Clears the cache and marks every split part not loaded. The key/line maps keep
+	        // whatever they already hold, including lines filled from the split index.
 	        m_oMapCfg.Clear();
+	        if (m_oTableAbstract != null)
+	        {
+	            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+	            {
+	                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+	            }
+	        }
 
 	        CLogProcessor.Instance().LOG_INF("MapCfgTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -673,9 +684,8 @@ public class MapCfgTable
                 oOctetsStream.Marshal(m_oMapLine2Key);
                 oOctetsStream.Marshal(m_oMapCfg);
 
-	            // FileMode.OpenOrCreate does not truncate, so a shorter write leaves any old
-	            // trailing bytes of an existing file in place.
-	            FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+	            // FileMode.Create truncates an existing file, so no old trailing bytes remain.
+	            FileStream fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 	            fs.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
 	            fs.Flush();
 	            fs.Close();
@@ -728,7 +738,7 @@ public class MapCfgTable
 	                {  
 	                   
 	                            
-                        fs = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                        fs = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                         fs.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size()); 
                         fs.Flush();
                         fs.Close();
@@ -744,7 +754,7 @@ public class MapCfgTable
 	            // stream is already empty here and no extra file is made.
 	            if(oOctetsStream.Size() > 0)
 	            {
-	                fs = new FileStream(m_strRealFileName + wFileIndex.ToString() +  ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+	                fs = new FileStream(m_strRealFileName + wFileIndex.ToString() +  ".bytes", FileMode.Create, FileAccess.Write);
                     fs.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size()); 
                     fs.Flush();
                     fs.Close();
@@ -771,7 +781,7 @@ public class MapCfgTable
 	                oOctetsStream.Marshal(vt.Value);
 	            }
 	            
-	            fs = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+	            fs = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 	            fs.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
 	            fs.Flush();
 	            fs.Close();
