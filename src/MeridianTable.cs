@@ -28,6 +28,10 @@ public class MeridianTable
     {
         // The plain file name is tried first. Whichever name works is kept in m_strRealFileName,
         // and later sub-file and output names are built from it.
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -119,9 +123,16 @@ public class MeridianTable
             return false;
         }
 
-        // Only the config map is cleared here. The key and line maps keep whatever an earlier
-        // index load put in them.
+        // The config map is cleared and every sub-file is marked unloaded here. The key and line
+        // maps keep whatever an earlier index load put in them.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (UInt16 wIndex in new List<UInt16>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
 
         // 开始加载表格
         CLogProcessor.Instance().LOG_INF("MeridianTable::Load, Begin Load file '{0}'", strFileName);
