@@ -34,6 +34,8 @@ public class NationalWelfareTable
     /// </summary>
     /// <returns></returns>
     private bool _LoadTableAbstract() {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+            return true;
         // The plain name is tried first. On failure a locale variant is tried, with the table
         // manager's suffix inserted before the extension. For example, a.txt.bytes becomes
         // a_<suffix>.txt.bytes, because a trailing "bytes" extension moves the insertion point
@@ -101,6 +103,8 @@ public class NationalWelfareTable
 
         // Clear.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         CLogProcessor.Instance().LOG_INF("NationalWelfareTable::Load, Begin Load file '{0}'", strFileName);
 
