@@ -58,6 +58,10 @@ public class NoticeTagTable
     /// <returns></returns>
     private bool _LoadTableAbstract()
     {
+        if (this.m_oTableAbstract != null && this.m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(this.m_strFileName))
         {
             this.m_strRealFileName = this.m_strFileName;
@@ -153,6 +157,13 @@ public class NoticeTagTable
         }
 
         m_oMapCfg.Clear();
+        if (this.m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new List<ushort>(this.m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                this.m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
 
         CLogProcessor.Instance().LOG_INF("NoticeTagTable::Load, Begin Load file '{0}'", strFileName);
         if (!this.m_bIsTabFile)
