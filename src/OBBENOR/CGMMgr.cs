@@ -79,7 +79,7 @@ namespace OBBENOR
         {
             List<CGMFunc> oVecReturnValue = new List<CGMFunc>();
 
-            string[] aString = strFind.Split('*');
+            string[] aString = strFind.ToLower().Split('*');
 
             foreach (KeyValuePair<string, CGMFunc> it in m_oMapGMFunc)
             {
