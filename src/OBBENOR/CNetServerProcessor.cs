@@ -244,6 +244,7 @@ namespace OBBENOR
             if (dwTcpLinkID == 0)
             {
                 //z正在重连，用来购建TcpLinkID
+                _RemoveSessionReconnectTimer(qwSessionID);
                 foreach(KeyValuePair<UInt32,UInt64> pair in m_oMapTcpLinkID2SessionID)
                 {
                     if (pair.Value == qwSessionID)
