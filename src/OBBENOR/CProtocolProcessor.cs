@@ -905,6 +905,7 @@ namespace OBBENOR
 
             if (null != m_oOctetsStream)
             {
+                pData.m_oOctetsStream = m_oOctetsStream.Create();
                 pData.m_oOctetsStream.PushBack(m_oOctetsStream.Data(), m_oOctetsStream.Size());
             }
             return pData;
