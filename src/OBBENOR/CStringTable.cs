@@ -26,12 +26,11 @@ namespace OBBENOR
         /// <returns></returns>
         public uint AddString(string roString)
         {
-            // A string that is already present returns 0, not its existing index. Callers that
-            // need the index of a duplicate must use GetIndex.
+            // A string that is already present returns its existing index.
             uint dwIndex = 0;
             if (m_oMapString2Index.TryGetValue(roString, out dwIndex))
             {
-                return 0;
+                return dwIndex;
             }
            
             m_oVecStringTable.Add(roString);
