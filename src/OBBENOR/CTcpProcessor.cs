@@ -222,9 +222,15 @@ namespace OBBENOR
             var pTcpEvent = m_oTcpEventCacheMgr.GetObj();
             pTcpEvent.m_eTcpEventType = ETcpEventType.ETET_CONNECT;
             pTcpEvent.m_dwTcpLinkID = dwTcpLinkID;
-            m_pTcpEventLock.Lock();
-            m_oTcpEventQueue.Enqueue(pTcpEvent);
-            m_pTcpEventLock.UnLock();
+            // After UnInit the lock is null and a late connect event is dropped, as in OnClose.
+            CThreadLock pTcpEventLock = m_pTcpEventLock;
+            Queue<CTcpEvent> oTcpEventQueue = m_oTcpEventQueue;
+            if (pTcpEventLock != null && oTcpEventQueue != null)
+            {
+                pTcpEventLock.Lock();
+                oTcpEventQueue.Enqueue(pTcpEvent);
+                pTcpEventLock.UnLock();
+            }
         }
         public void OnRecv(uint dwTcpLinkID, byte[] pData, int nLen)
         {
@@ -242,9 +248,15 @@ namespace OBBENOR
             // The event keeps its own copy because the main loop reads it later, after this
             // network-thread call has returned.
             System.Array.Copy(pData, 0, pTcpEvent.m_RecvBuf, 0, nLen);
-            m_pTcpEventLock.Lock();
-            m_oTcpEventQueue.Enqueue(pTcpEvent);
-            m_pTcpEventLock.UnLock();
+            // After UnInit the lock is null and a late receive event is dropped, as in OnClose.
+            CThreadLock pTcpEventLock = m_pTcpEventLock;
+            Queue<CTcpEvent> oTcpEventQueue = m_oTcpEventQueue;
+            if (pTcpEventLock != null && oTcpEventQueue != null)
+            {
+                pTcpEventLock.Lock();
+                oTcpEventQueue.Enqueue(pTcpEvent);
+                pTcpEventLock.UnLock();
+            }
 
         }
 
