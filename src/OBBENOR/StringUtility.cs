@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 namespace OBBENOR
 {
@@ -824,9 +825,9 @@ namespace OBBENOR
 
 				try
 				{
-					// float.Parse uses the current culture, so the decimal separator it expects
-					// depends on the machine's locale.
-					float nOut	=	float.Parse(sp[i]);
+					// float.Parse uses the invariant culture, so the decimal separator it expects
+					// is the same on every machine.
+					float nOut	=	float.Parse(sp[i], CultureInfo.InvariantCulture);
 					oResult.Add(nOut);
 				}
 				catch (Exception _e)
@@ -874,7 +875,7 @@ namespace OBBENOR
 
 				try
 				{
-					double nOut	=	double.Parse(sp[i]);
+					double nOut	=	double.Parse(sp[i], CultureInfo.InvariantCulture);
 					oResult.Add(nOut);
 				}
 				catch (Exception _e)
@@ -1406,7 +1407,7 @@ namespace OBBENOR
 
 				try
 				{
-					float nOut	=	float.Parse(sp[i]);
+					float nOut	=	float.Parse(sp[i], CultureInfo.InvariantCulture);
 					oResult.Add(nOut);
 				}
 				catch (Exception _e)
@@ -1454,7 +1455,7 @@ namespace OBBENOR
 
 				try
 				{
-					double nOut	=	double.Parse(sp[i]);
+					double nOut	=	double.Parse(sp[i], CultureInfo.InvariantCulture);
 					oResult.Add(nOut);
 				}
 				catch (Exception _e)
