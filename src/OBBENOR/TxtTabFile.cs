@@ -124,8 +124,8 @@ namespace OBBENOR
         {
             m_strFileBuffer = strBuffer;
 
-            // True until the first cell of a line is seen. An empty LF line adds no row; an
-            // empty CRLF line adds a row of one empty cell.
+            // True until the first cell of a line is seen. An empty line, LF or CRLF, adds no
+            // row.
             bool bRow = true;
 
             UInt32 dwRow = 0;
@@ -164,6 +164,12 @@ namespace OBBENOR
                             {
                                 CLogProcessor.Instance().LOG_CRI("Parse {0} Fail! format error, '\\r' not match '\\n'!", m_strFilePath);
                                 return false;
+                            }
+
+                            if (bRow && oCellValue.m_dwOffset == i)
+                            {
+                                i++;
+                                continue;
                             }
                         }
                     }
@@ -285,6 +291,17 @@ namespace OBBENOR
                 i++;
             }
 
+            if (!bRow || oCellValue.m_dwOffset < strBuffer.Length)
+            {
+                oCellValue.m_dwLen = (strBuffer.Length - oCellValue.m_dwOffset);
+                if (bRow)
+                {
+                    oAllSCellValues.Add(new List<SCellValue>());
+                }
+
+                oAllSCellValues[oAllSCellValues.Count - 1].Add(new TxtTabFile.SCellValue(oCellValue));
+            }
+
             // Pads shorter rows with zero-length cells so every transposed row has one cell per
             // original row.
             if (m_bColTitle)
@@ -399,7 +416,7 @@ namespace OBBENOR
             btValue = btDefaultValue;
 
             long dwTemp = 0;
-            if (!GetInt64(dwRow, strTitle, 0, out dwTemp))
+            if (!GetInt64(dwRow, strTitle, btDefaultValue, out dwTemp))
             {
                 btValue = btDefaultValue;
                 return false;
@@ -429,7 +446,7 @@ namespace OBBENOR
             btValue = btDefaultValue;
 
             UInt64 dwTemp = 0;
-            if (!GetUInt64(dwRow, strTitle, 0, out dwTemp))
+            if (!GetUInt64(dwRow, strTitle, btDefaultValue, out dwTemp))
             {
                 btValue = btDefaultValue;
                 return false;
@@ -456,7 +473,7 @@ namespace OBBENOR
             wValue = wDefaultValue;
 
             long dwTemp = 0;
-            if (!GetInt64(dwRow, strTitle, 0, out dwTemp))
+            if (!GetInt64(dwRow, strTitle, wDefaultValue, out dwTemp))
             {
                 wValue = wDefaultValue;
                 return false;
@@ -483,7 +500,7 @@ namespace OBBENOR
             wValue = wDefaultValue;
 
             UInt64 dwTemp = 0;
-            if (!GetUInt64(dwRow, strTitle, 0, out dwTemp))
+            if (!GetUInt64(dwRow, strTitle, wDefaultValue, out dwTemp))
             {
                 wValue = wDefaultValue;
                 return false;
@@ -510,7 +527,7 @@ namespace OBBENOR
             dwValue = dwDefaultValue;
 
             long dwTemp = 0;
-            if (!GetInt64(dwRow, strTitle, 0, out dwTemp))
+            if (!GetInt64(dwRow, strTitle, dwDefaultValue, out dwTemp))
             {
                 dwValue = dwDefaultValue;
                 return false;
@@ -537,7 +554,7 @@ namespace OBBENOR
             dwValue = dwDefaultValue;
 
             UInt64 dwTemp = 0;
-            if (!GetUInt64(dwRow, strTitle, 0, out dwTemp))
+            if (!GetUInt64(dwRow, strTitle, dwDefaultValue, out dwTemp))
             {
                 dwValue = dwDefaultValue;
                 return false;
@@ -685,7 +702,7 @@ namespace OBBENOR
             fValue = fDefaultValue;
 
             double dTemp = 0;
-            if (!GetDouble(dwRow, strTitle, 0, out dTemp))
+            if (!GetDouble(dwRow, strTitle, fDefaultValue, out dTemp))
             {
                 fValue = fDefaultValue;
                 return false;
@@ -739,7 +756,7 @@ namespace OBBENOR
 
             try
             {
-                dValue = System.Convert.ToDouble(str);
+                dValue = System.Convert.ToDouble(str, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch (System.Exception)
             {
@@ -841,7 +858,7 @@ namespace OBBENOR
             bValue = bDefaultValue;
 
             int dwTemp = 0;
-            if (!GetInt32(dwRow, strTitle, 0, out dwTemp))
+            if (!GetInt32(dwRow, strTitle, bDefaultValue ? 1 : 0, out dwTemp))
             {
                 bValue = bDefaultValue;
                 return false;
