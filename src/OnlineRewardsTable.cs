@@ -29,6 +29,9 @@ public class OnlineRewardsTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null) {
+			return true;
+		}
 		if (_RealLoadTableAbstract(m_strFileName)) {
 			m_strRealFileName = m_strFileName;
 			return true;
@@ -97,9 +100,12 @@ public class OnlineRewardsTable
 		if (strFileName == string.Empty) {
 			return false;
 		}
-		// Only the day map is cleared. The line maps are overwritten entry by entry and keep
-		// entries from any earlier partial load.
+		// Only the day map and the part loaded flags are cleared. The line maps are overwritten
+		// entry by entry and keep entries from any earlier partial load.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null) {
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 		CLogProcessor.Instance().LOG_INF("OnlineRewardsTable::Load, Begin Load file '{0}'", strFileName);
 		if (!m_bIsTabFile) {
 			if (FileCount == 1) {
