@@ -30,6 +30,7 @@ public class OpenFeatureTable
     /// </summary>
     bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null) return true;
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -103,9 +104,10 @@ public class OpenFeatureTable
         // name is passed in.
         if (m_bRealLoad) return true;
         if (strFileName == string.Empty) return false;
-        // Clearing only the config map leaves the line maps untouched. Tab loading overwrites
-        // their entries, and the single-file binary path unmarshals into them.
+        // Clearing the config map and the part loaded flags leaves the line maps untouched. Tab
+        // loading overwrites their entries, and the single-file binary path unmarshals into them.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null) m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         CLogProcessor.Instance().LOG_INF("OpenFeatureTable::Load, Begin Load file '{0}'", strFileName);
 
