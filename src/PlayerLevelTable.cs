@@ -34,6 +34,10 @@ public class PlayerLevelTable
 
     private bool _LoadTableAbstract()
     {
+        // 索引已加载时沿用已确定的真实文件名
+        if (m_oTableAbstract != null && !string.IsNullOrEmpty(m_strRealFileName))
+            return true;
+
         // 先加载为单个文件，连带索引区一起读取
         bool bResult = _RealLoadTableAbstract(m_strFileName);
         if (bResult)
@@ -119,8 +123,9 @@ public class PlayerLevelTable
             return false;
 
         // Clears entries so a retry with the suffixed name after a failed first attempt does not
-        // start with partial data.
-        m_oMapCfg.Clear();
+        // start with partial data; in the split form, entries of parts already read are kept.
+        if (m_oTableAbstract == null)
+            m_oMapCfg.Clear();
 
         CLogProcessor.Instance().LOG_INF("PlayerLevelTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
