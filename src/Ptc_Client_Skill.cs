@@ -813,10 +813,11 @@ return os;
 
 		GameCore.CUnit unit = oGameCore.UnitFactory.GetUnit(m_dwUnitID);
 		if(unit != null) {
-			// Unlike the other handlers, there is no null check on the component here, so a unit
-			// without LearnedSkill causes a NullReferenceException.
+			// As in the other handlers, a unit without LearnedSkill is skipped.
 			ILearnedSkill learned_skill = unit.GetComponent(EUnitComponentType.LearnedSkill) as ILearnedSkill;
-			learned_skill.MapSkill(m_wOldSkillID, m_wNewSkillID);
+			if(learned_skill != null) {
+				learned_skill.MapSkill(m_wOldSkillID, m_wNewSkillID);
+			}
 		}
 
 	}
