@@ -26,6 +26,10 @@ public class PurifyTable
     #region DataBody
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         // This tries the plain name first and only falls back to the suffixed name when the plain
         // one fails. m_strRealFileName records whichever name succeeded.
         if (_RealLoadTableAbstract(m_strFileName))
@@ -124,9 +128,13 @@ public class PurifyTable
             return false;
         }
 
-        // Only the config map is cleared here. The key/line maps are filled in place, and an index
+        // Only the config map is cleared here, and only for tab or single-file sources; split
+        // parts already read stay in it. The key/line maps are filled in place, and an index
         // file may already have populated them.
-        m_oMapCfg.Clear();
+        if (m_bIsTabFile || FileCount == 1)
+        {
+            m_oMapCfg.Clear();
+        }
 
         CLogProcessor.Instance().LOG_INF("PurifyTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
