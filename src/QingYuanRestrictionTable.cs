@@ -11,6 +11,10 @@ public class QingYuanRestrictionTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         // 原始文件路径
         if (_RealLoadTableAbstract(m_strFileName))
         {
@@ -103,6 +107,13 @@ public class QingYuanRestrictionTable
             return false;
         }
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (var wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
         OBBENOR.CLogProcessor.Instance().LOG_INF("QingYuanRestrictionTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
         {
@@ -263,7 +274,7 @@ public class QingYuanRestrictionTable
             pcOctets.Marshal(m_oMapLine2Key);
             pcOctets.Marshal(m_oMapCfg);
             // 创建文件
-            System.IO.FileStream pcFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream pcFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             pcFileStream.Write(pcOctets.Data(), 0, (int)pcOctets.Size());
             pcFileStream.Flush();
             pcFileStream.Close();
@@ -304,7 +315,7 @@ public class QingYuanRestrictionTable
                     // Parts are named from the real file name plus the index, for example "a.txt"
                     // becomes "a.txt1.bytes". _ReadLoadByFileIndex finds part 1 of "a.txt.bytes"
                     // by replacing ".txt." with ".txt1.".
-                    pcFileStream = new System.IO.FileStream(m_strRealFileName + curFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    pcFileStream = new System.IO.FileStream(m_strRealFileName + curFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     pcFileStream.Write(pcOctets.Data(), 0, (int)pcOctets.Size());
                     pcFileStream.Flush();
                     pcFileStream.Close();
@@ -316,7 +327,7 @@ public class QingYuanRestrictionTable
             // Writes the remainder that did not fill a whole part.
             if (pcOctets.Size() > 0)
             {
-                pcFileStream = new System.IO.FileStream(m_strRealFileName + curFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                pcFileStream = new System.IO.FileStream(m_strRealFileName + curFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 pcFileStream.Write(pcOctets.Data(), 0, (int)pcOctets.Size());
                 pcFileStream.Flush();
                 pcFileStream.Close();
@@ -335,7 +346,7 @@ public class QingYuanRestrictionTable
                 pcOctets.Marshal(item.Key);
                 pcOctets.Marshal(item.Value);
             }
-            pcFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            pcFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             pcFileStream.Write(pcOctets.Data(), 0, (int)pcOctets.Size());
             pcFileStream.Flush();
             pcFileStream.Close();
