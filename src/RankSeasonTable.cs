@@ -39,6 +39,10 @@ public class RankSeasonTable
     // 加载文件头索引
     bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         // 使用原始文件读取
         if (_RealLoadTableAbstract(m_strFileName))
         {
@@ -137,6 +141,10 @@ public class RankSeasonTable
         }
 
         m_oMapCfg.Clear();                                                  // 清空数据
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         CLogProcessor.Instance().LOG_INF("RankSeasonTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -564,8 +572,8 @@ public class RankSeasonTable
     // 获取所有的配置,是按行的顺序读取
     public SortedDictionary<uint, RankSeasonCfg> GetAllTableCfgSortByLine()
     {
-        // In split mode this performs a full load of every part, unless the summary loaded earlier
-        // by a lookup causes a load to be skipped.
+        // In split mode this performs a full load of every part, including parts already read by a
+        // lookup.
         if (!m_bRealLoad && !RealLoad())
         {
             return null;
