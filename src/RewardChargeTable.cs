@@ -18,6 +18,10 @@ public class RewardChargeTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         //加载表的摘要
         if (_RealLoadTableAbstract(m_strFileName))
         {
@@ -112,9 +116,13 @@ public class RewardChargeTable
             return false;
         }
 
-        // Only m_oMapCfg is cleared here; the key/line maps are overwritten by UnMarshal or by
-        // index assignment.
+        // Only m_oMapCfg and the part loaded flags are cleared here; the key/line maps are
+        // overwritten by UnMarshal or by index assignment.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         CLogProcessor.Instance().LOG_INF("RewardChargeTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -299,9 +307,8 @@ public class RewardChargeTable
             data.Marshal(m_oMapLine2Key);
             data.Marshal(m_oMapCfg);
         
-            // OpenOrCreate does not truncate, so bytes beyond the new length stay in place if the
-            // existing file was longer.
-            FileStream objWriteFile = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            // Create truncates an existing file, so no bytes remain beyond the new length.
+            FileStream objWriteFile = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             objWriteFile.Write(data.Data(), 0, (int)data.Size());
             objWriteFile.Flush();
             objWriteFile.Close();
@@ -354,7 +361,7 @@ public class RewardChargeTable
                     // Part files are named realName + index + ".bytes", while _ReadLoadByFileIndex
                     // finds them by placing the index after ".txt". The two agree when realName
                     // ends in ".txt".
-                    objWriteFile = new FileStream(m_strRealFileName + curFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    objWriteFile = new FileStream(m_strRealFileName + curFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     objWriteFile.Write(data.Data(), 0, (int)data.Size());
                     objWriteFile.Flush();
                     objWriteFile.Close();
@@ -369,7 +376,7 @@ public class RewardChargeTable
             // is already empty here.
             if (data.Size() > 0)
             {
-                objWriteFile = new FileStream(m_strRealFileName + curFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                objWriteFile = new FileStream(m_strRealFileName + curFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 objWriteFile.Write(data.Data(), 0, (int)data.Size());
                 objWriteFile.Flush();
                 objWriteFile.Close();
@@ -392,7 +399,7 @@ public class RewardChargeTable
                 data.Marshal(item.Value);
             }
 
-            objWriteFile = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            objWriteFile = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             objWriteFile.Write(data.Data(), 0, (int)data.Size());
             objWriteFile.Flush();
             objWriteFile.Close();
