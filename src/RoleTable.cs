@@ -31,6 +31,10 @@ public class RoleTable
     {
         // Tries the plain name first, then the suffixed one. m_strRealFileName records whichever
         // succeeded.
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -120,9 +124,13 @@ public class RoleTable
             return false;
         }
 
-        // Only the config map is cleared. The line maps and abstract configs are overwritten entry
-        // by entry.
+        // The config map and the part loaded flags are cleared. The line maps and abstract configs
+        // are overwritten entry by entry.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
         OBBENOR.CLogProcessor.Instance().LOG_INF("RoleTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
         {
@@ -430,7 +438,7 @@ public class RoleTable
             rStream.Marshal(m_oMapCfg);
             // Single-file layout: key-to-line map, line-to-key map, then all records. The binary
             // load branch reads them in this order.
-            System.IO.FileStream rFile = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream rFile = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             rFile.Write(rStream.Data(), 0, (int)rStream.Size());
             rFile.Flush();
             rFile.Close();
@@ -475,7 +483,7 @@ public class RoleTable
                     // Part file name is the source name plus the part number, e.g. "Role.txt"
                     // gives "Role.txt1.bytes". _ReadLoadByFileIndex derives the same name by
                     // inserting the number after ".txt".
-                    rFile = new System.IO.FileStream(m_strRealFileName + wIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    rFile = new System.IO.FileStream(m_strRealFileName + wIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     rFile.Write(rStream.Data(), 0, (int)rStream.Size());
                     rFile.Flush();
                     rFile.Close();
@@ -487,7 +495,7 @@ public class RoleTable
             }
             if (rStream.Size() > 0)
             {
-                rFile = new System.IO.FileStream(m_strRealFileName + wIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                rFile = new System.IO.FileStream(m_strRealFileName + wIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 rFile.Write(rStream.Data(), 0, (int)rStream.Size());
                 rFile.Flush();
                 rFile.Close();
@@ -512,7 +520,7 @@ public class RoleTable
             // The abstract configs go last, so split-mode code can list unit types after reading
             // the index alone.
             rStream.Marshal(m_oMapAbstractCfg);
-            rFile = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            rFile = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             rFile.Write(rStream.Data(), 0, (int)rStream.Size());
             rFile.Flush();
             rFile.Close();
