@@ -57,8 +57,8 @@ public class RpcC2GReq_MeridianUp : CRpc
             // Early return also skips the message and notice refresh below.
             if (hero == null) return;
             hero.m_oMeridianInfo = roRes.m_oAttributeChangedInfo;
-            // The cost is added to the hero's meridian air total, not subtracted from it.
-            hero.m_nMeridianAir += roRes.m_wRealCostMeridianAirNumber;
+            // The cost is subtracted from the hero's meridian air total.
+            hero.m_nMeridianAir -= roRes.m_wRealCostMeridianAirNumber;
         }
 
         MeridianRelatedMessage msg = new MeridianRelatedMessage(roArg.m_dwRoleID, roRes.m_eErrCode);
