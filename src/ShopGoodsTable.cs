@@ -43,6 +43,10 @@ public class ShopGoodsTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -132,6 +136,13 @@ public class ShopGoodsTable
             return false;
 
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in m_oTableAbstract.m_oMapFileIndex2Count.Keys)
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
 
         CLogProcessor.Instance().LOG_INF("ShopGoodsTable::Load, Begin Load file '{0}'", strFileName);
 
