@@ -35,6 +35,8 @@ public class ShopRefreshTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (null != m_oTableAbstract && null != m_strRealFileName)
+            return true;
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -130,6 +132,11 @@ public class ShopRefreshTable
         // the full load. The binary split path uses Add, which would throw on a key already
         // present.
         m_oMapCfg.Clear();
+        if (null != m_oTableAbstract)
+        {
+            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+        }
         CLogProcessor.Instance().LOG_INF("ShopRefreshTable::Load, Begin Load file '{0}'", strFileName);
 
         if (!m_bIsTabFile)
@@ -466,7 +473,7 @@ public class ShopRefreshTable
             stream.Marshal(m_oMapLine2Key);
             stream.Marshal(m_oMapCfg);
 
-            FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fileStream.Write(stream.Data(), 0, (int)stream.Size());
             fileStream.Flush();
             fileStream.Close();
@@ -508,7 +515,7 @@ public class ShopRefreshTable
                 oAbstract.m_oMapFileIndex2Count[fFileIndex] = dwCutCount;
                 if (dwCutCount == dwCountPerFile)
                 {
-                    fileStream = new FileStream(m_strRealFileName + fFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    fileStream = new FileStream(m_strRealFileName + fFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     fileStream.Write(streamTemp.Data(), 0, (int)streamTemp.Size());
                     fileStream.Flush();
                     fileStream.Close();
@@ -523,7 +530,7 @@ public class ShopRefreshTable
             // it is a multiple, no empty part is written.
             if (streamTemp.Size() > 0)
             {
-                fileStream = new FileStream(m_strRealFileName + fFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                fileStream = new FileStream(m_strRealFileName + fFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 fileStream.Write(streamTemp.Data(), 0, (int)streamTemp.Size());
                 fileStream.Flush();
                 fileStream.Close();
@@ -548,7 +555,7 @@ public class ShopRefreshTable
                 streamTemp.Marshal(item.Value);
             }
 
-            fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fileStream.Write(streamTemp.Data(), 0, (int)streamTemp.Size());
             fileStream.Flush();
             fileStream.Close();
