@@ -24,6 +24,10 @@ public class ShopTable
 
 	bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
 			m_strRealFileName = m_strFileName;
@@ -113,8 +117,12 @@ public class ShopTable
 			return false;
 		}
 
-		// Only the config map is cleared here. The key/line maps are overwritten entry by entry.
+		// The config map and the part load states are cleared here. The key/line maps are overwritten entry by entry.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 
 		CLogProcessor.Instance().LOG_INF("ShopTable::Load, Begin Load file '{0}'", strFileName);
 		
@@ -321,7 +329,7 @@ public class ShopTable
 			oOs.Marshal(m_oMapLine2Key);
 			oOs.Marshal(m_oMapCfg);
 
-			fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+			fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 			fs.Write(oOs.Data(), 0, (int)oOs.Size());
 			fs.Flush();
 			fs.Close();
@@ -369,7 +377,7 @@ public class ShopTable
 					// Part files are named with the index placed before ".bytes". For example,
 					// "shop.txt" gives "shop.txt2.bytes", which is the name _ReadLoadByFileIndex
 					// builds by replacing ".txt." with ".txt2.".
-					fs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+					fs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 					fs.Write(oOs.Data(), 0, (int)oOs.Size());
 					fs.Flush();
 					fs.Close();
@@ -382,7 +390,7 @@ public class ShopTable
 
 			if (oOs.Size() > 0)
 			{
-				fs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+				fs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 				fs.Write(oOs.Data(), 0, (int)oOs.Size());
 				fs.Flush();
 				fs.Close();
@@ -407,7 +415,7 @@ public class ShopTable
 				oOs.Marshal(kvp.Value);
 			}
 			
-			fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+			fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 			fs.Write(oOs.Data(), 0, (int)oOs.Size());
 			fs.Flush();
 			fs.Close();
