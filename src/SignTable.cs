@@ -40,6 +40,9 @@ public class SignTable
 
 	bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null) {
+			return true;
+		}
 		if (_RealLoadTableAbstract(m_strFileName)) {
 			m_strRealFileName = m_strFileName;
 			return true;
@@ -163,6 +166,7 @@ public class SignTable
 				
 				foreach(KeyValuePair<ushort, uint> iter in m_oTableAbstract.m_oMapFileIndex2Count)
 				{
+					m_oTableAbstract.m_oMapFileIndex2Loaded[iter.Key] = false;
 					if( _ReadLoadByFileIndex(strFileName,  iter.Key) == false )
 					{
 						CLogProcessor.Instance().LOG_CRI(
