@@ -31,6 +31,11 @@ public class SkillGroupTable
     
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -118,6 +123,13 @@ public class SkillGroupTable
         }
 
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
 
         CLogProcessor.Instance().LOG_INF("SkillGroupTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
@@ -326,7 +338,7 @@ public class SkillGroupTable
             oOctetsFile.Marshal(m_oMapLine2Key);
             oOctetsFile.Marshal(m_oMapCfg);
         
-            FileStream pFile = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            FileStream pFile = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             pFile.Write(oOctetsFile.Data(), 0, (int)(oOctetsFile.Size()));
             pFile.Flush();
             pFile.Close();
@@ -369,7 +381,7 @@ public class SkillGroupTable
             
                 if (nCountPerFile == nPerFileCount)
                 {
-                    FileStream pFile = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    FileStream pFile = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     pFile.Write(oOctetsFile.Data(), 0, (int)(oOctetsFile.Size()));
                     pFile.Flush();
                     pFile.Close();
@@ -383,7 +395,7 @@ public class SkillGroupTable
             // Writes the last, short part when the entry count is not a multiple of nPerFileCount.
             if (oOctetsFile.Size() > 0)
             {
-                FileStream pFile = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                FileStream pFile = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 pFile.Write(oOctetsFile.Data(), 0, (int)(oOctetsFile.Size()));
                 pFile.Flush();
                 pFile.Close();
@@ -407,7 +419,7 @@ public class SkillGroupTable
                 oOctetsFile.Marshal(kvp.Value);
             }
             
-            FileStream pFile2 = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            FileStream pFile2 = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             pFile2.Write(oOctetsFile.Data(), 0, (int)(oOctetsFile.Size()));
             pFile2.Flush();
             pFile2.Close();
