@@ -32,6 +32,11 @@ public class SkillLevelTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
 			m_strRealFileName = m_strFileName;
@@ -124,8 +129,13 @@ public class SkillLevelTable
 			return false;
 		}
 
-		// Only the config map is cleared; the line maps keep whatever they already held.
+		// Only the config map and the part loaded flags are cleared; the line maps keep whatever
+		// they already held.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 		CLogProcessor.Instance().LOG_INF("SkillLevelTable::Load, Begin Load file '{0}'", strFileName);
 
 		if (!m_bIsTabFile)
