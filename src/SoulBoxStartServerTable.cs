@@ -59,6 +59,8 @@ public class SoulBoxStartServerTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+            return true;
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -154,6 +156,11 @@ public class SoulBoxStartServerTable
 
         // The config map is cleared so a retry after a failed parse does not keep partial entries.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (var wIndex in new List<UInt16>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+        }
 
         CLogProcessor.Instance().LOG_INF("SoulBoxStartServerTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -339,7 +346,7 @@ public class SoulBoxStartServerTable
             write.Marshal(m_oMapLine2Key);
             write.Marshal(m_oMapCfg);
 
-            System.IO.FileStream fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             fs.Write(write.Data(), 0, (int)write.Size());
             fs.Flush();
             fs.Close();
@@ -379,7 +386,7 @@ public class SoulBoxStartServerTable
                 tableAbstract.m_oMapFileIndex2Count[index] = dwCurCount;
                 if (dwCurCount == MaxCount)
                 {
-                    fs = new System.IO.FileStream(m_strRealFileName + index.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    fs = new System.IO.FileStream(m_strRealFileName + index.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 
                     fs.Write(writeDetail.Data(), 0, (int)writeDetail.Size());
                     fs.Flush();
@@ -394,7 +401,7 @@ public class SoulBoxStartServerTable
             // This writes the trailing chunk that did not reach MaxCount.
             if (writeDetail.Size() > 0)
             {
-                fs = new System.IO.FileStream(m_strRealFileName + index.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                fs = new System.IO.FileStream(m_strRealFileName + index.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 
                 fs.Write(writeDetail.Data(), 0, (int)writeDetail.Size());
                 fs.Flush();
@@ -419,7 +426,7 @@ public class SoulBoxStartServerTable
 
             // The index is written under the base name itself. Chunk files append their index
             // before ".bytes".
-            fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             fs.Write(writeDetail.Data(), 0, (int)writeDetail.Size());
             fs.Flush();
             fs.Close();
