@@ -22,6 +22,10 @@ public class SoulBoxTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         // The plain name is tried first and the suffixed name only if that fails.
         // m_strRealFileName records whichever name actually loaded.
         if (_RealLoadTableAbstract(m_strFileName))
@@ -110,6 +114,10 @@ public class SoulBoxTable
         // Any partly loaded entries are cleared before a full load. This matters because the lazy
         // per-file path may already have filled some of them.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("SoulBoxTable::Load, Begin Load file '{0}'", strFileName);
 
