@@ -39,6 +39,11 @@ public class SublimateTable
 	//加载抽象表
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		//尝试直接读取原始名的文件
 		if (_RealLoadTableAbstract(m_strFileName)) 
 		{
@@ -131,6 +136,10 @@ public class SublimateTable
 
 		// Any configs already cached from part files are discarded before a full load.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 		
 		OBBENOR.CLogProcessor.Instance().LOG_INF("SublimateTable::Load, Begin Load file '{0}'", strFileName);
 
