@@ -23,6 +23,11 @@ public class SuitTable
 
     private bool _LoadTableAbstract()
     {
+        if (this.m_oTableAbstract != null && this.m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(this.m_strFileName))
         {
             this.m_strRealFileName = this.m_strFileName;
@@ -111,8 +116,11 @@ public class SuitTable
             return false;
         }
 
-        // Clears configs before reading so a retry on the suffixed name starts from an empty map.
+        // Clears configs and the parts' loaded marks before reading so a retry on the suffixed
+        // name starts from an empty map.
         this.m_oMapCfg.Clear();
+        if (this.m_oTableAbstract != null)
+            this.m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("SuitTable::Load, Begin Load file '{0}'", strFileName);
 
