@@ -13,6 +13,11 @@ public class SwordTombTable
 
 	private bool _LoadTableAbstract()
 	{
+		if (this.m_oTableAbstract != null && this.m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		// The abstract is first tried under the plain name, then under the suffixed name. On
 		// success, the real file name records which of the two worked.
 		if( _RealLoadTableAbstract( this.m_strFileName ) )
@@ -97,6 +102,10 @@ public class SwordTombTable
 			return false;
 		}
 		m_oMapCfg.Clear();
+		if( m_oTableAbstract != null )
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 		CLogProcessor.Instance().LOG_INF("SwordTombTable::Load, Begin Load file '{0}'", strFileName);
 
 		if( !m_bIsTabFile )
@@ -247,7 +256,7 @@ public class SwordTombTable
 			oOctetsStream.Marshal(m_oMapKey2Line);
 			oOctetsStream.Marshal(m_oMapLine2Key);
 			oOctetsStream.Marshal(m_oMapCfg);
-			FileStream oFileStream = new FileStream( this.m_strRealFileName+".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			FileStream oFileStream = new FileStream( this.m_strRealFileName+".bytes", FileMode.Create, FileAccess.Write);
 			oFileStream.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
 			oFileStream.Flush();
 			oFileStream.Close();
@@ -289,7 +298,7 @@ public class SwordTombTable
 				// index. File indices start at 1, because index 0 is rejected by the loader.
 				if( dwFileCount == dwCountPerFile )
 				{
-					oFileStream = new FileStream( m_strRealFileName + dwFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+					oFileStream = new FileStream( m_strRealFileName + dwFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 					oFileStream.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
 					oFileStream.Flush();
 					oFileStream.Close();
@@ -300,7 +309,7 @@ public class SwordTombTable
 			}
 			if( oOctetsStream.Size() > 0 )
 			{
-				oFileStream = new FileStream( m_strRealFileName + dwFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+				oFileStream = new FileStream( m_strRealFileName + dwFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 				oFileStream.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
 				oFileStream.Flush();
 				oFileStream.Close();
@@ -322,7 +331,7 @@ public class SwordTombTable
 				oOctetsStream.Marshal(oKvpFileCount.Key);
 				oOctetsStream.Marshal(oKvpFileCount.Value);
 			}
-			oFileStream = new FileStream( m_strRealFileName+".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			oFileStream = new FileStream( m_strRealFileName+".bytes", FileMode.Create, FileAccess.Write);
 			oFileStream.Write(oOctetsStream.Data(), 0, (int)oOctetsStream.Size());
 			oFileStream.Flush();
 			oFileStream.Close();
