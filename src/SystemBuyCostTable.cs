@@ -23,6 +23,11 @@ public class SystemBuyCostTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         // 先读实际配置表配置的全路径
         if (_RealLoadTableAbstract(m_strFileName) == true)
         {
@@ -122,6 +127,10 @@ public class SystemBuyCostTable
 
         // 清空信息
 		m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         CLogProcessor.Instance().LOG_INF("SystemBuyCostTable::Load, Begin Load file '{0}'", strFileName);
 
