@@ -12,6 +12,10 @@ public class SystemFactionTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && !String.IsNullOrEmpty(m_strRealFileName))
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -132,6 +136,7 @@ public class SystemFactionTable
                 }
                 foreach (var item in m_oTableAbstract.m_oMapFileIndex2Count)
                 {
+                    m_oTableAbstract.m_oMapFileIndex2Loaded[item.Key] = false;
                     if (!_ReadLoadByFileIndex(strFileName, item.Key))
                     {
                         CLogProcessor.Instance().LOG_CRI("MapCfgTable::Load, Load file '{0}' fail, _ReadLoadByFileIndex({1}) Error", strFileName, item.Key);
