@@ -32,6 +32,11 @@ public class SystemMsgTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -110,6 +115,13 @@ public class SystemMsgTable
         }
         // Clears earlier partial results so a retried load starts from an empty map.
         m_oMapCfg.Clear();
+        if (null != m_oTableAbstract)
+        {
+            foreach (ushort wIndex in m_oTableAbstract.m_oMapFileIndex2Count.Keys)
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
         CLogProcessor.Instance().LOG_INF("SystemMsgTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
         {
