@@ -31,6 +31,9 @@ public class TaoHuaDropTable
 	
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null) {
+			return true;
+		}
 		if (_RealLoadTableAbstract(m_strFileName)) {
 			m_strRealFileName = m_strFileName;
 			return true;
@@ -96,9 +99,12 @@ public class TaoHuaDropTable
 		if (strFileName == string.Empty) {
 			return false;
 		}
-		// Only the config map is cleared here. The key/line maps keep any entries already filled
-		// from the index file.
+		// Only the config map and the parts' loaded flags are cleared here. The key/line maps keep
+		// any entries already filled from the index file.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null) {
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 
 		OBBENOR.CLogProcessor.Instance().LOG_INF("TaoHuaDropTable::Load, Begin Load file '{0}'", strFileName);
 		if (!m_bIsTabFile) {
