@@ -38,6 +38,11 @@ public class TaoHuaFightingGradeTable
     // 加载表头
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -117,9 +122,13 @@ public class TaoHuaFightingGradeTable
         {
             return false;
         }
-        // Clearing only the entry map here means line maps filled earlier by
+        // Clearing only the entry map and the loaded marks here means line maps filled earlier by
         // _RealLoadTableAbstract are kept.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         CLogProcessor.Instance().LOG_INF("TaoHuaFightingGradeTable::Load, Begin Load file '{0}'", strFileName);
         if (false == m_bIsTabFile)
