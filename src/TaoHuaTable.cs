@@ -31,6 +31,11 @@ public class TaoHuaTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -115,8 +120,12 @@ public class TaoHuaTable
         {
             return false;
         }
-        // The map is cleared so a retry after an earlier failed attempt starts from nothing.
+        // The map and the chunk marks are cleared so a retry after an earlier failed attempt starts from nothing.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
         OBBENOR.CLogProcessor.Instance().LOG_INF("TaoHuaTable::Load, Begin Load file '{0}'", strFileName);
 
         // bytes文件
