@@ -37,6 +37,11 @@ public class TaskTable
     /// </summary>
     bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -135,9 +140,13 @@ public class TaskTable
             return false;
         }
 
-        // Only the config map is cleared; the key/line maps keep whatever an earlier
-        // table-abstract load put into them.
+        // The config map and the part loaded flags are cleared; the key/line maps keep whatever
+        // an earlier table-abstract load put into them.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
 
         CLogProcessor.Instance().LOG_INF("TaskTable::Load, Begin Load file '{0}'", strFileName);
@@ -436,9 +445,9 @@ public class TaskTable
             oTempStream.Marshal(m_oMapLine2Key);
             oTempStream.Marshal(m_oMapCfg);
 
-            // OpenOrCreate does not truncate, so a shorter new output leaves old trailing bytes
-            // from an earlier, larger file in place.
-            FileStream pFileStream = new FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            // Create truncates any earlier file, so no old trailing bytes remain after a shorter
+            // new output.
+            FileStream pFileStream = new FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             pFileStream.Write(oTempStream.Data(), 0, (int)oTempStream.Size());
             pFileStream.Flush();
             pFileStream.Close();
@@ -484,7 +493,7 @@ public class TaskTable
 
                 if (dwIndex == dwKeyCountPerFile)
                 {
-                    pFileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    pFileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     pFileStream.Write(oTempStream.Data(), 0, (int)oTempStream.Size());
                     pFileStream.Flush();
                     pFileStream.Close();
@@ -498,7 +507,7 @@ public class TaskTable
             // Writes the last part when the key count did not divide evenly into full parts.
             if (oTempStream.Size() > 0)
             {
-                pFileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                pFileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 pFileStream.Write(oTempStream.Data(), 0, (int)oTempStream.Size());
                 pFileStream.Flush();
                 pFileStream.Close();
@@ -523,7 +532,7 @@ public class TaskTable
                 oTempStream.Marshal(item.Value);
             }
 
-            pFileStream = new FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            pFileStream = new FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             pFileStream.Write(oTempStream.Data(), 0, (int)oTempStream.Size());
             pFileStream.Flush();
             pFileStream.Close();
