@@ -45,6 +45,11 @@ public class TiLiTable//等级->体力上下限表
 
     private Boolean _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -125,8 +130,11 @@ public class TiLiTable//等级->体力上下限表
             return false;
         }
 
-        // Entries from any earlier partial attempt are discarded before this one refills the map.
+        // Entries from any earlier partial attempt, and their part-loaded flags, are discarded
+        // before this one refills the map.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("TiLiTable::Load, Begin Load file '{0}'", strFileName);
 
