@@ -33,6 +33,11 @@ public class TianTiHeroAttrTable
     //******************************************************
     bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         // 主路径加载表抽象
 		if (_RealLoadTableAbstract(m_strFileName))
         {
@@ -122,6 +127,10 @@ public class TianTiHeroAttrTable
 		
 		//------------------
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 		
 		// 日志
 		CLogProcessor.Instance().LOG_INF("TianTiHeroAttrTable::Load, Begin Load file '{0}'", strFileName);
@@ -332,7 +341,7 @@ public class TianTiHeroAttrTable
 			oStream.Marshal(m_oMapCfg);
 
 			// 写到文件
-			FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 			fileStream.Write(oStream.Data(), 0, (int)oStream.Size());
 			fileStream.Flush();
 			fileStream.Close();
@@ -382,7 +391,7 @@ public class TianTiHeroAttrTable
                 {
                     // 当前文件写满数据
                     oFileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes"
-                        , FileMode.OpenOrCreate, FileAccess.Write);
+                        , FileMode.Create, FileAccess.Write);
                     oFileStream.Write(oStream.Data(), 0, (int)oStream.Size());
                     oFileStream.Flush();
                     oFileStream.Close();
@@ -403,7 +412,7 @@ public class TianTiHeroAttrTable
             // 存在剩余数据
             if (oStream.Size() > 0)
             {
-				oFileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+				oFileStream = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 				oFileStream.Write(oStream.Data(), 0, (int)oStream.Size());
 				oFileStream.Flush();
 				oFileStream.Close();
@@ -430,7 +439,7 @@ public class TianTiHeroAttrTable
                 oStream.Marshal(item.Value);
             }
             
-			oFileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			oFileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 			oFileStream.Write(oStream.Data(), 0, (int)oStream.Size());
 			oFileStream.Flush();
 			oFileStream.Close();
