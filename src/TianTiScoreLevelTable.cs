@@ -36,6 +36,11 @@ public class TianTiScoreLevelTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (this.m_oTableAbstract != null && this.m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if( _RealLoadTableAbstract( this.m_strFileName ) )
         {
             this.m_strRealFileName = this.m_strFileName;
@@ -127,9 +132,13 @@ public class TianTiScoreLevelTable
             return false;
         }
         
-        // Clearing only the configs: the line maps are not cleared here and are overwritten key by
-        // key.
+        // Clearing only the configs and part-loaded flags: the line maps are not cleared here and
+        // are overwritten key by key.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
         CLogProcessor.Instance().LOG_INF("TianTiScoreLevelTable::Load, Begin Load file '{0}'", strFileName);
         
         if (!m_bIsTabFile)
@@ -291,9 +300,8 @@ public class TianTiScoreLevelTable
 	        oMarshalOS.Marshal(m_oMapKey2Line);
 	        oMarshalOS.Marshal(m_oMapLine2Key);
 	        oMarshalOS.Marshal(m_oMapCfg);
-	        // OpenOrCreate does not truncate, so writing a shorter stream over an older, longer
-	        // file leaves its old trailing bytes in place.
-	        FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+	        // Create truncates any existing file, so no old bytes remain past the new data.
+	        FileStream fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
 	        fileStream.Write(oMarshalOS.Data(), 0, (int)oMarshalOS.Size());
 	        fileStream.Flush();
 	        fileStream.Close();
@@ -333,7 +341,7 @@ public class TianTiScoreLevelTable
 	            
 	            if (dwTempCount == dwRecordCountPerOne)
 		        {
-			        fileStream = new FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+			        fileStream = new FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
 			        fileStream.Write(m_pTempStream.Data(), 0, (int)m_pTempStream.Size());
 			        fileStream.Flush();
 			        fileStream.Close();
@@ -348,7 +356,7 @@ public class TianTiScoreLevelTable
             // already empty and nothing is written.
             if (m_pTempStream.Size() > 0)
             {
-                fileStream = new FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                fileStream = new FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 fileStream.Write(m_pTempStream.Data(), 0, (int)m_pTempStream.Size());
                 fileStream.Flush();
                 fileStream.Close();
@@ -371,7 +379,7 @@ public class TianTiScoreLevelTable
                 m_pTempStream.Marshal(kvp.Value);
             }
             
-            fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            fileStream = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             fileStream.Write(m_pTempStream.Data(), 0, (int)m_pTempStream.Size());
             fileStream.Flush();
             fileStream.Close();
