@@ -24,6 +24,11 @@ public class TimeReceiveTable
 
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		// First tries the name as given, then the suffixed variant. m_strRealFileName records
 		// whichever one succeeded, and later per-index loads and CreateOctetsFile build their
 		// paths from it.
@@ -137,6 +142,7 @@ public class TimeReceiveTable
                     CLogProcessor.Instance().LOG_CRI("MapCfgTable::Load, Load file '{0}' fail, _LoadTableAbstract Error", strFileName);
 					return false;
 				}				
+				m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 				// Iterates the file-index map, so indices are loaded in ascending order.
 				foreach (KeyValuePair<ushort, uint> itorFileInd2Count in m_oTableAbstract.m_oMapFileIndex2Count)
 				{
