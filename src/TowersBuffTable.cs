@@ -28,6 +28,11 @@ public class TowersBuffTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -115,6 +120,10 @@ public class TowersBuffTable
         }
 
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
         OBBENOR.CLogProcessor.Instance().LOG_INF("TowersBuffTable::Load, Begin Load file '{0}'", new object[] { strFileName });
 
         if (!m_bIsTabFile)
@@ -278,9 +287,8 @@ public class TowersBuffTable
             oStream.Marshal(m_oMapKey2Line);
             oStream.Marshal(m_oMapLine2Key);
             oStream.Marshal(m_oMapCfg);
-            // FileMode.OpenOrCreate does not truncate, so a shorter output over an existing longer
-            // file keeps its old trailing bytes.
-            FileStream oFile = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            // Create truncates any existing file, so no old bytes remain past the new data.
+            FileStream oFile = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             oFile.Write(oStream.Data(), 0, (int)oStream.Size());
             oFile.Flush();
             oFile.Close();
@@ -320,7 +328,7 @@ public class TowersBuffTable
                 oAbstract.m_oMapFileIndex2Count[wFileIndex] = dwCount;
                 if (dwCount == dwPerFileCount)
                 {
-                    oFile = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    oFile = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     oFile.Write(oStream.Data(), 0, (int)oStream.Size());
                     oFile.Flush();
                     oFile.Close();
@@ -336,7 +344,7 @@ public class TowersBuffTable
             // divides evenly the stream is already empty and no extra file is made.
             if (oStream.Size() > 0u)
             {
-                oFile = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                oFile = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 oFile.Write(oStream.Data(), 0, (int)oStream.Size());
                 oFile.Flush();
                 oFile.Close();
@@ -359,7 +367,7 @@ public class TowersBuffTable
                 ((OBBENOR.IOctetsStream)oStream).Marshal(oEntry.Value);
             }
 
-            oFile = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            oFile = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             oFile.Write(oStream.Data(), 0, (int)oStream.Size());
             oFile.Flush();
             oFile.Close();
