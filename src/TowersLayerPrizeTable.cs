@@ -40,6 +40,11 @@ public class TowersLayerPrizeTable
     // 尝试读取文件摘要
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         // Tries the plain name first, then the name with the manager's suffix inserted before the
         // extension.
         if (_RealLoadTableAbstract(m_strFileName))
@@ -134,8 +139,12 @@ public class TowersLayerPrizeTable
             return false;
         }
 
-        // Clears only the config map; the key and line maps keep any entries already present.
+        // Clears the config map and the child files' loaded marks; the key and line maps keep any entries already present.
         m_oMapCfg.Clear();
+        if (null != m_oTableAbstract)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         // 游戏进行中可能会调用GetCfg时再读取表文件
         // 此时有可能会正好游戏正在渲染，引起IO卡顿，因此在此先上一个LOG
