@@ -43,6 +43,9 @@ public class TowersStarsPrizeTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && !string.IsNullOrEmpty(m_strRealFileName))
+            return true;
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -131,6 +134,8 @@ public class TowersStarsPrizeTable
             return false;
 
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         CLogProcessor.Instance().LOG_INF("TowersStarsPrizeTable::Load, Begin Load file '{0}'", strFileName);
 
