@@ -39,6 +39,11 @@ public class UnlockFeatureTable
     #region Load
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -121,8 +126,13 @@ public class UnlockFeatureTable
             return false;
         }
 
-        // Only the entry map is cleared here; the key and line maps keep anything already added.
+        // Only the entry map and the parts' loaded flags are cleared here; the key and line maps
+        // keep anything already added.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("UnlockFeatureTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -316,7 +326,7 @@ public class UnlockFeatureTable
             stream.Marshal(m_oMapKey2Line);
             stream.Marshal(m_oMapLine2Key);
             stream.Marshal(m_oMapCfg);
-            System.IO.FileStream fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             fs.Write(stream.Data(), 0, (int)stream.Size());
             fs.Flush();
             fs.Close();
@@ -362,7 +372,7 @@ public class UnlockFeatureTable
                 if (dwAlreadyExistFileLineCount == dwFileLineCount)
                 {
                     //分文件生成二进制 一个文件的Count已达上限
-                    fs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    fs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     fs.Write(oOneFileStream.Data(), 0, (int)oOneFileStream.Size());
                     fs.Flush();
                     fs.Close();
@@ -377,7 +387,7 @@ public class UnlockFeatureTable
             // stream is empty here, so no extra file is created.
             if (oOneFileStream.Size() > 0)
             {
-                fs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                fs = new System.IO.FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 fs.Write(oOneFileStream.Data(), 0, (int)oOneFileStream.Size());
                 fs.Flush();
                 fs.Close();
@@ -401,7 +411,7 @@ public class UnlockFeatureTable
                 ((OBBENOR.IOctetsStream)oOneFileStream).Marshal((UInt32)(fileIndex2Count.Value));
             }
 
-            fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             fs.Write(oOneFileStream.Data(), 0, (int)oOneFileStream.Size());
             fs.Flush();
             fs.Close();
