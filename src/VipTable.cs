@@ -26,6 +26,11 @@ public class VipTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -120,9 +125,13 @@ public class VipTable
             return false;
         }
 
-        // Clears only the config map. The line maps are overwritten per key and are not cleared
-        // here.
+        // Clears the config map and any per-file loaded flags. The line maps are overwritten per
+        // key and are not cleared here.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
 
         CLogProcessor.Instance().LOG_INF("VipTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -299,7 +308,7 @@ public class VipTable
             oStream.Marshal(m_oMapKey2Line);
             oStream.Marshal(m_oMapLine2Key);
             oStream.Marshal(m_oMapCfg);
-            System.IO.FileStream fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             fs.Write(oStream.Data(), 0, (int)oStream.Size());
             fs.Flush();
             fs.Close();
@@ -343,7 +352,7 @@ public class VipTable
                 // flushed after the loop.
                 if ((dwEveryFileSubCount) == dwEveryFileCount)
                 {
-                    fs = new System.IO.FileStream(m_strRealFileName + u16FileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    fs = new System.IO.FileStream(m_strRealFileName + u16FileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     fs.Write(oStream.Data(), 0, (int)oStream.Size());
                     fs.Flush();
                     fs.Close();
@@ -356,7 +365,7 @@ public class VipTable
 
             if (oStream.Size() > 0)
             {
-                fs = new System.IO.FileStream(m_strRealFileName + u16FileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                fs = new System.IO.FileStream(m_strRealFileName + u16FileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 fs.Write(oStream.Data(), 0, (int)oStream.Size());
                 fs.Flush();
                 fs.Close();
@@ -380,7 +389,7 @@ public class VipTable
             // The index file takes the base name, and the record files take the base name plus
             // their index. For example, "vip.txt" gives "vip.txt.bytes", "vip.txt1.bytes", and so
             // on.
-            fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            fs = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             fs.Write(oStream.Data(), 0, (int)oStream.Size());
             fs.Flush();
             fs.Close();
