@@ -13,6 +13,8 @@ public partial class WuShuangTable
     /// </summary>
     bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+            return true;
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -103,6 +105,8 @@ public partial class WuShuangTable
         // Clears the config map before loading, but not the key/line maps, which UnMarshal and the
         // text loop fill in place.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         CLogProcessor.Instance().LOG_INF("WuShuangTable::Load, Begin Load file '{0}'", strFileName);
         if (m_bIsTabFile == false)
@@ -367,9 +371,8 @@ public partial class WuShuangTable
             oOs.Marshal(m_oMapLine2Key);
             oOs.Marshal(m_oMapCfg);
 
-            // OpenOrCreate does not truncate, so a shorter export over an older, longer file
-            // leaves stale trailing bytes.
-            FileStream oFS = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            // Create truncates any existing file, so no old bytes remain past the new data.
+            FileStream oFS = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             oFS.Write(oOs.Data(), 0, (int)oOs.Size());
             oFS.Flush();
             oFS.Close();
@@ -414,7 +417,7 @@ public partial class WuShuangTable
 
                 if (dwFileIndex2Count == dwSliceCount)
                 {
-                    oFS = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                    oFS = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                     oFS.Write(oOs.Data(), 0, (int)oOs.Size());
                     oFS.Flush();
                     oFS.Close();
@@ -429,7 +432,7 @@ public partial class WuShuangTable
             // empty and no extra file is written.
             if (oOs.Size() > 0)
             {
-                oFS = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+                oFS = new FileStream(m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write);
                 oFS.Write(oOs.Data(), 0, (int)oOs.Size());
                 oFS.Flush();
                 oFS.Close();
@@ -451,7 +454,7 @@ public partial class WuShuangTable
                 oOs.Marshal(kv.Value);
             }
 
-            oFS = new FileStream(m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write);
+            oFS = new FileStream(m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write);
             oFS.Write(oOs.Data(), 0, (int)oOs.Size());
             oFS.Flush();
             oFS.Close();
