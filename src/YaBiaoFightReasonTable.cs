@@ -25,6 +25,11 @@ public class YaBiaoFightReasonTable
 	//加载目录
 	bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		// The plain name is tried first; the suffixed name is only a fallback and whichever
 		// succeeds becomes the real file name used later.
 		if(_RealLoadTableAbstract(m_strFileName))
@@ -118,6 +123,8 @@ public class YaBiaoFightReasonTable
 		// Clearing here discards any records already pulled in by per-file lazy loads before a
 		// full load repopulates them.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
 		CLogProcessor.Instance().LOG_INF("YaBiaoFightReasonTable::Load, Begin Load file '{0}'", strFileName);
 		if (!m_bIsTabFile)
@@ -275,9 +282,8 @@ public class YaBiaoFightReasonTable
 			os.Marshal(m_oMapLine2Key);
 			os.Marshal(m_oMapCfg);
 
-			// OpenOrCreate does not truncate, so a shorter export leaves stale bytes from an
-			// older, longer file at the end.
-			System.IO.FileStream file = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+			// Create truncates any existing file, so no old bytes remain past the new data.
+			System.IO.FileStream file = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 			file.Write(os.Data(), 0, (int)os.Size());
 			file.Flush();
 			file.Close();
@@ -323,7 +329,7 @@ public class YaBiaoFightReasonTable
 				// so the next file starts empty.
 				if (dwCurtRecordCount == nRecordCountForEachFile)
 				{
-					file = new System.IO.FileStream(m_strRealFileName + wCurtFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+					file = new System.IO.FileStream(m_strRealFileName + wCurtFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 					file.Write(os.Data(), 0, (int)os.Size());
 					file.Flush();
 					file.Close();
@@ -337,7 +343,7 @@ public class YaBiaoFightReasonTable
 			//剩余的单开一个文件保存
 			if (os.Size() > 0)
 			{
-				file = new System.IO.FileStream(m_strRealFileName + wCurtFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+				file = new System.IO.FileStream(m_strRealFileName + wCurtFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 				file.Write(os.Data(), 0, (int)os.Size());
 				file.Flush();
 				file.Close();
@@ -362,7 +368,7 @@ public class YaBiaoFightReasonTable
 				((IOctetsStream)os).Marshal(kvp.Value);
 			}
 
-			file = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+			file = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 			file.Write(os.Data(), 0, (int)os.Size());
 			file.Flush();
 			file.Close();
