@@ -35,6 +35,11 @@ public class YaBiaoFightTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
 			m_strRealFileName = m_strFileName;
@@ -119,6 +124,10 @@ public class YaBiaoFightTable
 		}
 
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 
 		CLogProcessor.Instance().LOG_INF("YaBiaoFightTable::Load, Begin Load file '{0}'", strFileName);
 
