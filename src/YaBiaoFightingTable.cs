@@ -49,6 +49,11 @@ public class YaBiaoFightingTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -146,9 +151,13 @@ public class YaBiaoFightingTable
             return false;
         }
 
-        // Only the config map is cleared; the key and line maps keep any entries written before,
-        // for example by the abstract in split mode.
+        // Only the config map and the part loaded flags are cleared; the key and line maps keep
+        // any entries written before, for example by the abstract in split mode.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
         OBBENOR.CLogProcessor.Instance().LOG_INF("YaBiaoFightingTable::Load, Begin Load file '{0}'", strFileName);
 
         if (!m_bIsTabFile)
