@@ -44,6 +44,10 @@ public class YaBiaoSoldTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             this.m_strRealFileName = this.m_strFileName;
@@ -128,6 +132,10 @@ public class YaBiaoSoldTable
             return false;
         }
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
         OBBENOR.CLogProcessor.Instance().LOG_INF("YaBiaoSoldTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
         {
@@ -288,7 +296,7 @@ public class YaBiaoSoldTable
             oStream.Marshal(m_oMapLine2Key);
             oStream.Marshal(m_oMapCfg);
             //Save File
-            System.IO.FileStream oFile = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream oFile = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             oFile.Write(oStream.Data(), 0, (int)oStream.Size());
             oFile.Flush();
             oFile.Close();
@@ -327,7 +335,7 @@ public class YaBiaoSoldTable
 		        {
 					// Part files are named with the real file name, then the part index starting
 					// at 1, then ".bytes". That is why index 0 is rejected when parts are read.
-					oFile = new System.IO.FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+					oFile = new System.IO.FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 					oFile.Write(oFileStream.Data(), 0, (int)oFileStream.Size()); 
 					oFile.Flush();
 					oFile.Close();
@@ -342,7 +350,7 @@ public class YaBiaoSoldTable
             // Writes whatever is left over as the final, shorter part.
             if (oFileStream.Size() > 0)
             {
-				oFile = new System.IO.FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+				oFile = new System.IO.FileStream(m_strRealFileName + wCurFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 				oFile.Write(oFileStream.Data(), 0, (int)oFileStream.Size());
 				oFile.Flush();
 				oFile.Close();
@@ -363,7 +371,7 @@ public class YaBiaoSoldTable
 		        oFileStream.Marshal(kvp.Key);
 				oFileStream.Marshal(kvp.Value);
             }
-			oFile = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+			oFile = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
 			oFile.Write(oFileStream.Data(), 0, (int)oFileStream.Size());
 			oFile.Flush();
 			oFile.Close();
