@@ -43,6 +43,11 @@ public class YaBiaoTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if( m_oTableAbstract != null && m_strRealFileName != null )
+		{
+			return true;
+		}
+
 		// 查找原始名字
 		if( _RealLoadTableAbstract( m_strFileName ) )
 		{
@@ -131,8 +136,15 @@ public class YaBiaoTable
 			return false;
 		}
 		
-		// Only the record map is cleared; the key and line maps keep any earlier entries.
+		// Only the record map and the data file loaded flags are cleared; the key and line maps keep any earlier entries.
 		m_oMapCfg.Clear();
+		if ( m_oTableAbstract != null )
+		{
+			foreach( KeyValuePair<ushort,uint> itor in m_oTableAbstract.m_oMapFileIndex2Count )
+			{
+				m_oTableAbstract.m_oMapFileIndex2Loaded[itor.Key] = false;
+			}
+		}
 		
 		// 读取数据并初始化
 		CLogProcessor.Instance().LOG_INF( "YaBiaoTable::Load, Begin Load file '{0}'", strFileName );
@@ -322,7 +334,7 @@ public class YaBiaoTable
 			
 			kOctetsStream.Marshal( m_oMapCfg );
 	
-			FileStream pFoStream = new FileStream( m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write );			
+			FileStream pFoStream = new FileStream( m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write );			
 			pFoStream.Write( kOctetsStream.Data(), 0, (int)kOctetsStream.Size() );
 			pFoStream.Flush();			
 			pFoStream.Close();			
@@ -371,7 +383,7 @@ public class YaBiaoTable
 				// if any, is written after the loop under the current index.
 				if ( dwLoadedCount == dwCountPerFile )
 				{
-					pFoStream = new FileStream( m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write );			
+					pFoStream = new FileStream( m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write );			
 					pFoStream.Write( kOctetsStream.Data(), 0, (int)kOctetsStream.Size() );
 					pFoStream.Flush();			
 					pFoStream.Close();
@@ -385,7 +397,7 @@ public class YaBiaoTable
 			
 			if(kOctetsStream.Size() > 0)
 			{
-				pFoStream = new FileStream( m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.OpenOrCreate, FileAccess.Write );			
+				pFoStream = new FileStream( m_strRealFileName + wFileIndex.ToString() + ".bytes", FileMode.Create, FileAccess.Write );			
 				pFoStream.Write( kOctetsStream.Data(), 0, (int)kOctetsStream.Size() );
 				pFoStream.Flush();			
 				pFoStream.Close();
@@ -411,7 +423,7 @@ public class YaBiaoTable
 			}
 			
 			//创建算引文件
-			pFoStream = new FileStream( m_strRealFileName + ".bytes", FileMode.OpenOrCreate, FileAccess.Write );			
+			pFoStream = new FileStream( m_strRealFileName + ".bytes", FileMode.Create, FileAccess.Write );			
 			pFoStream.Write( kOctetsStream.Data(), 0, (int)kOctetsStream.Size() );
 			pFoStream.Flush();			
 			pFoStream.Close();
