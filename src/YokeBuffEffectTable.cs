@@ -31,6 +31,11 @@ public class YokeBuffEffectTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if( _RealLoadTableAbstract(m_strFileName) )
 		{
 			m_strRealFileName = m_strFileName;
@@ -120,9 +125,13 @@ public class YokeBuffEffectTable
 			return false;
 		}
 
-		// Only the configs are cleared. The key and line maps keep entries added by
-		// _RealLoadTableAbstract.
+		// The configs and the per-file loaded flags are cleared. The key and line maps keep
+		// entries added by _RealLoadTableAbstract.
 		m_oMapCfg.Clear();
+		if(m_oTableAbstract != null)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 
 
 		CLogProcessor.Instance().LOG_INF( "YokeBuffEffectTable::Load, Begin Load file '{0}'", strFileName );
