@@ -10,6 +10,11 @@ public class YokeSkillTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -92,6 +97,8 @@ public class YokeSkillTable
         // Cleared so that a retry after a failed load does not trip the duplicate-key check. The
         // key/line maps are not cleared.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
 
         OBBENOR.CLogProcessor.Instance().LOG_INF("YokeSkillTable::Load, Begin Load file '{0}'", strFileName);
 
