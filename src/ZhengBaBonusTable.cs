@@ -38,6 +38,11 @@ public class ZhengBaBonusTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (this.m_oTableAbstract != null && this.m_strRealFileName != null)
+        {
+            return true;
+        }
+
         bool result;
         if (this._RealLoadTableAbstract(this.m_strFileName))
         {
@@ -141,6 +146,13 @@ public class ZhengBaBonusTable
                 // Clearing m_oMapCfg here keeps the key-to-line maps. Those maps may already have
                 // been filled from the table index.
                 this.m_oMapCfg.Clear();
+                if (this.m_oTableAbstract != null)
+                {
+                    foreach (ushort wLoadedIndex in new List<ushort>(this.m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+                    {
+                        this.m_oTableAbstract.m_oMapFileIndex2Loaded[wLoadedIndex] = false;
+                    }
+                }
                 CLogProcessor.Instance().LOG_INF("ZhengBaBonusTable::Load, Begin Load file '{0}'", new object[]
                 {
                     strFileName
@@ -358,9 +370,8 @@ public class ZhengBaBonusTable
                     cOctetsStream.Marshal(this.m_oMapKey2Line);
                     cOctetsStream.Marshal(this.m_oMapLine2Key);
                     cOctetsStream.Marshal(this.m_oMapCfg);
-                    // OpenOrCreate does not truncate an existing file, so old bytes beyond the new
-                    // length stay in the file.
-                    System.IO.FileStream fileStream = new System.IO.FileStream(this.m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    // Create truncates any existing file, so no old bytes remain past the new data.
+                    System.IO.FileStream fileStream = new System.IO.FileStream(this.m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     fileStream.Write(cOctetsStream.Data(), 0, (int)cOctetsStream.Size());
                     fileStream.Flush();
                     fileStream.Close();
@@ -400,7 +411,7 @@ public class ZhengBaBonusTable
                         {
                             // Part files are named by adding the part index directly before
                             // ".bytes". For example, "x.txt" becomes "x.txt1.bytes".
-                            fileStream = new System.IO.FileStream(this.m_strRealFileName + wFileIndex + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                            fileStream = new System.IO.FileStream(this.m_strRealFileName + wFileIndex + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                             fileStream.Write(cPartStream.Data(), 0, (int)cPartStream.Size());
                             fileStream.Flush();
                             fileStream.Close();
@@ -413,7 +424,7 @@ public class ZhengBaBonusTable
                     // part was already written inside the loop, and the stream is empty here.
                     if (cPartStream.Size() > 0u)
                     {
-                        fileStream = new System.IO.FileStream(this.m_strRealFileName + wFileIndex + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                        fileStream = new System.IO.FileStream(this.m_strRealFileName + wFileIndex + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                         fileStream.Write(cPartStream.Data(), 0, (int)cPartStream.Size());
                         fileStream.Flush();
                         fileStream.Close();
@@ -434,7 +445,7 @@ public class ZhengBaBonusTable
                         ((IOctetsStream)cPartStream).Marshal(oCountPair.Key);
                         ((IOctetsStream)cPartStream).Marshal(oCountPair.Value);
                     }
-                    fileStream = new System.IO.FileStream(this.m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    fileStream = new System.IO.FileStream(this.m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     fileStream.Write(cPartStream.Data(), 0, (int)cPartStream.Size());
                     fileStream.Flush();
                     fileStream.Close();
