@@ -45,6 +45,11 @@ public class ZhengBaBossTable
 
     private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		// The plain file name is tried first, then the name with the table manager suffix.
 		if (_RealLoadTableAbstract(m_strFileName))
 		{
@@ -143,6 +148,10 @@ public class ZhengBaBossTable
 
 		// 清空数据
 		m_oMapCfg.Clear();
+		if (null != m_oTableAbstract)
+		{
+			m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+		}
 
 		CLogProcessor.Instance().LOG_INF("ZhengBaBossTable::Load, Begin Load file '{0}'", strFileName);
 
