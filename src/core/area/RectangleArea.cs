@@ -37,9 +37,9 @@ namespace core.area
             new_rl = new_rl.RotateByPoint(CGeometry2D.ZERO, -(CGeometry2D.GetJiJiaoByFaceAngle(Direction)));
 
             // The rectangle starts at the center and extends Width forward; the radius widens the
-            // forward edge by a diameter and each side by one radius. For example, with Length 4,
-            // Width 6 and radius 1, the accepted local bounds are x in [0, 8] and y in [-3, 3].
-            if ((new_rl.x >= 0.0f) && (new_rl.x <= Width + radius * 2) && (new_rl.y >= -Length / 2 - radius) && (new_rl.y <= Length / 2 + radius))
+            // back edge, the forward edge and each side by one radius. For example, with Length 4,
+            // Width 6 and radius 1, the accepted local bounds are x in [-1, 7] and y in [-3, 3].
+            if ((new_rl.x >= -radius) && (new_rl.x <= Width + radius) && (new_rl.y >= -Length / 2 - radius) && (new_rl.y <= Length / 2 + radius))
                 return true;
 
             return false;
