@@ -415,7 +415,7 @@ namespace core.buff
             {
                 // Closes the last open buff, which no later ID change can close.
                 buffScript.AppendLine("    }");
-                buffBuilder.AppendFormat("CreateBuff({0}, {1}, {2});\n\n", buff.ID, 
+                buffBuilder.AppendFormat("CreateBuff({0}, {1}, {2});\n\n", lastID, 
                     String.Format("\r\n    <>(var $buff, var $caster, var $target)\r\n    {{\r\n        return {0};\r\n    }}", duration),
                     buffScript.ToString());
             }
@@ -445,7 +445,7 @@ namespace core.buff
                 if (lastID != 0)
                 {
                     buffScript.AppendLine("    }");
-                    buffBuilder.AppendFormat("CreateBuff({0}, {1}, {2});\n\n", buff.ID,
+                    buffBuilder.AppendFormat("CreateBuff({0}, {1}, {2});\n\n", lastID,
                         String.Format("\r\n    <>(var $buff, var $caster, var $target)\r\n    {{\r\n        return {0};\r\n    }}", duration), buffScript.ToString());
 
                     // Duration is reset per buff. Within a buff, each row with a Duration
@@ -549,14 +549,15 @@ namespace core.buff
             }
 
             // The definition is looked up only on the first row of each buff and only while no
-            // error has been counted. A missing Buff.txt entry is logged but not counted. buff
-            // supplies the CreateBuff id when this group is closed.
+            // error has been counted. A missing Buff.txt entry is logged but not counted. The
+            // group's own ID is the CreateBuff id when this group is closed.
             if (errorCount == 0 && id != lastID && !buffMap.TryGetValue(id, out buff))
             {
                 OBBENOR.CLogProcessor.Instance().LOG_CRI("Invalid buff id {0} at line {1}", id, i + 3);
             }
 
-            lastID = id;
+            if (id != 0)
+                lastID = id;
         }
     }
 }
