@@ -32,19 +32,19 @@ namespace core.guild
             {
                 return -1;
             }
-            if (lhs.m_eTitle == EGuildTitleType.EGTT_LEADER)
+            if (lhs.m_eTitle == EGuildTitleType.EGTT_LEADER && rhs.m_eTitle != EGuildTitleType.EGTT_LEADER)
             {
                 return -1;
             }
-            if (rhs.m_eTitle == EGuildTitleType.EGTT_LEADER)
+            if (rhs.m_eTitle == EGuildTitleType.EGTT_LEADER && lhs.m_eTitle != EGuildTitleType.EGTT_LEADER)
             {
                 return 1;
             }
-            if (lhs.m_eTitle == EGuildTitleType.EGTT_VICE_LEADER)
+            if (lhs.m_eTitle == EGuildTitleType.EGTT_VICE_LEADER && rhs.m_eTitle != EGuildTitleType.EGTT_VICE_LEADER)
             {
                 return -1;
             }
-            if (rhs.m_eTitle == EGuildTitleType.EGTT_VICE_LEADER)
+            if (rhs.m_eTitle == EGuildTitleType.EGTT_VICE_LEADER && lhs.m_eTitle != EGuildTitleType.EGTT_VICE_LEADER)
             {
                 return 1;
             }
