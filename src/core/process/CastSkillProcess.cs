@@ -56,13 +56,15 @@ namespace core.process
         }
 
         /// <summary>
-        /// Server-driven cast: acceleration comes from the caller and no Runtime is cloned here.
+        /// Server-driven cast: acceleration comes from the caller.
         /// </summary>
         public CastSkillProcess(CUnit caster, Skill skill, ushort level, float acceleration)
         {
             Caster = caster;
             Skill = skill;
             SkillLevel = level;
+
+            Runtime = Caster.Core.SkillManager.Runtime.Clone() as Runtime;
 
             CurrentSection = 0;
             Acceleration = acceleration;
@@ -133,6 +135,12 @@ namespace core.process
             }
 
             CastTimeLeft = Skill.CastTime;
+
+            SkillSection firstSection = Skill.GetSection(0);
+            if (firstSection != null)
+            {
+                nextSectionTime = firstSection.StartTime;
+            }
 
             SkillBeginMessage skillBegin_Msg = new SkillBeginMessage(Caster, Skill, SkillLevel, Acceleration, Source, Stage);
             Caster.Core.MessageDispatcher.PostMessage(skillBegin_Msg);
