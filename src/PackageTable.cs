@@ -11,6 +11,11 @@ public class PackageTable
 	/// <returns>Load success</returns>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		// The configured name is tried first. Only if that fails is the locale-suffixed name
 		// tried, and whichever name succeeds is kept in m_strRealFileName.
 		if (_RealLoadTableAbstract(m_strFileName))
@@ -109,6 +114,13 @@ public class PackageTable
 		// Clears the map so a failed earlier attempt with the other file name leaves no partial
 		// entries behind.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+			{
+				m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+			}
+		}
 
 		OBBENOR.CLogProcessor.Instance().LOG_INF("PackageTable::Load, Begin Load file '{0}'",strFileName);
 
