@@ -51,6 +51,7 @@ public class AttributeGrowTable
     /// </summary>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null) { return true; }
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -136,6 +137,13 @@ public class AttributeGrowTable
 
         // A failed load can leave partial data behind, so the map is cleared before each try.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+            {
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+            }
+        }
 
         CLogProcessor.Instance().LOG_INF("AttributeGrowTable::Load, Begin Load file '{0}'", strFileName);
 
@@ -303,7 +311,7 @@ public class AttributeGrowTable
             oStream.Marshal(m_oMapCfg);
 
             // 写文件
-            System.IO.FileStream oFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            System.IO.FileStream oFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             oFileStream.Write(oStream.Data(), 0, (int)oStream.Size());
             oFileStream.Flush();
             oFileStream.Close();
@@ -348,7 +356,7 @@ public class AttributeGrowTable
                     // The part number goes right after the real file name, before ".bytes". For
                     // "x.txt" this gives "x.txt1.bytes", which is the name that
                     // _ReadLoadByFileIndex builds from "x.txt.bytes".
-                    oFileStream = new System.IO.FileStream(m_strRealFileName + dwCurrentFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    oFileStream = new System.IO.FileStream(m_strRealFileName + dwCurrentFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     oFileStream.Write(oStream.Data(), 0, (int)oStream.Size());
                     oFileStream.Flush();
                     oFileStream.Close();
@@ -361,7 +369,7 @@ public class AttributeGrowTable
             // Writes the last part when it ended up short of the full count.
             if (oStream.Size() > 0)
             {
-                oFileStream = new System.IO.FileStream(m_strRealFileName + dwCurrentFileIndex.ToString() + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                oFileStream = new System.IO.FileStream(m_strRealFileName + dwCurrentFileIndex.ToString() + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 oFileStream.Write(oStream.Data(), 0, (int)oStream.Size());
                 oFileStream.Flush();
                 oFileStream.Close();
@@ -384,7 +392,7 @@ public class AttributeGrowTable
                 oStream.Marshal(fileIndex2count.Value);
             }
 
-            oFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+            oFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             oFileStream.Write(oStream.Data(), 0, (int)oStream.Size());
             oFileStream.Flush();
             oFileStream.Close();
