@@ -684,8 +684,11 @@ namespace GameCore
                     yield break;
                 }
 
-                // The result of the dependent table setup is not checked here.
-                this.Init2();
+                // A failure in the dependent table setup stops initialization.
+                if (!this.Init2())
+                {
+                    yield break;
+                }
 
 			}
 
@@ -911,7 +914,10 @@ namespace GameCore
                 this.CoolDownManager.UnInit();
             }
 
-			m_pPlayerAiTimer.UnInit();
+			if (m_pPlayerAiTimer != null)
+			{
+				m_pPlayerAiTimer.UnInit();
+			}
 
 			if (m_pNetServerProcessor != null)
 			{
@@ -973,9 +979,8 @@ namespace GameCore
 
 		public bool WriteFileStream(COctetsStream os, String strFileName)
 		{
-			// OpenOrCreate does not truncate, so a shorter stream leaves old bytes at the end of
-			// an existing file.
-			FileStream fs = new FileStream(strFileName, FileMode.OpenOrCreate, FileAccess.Write);
+			// Create truncates an existing file, so only the new stream's bytes remain.
+			FileStream fs = new FileStream(strFileName, FileMode.Create, FileAccess.Write);
 			fs.Write(os.Data(), 0, (int)os.Size());
 			fs.Flush();
 			fs.Close();
@@ -2294,8 +2299,8 @@ namespace GameCore
 			}
 			else
 			{ 
-				// A null unit passes this check.
-				if (pUnit != null && pUnit.AccountID != Account.GetAccountID())
+				// A null unit is rejected by this check.
+				if (pUnit == null || pUnit.AccountID != Account.GetAccountID())
 				{
 					return;
 				}
