@@ -216,13 +216,13 @@ namespace GameCore
                 if ((Core.Account.CurHero == null) || (this.m_pUnit.UnitID != Core.Account.CurHero.UnitID))
                 {
                     this.m_Type = ESkillChargeType.ESCT_STATICPOS_TIME;
-                    this.m_fSpeed = parameter;
+                    this.m_fSpeed = parameter / this.m_pUnit.GetRunSpeed();
                     this.m_nEndTime = Environment.TickCount + ((int)timeLimit);
 
                     CGeometry2D.CPoint faceVecByAngle = CGeometry2D.GetFaceVecByAngle(this.m_pUnit.Position.FaceTo).Normalized();
                     // Displacement is the facing unit vector times speed times timeLimit divided
                     // by 1e7, the same scale CalcRemainSpeed uses.
-                    faceVecByAngle = ((faceVecByAngle * ((double)this.m_fSpeed)) * ((double)timeLimit)) / 10000000.0;
+                    faceVecByAngle = ((faceVecByAngle * ((double)parameter)) * ((double)timeLimit)) / 10000000.0;
                     this.m_oDestPos = CGeometry3D.FloatV3ToPoint3(this.m_pUnit.Position.Coordinate) + faceVecByAngle.ToPoint3();
                 }
                 else
@@ -314,7 +314,7 @@ namespace GameCore
                 int remainTime = this.m_nEndTime - tickCount;
                 // Once time has run out the remaining time is treated as 100 ms, so
                 // CalcRemainSpeed never divides by zero or a negative value.
-                if (remainTime < 0)
+                if (remainTime <= 0)
                 {
                     remainTime = 100;
                 }
