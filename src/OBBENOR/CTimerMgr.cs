@@ -39,7 +39,7 @@ namespace OBBENOR
 		// 初始化
 		public bool Init()
 		{
-			return Init((ulong)(Environment.TickCount));
+			return Init((ulong)(uint)(Environment.TickCount));
 		}
 
 		// 初始化
@@ -138,7 +138,9 @@ namespace OBBENOR
 		// 执行定时器函数
 		public void Update()
 		{
-			Update((ulong)(Environment.TickCount));
+			uint dwElapsed = (uint)Environment.TickCount - (uint)m_qwLastUpdateTime;
+			ulong qwCurrentTime = m_qwLastUpdateTime + dwElapsed;
+			Update(qwCurrentTime);
 		}
 
         // 取得定时器调试信息
