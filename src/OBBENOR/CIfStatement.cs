@@ -112,11 +112,11 @@ namespace OBBENOR
                 {
                     rpNextStatement = pBranch.m_pSeqStatementBlock.GetExecuteStatement();
 
-                    // A matching branch with an empty block does not end the if. Testing
-                    // continues, so a later else-if or else can still run.
+                    // A matching branch with an empty block still ends the if. No later
+                    // else-if or else is tested.
                     if (rpNextStatement == null)
                     {
-                        continue;
+                        break;
                     }
 
                     if (pAiRunTimeData.GetError())
@@ -132,7 +132,7 @@ namespace OBBENOR
                 return false;
             }
 
-            // This is reached when no branch matched or every matching branch was empty. Execution
+            // This is reached when no branch matched or the matching branch was empty. Execution
             // then continues after the whole if.
             rpNextStatement = GetNextExecuteStatement(false);
 
