@@ -84,9 +84,9 @@ public class PtcG2CNtf_SyncAllUnitInfo : CProtocol {
 			{			
 				LearnedSkill pLearnedSkill = pUnit.GetComponent(EUnitComponentType.LearnedSkill) as LearnedSkill;
 				// The initial SP from the map config is applied once per unit, guarded by
-				// canInitSP, and never on the home map or when the value is 0. This dereferences
-				// oScene without the null check used above.
-				if (pUnit.canInitSP && pLearnedSkill != null && oScene.MapCfg.MapType != EMapType.EMT_HOME && oScene.MapCfg.m_dwInitSP > 0)//将ini表中的initsp大于0的地图设置为玩家的初始内力
+				// canInitSP, and never on the home map or when the value is 0. It is skipped
+				// while no scene is loaded.
+				if (oScene != null && pUnit.canInitSP && pLearnedSkill != null && oScene.MapCfg.MapType != EMapType.EMT_HOME && oScene.MapCfg.m_dwInitSP > 0)//将ini表中的initsp大于0的地图设置为玩家的初始内力
 				{
 					pUnit.canInitSP = false;
 					pLearnedSkill.ResetSkillSP(oScene.MapCfg.m_dwInitSP);
@@ -95,19 +95,19 @@ public class PtcG2CNtf_SyncAllUnitInfo : CProtocol {
 				pUnit.SyncUnitInfo(pUnitInfo);
 				// An existing unit that is flagged in-scene but not yet attached is added at the
 				// sent position and facing.
-				if(pUnitInfo.m_bIsInScene && pUnit.Scene == null)
+				if(oScene != null && pUnitInfo.m_bIsInScene && pUnit.Scene == null)
 				{
 					oScene.AddUnit(pUnit, pUnitInfo.m_oPos,pUnitInfo.m_fFaceTo);
 				}
 			} else {
 				pUnit = oUnitFactory.CreateUnit(pUnitInfo);
 				LearnedSkill pLearnedSkill = pUnit.GetComponent(EUnitComponentType.LearnedSkill) as LearnedSkill;
-				if (pUnit.canInitSP && pLearnedSkill != null && oScene.MapCfg.MapType != EMapType.EMT_HOME && oScene.MapCfg.m_dwInitSP > 0)
+				if (oScene != null && pUnit.canInitSP && pLearnedSkill != null && oScene.MapCfg.MapType != EMapType.EMT_HOME && oScene.MapCfg.m_dwInitSP > 0)
 				{
 					pUnit.canInitSP = false;
 					pLearnedSkill.ResetSkillSP(oScene.MapCfg.m_dwInitSP);
 				}
-				if(pUnitInfo.m_bIsInScene)
+				if(oScene != null && pUnitInfo.m_bIsInScene)
 				{
 					oScene.AddUnit(pUnit,pUnitInfo.m_oPos,pUnitInfo.m_fFaceTo);
 				}
