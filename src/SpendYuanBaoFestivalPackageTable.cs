@@ -80,6 +80,8 @@ public class SpendYuanBaoFestivalPackageTable
     /// <returns></returns>
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+            return true;
         
         // The unsuffixed name is tried first. The suffixed variant is only a fallback.
         if (_RealLoadTableAbstract(m_strFileName))
@@ -178,6 +180,11 @@ public class SpendYuanBaoFestivalPackageTable
 
         //加载cfg
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+        }
 
         CLogProcessor.Instance().LOG_INF("SpendYuanBaoFestivalPackageTable::Load, Begin Load file '{0}'", strFileName);
         if (!m_bIsTabFile)
