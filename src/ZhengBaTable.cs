@@ -538,6 +538,11 @@ public class ZhengBaTable
 	/// </summary>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
+
 		if (_RealLoadTableAbstract(m_strFileName) == true)
 		{
 			m_strRealFileName = m_strFileName;
@@ -628,8 +633,15 @@ public class ZhengBaTable
 			return false;
 		}
 
-		// Clears only the configs; the line maps are not cleared here.
+		// Clears only the configs and the files' loaded flags; the line maps are not cleared here.
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			foreach (UInt16 wIndex in new List<UInt16>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+			{
+				m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+			}
+		}
 
 		CLogProcessor.Instance().LOG_INF("ZhengBaTable::Load, Begin Load file '{0}'", strFileName);
 
