@@ -36,6 +36,10 @@ public class GuildConstructRewardTable
 	/// <returns>读取是否成功</returns>
 	private bool _LoadTableAbstract()
 	{
+		if (m_oTableAbstract != null && m_strRealFileName != null)
+		{
+			return true;
+		}
 		// Tries the given name first; the suffixed name is only a fallback, and whichever name
 		// succeeds is kept as m_strRealFileName for later part-file reads and writes.
 		if (_RealLoadTableAbstract(m_strFileName))
@@ -127,6 +131,13 @@ public class GuildConstructRewardTable
 			return false;
 		}
 		m_oMapCfg.Clear();
+		if (m_oTableAbstract != null)
+		{
+			foreach (ushort wIndex in new List<ushort>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+			{
+				m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+			}
+		}
 
 		//读取二进制文件
 		
