@@ -55,6 +55,7 @@ public class RestrictionTable
 
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null) return true;
         if (_RealLoadTableAbstract(m_strFileName))
         {
             m_strRealFileName = m_strFileName;
@@ -132,8 +133,13 @@ public class RestrictionTable
         if (m_bRealLoad) return true;
         if (strFileName == String.Empty) return false;
         // Cfgs from a partial, on-demand load are dropped here so that a full load does not hit
-        // duplicate keys in the maps.
+        // duplicate keys in the maps, and their batch files are marked unloaded to be read again.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            foreach (UInt16 wIndex in new List<UInt16>(m_oTableAbstract.m_oMapFileIndex2Loaded.Keys))
+                m_oTableAbstract.m_oMapFileIndex2Loaded[wIndex] = false;
+        }
 
         CLogProcessor.Instance().LOG_INF("RestrictionTable::Load, Begin Load file '{0}'", strFileName);
 
