@@ -37,6 +37,11 @@ public class TianTiSeasonTable
     
     private bool _LoadTableAbstract()
     {
+        if (m_oTableAbstract != null && m_strRealFileName != null)
+        {
+            return true;
+        }
+
         //直接加载
         if (_RealLoadTableAbstract(m_strFileName))
         {
@@ -133,6 +138,10 @@ public class TianTiSeasonTable
         // m_oMapCfg is cleared, but the key/line maps are not. For binary loads their contents are
         // replaced by UnMarshal or rebuilt from the abstract.
         m_oMapCfg.Clear();
+        if (m_oTableAbstract != null)
+        {
+            m_oTableAbstract.m_oMapFileIndex2Loaded.Clear();
+        }
         
         CLogProcessor.Instance().LOG_INF("TianTiSeasonTable::Load, Begin Load file '{0}'", strFileName);
         
