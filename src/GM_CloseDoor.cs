@@ -1,6 +1,7 @@
 using System;
 using GameCore;
 using OBBENOR;
+using System.Globalization;
 
 /// <summary>
 /// Console command "CloseDoor &lt;x&gt; &lt;y&gt; &lt;width&gt; &lt;height&gt; &lt;angle&gt;":
@@ -64,31 +65,31 @@ public class GM_CloseDoor : CGMFunc
         }
 
         double x = 0;
-        if (!double.TryParse(oVecStringParam[0], out x))
+        if (!double.TryParse(oVecStringParam[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x))
         {
             return false;
         }
 
         double y = 0;
-        if (!double.TryParse(oVecStringParam[1], out y))
+        if (!double.TryParse(oVecStringParam[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y))
         {
             return false;
         }
 
         double width = 0;
-        if (!double.TryParse(oVecStringParam[2], out width))
+        if (!double.TryParse(oVecStringParam[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out width))
         {
             return false;
         }
 
         double height = 0;
-        if (!double.TryParse(oVecStringParam[3], out height))
+        if (!double.TryParse(oVecStringParam[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out height))
         {
             return false;
         }
 
         double angle = 0;
-        if (!double.TryParse(oVecStringParam[4], out angle))
+        if (!double.TryParse(oVecStringParam[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out angle))
         {
             return false;
         }

@@ -1,6 +1,7 @@
 using System;
 using GameCore;
 using OBBENOR;
+using System.Globalization;
 
 /// <summary>
 /// Console command "CreateNpc &lt;roleId&gt; [x z [face] | count]": spawns NPCs from the table
@@ -73,12 +74,12 @@ public class GM_CreateNpc : CGMFunc
         // 20" spawns one NPC at (10, 20) facing 0.
         if (oVecStringParam.Length >= 3)
         {
-            x = float.Parse(oVecStringParam[1]);
-            z = float.Parse(oVecStringParam[2]);
+            x = float.Parse(oVecStringParam[1], CultureInfo.InvariantCulture);
+            z = float.Parse(oVecStringParam[2], CultureInfo.InvariantCulture);
 
             if( oVecStringParam.Length >=4 )
             {
-                faceto = float.Parse(oVecStringParam[3]);
+                faceto = float.Parse(oVecStringParam[3], CultureInfo.InvariantCulture);
             }
         }
         else if (oVecStringParam.Length == 2)

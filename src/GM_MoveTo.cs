@@ -1,5 +1,6 @@
 using System;
 using GameCore;
+using System.Globalization;
 
 /// <summary>
 /// Console command "MoveTo". It asks the path manager to move a scene unit to the point (x, z) in
@@ -68,11 +69,11 @@ public class GM_MoveTo : OBBENOR.CGMFunc
 
         float x, z;
         int state = 0;
-        if (!float.TryParse(oVecStringParam[1], out x))
+        if (!float.TryParse(oVecStringParam[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x))
         {
             return false;
         }
-        if (!float.TryParse(oVecStringParam[2], out z))
+        if (!float.TryParse(oVecStringParam[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out z))
         {
             return false;
         }

@@ -2,6 +2,7 @@ using System;
 using OBBENOR;
 using GameCore;
 using core.unit;
+using System.Globalization;
 
 /// <summary>
 /// Console command "StartMove": moves a unit toward an (x, z) point, with an optional state value
@@ -78,12 +79,12 @@ public class GM_StartMove : CGMFunc
 
         float x = 0, z = 0;
         int state = 0;
-        if (!float.TryParse(oVecStringParam[1], out x))
+        if (!float.TryParse(oVecStringParam[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x))
         {
             return false;
         }
 
-        if (!float.TryParse(oVecStringParam[2], out z))
+        if (!float.TryParse(oVecStringParam[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out z))
         {
             return false;
         }

@@ -7,6 +7,7 @@ using core.buff;
 using core.process;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 namespace GameCore
 {
@@ -142,7 +143,7 @@ namespace GameCore
             m_strGreaterOrLess = oVecArg[1].ToLower();
             // float.Parse uses the current culture and throws on bad text. That exception leaves
             // Init through the caller, not as a false return.
-            m_fHpRate = float.Parse(oVecArg[2]);
+            m_fHpRate = float.Parse(oVecArg[2], CultureInfo.InvariantCulture);
             return true;
         }
     }
@@ -178,7 +179,7 @@ namespace GameCore
                 return false;
             }
             m_strGreaterOrLess = oVecArg[0].ToLower();
-            m_fDisrance = float.Parse(oVecArg[1]);
+            m_fDisrance = float.Parse(oVecArg[1], CultureInfo.InvariantCulture);
             return true;
         }
     }
@@ -277,9 +278,9 @@ namespace GameCore
                 return false;
             }
             // The arguments are x; z; threshold, in that order.
-            x = float.Parse(oVecArg[0]);
-            z = float.Parse(oVecArg[1]);
-            threshold = float.Parse(oVecArg[2]);
+            x = float.Parse(oVecArg[0], CultureInfo.InvariantCulture);
+            z = float.Parse(oVecArg[1], CultureInfo.InvariantCulture);
+            threshold = float.Parse(oVecArg[2], CultureInfo.InvariantCulture);
             return true;
         }
     }
@@ -365,7 +366,7 @@ namespace GameCore
             {
                 return false;
             }
-            threshold = float.Parse(oVecArg[0]);
+            threshold = float.Parse(oVecArg[0], CultureInfo.InvariantCulture);
             return true;
         }
     }

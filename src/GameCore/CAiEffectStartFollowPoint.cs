@@ -27,8 +27,8 @@ namespace GameCore
             {
                 return false;
             }
-            x = float.Parse(oVecArg[0]);
-            z = float.Parse(oVecArg[1]);
+            x = float.Parse(oVecArg[0], System.Globalization.CultureInfo.InvariantCulture);
+            z = float.Parse(oVecArg[1], System.Globalization.CultureInfo.InvariantCulture);
             return true;
         }
 

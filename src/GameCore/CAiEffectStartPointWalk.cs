@@ -27,8 +27,8 @@ namespace GameCore
             {
                 return false;
             }
-            dest.x = double.Parse(oVecArg[0]);
-            dest.y = double.Parse(oVecArg[1]);
+            dest.x = double.Parse(oVecArg[0], System.Globalization.CultureInfo.InvariantCulture);
+            dest.y = double.Parse(oVecArg[1], System.Globalization.CultureInfo.InvariantCulture);
             return true;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace OBBENOR
 {
@@ -261,7 +262,7 @@ namespace OBBENOR
 
             try
             {
-                Variable = float.Parse(m_oVecParam[m_dwCurParamPos++]);
+                Variable = float.Parse(m_oVecParam[m_dwCurParamPos++], CultureInfo.InvariantCulture);
             }
             catch (System.Exception)
             {
@@ -282,7 +283,7 @@ namespace OBBENOR
 
             try
             {
-                Variable = double.Parse(m_oVecParam[m_dwCurParamPos++]);
+                Variable = double.Parse(m_oVecParam[m_dwCurParamPos++], CultureInfo.InvariantCulture);
             }
             catch (System.Exception)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace core.script.expression
 {
@@ -156,7 +157,7 @@ namespace core.script.expression
 
             try
             {
-                Convert.ToDouble(o);
+                Convert.ToDouble(o, CultureInfo.InvariantCulture);
                 return true;
             }
             catch
@@ -167,7 +168,7 @@ namespace core.script.expression
             {
                 try
                 {
-                    Convert.ToDouble((o as IExpression).Value);
+                    Convert.ToDouble((o as IExpression).Value, CultureInfo.InvariantCulture);
                     return true;
                 }
                 catch
@@ -201,7 +202,7 @@ namespace core.script.expression
 
             try
             {
-                r = Convert.ToDouble(o);
+                r = Convert.ToDouble(o, CultureInfo.InvariantCulture);
                 return r;
             }
             catch
@@ -213,7 +214,7 @@ namespace core.script.expression
             {
                 try
                 {
-                    r = Convert.ToDouble((o as IExpression).Value);
+                    r = Convert.ToDouble((o as IExpression).Value, CultureInfo.InvariantCulture);
                     return r;
                 }
                 catch
