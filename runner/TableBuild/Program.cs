@@ -40,8 +40,8 @@ public static class Program
         }
         string dir = Path.GetFullPath(args[0]).TrimEnd('/') + "/";
 
-        // CreateOctetsFile opens without truncating, so old binaries go first (a split table
-        // writes <name>.txt.bytes and its parts <name>.txt1.bytes, <name>.txt2.bytes...).
+        // Old binaries go first, so no part of an earlier split remains (a split table writes
+        // <name>.txt.bytes and its parts <name>.txt1.bytes, <name>.txt2.bytes...).
         foreach (string old in Directory.GetFiles(Path.Combine(dir, "Tables"), "*.txt*.bytes", SearchOption.AllDirectories))
         {
             File.Delete(old);
