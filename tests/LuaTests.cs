@@ -84,6 +84,37 @@ public class LuaTests
     }
 
     [Fact]
+    public void BinderThatBindsAnotherForItsProtocolLeavesTheOtherBindersCalled()
+    {
+        using (LoggedInClient client = new LoggedInClient())
+        {
+            uint id = PtcM2CNtf_AddMail.PROTOCOL_TYPE;
+            // The first binder binds one more name for the protocol while it is being called.
+            LuaScriptMgr.Instance.DoString(string.Format(@"
+                local MessageHandler = luanet.import_type('BRAVANIA.MessageHandler')
+                function LateBinder(protocol, extend)
+                    LuaSeen[#LuaSeen + 1] = 'late'
+                end
+                function FirstBinder(protocol, extend)
+                    MessageHandler.Instance:BindLuaProtocol({0}, LateBinder, 'late')
+                    LuaSeen[#LuaSeen + 1] = 'first'
+                end
+                function StayBinder(protocol, extend)
+                    LuaSeen[#LuaSeen + 1] = 'stay'
+                end", id));
+            MessageHandler.Instance.BindLuaProtocol(id, LuaScriptMgr.Instance.GetLuaFunction("FirstBinder"), "first");
+            MessageHandler.Instance.BindLuaProtocol(id, LuaScriptMgr.Instance.GetLuaFunction("StayBinder"), "stay");
+
+            PtcM2CNtf_AddMail mail = new PtcM2CNtf_AddMail();
+            mail.m_dwMaxMailID = 4;
+            client.Server.Send(mail);
+
+            Assert.True(client.RunUntil(() => client.LuaSeen.Contains("stay"), 300), client.LuaSeen + "\n" + client.Log);
+            Assert.Equal("first\nstay", client.LuaSeen);
+        }
+    }
+
+    [Fact]
     public void RpcTimeOutReachesLua()
     {
         uint timeout = RpcC2GReq_Ping.sm_dwTimeout;

@@ -146,6 +146,21 @@ public class SkillTests : IDisposable
     }
 
     [Fact]
+    public void ServerOrderedCastRunsItsSkillScript()
+    {
+        MakeCore(DataDir());
+        SkillManagerOf(core);
+        CUnit caster = AddUnit(1);
+        CUnit target = AddUnit(2);
+
+        core.SkillManager.LoadSkill(9001);
+        CastSkillProcess cast = new CastSkillProcess(caster, core.SkillManager.Find(9001), 1, 1.0f);
+        core.ProcessManager.RunImmediately(cast);
+
+        Assert.Equal(70, Attr(target, EAttribute.ATTR_HP));
+    }
+
+    [Fact]
     public void BuffAddedByScriptChangesAttributeUntilItEnds()
     {
         MakeCore(DataDir());

@@ -136,6 +136,35 @@ public class TableTests : IDisposable
     }
 
     [Fact]
+    public void SplitBinaryTableUnderTheSuffixedNameFindsEveryPart()
+    {
+        uint dwFileCount = DropTable.FileCount;
+        DropTable.FileCount = 2;
+        try
+        {
+            string strDir = _Tables();
+            Assert.True(_Load(strDir, true, true).CreateAllOctetsFile());
+            // The summary and its two parts ship only under the suffixed name.
+            string strBase = Path.Combine(strDir, "Tables", "battle", "Drop");
+            foreach (string strPart in new[] { "", "1", "2" })
+            {
+                File.Move(strBase + ".txt" + strPart + ".bytes", strBase + "_and.txt" + strPart + ".bytes");
+            }
+
+            // Drops 7 and 8 lie in parts 1 and 2: each lookup reads its part, then the full load
+            // reads them all again.
+            CTableMgr oMgr = _Load(strDir, false, false);
+            Assert.Equal(100, oMgr.DropTable.GetDropConf(7).m_nGold);
+            Assert.Equal(-3, oMgr.DropTable.GetDropConf(8).m_nGold);
+            Assert.Equal(new ushort[] { 7, 8 }, oMgr.DropTable.GetAllDropConf().Keys);
+        }
+        finally
+        {
+            DropTable.FileCount = dwFileCount;
+        }
+    }
+
+    [Fact]
     public void UnknownEnumNameFailsTheTableLoad()
     {
         string strHeader = "item\thero\r\nItemID\tHeroType\r\n";
@@ -153,6 +182,15 @@ public class TableTests : IDisposable
         string strDir = _Tables("battle/Drop.txt", "drop\nDropID\n7\n\n8\n");
         CTableMgr oMgr = _Load(strDir, false, true);
         Assert.Equal(new ushort[] { 7, 8 }, oMgr.DropTable.GetAllDropConf().Keys);
+    }
+
+    [Fact]
+    public void LastLineWithoutALineBreakKeepsItsLastCell()
+    {
+        string strDir = _Tables("battle/Drop.txt", "drop\tgold\r\nDropID\tGold\r\n7\t100\r\n8\t-3");
+        CTableMgr oMgr = _Load(strDir, false, true);
+        Assert.Equal(100, oMgr.DropTable.GetDropConf(7).m_nGold);
+        Assert.Equal(-3, oMgr.DropTable.GetDropConf(8).m_nGold);
     }
 
     [Fact]
