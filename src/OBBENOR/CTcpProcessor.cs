@@ -206,31 +206,14 @@ namespace OBBENOR
             var pTcpEvent = m_oTcpEventCacheMgr.GetObj();
             pTcpEvent.m_eTcpEventType = ETcpEventType.ETET_CLOSE_LINK;
             pTcpEvent.m_dwTcpLinkID = dwTcpLinkID;
-            // After UnInit the lock is null and a late close event is dropped. The socket thread
-            // reads the lock and queue once, as UnInit may clear them while it runs.
-            CThreadLock pTcpEventLock = m_pTcpEventLock;
-            Queue<CTcpEvent> oTcpEventQueue = m_oTcpEventQueue;
-            if (pTcpEventLock != null && oTcpEventQueue != null)
-            {
-                pTcpEventLock.Lock();
-                oTcpEventQueue.Enqueue(pTcpEvent);
-                pTcpEventLock.UnLock();
-            }
+            _PushTcpEvent(pTcpEvent);
         }
         public void OnConnect(uint dwTcpLinkID)
         {
             var pTcpEvent = m_oTcpEventCacheMgr.GetObj();
             pTcpEvent.m_eTcpEventType = ETcpEventType.ETET_CONNECT;
             pTcpEvent.m_dwTcpLinkID = dwTcpLinkID;
-            // After UnInit the lock is null and a late connect event is dropped, as in OnClose.
-            CThreadLock pTcpEventLock = m_pTcpEventLock;
-            Queue<CTcpEvent> oTcpEventQueue = m_oTcpEventQueue;
-            if (pTcpEventLock != null && oTcpEventQueue != null)
-            {
-                pTcpEventLock.Lock();
-                oTcpEventQueue.Enqueue(pTcpEvent);
-                pTcpEventLock.UnLock();
-            }
+            _PushTcpEvent(pTcpEvent);
         }
         public void OnRecv(uint dwTcpLinkID, byte[] pData, int nLen)
         {
@@ -248,7 +231,14 @@ namespace OBBENOR
             // The event keeps its own copy because the main loop reads it later, after this
             // network-thread call has returned.
             System.Array.Copy(pData, 0, pTcpEvent.m_RecvBuf, 0, nLen);
-            // After UnInit the lock is null and a late receive event is dropped, as in OnClose.
+            _PushTcpEvent(pTcpEvent);
+
+        }
+
+        // After UnInit the lock is null and a late event is dropped. The socket thread reads the
+        // lock and queue once, as UnInit may clear them while it runs.
+        private void _PushTcpEvent(CTcpEvent pTcpEvent)
+        {
             CThreadLock pTcpEventLock = m_pTcpEventLock;
             Queue<CTcpEvent> oTcpEventQueue = m_oTcpEventQueue;
             if (pTcpEventLock != null && oTcpEventQueue != null)
@@ -257,7 +247,6 @@ namespace OBBENOR
                 oTcpEventQueue.Enqueue(pTcpEvent);
                 pTcpEventLock.UnLock();
             }
-
         }
 
         private CTcpLinker _GetTcpLinker(uint dwTcpLinkID)
