@@ -44,7 +44,7 @@ namespace core.process
 
         public bool Cancel
         {
-            get; private set;
+            get; set;
         }
     }
 
