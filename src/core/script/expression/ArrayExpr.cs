@@ -31,9 +31,9 @@ namespace core.script.expression
 
         public void Execute(Runtime rt)
         {
-            // The same list object is returned each time, so a caller holding an earlier Value
-            // sees it overwritten.
-            values.Clear();
+            // A new list object is created each time, so a caller holding an earlier Value
+            // keeps its contents.
+            values = new List<object>();
 
             foreach (IExpression expr in array)
             {
