@@ -65,7 +65,8 @@ namespace core.script.function
 
                     // Each argument is converted to the constructor's parameter type at the same
                     // position. For example, a script double 3.0 becomes Int32 3.
-                    ctorParams.Add(Convert.ChangeType(ctorParam, this.paramTypes[i++]));
+                    Type paramType = this.paramTypes[i++];
+                    ctorParams.Add(paramType.IsInstanceOfType(ctorParam) ? ctorParam : Convert.ChangeType(ctorParam, paramType));
                 }
             }
 
