@@ -73,8 +73,8 @@ namespace core.script.function
 			bullet.Owner = caster;
 			caster.Scene.AddUnit(bullet, pos, dir, true);
 			bullet.UnitAiMgr.BulletAiCtrl.SetBullet(sid, caster.UnitID, target == null ? 0 : target.UnitID, type, attackCount, timeLimit, rangeLimit, fid, enemyMaxRange);
-			// skillLevel is worked out below from the current process or buff, but the skill is
-			// learned at level 1.
+			// skillLevel is worked out below from the current process or buff, and the skill is
+			// learned at that level, at least 1.
 			ushort skillLevel = 1;
 
 			if (p != null)
@@ -94,7 +94,7 @@ namespace core.script.function
 			core.skill.ILearnedSkill learnedSkill = bullet.GetComponent(core.unit.EUnitComponentType.LearnedSkill) as core.skill.ILearnedSkill;
 			if (learnedSkill != null)
 			{
-				learnedSkill.LearnSkill(sid, 1);
+				learnedSkill.LearnSkill(sid, skillLevel > 0 ? skillLevel : (ushort)1);
 			}
 
 			bullet.FactionID = factionID;
