@@ -24,7 +24,7 @@ namespace core.script.function
 
 		public bool Init(IExpression[] parameters)
 		{
-			// No count check, yet Execute reads four arguments.
+			// No count check; Execute reads three arguments, or four when follow-up ids are given.
 			this.parameters = parameters;
 			return true;
 		}
@@ -51,16 +51,17 @@ namespace core.script.function
 			{
 				uint startTime;
 				rt.GetParam(parameters[1], out startTime);
-				List<object> nextIds;
-				rt.GetParam(parameters[2], out nextIds);
+				List<object> nextIds = null;
+				if (parameters.Length > 3)
+					rt.GetParam(parameters[2], out nextIds);
 				IFunction func;
-				rt.GetParam(parameters[3], out func);
+				rt.GetParam(parameters[parameters.Length - 1], out func);
 				GameCore.SkillSection skillSection = new GameCore.SkillSection();
 				skillSection.StartTime = startTime;
 				skillSection.Action = func;
 				skill.AddSection(skillSection);
 
-				for (int i = 0; i < nextIds.Count; i++)
+				for (int i = 0; nextIds != null && i < nextIds.Count; i++)
 				{
 					// Each follow-up id is converted to ushort through Convert.ChangeType, so an
 					// out-of-range value throws OverflowException.
