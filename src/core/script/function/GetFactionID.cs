@@ -41,8 +41,7 @@ namespace core.script.function
         }
 
         /// <summary>
-        /// A null unit leaves factionID unchanged, so the previous call's faction, or 0, is
-        /// returned.
+        /// A null unit sets factionID to 0, so 0 is returned.
         /// </summary>
         public void Execute(Runtime rt)
         {
@@ -51,6 +50,10 @@ namespace core.script.function
             if (unit != null)
             {
                 factionID = unit.FactionID;
+            }
+            else
+            {
+                factionID = 0;
             }
         }
 
