@@ -47,10 +47,9 @@ namespace core.script.function
         public void Execute(Runtime rt)
         {
             CUnit unit;
-            // The argument must resolve to a non-null unit, because NpcType is read without a
-            // check. Non-NPC units return whatever NpcType holds.
+            // A null unit yields the default type. Non-NPC units return whatever NpcType holds.
             rt.GetParam<CUnit>(parameters[0], out unit);
-            unitType = unit.NpcType;
+            unitType = unit != null ? unit.NpcType : default(ENpcType);
         }
 
         private IExpression[] parameters;
