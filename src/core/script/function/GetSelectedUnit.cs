@@ -34,6 +34,11 @@ namespace core.script.function
         {
             CUnit caster;
             rt.GetParam<CUnit>(parameters[0], out caster);
+            if (caster == null)
+            {
+                target = null;
+                return;
+            }
 
             // Only auto-attack and NPC AI are consulted. For other AI types, or a missing
             // controller, target keeps its value from the previous call.
