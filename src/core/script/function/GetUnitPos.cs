@@ -36,9 +36,10 @@ namespace core.script.function
         {
             // The unit is kept in a field as well as being used here.
             rt.GetParam<GameCore.CUnit>(parameters[0], out this.unit);
-            // With no unit, pos is not reset, so Value keeps the last position that was read.
+            // With no unit, pos is reset, so Value holds no position from an earlier call.
             if (this.unit == null)
             {
+                this.pos = default(FloatVector3);
                 return;
             }
             this.pos = this.unit.Position.Coordinate;
