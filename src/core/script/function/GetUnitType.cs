@@ -36,14 +36,14 @@ namespace core.script.function
         #region IStatement 成员
 
         /// <summary>
-        /// The unit is dereferenced directly, so the argument must resolve to a unit.
+        /// The unit is dereferenced only when the argument resolves to a unit.
         /// </summary>
         public void Execute(Runtime rt)
         {
             CUnit unit;
             rt.GetParam<CUnit>(parameters[0], out unit);
 
-            unitType = unit.UnitType;
+            unitType = unit != null ? unit.UnitType : default(EUnitType);
         }
 
         #endregion
