@@ -42,11 +42,12 @@ namespace core.script.function
         #region IStatement 成员
 
         /// <summary>
-        /// result is only written when both the unit and its BuffList exist; otherwise Value keeps
-        /// the previous answer.
+        /// result is only set from the buff lookup when both the unit and its BuffList exist;
+        /// otherwise Value is false.
         /// </summary>
         public void Execute(Runtime rt)
         {
+            result = false;
             CUnit unit;
             rt.GetParam<CUnit>(parameters[0], out unit);
             if (unit != null)
