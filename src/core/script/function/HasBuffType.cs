@@ -37,10 +37,11 @@ namespace core.script.function
         #region IStatement 成员
 
         /// <summary>
-        /// result is not reset, so a missing unit or BuffList leaves the last answer in place.
+        /// result is reset first, so a missing unit or BuffList yields false.
         /// </summary>
         public void Execute(Runtime rt)
         {
+            result = false;
             CUnit unit;
             rt.GetParam<CUnit>(parameters[0], out unit);
             if (unit != null)
