@@ -36,11 +36,11 @@ namespace core.script.function
         #region IStatement 成员
 
         /// <summary>
-        /// result is only written when the unit has a Status component; otherwise the previous
-        /// answer stays.
+        /// result is only set from the unit's Status component; otherwise it is false.
         /// </summary>
         public void Execute(Runtime rt)
         {
+            result = false;
             CUnit unit;
             rt.GetParam<CUnit>(parameters[0], out unit);
             if (unit != null)
