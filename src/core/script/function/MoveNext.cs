@@ -36,6 +36,7 @@ namespace core.script.function
             if (rt.Restart)
             {
                 rt.Restart = false;
+                iter.Reset();
             }
             result = iter.MoveNext();
         }
