@@ -50,7 +50,7 @@ namespace core.script.function
             rt.GetParam<CUnit>(parameters[0], out unit);
             rt.GetParam<EUnitStatus>(parameters[1], out status);
             rt.GetParam<uint>(parameters[2], out changerID);
-            unitStatus = unit.GetComponent(EUnitComponentType.Status) as UnitStatus;
+            unitStatus = null != unit ? unit.GetComponent(EUnitComponentType.Status) as UnitStatus : null;
 
             if (null != unitStatus)
             {
