@@ -283,7 +283,7 @@ namespace core.skill
             // is used and the status and cooldown checks below are skipped.
             if (currProc.Child == null)
             {
-                if (!_CanCastNext(id))
+                if (!_CanCastNext(skill.ID))
                 {
                     CLogProcessor.Instance().LOG_DBG("Unit {0} Cannot Next Skill", Owner.UnitID);
                     return null;
