@@ -118,9 +118,11 @@ namespace core.trigger
         protected bool Deactivate()
         {
             // Returns false when nobody listens, and callers such as AttributeRangeTrigger keep
-            // their state in that case. StackCount is not decremented here.
+            // their state in that case. StackCount is decremented when listeners are notified.
             if (OnUntriggered != null)
             {
+                if (StackCount > 0)
+                    StackCount--;
                 OnUntriggered(this);
                 return true;
             }
