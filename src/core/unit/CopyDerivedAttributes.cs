@@ -245,6 +245,7 @@ namespace core.unit
             InitValue(EAttribute.ATTR_ADDITIONAL_PHYSICS_DEFENCE, baseAttributes[EAttribute.ATTR_ADDITIONAL_PHYSICS_DEFENCE]);
             InitValue(EAttribute.ATTR_PHYSICS_DEFENCE_PERCENT, baseAttributes[EAttribute.ATTR_PHYSICS_DEFENCE_PERCENT]);
             InitValue(EAttribute.ATTR_ADDITIONAL_MAGICAL_DEFENCE, baseAttributes[EAttribute.ATTR_ADDITIONAL_MAGICAL_DEFENCE]);
+            InitValue(EAttribute.ATTR_MAGICAL_DEFENCE_PERCENT, baseAttributes[EAttribute.ATTR_MAGICAL_DEFENCE_PERCENT]);
             // This initial value goes into the array, but the getter always reads max tolerance
             // from the tolerance segments, so it does not show there.
             InitValue(EAttribute.ATTR_MAX_TOLERANCE, baseAttributes[EAttribute.ATTR_MAX_TOLERANCE]);
@@ -269,8 +270,8 @@ namespace core.unit
             this[EAttribute.ATTR_PHYSICS_ATTACK] = AttributeCalcFormula.CalcFinalAttributeValue(this[EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK], this[EAttribute.ATTR_PHYSICS_ATTACK_PERCENT]);
             this[EAttribute.ATTR_MAGICAL_ATTACK] = AttributeCalcFormula.CalcFinalAttributeValue(this[EAttribute.ATTR_ADDITIONAL_MAGICAL_ATTACK], this[EAttribute.ATTR_MAGICAL_ATTACK_PERCENT]);
             this[EAttribute.ATTR_PHYSICS_DEFENCE] = AttributeCalcFormula.CalcFinalAttributeValue(this[EAttribute.ATTR_ADDITIONAL_PHYSICS_DEFENCE], this[EAttribute.ATTR_PHYSICS_DEFENCE_PERCENT]);
-            // ATTR_MAGICAL_DEFENCE_PERCENT is not copied above, so here it holds whatever value
-            // the array already had.
+            // ATTR_MAGICAL_DEFENCE_PERCENT is copied above from the base set, like the physics
+            // defence percent.
             this[EAttribute.ATTR_MAGICAL_DEFENCE] = AttributeCalcFormula.CalcFinalAttributeValue(this[EAttribute.ATTR_ADDITIONAL_MAGICAL_DEFENCE], this[EAttribute.ATTR_MAGICAL_DEFENCE_PERCENT]);
 
             // 抗性相关属性的第0段设为0,第1段t1，第2段t1+上段，第三段xxx
