@@ -103,6 +103,7 @@ namespace core.unit
 
         public void UnInit()
         {
+            attributes.OnAttributeChanged -= attr_OnAttributeChanged;
             attributes.Owner.Core.TimerMgr.KillTimer(timer);
             currentState = State.Wait;
         }
@@ -147,6 +148,11 @@ namespace core.unit
                                 (uint)startInterval,
                                 1, // 只调用一次
                                 0);
+                        }
+                        else if (e.NewValue < e.OldValue &&
+                            currentState == State.Full)
+                        {
+                            Recover();
                         }
                         break;
                 }
