@@ -5,8 +5,8 @@ using GameCore;
 namespace core.unit
 {
     /// <summary>
-    /// Splits an attribute value into segments by a sorted list of fence values, e.g. fences 100,
-    /// 200 and value 150 give segment 2.
+    /// Splits an attribute value into segments by a sorted list of fence values, e.g. fences 0,
+    /// 100, 200 and value 150 give segment 2.
     /// </summary>
     public class SegmentalAttribute
     {
@@ -42,8 +42,8 @@ namespace core.unit
                     int val = attributes[type];
                     for (int i = this.Fences.Count - 1; i >= 0; i--)
                     {
-                        // A value equal to a fence counts as the lower segment, e.g. fences 100,
-                        // 200 and value 200 give 2, not 3.
+                        // A value equal to a fence counts as the lower segment, e.g. fences 0,
+                        // 100, 200 and value 200 give 2, not 3.
                         if (val > this.Fences[i])
                             return i + 1;
                     }
@@ -67,14 +67,16 @@ namespace core.unit
                     int seg = this.CurrentSegment;
                     if (seg == 0)
                         return 0;
-                    if (seg == this.fences.Count)
+                    // Past the last fence, or segment 1 with no fences, is full.
+                    if (seg >= this.fences.Count)
                         return 1;
 
-                    // e.g. fences 100, 200 and value 150: seg 2, but the top index 2 is past the
-                    // end when Count is 2; segment equal to Count returns 1 before this point.
-                    int top = this.fences[seg];
+                    // e.g. fences 0, 100, 200 and value 150: seg 2, from fence 1 up to fence 2;
+                    // segment 1 at or below the first fence runs from 0 up to it.
                     int cur = attributes[type];
-                    int bottom = this.fences[seg - 1];
+                    bool belowFirst = cur <= this.fences[0];
+                    int top = belowFirst ? this.fences[0] : this.fences[seg];
+                    int bottom = belowFirst ? 0 : this.fences[seg - 1];
 
                     percent = (float)(cur - bottom) / (float)(top - bottom);
                 }
