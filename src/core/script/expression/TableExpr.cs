@@ -48,9 +48,9 @@ namespace core.script.expression
 
         public virtual void Execute(Runtime rt)
         {
-            // Rebuilt from scratch on every Execute, so entries set directly on values last only
-            // until the next run.
-            values.Clear();
+            // A new table is built on every Execute, so a table returned by an earlier run keeps
+            // its entries.
+            values = new Hashtable();
 
             foreach (KeyValuePair<IExpression, object> kv in table)
             {
