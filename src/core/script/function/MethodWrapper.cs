@@ -91,7 +91,8 @@ namespace core.script.function
                 {
                     object value;
                     rt.GetParam<object>(expr, out value);
-                    paramList.Add(Convert.ChangeType(value, paramTypes[i++]));
+                    Type paramType = paramTypes[i++];
+                    paramList.Add(paramType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, paramType));
                 }
             }
 
