@@ -53,11 +53,15 @@ namespace core.script.function
             CUnit targetUnit;
             rt.GetParam<CUnit>(parameters[1], out targetUnit);
 
-            // A null first unit leaves the relation from the previous call unchanged. A null
-            // second unit is passed through to GetRelation unchecked.
+            // A null first unit gives the default relation. A null second unit is passed through
+            // to GetRelation unchecked.
             if (unit != null)
             {
                 relation = unit.GetRelation(targetUnit);
+            }
+            else
+            {
+                relation = default(EBattleRelation);
             }
         }
 

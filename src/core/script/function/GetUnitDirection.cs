@@ -36,10 +36,11 @@ namespace core.script.function
 
         public void Execute(Runtime rt)
         {
-            // A null unit leaves dir unchanged, so the previous facing, or 0, is returned.
+            // A null unit gives 0.
             rt.GetParam<CUnit>(parameters[0], out unit);
             if (unit == null)
             {
+                dir = 0;
                 return;
             }
 

@@ -49,6 +49,8 @@ namespace core.script.function
             rt.GetParam<CUnit>(parameters[0], out unit);
             if (unit != null)
                 state = unit.GetMoveState();
+            else
+                state = default(EMoveState);
         }
 
         #endregion
