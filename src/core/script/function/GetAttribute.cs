@@ -42,6 +42,12 @@ namespace core.script.function
 
 			rt.GetParam<EAttribute>(this.parameters[1], out this.attribute);
 
+			if (this.unit == null)
+			{
+				this.value = 0;
+				return;
+			}
+
 			IAttributes attr = this.unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
 
             this.value = attr[this.attribute];

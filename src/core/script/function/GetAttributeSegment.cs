@@ -45,6 +45,12 @@ namespace core.script.function
 
 			rt.GetParam<EAttribute>(this.parameters[1], out attribute);
 
+			if (unit == null)
+			{
+				this.segment = 0;
+				return;
+			}
+
 			IAttributes attr = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
 
 			this.segment = attr.GetCurrentSegment(attribute);

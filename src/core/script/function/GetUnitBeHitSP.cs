@@ -45,11 +45,12 @@ namespace core.script.function
             double damage;
             rt.GetParam<double>(parameters[1], out damage);
 
-            // SP stays 0 when the unit has no Attribute component, when damage is not positive, or
-            // when the unit's current SP is 0.
+            // SP stays 0 when the unit is missing or has no Attribute component, when damage is not
+            // positive, or when the unit's current SP is 0.
             sp = 0;
 
-            IAttributes attrClient = beHitUnit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
+            IAttributes attrClient = beHitUnit != null ?
+                beHitUnit.GetComponent(EUnitComponentType.Attribute) as IAttributes : null;
             if (attrClient != null && damage > 0 && attrClient[EAttribute.ATTR_SP] > 0)
             {
                 int maxHP = attrClient[EAttribute.ATTR_MAX_HP];

@@ -43,8 +43,8 @@ namespace core.script.function
             rt.GetParam<CUnit>(parameters[0], out deadUnit);
 
             // The reward is the template's fixed DeadSP. The unit's current state does not affect
-            // it. The unit must be non-null.
-            sp = deadUnit.UnitTemplate.DeadSP;
+            // it. A missing unit gives 0.
+            sp = deadUnit != null ? deadUnit.UnitTemplate.DeadSP : 0;
 
             // Arena maps halve the reward with integer division, e.g. 45 becomes 22.
             switch (CSingletonCore.Instance().Core.Scene.MapCfg.MapType)

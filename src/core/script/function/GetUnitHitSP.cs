@@ -45,11 +45,12 @@ namespace core.script.function
             double damage;
             rt.GetParam<double>(parameters[1], out damage);
 
-            // SP stays 0 when the attacker has no Attribute component, when damage is not
-            // positive, or when the attacker's current SP is 0.
+            // SP stays 0 when the attacker is missing or has no Attribute component, when damage
+            // is not positive, or when the attacker's current SP is 0.
             sp = 0;
 
-            IAttributes attrClient = hitUnit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
+            IAttributes attrClient = hitUnit != null ?
+                hitUnit.GetComponent(EUnitComponentType.Attribute) as IAttributes : null;
             if (attrClient != null && damage > 0 && attrClient[EAttribute.ATTR_SP] > 0)
             {
                 int maxHP = attrClient[EAttribute.ATTR_MAX_HP];

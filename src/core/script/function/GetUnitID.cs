@@ -48,8 +48,9 @@ namespace core.script.function
 
             GameCore.CUnit unit;
             rt.GetParam<GameCore.CUnit>(parameters[0], out unit);
-            // Dereferenced without a null check, so the argument must resolve to a unit.
-            unitID = unit.UnitID;
+            // A missing unit keeps the 0 set above.
+            if (unit != null)
+                unitID = unit.UnitID;
         }
 
         #endregion

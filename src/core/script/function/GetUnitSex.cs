@@ -48,7 +48,7 @@ namespace core.script.function
             CUnit unit;
             rt.GetParam<CUnit>(parameters[0], out unit);
 
-            sex = unit.UnitTemplate.Sex;
+            sex = unit != null ? unit.UnitTemplate.Sex : default(ESex);
         }
 
         #endregion

@@ -49,6 +49,8 @@ namespace core.script.function
             rt.GetParam<CUnit>(parameters[0], out unit);
             uint ownerid;
             rt.GetParam<uint>(parameters[1], out ownerid);
+            if (unit == null)
+                return;
             if (unit.OwnerID == ownerid)
             {
                 result = true;

@@ -38,6 +38,11 @@ namespace core.script.function
         {
             CUnit unit;
             rt.GetParam<CUnit>(parameters[0], out unit);
+            if (unit == null)
+            {
+                result = false;
+                return;
+            }
             IAttributes attr = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
 
             result = attr.IsDead;

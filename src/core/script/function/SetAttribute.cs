@@ -48,6 +48,11 @@ namespace core.script.function
 			 double value;
 			 // The double is truncated toward zero when stored as an int, so 99.9 becomes 99.
 			 rt.GetParam<double>(parameters[2], out value);
+			 if (null == unit)
+			 {
+				 result = 0;
+				 return;
+			 }
 			 IAttributes attributes = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
 			 attributes[attribute] = (int)value;
 			 // The result is read back from the attribute, so it reflects whatever the setter
