@@ -146,6 +146,44 @@ public class SkillTests : IDisposable
     }
 
     [Fact]
+    public void SkillWrittenInTheDocumentedThreeArgumentFormHits()
+    {
+        MakeCore(DataDir());
+        SkillManagerOf(core);
+        CUnit caster = AddUnit(1);
+        CUnit target = AddUnit(2);
+
+        // Id, start time and action, with no follow-up ids.
+        core.SkillManager.Parser.Parse("CreateSkill(9001, 0, <>(var $caster) " +
+            "{ Attack($caster, TestTarget(), 30, EDamageType.Physical, 0, ESkillResult.Success); });")
+            .Execute(core.SkillManager.Runtime);
+        Skill skill = core.SkillManager.Find(9001);
+        Assert.Equal(1, skill.SectionCount);
+
+        core.ProcessManager.RunImmediately(new CastSkillProcess(caster, skill, 1, 9001, SkillSource.Client));
+        Assert.Equal(70, Attr(target, EAttribute.ATTR_HP));
+    }
+
+    [Fact]
+    public void StackLimitedTriggerFiresAgainOnceItsStackIsUntriggered()
+    {
+        MakeCore(DataDir());
+        CUnit unit = AddUnit(1);
+        int fired = 0;
+        global::core.trigger.AttributeRangeTrigger lowHP = new global::core.trigger.AttributeRangeTrigger(unit, EAttribute.ATTR_HP, 0, 50);
+        lowHP.MaxStackCount = 1;
+        lowHP.OnTriggered += (trigger, data) => fired++;
+        lowHP.OnUntriggered += trigger => { };
+        lowHP.Install();
+
+        IAttributes attributes = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
+        attributes[EAttribute.ATTR_HP] = 40;
+        attributes[EAttribute.ATTR_HP] = 80;
+        attributes[EAttribute.ATTR_HP] = 40;
+        Assert.Equal(2, fired);
+    }
+
+    [Fact]
     public void ServerOrderedCastRunsItsSkillScript()
     {
         MakeCore(DataDir());
