@@ -282,7 +282,7 @@ public class MeridianTable
                 oT.GetInt32(i, "PhysicsDefence_award", 0, out meridian_cfg.m_nPhysicsDefence_award);
                 oT.GetInt32(i, "MagicalAttack_award", 0, out meridian_cfg.m_nMagicalAttack_award);
                 oT.GetInt32(i, "MagicalDefence_award", 0, out meridian_cfg.m_nMagicalDefence_award);
-                oT.GetInt32(i, "MortalRate_award_award", 0, out meridian_cfg.m_nMortalRate_award);          
+                oT.GetInt32(i, "MortalRate_award", 0, out meridian_cfg.m_nMortalRate_award);          
                 oT.GetInt32(i, "MortalResistRate_award", 0, out meridian_cfg.m_nMortalResistRate_award);
                 oT.GetInt32(i, "MortalAmplify_award", 0, out meridian_cfg.m_nMortalAmplify_award);
                 oT.GetInt32(i, "MortalReduction_award", 0, out meridian_cfg.m_nMortalReduction_award);

@@ -165,6 +165,13 @@ public class TableTests : IDisposable
     }
 
     [Fact]
+    public void MeridianRowReadsItsMortalRateAward()
+    {
+        string strDir = _Tables("Meridian.txt", "role\tindex\tmortal\r\nRoleID\tMeridianIndex\tMortalRate_award\r\n1\t1\t30\r\n");
+        Assert.Equal(30, _Load(strDir, false, true).MeridianTable.GetMeridianCfg(1).m_oMeridiansVector[0].m_nMortalRate_award);
+    }
+
+    [Fact]
     public void UnknownEnumNameFailsTheTableLoad()
     {
         string strHeader = "item\thero\r\nItemID\tHeroType\r\n";
