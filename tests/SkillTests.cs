@@ -246,6 +246,19 @@ public class SkillTests : IDisposable
     }
 
     [Fact]
+    public void ReturnInsideALoopEndsTheFunction()
+    {
+        ScriptParser parser = new SkillScriptParser(null);
+        parser.Parse("function W() { while (true) { return 1; } return 2; }" +
+            "function R() { repeat { return 1; } until (false); return 2; }" +
+            "function F() { for (;;) { return 1; } return 2; }");
+        foreach (string name in new[] { "W", "R", "F" })
+        {
+            Assert.Equal(1, parser.CallFunction<int>(parser.GetFunction(name, 0), new Runtime()));
+        }
+    }
+
+    [Fact]
     public void ShippedSkillAndBuffDataLoad()
     {
         MakeCore(ShippedDir());

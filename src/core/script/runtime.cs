@@ -477,6 +477,12 @@ namespace core.script
             set;
         }
 
+        public bool Return
+        {
+            get;
+            set;
+        }
+
         public bool Restart
         {
             get;
@@ -500,6 +506,7 @@ namespace core.script
 
             result.Break = this.Break;
             result.Continue = this.Continue;
+            result.Return = this.Return;
             result.Restart = this.Restart;
             result.ReturnValue = this.ReturnValue;
 

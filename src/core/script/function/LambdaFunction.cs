@@ -74,8 +74,10 @@ namespace core.script.function
 
             // 执行匿名函数代码
             stmt.Execute(rt);
-            // Break is cleared so that a return inside the body does not stop the caller's loop.
+            // Break and Return are cleared so that a return inside the body does not stop the
+            // caller's loop.
             rt.Break = false;
+            rt.Return = false;
             result = rt.ReturnValue;
             rt.LeaveScope();
         }

@@ -44,8 +44,9 @@ namespace core.script.statement
                 }
                 rt.GetParam(endExpr, out exit);
             }
-            // Flags are cleared on exit so they do not leak into the outer block.
-            rt.Break = false;
+            // Flags are cleared on exit so they do not leak into the outer block; a return keeps
+            // Break.
+            rt.Break = rt.Return;
             rt.Continue = false;
         }
     }

@@ -45,8 +45,8 @@ namespace core.script.statement
                     rt.Continue = false;
                 }
             }
-            // Flags are cleared so a break here does not stop the outer block.
-            rt.Break = false;
+            // Flags are cleared so a break here does not stop the outer block; a return keeps Break.
+            rt.Break = rt.Return;
             rt.Continue = false;
         }
     }

@@ -47,9 +47,10 @@ namespace core.script.statement
             Value = rt.ReturnValue;
             rt.LeaveScope();
 
-            // Return works by setting Break, so it is cleared here to keep it from stopping the
-            // caller's block.
+            // Return works by setting Break and Return, so both are cleared here to keep them from
+            // stopping the caller's block.
             rt.Break = false;
+            rt.Return = false;
         }
 
         public bool Init(IExpression[] parameters)

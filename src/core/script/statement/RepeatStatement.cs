@@ -35,7 +35,7 @@ namespace core.script.statement
             }
             while (!ret);
 
-            rt.Break = false;
+            rt.Break = rt.Return;
             rt.Continue = false;
         }
     }

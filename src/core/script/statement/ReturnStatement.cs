@@ -3,8 +3,8 @@ using core.script.expression;
 namespace core.script.statement
 {
     /// <summary>
-    /// Stores the return value and sets Break so blocks and loops stop; FunctionStatement clears
-    /// the flag.
+    /// Stores the return value and sets Break and Return so blocks and loops stop; loops keep Break
+    /// when Return is set, and FunctionStatement clears both.
     /// </summary>
     public class ReturnStatement : IStatement
     {
@@ -27,6 +27,7 @@ namespace core.script.statement
                 rt.ReturnValue = null;
             }
             rt.Break = true;
+            rt.Return = true;
         }
     }
 }

@@ -33,8 +33,8 @@ namespace core.script.statement
                 }
                 rt.GetParam(condition, out exit);
             }
-            // Flags are cleared on exit so they do not stop the outer block.
-            rt.Break = false;
+            // Flags are cleared on exit so they do not stop the outer block; a return keeps Break.
+            rt.Break = rt.Return;
             rt.Continue = false;
         }
     }
