@@ -494,6 +494,23 @@ public class ModeTests : IDisposable
     }
 
     [Fact]
+    public void ChargeBeforeFiveOnTheCreationDayCountsForDayOne()
+    {
+        CSecTime oTime = new CSecTime();
+        oTime.SetTime(2026, 12, 1, 3, 0, 0);
+        AccountSummary oSummary = m_oCore.Account.AccountInfo.m_oAccountSummary;
+        oSummary.m_oAccountSummaryInfo.m_dwCreateTime = oTime.GetTimeSec();
+        ChargeLog oLog = new ChargeLog();
+        oLog.m_dwChargeTime = oTime.GetTimeSec() + 3600;
+        oLog.m_dwChargeFen = 600;
+        oSummary.m_oChargeInfo.m_oVecChargeLog.Add(oLog);
+
+        // Created at 03:00: day 1 ends at 05:00 that morning, so the 04:00 charge is day 1's.
+        Assert.Equal(600u, m_oCore.Account.GetDailyChargeFen(1));
+        Assert.Equal(0u, m_oCore.Account.GetDailyChargeFen(2));
+    }
+
+    [Fact]
     public void TaskNoticesKeepTheListAndAFinishedTaskIsRecorded()
     {
         PtcG2CNtf_UpdateTaskList oList = new PtcG2CNtf_UpdateTaskList();

@@ -1624,11 +1624,13 @@ namespace GameCore
             uint dwCreateTime = AccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_dwCreateTime;
             CSecTime oTime = new CSecTime();
             oTime.SetTime(dwCreateTime);
-            // The window for day 1 is anchored at 05:00 on the creation date. Each later day
-            // shifts it by 86400 seconds. Example: wDay 3 covers 05:00 two days after creation
-            // until 05:00 the next day. The end is exclusive.
+            uint dwCreateHour = oTime.GetAbsoluteHoursAfterDay();
+            // The window for day 1 is the 05:00-to-05:00 day that holds the creation time. Each
+            // later day shifts it by 86400 seconds. Example: wDay 3 covers 05:00 two days after
+            // creation until 05:00 the next day, a day earlier when created before 05:00. The end
+            // is exclusive.
             oTime.SetTime((int)oTime.GetAbsoluteYearFrom1900() + 1900, (int)oTime.GetAbsoluteMonth() + 1, (int)oTime.GetAbsoluteDayOfMonth(), 5, 0, 0);
-            if (oTime.GetAbsoluteHoursAfterDay() < 5)
+            if (dwCreateHour < 5)
             {
                 dwEndTime = oTime.GetTimeSec() + (wDay - 1u) * 24 * 3600;
                 dwBeginTime = dwEndTime - 86400;
