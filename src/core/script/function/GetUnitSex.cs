@@ -40,8 +40,7 @@ namespace core.script.function
         #region IStatement 成员
 
         /// <summary>
-        /// There is no null check on the unit or its template, so the argument must resolve to a
-        /// unit.
+        /// A missing unit gives the default sex; a found unit must have its template.
         /// </summary>
         public void Execute(Runtime rt)
         {

@@ -32,7 +32,7 @@ namespace core.script.function
         #region IStatement 成员
 
         /// <summary>
-        /// There is no null check on the unit or its Attribute component; both must exist.
+        /// A missing unit gives false; a found unit must have its Attribute component.
         /// </summary>
         public void Execute(Runtime rt)
         {
