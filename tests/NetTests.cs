@@ -135,4 +135,28 @@ public class NetTests : IDisposable
 
         Assert.True(Pump(m_oCore, () => nReplies == 1), "no ping reply");
     }
+
+    [Fact]
+    public void CallTimingOutAfterAReconnectLeavesTheNewLinksPendingCalls()
+    {
+        _Login("tester");
+        uint dwTimeout = RpcC2GReq_Ping.sm_dwTimeout;
+        RpcC2GReq_Ping.sm_dwTimeout = 3000;   // times out after the reconnect, about a second after the drop
+        try
+        {
+            m_oServer.Withhold.Add(RpcC2GReq_Ping.PROTOCOL_TYPE);
+            Assert.True(m_oCore.CallPingRpc(12345));
+            Assert.True(Pump(m_oCore, () => m_oServer.GetLastRecvSeq(m_oCallBack.m_oSessionConnects[0]) == 2), "ping not received");
+            m_oServer.DropAllLinks();
+            Assert.True(Pump(m_oCore, () => m_oCallBack.m_oConnects.Count == 1), "no reconnect");
+            uint dwTcpLinkID = (uint)Get(m_oCore, "m_dwTcpLinkID");
+            Dictionary<uint, CRpcTimer> oPending = ((CNetServerProcessor)m_oCore.NetServerProcessor).GetPeerLink(dwTcpLinkID).GetProtocolProcessor().RpcTimerMgr;
+            Assert.Single(oPending);   // the ping, carried over to the new link
+            Assert.True(Pump(m_oCore, () => oPending.Count == 0), "the timed-out ping is still pending");
+        }
+        finally
+        {
+            RpcC2GReq_Ping.sm_dwTimeout = dwTimeout;
+        }
+    }
 }

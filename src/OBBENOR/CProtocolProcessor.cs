@@ -563,7 +563,14 @@ namespace OBBENOR
         public Dictionary<uint, CRpcTimer> RpcTimerMgr
         {
             get { return m_oRpcTimerMgr; }
-            set { m_oRpcTimerMgr = value; }
+            set
+            {
+                m_oRpcTimerMgr = value;
+                foreach (CRpcTimer pRpcTimer in value.Values)
+                {
+                    pRpcTimer.SetProtocolProcessor(this);
+                }
+            }
         }
 
         public uint CurMaxRpcTimerID
@@ -650,6 +657,11 @@ namespace OBBENOR
         public void     SetRpcHandle(uint dwRpcHandle)
         {
             m_dwRpcHandle   = dwRpcHandle;
+        }
+
+        public void     SetProtocolProcessor(CProtocolProcessor pProtocolProcessor)
+        {
+            m_pProtocolProcessor    = pProtocolProcessor;
         }
 
         public uint     GetRpcHandle()
